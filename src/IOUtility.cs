@@ -1,0 +1,7 @@
+/// <summary>
+/// Declares no members.
+/// </summary>
+public class IOUtility 
+{
+    
+}
