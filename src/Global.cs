@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System.Text;
-using MaskWordGame;
 
 public static class Global
 {

@@ -1,0 +1,85 @@
+// Stand-in for UnityEngine.Application: data paths under a folder the host sets, a desktop
+// platform, Quit ends the frame loop, log messages go to the console.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+        LinuxEditor = 16
+    }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceived;
+
+        /// <summary>Folder that holds persistentDataPath and temporaryCachePath; the host sets it.</summary>
+        public static string DataRoot = Path.Combine(Path.GetTempPath(), "game-data");
+
+        public static string persistentDataPath
+        {
+            get { return Folder("persistent"); }
+        }
+
+        public static string temporaryCachePath
+        {
+            get { return Folder("cache"); }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
+        }
+
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.LinuxPlayer; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        private static string Folder(string name)
+        {
+            string path = Path.Combine(DataRoot, name);
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        public static void Quit()
+        {
+            Engine.Broadcast("OnApplicationQuit");
+            Engine.QuitRequested = true;
+        }
+
+        internal static void Write(LogType type, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            if (type == LogType.Log)
+            {
+                Console.WriteLine(text);
+            }
+            else
+            {
+                Console.WriteLine("[" + type + "] " + text);
+            }
+            LogCallback handler = logMessageReceived;
+            if (handler != null)
+            {
+                handler(text, string.Empty, type);
+            }
+        }
+    }
+}
