@@ -166,7 +166,12 @@ public static class StringBuilderExtension
 		return sb.ToString();
 	}
 
-    public static string TimeToString2(float time)
+    public static string TimeToString2(this int time)
+    {
+        return TimeToString2((float)time);
+    }
+
+    public static string TimeToString2(this float time)
     {
         StringBuilder sb = Global.defaultStringBuilder;
         Clear(sb);
@@ -224,7 +229,7 @@ public static class StringBuilderExtension
         return sb.ToString();
     }
 
-    public static string TimeToString4(float time)
+    public static string TimeToString4(this float time)
     {
         int seconds = MathUtil.RoundToInt(time);
         // Hours wrap at 24, and whole days go in front only when non-zero. 90061 s gives the day
@@ -249,7 +254,7 @@ public static class StringBuilderExtension
         return sb.ToString();
     }
 
-    public static string TimeToString5(float time)
+    public static string TimeToString5(this float time)
     {
         int seconds = MathUtil.RoundToInt(time);
         //小时
@@ -393,7 +398,7 @@ public static class StringBuilderExtension
 	/// <summary>
 	/// 返回时间戳的 月-日-小时-分钟
 	/// </summary>
-	public static string GetTimeFormat1(int time)
+	public static string GetTimeFormat1(this int time)
 	{
 		System.DateTime dateTime = System.DateTime.MinValue;
 		dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddSeconds(time);
@@ -445,7 +450,7 @@ public static class StringBuilderExtension
     }
 
 
-    public static string FormatPassedTime2(int secend)
+    public static string FormatPassedTime2(this int secend)
     {
         int minute = secend / 60;
         int second = minute % 60;

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns and despawns actor prefabs (characters, pets, title badges, effects) through a spawn
+/// pool of ResourceManager, and preloads an actor's prefabs.
+/// </summary>
+public class ActorResourceManager : Singleton<ActorResourceManager>
+{
+    public const string ACTOR_POOL = "Actor";
+
+    protected override void Awake()
+    {
+        base.Awake();
+        Singleton<ResourceManager>.Instance.RegistSpawnPool(ACTOR_POOL);
+    }
+
+    public Transform Spawn(string prefabName, Vector3 position, Quaternion rotation, Transform parent, bool isActive)
+    {
+        Transform actor = Singleton<ResourceManager>.Instance.Spawn(ACTOR_POOL, prefabName, position, rotation, parent);
+        if (actor != null)
+        {
+            actor.gameObject.SetActive(isActive);
+        }
+        return actor;
+    }
+
+    public Transform Spawn(string prefabName, Vector3 position, bool isActive)
+    {
+        return Spawn(prefabName, position, Quaternion.identity, null, isActive);
+    }
+
+    public Transform SpawnEx(string prefabName, Vector3 position)
+    {
+        return Spawn(prefabName, position, Quaternion.identity, null, true);
+    }
+
+    public void Despawn(Transform actor)
+    {
+        Singleton<ResourceManager>.Instance.Despawn(ACTOR_POOL, actor);
+    }
+
+    /// <summary>
+    /// Despawns after the given number of seconds (unscaled); 0 despawns now.
+    /// </summary>
+    public void DespawnEx(Transform actor, int delay = 0)
+    {
+        if (delay <= 0)
+        {
+            Despawn(actor);
+            return;
+        }
+        Singleton<TimerEventMgr>.Instance.Add(delay, obj => Despawn((Transform)obj), actor, TimeType.Unscaled);
+    }
+
+    public void PreLoadActor(string actorName)
+    {
+        new PreloadPrefabRequest(actorName).PreSpawnSync();
+    }
+}

@@ -1,0 +1,6 @@
+public enum AlertClickType
+{
+    Yes = 0,
+    NoLBtn,
+    Cancel
+}

@@ -1,0 +1,569 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Holds the game's systems. Creates them on Awake, then tells each of them about login, game start
+/// and logout, and destroys them with itself.
+/// </summary>
+public class GameManager : Singleton<GameManager>
+{
+    public string gameVersion = "1.0.0";
+    public List<TagNamePair> gameStartPreloadList = new List<TagNamePair>();
+
+    private List<GameSystem> _systemList = new List<GameSystem>();
+    private MainPlayer _mainPlayer;
+    private SelectCharacterMgr _selectCharacterMgr;
+    private MissionMgr _mission;
+    private BattleMgr _battle;
+    private BattlePrepareMgr _battlePrepareMgr;
+    private ItemManager _itemMgr;
+    private SystemUnLockMgr _systemUnLockMgr;
+    private VipMgr _vipMgr;
+    private RechargeMgr _rechargeMgr;
+    private RechargeRankMgr _rechargeRankMgr;
+    private MonthCardMgr _monthCardMgr;
+    private GrowthCardMgr _growthCardMgr;
+    private ShopMgr _shop;
+    private LotteryMgr _lottery;
+    private ExchangeMgr _exchange;
+    private MillionLuckMgr _millionLuckMgr;
+    private TitleMgr _titleMgr;
+    private ArenaMgr _arenaMgr;
+    private TopArenaMgr _topArenaMgr;
+    private ButterflyMgr _butterflyMgr;
+    private WarriorsMgr _warriorsMgr;
+    private WorldBossMgr _worlBossMgr;
+    private IchigoTrialMgr _trialMgr;
+    private CampMgr _campMgr;
+    private CampSpecialMgr _campSpecialMgr;
+    private BaseCampMgr _baseCampMgr;
+    private ExploreMgr _exploreMgr;
+    private PetMgr _petMgr;
+    private BengYuZhiLiMgr _bengYuZhiLiMgr;
+    private GangMgr _gangMgr;
+    private GangBattleMgr _gangBattleMgr;
+    private FriendMgr _friendMgr;
+    private ChatMgr _chatMgr;
+    private CharacterRankMgr _characterRankMgr;
+    private MainSceneMgr _mainSceneMgr;
+    private HotSpringMgr _hotSpringMgr;
+    private AssistCharacterMgr _assistCharacterMgr;
+    private SoulResonanceMgr _soulResonanceMgr;
+    private SoulAbilityMgr _soulAbilityMgr;
+    private SoulSkeletonMgr _soulSkeletonMgr;
+    private SoulPressMgr _soulPressMgr;
+    private KnifeMgr _knifeMgr;
+    private SkillMgr _skillMgr;
+    private GlobalBuffManager _buffMgr;
+    private StaticBloodMgr _staticBloodMgr;
+    private ErrorMgr _errorMgr;
+
+    public event Callback<bool> GameLoginEvent;
+    public event Callback<bool> GameStartEvent;
+
+    public string GameVersion
+    {
+        get
+        {
+            return gameVersion;
+        }
+    }
+
+    public List<TagNamePair> GameStartPreloadList
+    {
+        get
+        {
+            return gameStartPreloadList;
+        }
+    }
+
+    public MainPlayer MainPlayer
+    {
+        get
+        {
+            return _mainPlayer;
+        }
+    }
+
+    public SelectCharacterMgr SelectCharacterMgr
+    {
+        get
+        {
+            return _selectCharacterMgr;
+        }
+    }
+
+    public MissionMgr Mission
+    {
+        get
+        {
+            return _mission;
+        }
+    }
+
+    public BattleMgr Battle
+    {
+        get
+        {
+            return _battle;
+        }
+    }
+
+    public BattlePrepareMgr BattlePrepareMgr
+    {
+        get
+        {
+            return _battlePrepareMgr;
+        }
+    }
+
+    public ItemManager ItemMgr
+    {
+        get
+        {
+            return _itemMgr;
+        }
+    }
+
+    public SystemUnLockMgr SystemUnLockMgr
+    {
+        get
+        {
+            return _systemUnLockMgr;
+        }
+    }
+
+    public VipMgr VipMgr
+    {
+        get
+        {
+            return _vipMgr;
+        }
+    }
+
+    public RechargeMgr RechargeMgr
+    {
+        get
+        {
+            return _rechargeMgr;
+        }
+    }
+
+    public RechargeRankMgr RechargeRankMgr
+    {
+        get
+        {
+            return _rechargeRankMgr;
+        }
+    }
+
+    public MonthCardMgr MonthCardMgr
+    {
+        get
+        {
+            return _monthCardMgr;
+        }
+    }
+
+    public GrowthCardMgr GrowthCardMgr
+    {
+        get
+        {
+            return _growthCardMgr;
+        }
+    }
+
+    public ShopMgr Shop
+    {
+        get
+        {
+            return _shop;
+        }
+    }
+
+    public LotteryMgr Lottery
+    {
+        get
+        {
+            return _lottery;
+        }
+    }
+
+    public ExchangeMgr Exchange
+    {
+        get
+        {
+            return _exchange;
+        }
+    }
+
+    public MillionLuckMgr MillionLuckMgr
+    {
+        get
+        {
+            return _millionLuckMgr;
+        }
+    }
+
+    public TitleMgr TitleMgr
+    {
+        get
+        {
+            return _titleMgr;
+        }
+    }
+
+    public ArenaMgr ArenaMgr
+    {
+        get
+        {
+            return _arenaMgr;
+        }
+    }
+
+    public TopArenaMgr TopArenaMgr
+    {
+        get
+        {
+            return _topArenaMgr;
+        }
+    }
+
+    public ButterflyMgr ButterflyMgr
+    {
+        get
+        {
+            return _butterflyMgr;
+        }
+    }
+
+    public WarriorsMgr WarriorsMgr
+    {
+        get
+        {
+            return _warriorsMgr;
+        }
+    }
+
+    public WorldBossMgr WorlBossMgr
+    {
+        get
+        {
+            return _worlBossMgr;
+        }
+    }
+
+    public IchigoTrialMgr TrialMgr
+    {
+        get
+        {
+            return _trialMgr;
+        }
+    }
+
+    public CampMgr CampMgr
+    {
+        get
+        {
+            return _campMgr;
+        }
+    }
+
+    public CampSpecialMgr CampSpecialMgr
+    {
+        get
+        {
+            return _campSpecialMgr;
+        }
+    }
+
+    public BaseCampMgr BaseCampMgr
+    {
+        get
+        {
+            return _baseCampMgr;
+        }
+    }
+
+    public ExploreMgr ExploreMgr
+    {
+        get
+        {
+            return _exploreMgr;
+        }
+    }
+
+    public PetMgr PetMgr
+    {
+        get
+        {
+            return _petMgr;
+        }
+    }
+
+    public BengYuZhiLiMgr BengYuZhiLiMgr
+    {
+        get
+        {
+            return _bengYuZhiLiMgr;
+        }
+    }
+
+    public GangMgr GangMgr
+    {
+        get
+        {
+            return _gangMgr;
+        }
+    }
+
+    public GangBattleMgr GangBattleMgr
+    {
+        get
+        {
+            return _gangBattleMgr;
+        }
+    }
+
+    public FriendMgr FriendMgr
+    {
+        get
+        {
+            return _friendMgr;
+        }
+    }
+
+    public ChatMgr ChatMgr
+    {
+        get
+        {
+            return _chatMgr;
+        }
+    }
+
+    public CharacterRankMgr CharacterRankMgr
+    {
+        get
+        {
+            return _characterRankMgr;
+        }
+    }
+
+    public MainSceneMgr MainSceneMgr
+    {
+        get
+        {
+            return _mainSceneMgr;
+        }
+    }
+
+    public HotSpringMgr HotSpringMgr
+    {
+        get
+        {
+            return _hotSpringMgr;
+        }
+    }
+
+    public AssistCharacterMgr AssistCharacterMgr
+    {
+        get
+        {
+            return _assistCharacterMgr;
+        }
+    }
+
+    public SoulResonanceMgr SoulResonanceMgr
+    {
+        get
+        {
+            return _soulResonanceMgr;
+        }
+    }
+
+    public SoulAbilityMgr SoulAbilityMgr
+    {
+        get
+        {
+            return _soulAbilityMgr;
+        }
+    }
+
+    public SoulSkeletonMgr SoulSkeletonMgr
+    {
+        get
+        {
+            return _soulSkeletonMgr;
+        }
+    }
+
+    public SoulPressMgr SoulPressMgr
+    {
+        get
+        {
+            return _soulPressMgr;
+        }
+    }
+
+    public KnifeMgr KnifeMgr
+    {
+        get
+        {
+            return _knifeMgr;
+        }
+    }
+
+    public SkillMgr SkillMgr
+    {
+        get
+        {
+            return _skillMgr;
+        }
+    }
+
+    public GlobalBuffManager BuffMgr
+    {
+        get
+        {
+            return _buffMgr;
+        }
+    }
+
+    public StaticBloodMgr StaticBloodMgr
+    {
+        get
+        {
+            return _staticBloodMgr;
+        }
+    }
+
+    public ErrorMgr ErrorMgr
+    {
+        get
+        {
+            return _errorMgr;
+        }
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        _mainPlayer = AddSystem(new MainPlayer());
+        _selectCharacterMgr = AddSystem(new SelectCharacterMgr());
+        _mission = AddSystem(new MissionMgr());
+        _battle = AddSystem(new BattleMgr());
+        _battlePrepareMgr = AddSystem(new BattlePrepareMgr());
+        _itemMgr = AddSystem(new ItemManager());
+        _systemUnLockMgr = AddSystem(new SystemUnLockMgr());
+        _vipMgr = AddSystem(new VipMgr());
+        _rechargeMgr = AddSystem(new RechargeMgr());
+        _rechargeRankMgr = AddSystem(new RechargeRankMgr());
+        _monthCardMgr = AddSystem(new MonthCardMgr());
+        _growthCardMgr = AddSystem(new GrowthCardMgr());
+        _shop = AddSystem(new ShopMgr());
+        _lottery = AddSystem(new LotteryMgr());
+        _exchange = AddSystem(new ExchangeMgr());
+        _millionLuckMgr = AddSystem(new MillionLuckMgr());
+        _titleMgr = AddSystem(new TitleMgr());
+        _arenaMgr = AddSystem(new ArenaMgr());
+        _topArenaMgr = AddSystem(new TopArenaMgr());
+        _butterflyMgr = AddSystem(new ButterflyMgr());
+        _warriorsMgr = AddSystem(new WarriorsMgr());
+        _worlBossMgr = AddSystem(new WorldBossMgr());
+        _trialMgr = AddSystem(new IchigoTrialMgr());
+        _campMgr = AddSystem(new CampMgr());
+        _campSpecialMgr = AddSystem(new CampSpecialMgr());
+        _baseCampMgr = AddSystem(new BaseCampMgr());
+        _exploreMgr = AddSystem(new ExploreMgr());
+        _petMgr = AddSystem(new PetMgr());
+        _bengYuZhiLiMgr = AddSystem(new BengYuZhiLiMgr());
+        _gangMgr = AddSystem(new GangMgr());
+        _gangBattleMgr = AddSystem(new GangBattleMgr());
+        _friendMgr = AddSystem(new FriendMgr());
+        _chatMgr = AddSystem(new ChatMgr());
+        _characterRankMgr = AddSystem(new CharacterRankMgr());
+        _mainSceneMgr = AddSystem(new MainSceneMgr());
+        _hotSpringMgr = AddSystem(new HotSpringMgr());
+        _assistCharacterMgr = AddSystem(new AssistCharacterMgr());
+        _soulResonanceMgr = AddSystem(new SoulResonanceMgr());
+        _soulAbilityMgr = AddSystem(new SoulAbilityMgr());
+        _soulSkeletonMgr = AddSystem(new SoulSkeletonMgr());
+        _soulPressMgr = AddSystem(new SoulPressMgr());
+        _knifeMgr = AddSystem(new KnifeMgr());
+        _skillMgr = AddSystem(new SkillMgr());
+        _buffMgr = AddSystem(new GlobalBuffManager());
+        _staticBloodMgr = AddSystem(new StaticBloodMgr());
+        _errorMgr = AddSystem(new ErrorMgr());
+        for (int i = 0; i < _systemList.Count; ++i)
+        {
+            _systemList[i].Init();
+        }
+    }
+
+    protected override void OnDestroy()
+    {
+        for (int i = 0; i < _systemList.Count; ++i)
+        {
+            _systemList[i].Destroy();
+        }
+        base.OnDestroy();
+    }
+
+    private T AddSystem<T>(T system) where T : GameSystem
+    {
+        _systemList.Add(system);
+        return system;
+    }
+
+    public void OnGameLogin(bool isInit, bool isReconnect)
+    {
+        for (int i = 0; i < _systemList.Count; ++i)
+        {
+            _systemList[i].OnLogin(isInit);
+        }
+        if (GameLoginEvent != null)
+        {
+            GameLoginEvent(isInit);
+        }
+    }
+
+    public void OnGameStart(bool isInit)
+    {
+        for (int i = 0; i < _systemList.Count; ++i)
+        {
+            _systemList[i].OnStart(isInit);
+        }
+        if (GameStartEvent != null)
+        {
+            GameStartEvent(isInit);
+        }
+    }
+
+    public void OnGameLogout(bool isReconnect)
+    {
+        for (int i = 0; i < _systemList.Count; ++i)
+        {
+            _systemList[i].OnLogout();
+        }
+    }
+
+    /// <summary>
+    /// Asks to quit: through the channel SDK's exit when there is one, otherwise at once.
+    /// </summary>
+    public void QuitGame()
+    {
+        if (PlatformUtil.IsEnabled())
+        {
+            PlatformUtil.QuitGame();
+        }
+        else
+        {
+            OnQuitGame();
+        }
+    }
+
+    public void OnQuitGame()
+    {
+        Application.Quit();
+    }
+}

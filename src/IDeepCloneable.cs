@@ -1,0 +1,4 @@
+public interface IDeepCloneable<T>
+{
+    T DeepClone();
+}

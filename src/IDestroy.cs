@@ -1,0 +1,4 @@
+public interface IDestroy
+{
+    void Destroy();
+}

@@ -1,0 +1,5 @@
+public enum LevelDifficulty
+{
+    Normal,
+    Elite
+}

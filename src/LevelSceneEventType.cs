@@ -1,0 +1,6 @@
+public enum LevelSceneEventType
+{
+    ScenePreLoaded,
+    LevelInitialized,
+    OnLevelEnterCheckExitEvent
+}

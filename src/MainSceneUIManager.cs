@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// UI hub of the main scene: opens the screen of a system and closes screens back to the scene.
+/// Remembers the system the player was last in.
+/// </summary>
+public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
+{
+    private static SystemType _curSystem = SystemType.None;
+
+    public static void SetCurSystem(SystemType systemType)
+    {
+        _curSystem = systemType;
+    }
+
+    public static bool IsLevelUnlocked(int levelDifficultId)
+    {
+        return Singleton<GameManager>.Instance.Mission.IsLevelUnlocked(levelDifficultId);
+    }
+
+    public void ClosePanel(PanelType panelType)
+    {
+        Singleton<UIManager>.Instance.ClosePanel(panelType);
+    }
+
+    /// <summary>
+    /// Opens the panel of the target's system (the panel named after the system), passing the
+    /// target as the open parameter.
+    /// </summary>
+    public void OpenTargetSystem(TargetSystem target)
+    {
+        SystemType systemType = (SystemType)target.systemType;
+        PanelType panelType;
+        if (!Enum.TryParse(systemType + "Panel", out panelType))
+        {
+            if (Global.DEBUG)
+            {
+                Debug.LogWarning("No panel for system: " + systemType);
+            }
+            return;
+        }
+        SetCurSystem(systemType);
+        Singleton<UIManager>.Instance.OpenPanel(panelType, false, target);
+    }
+}

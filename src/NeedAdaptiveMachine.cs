@@ -1,0 +1,7 @@
+[System.Serializable]
+public class NeedAdaptiveMachine
+{
+    public AdaptiveMachine machine;
+    public int leftOffset;
+    public int rightOffset;
+}

@@ -1,0 +1,5 @@
+public enum PanelGroup
+{
+    Main,
+    Popup
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Scene object of the prefab settings.
+/// </summary>
+public class PrefabConfig : Singleton<PrefabConfig>
+{
+}
