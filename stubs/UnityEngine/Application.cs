@@ -46,6 +46,16 @@ namespace UnityEngine
             get { return RuntimePlatform.LinuxPlayer; }
         }
 
+        /// <summary>A desktop on a network answers as on a local area network, as in Unity.</summary>
+        public static NetworkReachability internetReachability
+        {
+            get
+            {
+                return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
+                    ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
+        }
+
         public static bool isEditor
         {
             get { return false; }

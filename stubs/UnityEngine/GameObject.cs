@@ -88,6 +88,23 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls the named method on every MonoBehaviour of this object, if it is active.</summary>
+        public void SendMessage(string methodName)
+        {
+            if (_destroyed || !activeInHierarchy)
+            {
+                return;
+            }
+            foreach (Component c in Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb._destroyed)
+                {
+                    Engine.Send(mb, methodName);
+                }
+            }
+        }
+
         public bool CompareTag(string value)
         {
             return tag == value;
