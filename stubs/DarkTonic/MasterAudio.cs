@@ -11,5 +11,11 @@ namespace DarkTonic.MasterAudio
             MasterAudio ma = FindObjectOfType<MasterAudio>();
             return ma != null && !string.IsNullOrEmpty(soundGroupName) && ma.transform.Find(soundGroupName) != null;
         }
+
+        /// <summary>True when the sound's group exists (the sound would be played); no audio headless.</summary>
+        public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null)
+        {
+            return SoundGroupExists(sType);
+        }
     }
 }

@@ -71,6 +71,11 @@ namespace UnityEngine
             return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            _gameObject.GetComponentsInChildren<T>(results);
+        }
+
         public T GetComponentInParent<T>()
         {
             return _gameObject.GetComponentInParent<T>();

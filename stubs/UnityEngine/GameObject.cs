@@ -177,6 +177,13 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        /// <summary>Fills the list (cleared first) with the components of the active hierarchy.</summary>
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            results.Clear();
+            Collect(this, false, results);
+        }
+
         private static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
         {
             if (!includeInactive && !go.activeInHierarchy)
