@@ -60,6 +60,12 @@ public class UIToggle : MonoBehaviour
 
     private void Set(bool state)
     {
+        if (!_begun)
+        {
+            _isActive = state;
+            startsActive = state;
+            return;
+        }
         if (_isActive == state)
         {
             return;
