@@ -88,6 +88,23 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls the named method on every MonoBehaviour of this object, if it is active.</summary>
+        public void SendMessage(string methodName)
+        {
+            if (_destroyed || !activeInHierarchy)
+            {
+                return;
+            }
+            foreach (Component c in Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb._destroyed)
+                {
+                    Engine.Send(mb, methodName);
+                }
+            }
+        }
+
         public bool CompareTag(string value)
         {
             return tag == value;
@@ -158,6 +175,13 @@ namespace UnityEngine
             List<T> found = new List<T>();
             Collect(this, includeInactive, found);
             return found.ToArray();
+        }
+
+        /// <summary>Fills the list (cleared first) with the components of the active hierarchy.</summary>
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            results.Clear();
+            Collect(this, false, results);
         }
 
         private static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
