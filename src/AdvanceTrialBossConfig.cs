@@ -92,7 +92,7 @@ public class AdvanceTrialBossConfig
 /// OnAfterDeserialize, and one of them must run before any lookup, or _configs is null.
 /// </summary>
 [System.Serializable]
-public class AdvanceTrialBossConfigs
+public class AdvanceTrialBossConfigs : ISerializationCallbackReceiver
 {
 	private Dictionary<int, AdvanceTrialBossConfig> _configs;
 	[SerializeField]

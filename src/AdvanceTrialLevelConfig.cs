@@ -109,7 +109,7 @@ public class AdvanceTrialLevelConfig
 
 #region AdvanceTrialLevelConfigs
 [System.Serializable]
-public class AdvanceTrialLevelConfigs
+public class AdvanceTrialLevelConfigs : ISerializationCallbackReceiver
 {
 	private Dictionary<int, AdvanceTrialLevelConfig> _configs;
 	[SerializeField]

@@ -5,7 +5,7 @@ using UnityEngine;
 /// 图鉴 config
 /// </summary>
 [System.Serializable]
-public class ArchiveConfigs
+public class ArchiveConfigs : ISerializationCallbackReceiver
 {
     /// <summary>
     /// Not serialized; only _configList is stored. Stays null until LoadConfig or

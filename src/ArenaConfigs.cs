@@ -5,7 +5,7 @@ using UnityEngine;
 /// 竞技场奖励 config
 /// </summary>
 [System.Serializable]
-public class ArenaConfigs
+public class ArenaConfigs : ISerializationCallbackReceiver
 {
     /// <summary>
     /// Not serialized; rebuilt from _configList and null until LoadConfig or OnAfterDeserialize

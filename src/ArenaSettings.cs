@@ -5,7 +5,7 @@ using UnityEngine;
 /// 竞技场配置 config
 /// </summary>
 [System.Serializable]
-public class ArenaSettings
+public class ArenaSettings : ISerializationCallbackReceiver
 {
     /// <summary>
     /// Not serialized; only _configList is stored. Null until LoadConfig or OnAfterDeserialize

@@ -5,7 +5,7 @@ using UnityEngine;
 /// 助战技能表 config
 /// </summary>
 [System.Serializable]
-public class AssistSkillConfigs
+public class AssistSkillConfigs : ISerializationCallbackReceiver
 {
     /// <summary>
     /// Not serialized; only _configList is stored. Null until LoadConfig or OnAfterDeserialize

@@ -5,7 +5,7 @@ using UnityEngine;
 /// 神秘蝴蝶杀配置 config
 /// </summary>
 [System.Serializable]
-public class ButterflySettings
+public class ButterflySettings : ISerializationCallbackReceiver
 {
     /// <summary>
     /// Not serialized; only _configList is stored. Null until LoadConfig or OnAfterDeserialize

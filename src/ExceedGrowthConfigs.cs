@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class ExceedGrowthConfigs
+public class ExceedGrowthConfigs : ISerializationCallbackReceiver
 {
 	/// <summary>
 	/// Not serialized. It is null until LoadConfig or OnAfterDeserialize runs, and lookups before

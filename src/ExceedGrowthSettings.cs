@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class ExceedGrowthSettings
+public class ExceedGrowthSettings : ISerializationCallbackReceiver
 {
 	/// <summary>
 	/// Null until LoadConfig or OnAfterDeserialize runs. GetConfigById and FindConfigById throw

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class ExchangeConfigs
+public class ExchangeConfigs : ISerializationCallbackReceiver
 {
 	private Dictionary<int, ExchangeConfig> _configs;
 	[SerializeField] private List<ExchangeConfig> _configList;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class ExchangeSettings
+public class ExchangeSettings : ISerializationCallbackReceiver
 {
 	/// <summary>
 	/// Null until LoadConfig or OnAfterDeserialize assigns it. Lookups before that throw

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class ExploreCopyConfigs
+public class ExploreCopyConfigs : ISerializationCallbackReceiver
 {
 	/// <summary>
 	/// Null until LoadConfig or OnAfterDeserialize runs. Lookups before that throw

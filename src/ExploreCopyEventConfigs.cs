@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class ExploreCopyEventConfigs
+public class ExploreCopyEventConfigs : ISerializationCallbackReceiver
 {
 	private Dictionary<int, ExploreCopyEventConfig> _configs;
 	[SerializeField] private List<ExploreCopyEventConfig> _configList;

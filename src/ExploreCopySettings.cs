@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class ExploreCopySettings
+public class ExploreCopySettings : ISerializationCallbackReceiver
 {
 	/// <summary>
 	/// Null until LoadConfig or OnAfterDeserialize runs. Lookups before that throw

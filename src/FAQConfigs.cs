@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class FAQConfigs
+public class FAQConfigs : ISerializationCallbackReceiver
 {
 	private Dictionary<int, FAQConfig> _configs;
 	[SerializeField] private List<FAQConfig> _configList;

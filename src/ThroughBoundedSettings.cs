@@ -6,7 +6,7 @@ using UnityEngine;
 /// must be filled by LoadConfig or OnAfterDeserialize before any lookup.
 /// </summary>
 [System.Serializable]
-public class ThroughBoundedSettings
+public class ThroughBoundedSettings : ISerializationCallbackReceiver
 {
     //params
     private Dictionary<int, ThroughBoundedSetting> _configs;

@@ -53,7 +53,7 @@ public class TipsConfig
 /// property spelling, not the "ConfigID" used by the settings tables.
 /// </summary>
 [System.Serializable]
-public class TipsConfigs
+public class TipsConfigs : ISerializationCallbackReceiver
 {
     //params
     private Dictionary<int, TipsConfig> _configs;

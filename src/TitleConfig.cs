@@ -175,7 +175,7 @@ public class TitleConfig
 /// both later lookups and the next OnBeforeSerialize.
 /// </summary>
 [System.Serializable]
-public class TitleConfigs
+public class TitleConfigs : ISerializationCallbackReceiver
 {
     //params
     private Dictionary<int, TitleConfig> _configs;

@@ -104,7 +104,7 @@ public class TopArenaConfig
 }
 
 [System.Serializable]
-public class TopArenaConfigs
+public class TopArenaConfigs : ISerializationCallbackReceiver
 {
     //params
     private Dictionary<int, TopArenaConfig> _configs;

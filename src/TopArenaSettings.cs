@@ -167,7 +167,7 @@ public class TopArenaSetting
 /// GetConfigById, FindConfigById and OnBeforeSerialize all throw.
 /// </summary>
 [System.Serializable]
-public class TopArenaSettings
+public class TopArenaSettings : ISerializationCallbackReceiver
 {
     //params
     private Dictionary<int, TopArenaSetting> _configs;

@@ -333,7 +333,7 @@ public class UnlimitFightConfig
 /// throws.
 /// </summary>
 [System.Serializable]
-public class UnlimitFightConfigs
+public class UnlimitFightConfigs : ISerializationCallbackReceiver
 {
     //params
     private Dictionary<int, UnlimitFightConfig> _configs;

@@ -99,7 +99,7 @@ public class UnlimitFightSetting
 /// any lookup.
 /// </summary>
 [System.Serializable]
-public class UnlimitFightSettings
+public class UnlimitFightSettings : ISerializationCallbackReceiver
 {
     //params
     private Dictionary<int, UnlimitFightSetting> _configs;

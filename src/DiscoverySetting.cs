@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DiscoverySetting
+{
+    [SerializeField]
+    private int _configID;
+    [SerializeField]
+    private int _needPlayerLevel;
+
+    public int ConfigID
+    {
+        get { return _configID; }
+    }
+
+    public int NeedPlayerLevel
+    {
+        get { return _needPlayerLevel; }
+    }
+}

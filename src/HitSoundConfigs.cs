@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class HitSoundConfigs : ISerializationCallbackReceiver
+{
+    private Dictionary<int, HitSoundConfig> _configs;
+    [SerializeField]
+    private List<HitSoundConfig> _configList;
+
+    public HitSoundConfig GetConfigById(int id)
+    {
+        HitSoundConfig config = null;
+        _configs.TryGetValue(id, out config);
+
+        if (Global.DEBUG && config == null)
+        {
+            Debug.LogWarning("Failed to find HitSoundConfig config for: " + id);
+        }
+
+        return config;
+    }
+
+    public void OnAfterDeserialize()
+    {
+        _configs = new Dictionary<int, HitSoundConfig>();
+        for (int i = 0; i < _configList.Count; i++)
+        {
+            _configs.Add(_configList[i].Id, _configList[i]);
+        }
+    }
+
+    public void OnBeforeSerialize()
+    {
+        _configList = new List<HitSoundConfig>();
+        _configList.AddRange(_configs.Values);
+    }
+}

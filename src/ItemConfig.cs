@@ -1,0 +1,41 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemConfig
+{
+    [SerializeField]
+    private int _itemID;
+    [SerializeField]
+    private int _itemName;
+    [SerializeField]
+    private int _itemDescribe;
+    [SerializeField]
+    private int _itemType;
+    [SerializeField]
+    private int _itemRank;
+
+    public int ItemID
+    {
+        get { return _itemID; }
+    }
+
+    public int ItemName
+    {
+        get { return _itemName; }
+    }
+
+    public int ItemDescribe
+    {
+        get { return _itemDescribe; }
+    }
+
+    public int ItemType
+    {
+        get { return _itemType; }
+    }
+
+    public int ItemRank
+    {
+        get { return _itemRank; }
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class LevelDifficultyConfigs : ISerializationCallbackReceiver
+{
+    private Dictionary<int, LevelDifficultyConfig> _configs;
+    [SerializeField]
+    private List<LevelDifficultyConfig> _configList;
+
+    public LevelDifficultyConfig GetConfigById(int id)
+    {
+        LevelDifficultyConfig config = null;
+        _configs.TryGetValue(id, out config);
+
+        if (Global.DEBUG && config == null)
+        {
+            Debug.LogWarning("Failed to find LevelDifficultyConfig config for: " + id);
+        }
+
+        return config;
+    }
+
+    public void OnAfterDeserialize()
+    {
+        _configs = new Dictionary<int, LevelDifficultyConfig>();
+        for (int i = 0; i < _configList.Count; i++)
+        {
+            _configs.Add(_configList[i].Id, _configList[i]);
+        }
+    }
+
+    public void OnBeforeSerialize()
+    {
+        _configList = new List<LevelDifficultyConfig>();
+        _configList.AddRange(_configs.Values);
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SystemGlobalConfig
+{
+    [SerializeField]
+    private int _id;
+    [SerializeField]
+    private int _isTitle;
+    [SerializeField]
+    private int _supportCharacter;
+
+    public int Id
+    {
+        get { return _id; }
+    }
+
+    public int IsTitle
+    {
+        get { return _isTitle; }
+    }
+
+    public int SupportCharacter
+    {
+        get { return _supportCharacter; }
+    }
+}

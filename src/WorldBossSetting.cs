@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class WorldBossSetting
+{
+    [SerializeField]
+    private int _configID;
+    [SerializeField]
+    private int _needLevel;
+
+    public int ConfigID
+    {
+        get { return _configID; }
+    }
+
+    public int NeedLevel
+    {
+        get { return _needLevel; }
+    }
+}
