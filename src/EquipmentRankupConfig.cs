@@ -19,7 +19,8 @@ public class EquipmentRankupConfig
     }
 
     /// <summary>
-    /// Packs equipment id and stage as equipmentId * 100 + stage: equipment 12 at stage 3 gives 1203.
+    /// Packs equipment id and stage as equipmentId * 100 + stage: equipment 12 at stage 3 gives
+    /// 1203.
     /// </summary>
     public static int GetConfigId(int equipmentId, int stage)
     {
