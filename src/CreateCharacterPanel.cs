@@ -1,5 +1,4 @@
 using UnityEngine;
-using UIEvent=UIHandler.UIEvent;
 
 
 [RequireComponent(typeof(OpenClosePanel))]

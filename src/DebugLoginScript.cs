@@ -84,6 +84,7 @@ public class DebugLoginScript : MonoBehaviour
     void Login(string nameId, string passWord)
     {
         Debug.Log("Start logining");
+        Singleton<LoginManager>.Instance.NormalLogin(nameId, passWord);
     }
 
     // 创建角色

@@ -7,10 +7,21 @@ using System.Text;
 /// </summary>
 public class HttpLogMgr
 {
+    public enum TYPE
+    {
+        DEBUG = 2
+    }
+
+    public class LOG_TYPE
+    {
+        public const int LOGIN_SDK = 4;
+        public const int LOGIN_SELF = 6;
+    }
+
     private static HttpLog httplog ;
 
     private static string gameName = "lhsl";
-	private static string url = "http://www.gamelogs.example:8120/front-node/node"; 
+	public static string url = "http://www.gamelogs.example:8120/front-node/node"; 
 
     private static string _gameVersion = "-1";
     private static float _lastStartTime;

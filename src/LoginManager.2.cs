@@ -346,14 +346,14 @@ public class LoginManager : Singleton<LoginManager> {
             if (!_isOnlyShowSpecialGroup) {
                 for (int i = 0; i < serverGroupList.Count; ++i) {
                     ServerGroupInfo tmp = serverGroupList[i];
-                    if (tmp.type != (int) ServerGroupType.SpecialGroup) {
+                    if (tmp.type != (int) ServerGroupType.SpecialVersion) {
                         _groupServerList.Add(tmp);
                     }
                 }
             } else {
                 for (int i = 0; i < serverGroupList.Count; ++i) {
                     ServerGroupInfo tmp = serverGroupList[i];
-                    if (tmp.type == (int) ServerGroupType.SpecialGroup) {
+                    if (tmp.type == (int) ServerGroupType.SpecialVersion) {
                         _groupServerList.Add(tmp);
                     }
                 }
@@ -427,14 +427,14 @@ public class LoginManager : Singleton<LoginManager> {
             if (!_isOnlyShowSpecialGroup) {
                 for (int i = 0; i < serverGroupList.Count; ++i) {
                     ServerGroupInfo tmp = serverGroupList[i];
-                    if (tmp.type != (int) ServerGroupType.SpecialGroup) {
+                    if (tmp.type != (int) ServerGroupType.SpecialVersion) {
                         _groupServerList.Add(tmp);
                     }
                 }
             } else {
                 for (int i = 0; i < serverGroupList.Count; ++i) {
                     ServerGroupInfo tmp = serverGroupList[i];
-                    if (tmp.type == (int) ServerGroupType.SpecialGroup) {
+                    if (tmp.type == (int) ServerGroupType.SpecialVersion) {
                         _groupServerList.Add(tmp);
                     }
                 }
@@ -528,7 +528,7 @@ public class LoginManager : Singleton<LoginManager> {
         List<ServerGroupInfo> normalGroup = new List<ServerGroupInfo>();
         for (int i = 0; i < _groupServerList.Count; i++) {
             ServerGroupInfo group = _groupServerList[i];
-            if (group.type != (int) ServerGroupType.RecommendGroup) {
+            if (group.type != (int) ServerGroupType.Recommend) {
                 normalGroup.Add(group);
             }
         }
@@ -764,7 +764,7 @@ public class LoginManager : Singleton<LoginManager> {
     #region 登陆验证
 
     public void PlatformLogin(string param) {
-        if (PlatformUtil.platform != PlatformUtil.Platform.Null) {
+        if (PlatformUtil.platform != PlatformUtil.Platform.Default) {
             State = LoginState.PlatformLogining;
             if (Global.LOG) {
                 Debug.Log("PlatformLogining: " + param);
@@ -892,7 +892,7 @@ public class LoginManager : Singleton<LoginManager> {
     #region 游戏开始
 
     private void ReGameStart() {
-        if (PlatformUtil.platform == PlatformUtil.Platform.Null) {
+        if (PlatformUtil.platform == PlatformUtil.Platform.Default) {
             SendNormGameStart();
         } else {
             SendPlatformGameStart();
@@ -900,7 +900,7 @@ public class LoginManager : Singleton<LoginManager> {
     }
 
     public void PlatformGameStart() {
-        if (PlatformUtil.platform == PlatformUtil.Platform.Null) {
+        if (PlatformUtil.platform == PlatformUtil.Platform.Default) {
             return;
         }
         _isAllowRapidLogin = false;
@@ -963,7 +963,7 @@ public class LoginManager : Singleton<LoginManager> {
     }
 
     public void NormalGameStart() {
-        if (PlatformUtil.platform != PlatformUtil.Platform.Null) {
+        if (PlatformUtil.platform != PlatformUtil.Platform.Default) {
             return;
         }
         _isAllowRapidLogin = false;
@@ -1013,7 +1013,7 @@ public class LoginManager : Singleton<LoginManager> {
     /// 切换账号
     /// </summary>
     public void SwtichUserAccount() {
-        if (PlatformUtil.platform != PlatformUtil.Platform.Null) {
+        if (PlatformUtil.platform != PlatformUtil.Platform.Default) {
             if (Global.LOG) {
                 Debug.Log("switch account");
             }
@@ -1026,7 +1026,7 @@ public class LoginManager : Singleton<LoginManager> {
     /// </summary>
     /// <param name="reason">退出原因</param>
     public void Logout(string reason) {
-        if (PlatformUtil.platform != PlatformUtil.Platform.Null) {
+        if (PlatformUtil.platform != PlatformUtil.Platform.Default) {
             if (Global.LOG) {
                 Debug.Log("game req logout");
             }
@@ -1062,7 +1062,7 @@ public class LoginManager : Singleton<LoginManager> {
         string accounts = JsonMapper.ToJson(_cachedAccountsList);
         ResourceManager.SaveTextFile("Cache/AccountsCache", accounts, ".txt");
 
-        if (PlatformUtil.platform == PlatformUtil.Platform.Null) {
+        if (PlatformUtil.platform == PlatformUtil.Platform.Default) {
             _lastAccountServerInfo.userId = _accountName;
         } else {
             _lastAccountServerInfo.userId = _userId;
@@ -1180,7 +1180,7 @@ public class LoginManager : Singleton<LoginManager> {
         if (lastServerList.Count <= 0 ||
             !SelectServerByIdName(lastServerList[0].serverId, lastServerList[0].serverName)) {
             ServerGroupInfo group = GetSpecficServerGroup(
-                _isOnlyShowSpecialGroup ? ServerGroupType.SpecialGroup : ServerGroupType.HotGroup);
+                _isOnlyShowSpecialGroup ? ServerGroupType.SpecialVersion : ServerGroupType.Recommend);
             _currentServer = group.serverList[0];
             if (OnCurrentServerChangeEvent != null) {
                 OnCurrentServerChangeEvent();
@@ -1271,7 +1271,7 @@ public class LoginManager : Singleton<LoginManager> {
 
             SaveAccount();
 
-            State = _isHasPlayer ? LoginState.LoginSuccessHasPlayer : LoginState.LoginSuccessNoPlayer;
+            State = _isHasPlayer ? LoginState.LoginSuccess : LoginState.LoginSuccessNoPlayer;
         }
         HttpLogMgr.SendLog(1, string.Format("游戏服登录成功!是否有角色->{0}" ,_isHasPlayer), _currentServer.id ,_accountId.ToString());
         if (OnLoginResultEvent != null) {
@@ -1306,7 +1306,7 @@ public class LoginManager : Singleton<LoginManager> {
         _isCreatePlayerSuccess = result == CreatePlayerResult.Success;
         _isHasPlayer = _isCreatePlayerSuccess;
         Debug.LogWarningFormat("@@@Finish create player: success {0} time -> {1}", _isCreatePlayerSuccess, Time.realtimeSinceStartup);
-        State = _isCreatePlayerSuccess ? LoginState.LoginSuccessHasPlayer : LoginState.LoginSuccessNoPlayer;
+        State = _isCreatePlayerSuccess ? LoginState.LoginSuccess : LoginState.LoginSuccessNoPlayer;
         if (OnFinishCreatePlayerEvent != null) {
             OnFinishCreatePlayerEvent(result);
         }

@@ -76,7 +76,7 @@ public class LoginPanel : MonoBehaviour {
 			return;
 		}
 
-		if (PlatformUtil.platform != PlatformUtil.PlatformName.None) {
+		if (PlatformUtil.platform != PlatformUtil.Platform.Default) {
 			if( PlatformUtil.IsTencentPlatform()) {
 				_nickName = string.Empty;
 				// set tencent button callback
@@ -180,7 +180,7 @@ public class LoginPanel : MonoBehaviour {
 	}
 
 	void UpdateCurrentGameVersion(){
-		string clientVersion = Singleton<GameManager>.Instance.gameVersion;
+		string clientVersion = Singleton<GameManager>.Instance.GameVersion;
 		string codeVersion = "F";
 		// The code version shows "F" when the DLL path is "fail", "N" when the assembly has no
 		// resource entry, otherwise its version.
@@ -412,7 +412,7 @@ public class LoginPanel : MonoBehaviour {
 		// Automatic login runs only on a non-Tencent platform while not yet logged in; a pending
 		// timer is replaced, so only one login fires.
 		if(Singleton<LoginManager> .Instance.State < LoginState.LoginSuccessNoPlayer
-					&& PlatformUtil.platform != PlatformUtil.PlatformName.None
+					&& PlatformUtil.platform != PlatformUtil.Platform.Default
 					&& PlatformUtil.IsTencentPlatform() == false){
 			if(_timerEvent != null){
 				_timerEvent.Cancel();
@@ -485,7 +485,7 @@ public class LoginPanel : MonoBehaviour {
 			Debug.LogWarning("browseServer click: state" + login.State);
 		// On a platform the server list needs at least LoginSuccessNoPlayer; with no servers the
 		// click does nothing.
-		if(PlatformUtil.platform != PlatformUtil.PlatformName.None && login.State < LoginState.LoginSuccessNoPlayer){
+		if(PlatformUtil.platform != PlatformUtil.Platform.Default && login.State < LoginState.LoginSuccessNoPlayer){
 			return;
 		}
 
@@ -510,7 +510,7 @@ public class LoginPanel : MonoBehaviour {
 	void UpdateBrowseServerEnable(){
 		// Applied only while open; OnPanelOpen calls it again so the button matches the current
 		// state.
-		if(_selfOpenClose.IsOpened && PlatformUtil.platform != PlatformUtil.PlatformName.None){
+		if(_selfOpenClose.IsOpened && PlatformUtil.platform != PlatformUtil.Platform.Default){
 			if(PlatformUtil.IsTencentPlatform()){
 				browseServerBtnTencent.gameObject.SetActive(Singleton<LoginManager> .Instance.State >= LoginState.LoginSuccessNoPlayer);
 			}else{

@@ -34,8 +34,9 @@ public class SogouVoiceManager:Singleton<SogouVoiceManager>
         WORKING = 2,//语音识别工作中
     }
 
-	private void Awake()
+	protected override void Awake()
 	{
+        base.Awake();
         state = VoiceState.DEFAULT;
         VOICE_WORK_TIME_OUT = 3;
 	}

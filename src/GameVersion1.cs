@@ -1,0 +1,31 @@
+/// <summary>
+/// A three-part app version: major.minor.build.
+/// </summary>
+public class GameVersion1
+{
+    private int _major;
+    private int _minor;
+    private int _build;
+
+    public GameVersion1(int major, int minor, int build)
+    {
+        _major = major;
+        _minor = minor;
+        _build = build;
+    }
+
+    public int Major
+    {
+        get { return _major; }
+    }
+
+    public int Minor
+    {
+        get { return _minor; }
+    }
+
+    public int Build
+    {
+        get { return _build; }
+    }
+}

@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The one table of message ids, by message class name. A frame on the wire carries the id; the
+/// class of that name (global namespace, this assembly) is found at run time, so the table may name
+/// classes that are not part of the build.
+/// </summary>
+public static class MessageIdTable
+{
+    private static readonly Dictionary<string, int> _ids = new Dictionary<string, int>
+    {
+        // login
+        { "ReqLoginMessage", 101 },
+        { "ReqPlatFormLoginMessage", 102 },
+        { "ReqServerInfoMessage", 103 },
+        { "ReqCreatePlayerMessage", 104 },
+        { "ReqGuestLoginMessage", 105 },
+        { "ResLoginResultMessage", 201 },
+        { "ResAuditStateMessage", 202 },
+        { "ResServerInfoMessage", 203 },
+        { "ResCreatePlayerResultMessage", 204 },
+        { "ResGameStartMessage", 205 },
+        { "ResGuestLoginMessage", 206 },
+        { "ResCloseGameServerMessage", 207 },
+        // game
+        { "ReqBuyExploreTimesMessage", 1001 },
+        { "ReqBuyLotteryItemMessage", 1002 },
+        { "ReqBuyMillionLotteryItemMessage", 1003 },
+        { "ReqBuySoulItemMessage", 1004 },
+        { "ReqBuyTitleMessage", 1005 },
+        { "ReqChangeTitleStateMessage", 1006 },
+        { "ReqExecuteEventMessage", 1007 },
+        { "ReqExploreChangeActorMessage", 1008 },
+        { "ReqExploreGiveUpMessage", 1009 },
+        { "ReqFeedPetMessage", 1010 },
+        { "ReqGetResourceUpdateRewardMessage", 1011 },
+        { "ReqRechargeRankListMessage", 1012 },
+        { "ReqRechargeSoulBingoMessage", 1013 },
+        { "ReqRechargeTencentMessage", 1014 },
+        { "ReqSkipUpLevelMessage", 1015 },
+        { "ReqStartExploreFightMessage", 1016 },
+        { "ReqStartLotteryMessage", 1017 },
+        { "ReqSyncExploreHpMessage", 1018 },
+        { "ReqUesSkillMessage", 1019 },
+        { "ReqUpGradeMessage", 1020 },
+        { "ResBuyExploreTimesMessage", 2001 },
+        { "ResBuySoulItemMessage", 2002 },
+        { "ResBuyTitleInfoMessage", 2003 },
+        { "ResBuyTitleMessage", 2004 },
+        { "ResChangeTitleStateMessage", 2005 },
+        { "ResCommodityExtraInfoMessage", 2006 },
+        { "ResCommodityInfosMessage", 2007 },
+        { "ResCommodityOnSellMessage", 2008 },
+        { "ResEndExploreFightMessage", 2009 },
+        { "ResEventEeffectTipsInfoMessage", 2010 },
+        { "ResExploreBaseInfoMessage", 2011 },
+        { "ResExploreChangeActorMessage", 2012 },
+        { "ResExplorePlayerInfoMessage", 2013 },
+        { "ResExploreRankInfoMessage", 2014 },
+        { "ResFeedPetResultMessage", 2015 },
+        { "ResFestivalTitleInfosMessage", 2016 },
+        { "ResGetResourceUpdateRewardMessage", 2017 },
+        { "ResIsOpenRealBossMessage", 2018 },
+        { "ResLotteryInfoMessage", 2019 },
+        { "ResLotteryLimitInfoMessage", 2020 },
+        { "ResLotteryRewardMessage", 2021 },
+        { "ResPercentageListMessage", 2022 },
+        { "ResPetBoniAllInfoMessage", 2023 },
+        { "ResPetBrokenMessage", 2024 },
+        { "ResPetInfoMessage", 2025 },
+        { "ResPetSkillAndSkillBoxInfoMessage", 2026 },
+        { "ResRecentUseTitleMessage", 2027 },
+        { "ResRechargeMessage", 2028 },
+        { "ResRechargeRankListMessage", 2029 },
+        { "ResRechargeSoulBingoMessage", 2030 },
+        { "ResRechargeStateMessage", 2031 },
+        { "ResResourceUpdateRewardInitMessage", 2032 },
+        { "ResRewardResultMessage", 2033 },
+        { "ResSkipUpLevelMessage", 2034 },
+        { "ResSoulBingoCommodityMessage", 2035 },
+        { "ResSpecialTitleListMessage", 2036 },
+        { "ResStartExploreFightMessage", 2037 },
+        { "ResSyncRechargeRankMessage", 2038 },
+        { "ResTitleInfoMessage", 2039 },
+        { "ResTitleInfosMessage", 2040 },
+        { "ResTitleLevelActivateNumMessage", 2041 },
+        { "ResTitleStateMessage", 2042 },
+        { "ResUpGradeResultMessage", 2043 }
+    };
+
+    private static readonly Dictionary<int, string> _names = BuildNames();
+    private static readonly Dictionary<int, Type> _types = new Dictionary<int, Type>();
+
+    /// <summary>
+    /// The id of the message class name, or -1 if the table has no such name.
+    /// </summary>
+    public static int GetId(string name)
+    {
+        int id;
+        if (!_ids.TryGetValue(name, out id))
+        {
+            return -1;
+        }
+        return id;
+    }
+
+    /// <summary>
+    /// The message class name of the id, or null if the table has no such id.
+    /// </summary>
+    public static string GetName(int id)
+    {
+        string name;
+        if (!_names.TryGetValue(id, out name))
+        {
+            return null;
+        }
+        return name;
+    }
+
+    /// <summary>
+    /// The message class of the id, or null if the id is unknown or no class has its name.
+    /// </summary>
+    public static Type GetMessageType(int id)
+    {
+        string name = GetName(id);
+        if (name == null)
+        {
+            return null;
+        }
+        lock (_types)
+        {
+            Type type;
+            if (!_types.TryGetValue(id, out type))
+            {
+                type = typeof(Message).Assembly.GetType(name);
+                if (type != null && !typeof(Message).IsAssignableFrom(type))
+                {
+                    type = null;
+                }
+                _types.Add(id, type);
+            }
+            return type;
+        }
+    }
+
+    private static Dictionary<int, string> BuildNames()
+    {
+        Dictionary<int, string> names = new Dictionary<int, string>();
+        foreach (KeyValuePair<string, int> pair in _ids)
+        {
+            names.Add(pair.Value, pair.Key);
+        }
+        return names;
+    }
+}

@@ -1,0 +1,77 @@
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The received-message events, one for each message class: a message of class X is raised
+/// through the event OnX. Managers subscribe to the events they handle.
+/// </summary>
+public class Protocol
+{
+    public event Callback<Message> OnResAuditStateMessage;
+    public event Callback<Message> OnResBuyExploreTimesMessage;
+    public event Callback<Message> OnResBuySoulItemMessage;
+    public event Callback<Message> OnResBuyTitleInfoMessage;
+    public event Callback<Message> OnResCloseGameServerMessage;
+    public event Callback<Message> OnResCommodityExtraInfoMessage;
+    public event Callback<Message> OnResCommodityInfosMessage;
+    public event Callback<Message> OnResCommodityOnSellMessage;
+    public event Callback<Message> OnResCreatePlayerResultMessage;
+    public event Callback<Message> OnResEndExploreFightMessage;
+    public event Callback<Message> OnResEventEeffectTipsInfoMessage;
+    public event Callback<Message> OnResExploreBaseInfoMessage;
+    public event Callback<Message> OnResExploreChangeActorMessage;
+    public event Callback<Message> OnResExplorePlayerInfoMessage;
+    public event Callback<Message> OnResExploreRankInfoMessage;
+    public event Callback<Message> OnResFeedPetResultMessage;
+    public event Callback<Message> OnResFestivalTitleInfosMessage;
+    public event Callback<Message> OnResGameStartMessage;
+    public event Callback<Message> OnResGetResourceUpdateRewardMessage;
+    public event Callback<Message> OnResGuestLoginMessage;
+    public event Callback<Message> OnResIsOpenRealBossMessage;
+    public event Callback<Message> OnResLoginResultMessage;
+    public event Callback<Message> OnResLotteryInfoMessage;
+    public event Callback<Message> OnResLotteryLimitInfoMessage;
+    public event Callback<Message> OnResLotteryRewardMessage;
+    public event Callback<Message> OnResPercentageListMessage;
+    public event Callback<Message> OnResPetBoniAllInfoMessage;
+    public event Callback<Message> OnResPetBrokenMessage;
+    public event Callback<Message> OnResPetInfoMessage;
+    public event Callback<Message> OnResPetSkillAndSkillBoxInfoMessage;
+    public event Callback<Message> OnResRecentUseTitleMessage;
+    public event Callback<Message> OnResRechargeMessage;
+    public event Callback<Message> OnResRechargeRankListMessage;
+    public event Callback<Message> OnResRechargeSoulBingoMessage;
+    public event Callback<Message> OnResRechargeStateMessage;
+    public event Callback<Message> OnResResourceUpdateRewardInitMessage;
+    public event Callback<Message> OnResRewardResultMessage;
+    public event Callback<Message> OnResServerInfoMessage;
+    public event Callback<Message> OnResSkipUpLevelMessage;
+    public event Callback<Message> OnResSoulBingoCommodityMessage;
+    public event Callback<Message> OnResStartExploreFightMessage;
+    public event Callback<Message> OnResSyncRechargeRankMessage;
+    public event Callback<Message> OnResTitleInfoMessage;
+    public event Callback<Message> OnResTitleInfosMessage;
+    public event Callback<Message> OnResTitleLevelActivateNumMessage;
+    public event Callback<Message> OnResTitleStateMessage;
+    public event Callback<Message> OnResUpGradeResultMessage;
+
+    /// <summary>
+    /// Raises the event named after the message's class; a message that no event is declared for
+    /// is logged and dropped.
+    /// </summary>
+    public void Dispatch(Message msg)
+    {
+        string eventName = "On" + msg.GetType().Name;
+        FieldInfo field = typeof(Protocol).GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic);
+        if (field == null)
+        {
+            Debug.LogWarning("No protocol event for message: " + msg.GetType().Name);
+            return;
+        }
+        Callback<Message> handler = field.GetValue(this) as Callback<Message>;
+        if (handler != null)
+        {
+            handler(msg);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Guest login request.
+/// </summary>
+public class ReqGuestLoginMessage : Message
+{
+}

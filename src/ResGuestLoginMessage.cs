@@ -1,0 +1,6 @@
+/// <summary>
+/// Reply to ReqGuestLoginMessage.
+/// </summary>
+public class ResGuestLoginMessage : Message
+{
+}

@@ -1,0 +1,20 @@
+// Stand-in for the app restart helper (Java class com.aldano.Util.RestartUtil): accepts the call.
+using UnityEngine;
+
+namespace Sdk
+{
+    public class RestartUtil
+    {
+        private static readonly RestartUtil _instance = new RestartUtil();
+
+        public static RestartUtil getInstance()
+        {
+            return _instance;
+        }
+
+        public void restart(string param)
+        {
+            Debug.Log("RestartUtil: restart " + param);
+        }
+    }
+}
