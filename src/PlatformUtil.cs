@@ -1,5 +1,3 @@
-using Common.Util;
-using GameSDK;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class Protocol
 {
+    // The events are raised through their fields in Dispatch, which the compiler does not see.
+#pragma warning disable 0067
     public event Callback<Message> OnResAuditStateMessage;
     public event Callback<Message> OnResBuyExploreTimesMessage;
     public event Callback<Message> OnResBuySoulItemMessage;
@@ -54,6 +56,7 @@ public class Protocol
     public event Callback<Message> OnResTitleLevelActivateNumMessage;
     public event Callback<Message> OnResTitleStateMessage;
     public event Callback<Message> OnResUpGradeResultMessage;
+#pragma warning restore 0067
 
     /// <summary>
     /// Raises the event named after the message's class; a message that no event is declared for

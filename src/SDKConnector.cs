@@ -11,7 +11,6 @@ using System.Security.Cryptography;
 using LitJson;
 
 
-using Configuration;
 using UnityEngine;
 
 /// <summary>

@@ -9,7 +9,6 @@ using Debug = UnityEngine.Debug;
 using LitJson;
 
 
-using Configuration;
 using UnityEngine;
 /// <summary>
 /// 搜狗语音管理类

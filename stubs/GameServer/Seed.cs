@@ -1,0 +1,57 @@
+// Stand-in game server: the seed data (servers, groups, accounts) read from GameServerSeed.json.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public class Seed
+    {
+        /// <summary>Version of the server list: clients whose version is not below it see only the review group.</summary>
+        public string listVersion;
+        /// <summary>Clients below this version get NeedNewVersion; empty for no check.</summary>
+        public string minGameVersion;
+        public string announcement;
+        public bool inAudit;
+        public List<string> asyncLoadChannels = new List<string>();
+        public List<string> checkSexyChannels = new List<string>();
+        /// <summary>More logged-in sessions on one server get ExceedMaxPlayerCount; 0 for no limit.</summary>
+        public int maxOnlinePerServer;
+        public List<SeedServer> servers = new List<SeedServer>();
+        public List<SeedGroup> groups = new List<SeedGroup>();
+        public List<SeedAccount> accounts = new List<SeedAccount>();
+    }
+
+    public class SeedServer
+    {
+        public int id;
+        public string name;
+        public int no;
+        /// <summary>A ServerState: 0 normal, 1 busy, 2 stopped (logins get ServerNotOpen).</summary>
+        public int state;
+        public long openTime;
+    }
+
+    public class SeedGroup
+    {
+        public int id;
+        public string name;
+        /// <summary>A ServerGroupType.</summary>
+        public int type;
+        public List<int> servers = new List<int>();
+    }
+
+    public class SeedAccount
+    {
+        public string name;
+        public string password;
+        public bool banned;
+        public List<SeedPlayer> players = new List<SeedPlayer>();
+    }
+
+    public class SeedPlayer
+    {
+        public int serverId;
+        public string name;
+        public int level;
+        public long createTime;
+    }
+}

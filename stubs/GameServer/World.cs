@@ -1,0 +1,488 @@
+// Stand-in game server: the accounts and players kept in memory (seeded from GameServerSeed.json)
+// and the login jobs, each reply computed from the request and that state.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using Newtonsoft.Json;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public long AccountId;
+        /// <summary>The account name, or userId@channel for a channel (SDK) account.</summary>
+        public string Key;
+        /// <summary>The name the client knows: the account name or the channel user id.</summary>
+        public string Name;
+        public string Password;
+        public bool Banned;
+        public List<Player> Players = new List<Player>();
+        /// <summary>The session logged in with this account, if any.</summary>
+        public Session Session;
+        /// <summary>Server of the last game start, for a rapid login back to it; 0 before any.</summary>
+        public int LastGameStartServerId;
+
+        public Player FindPlayer(int serverId)
+        {
+            foreach (Player player in Players)
+            {
+                if (player.ServerId == serverId)
+                {
+                    return player;
+                }
+            }
+            return null;
+        }
+    }
+
+    public class Player
+    {
+        public int ServerId;
+        public long PlayerId;
+        public string Name;
+        public int Level;
+        public long CreateTime;
+    }
+
+    public class World
+    {
+        private readonly Seed _seed;
+        private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+        private readonly Dictionary<string, string> _loginSigns = new Dictionary<string, string>();
+        private readonly Dictionary<string, Action<Session, Message>> _handlers = new Dictionary<string, Action<Session, Message>>();
+        private readonly Random _random = new Random();
+        private long _nextAccountId = 100001;
+        private long _nextPlayerId = 200001;
+
+        public World(Seed seed)
+        {
+            _seed = seed;
+            foreach (SeedAccount seedAccount in seed.accounts)
+            {
+                Account account = CreateAccount(seedAccount.name, seedAccount.name, seedAccount.password);
+                account.Banned = seedAccount.banned;
+                foreach (SeedPlayer seedPlayer in seedAccount.players)
+                {
+                    account.Players.Add(CreatePlayer(seedPlayer.serverId, seedPlayer.name, seedPlayer.level, seedPlayer.createTime));
+                }
+            }
+
+            _handlers.Add(typeof(ReqLoginMessage).Name, delegate(Session s, Message m) { ReqLogin(s, (ReqLoginMessage)m); });
+            _handlers.Add(typeof(ReqPlatFormLoginMessage).Name, delegate(Session s, Message m) { ReqPlatFormLogin(s, (ReqPlatFormLoginMessage)m); });
+            _handlers.Add(typeof(ReqServerInfoMessage).Name, delegate(Session s, Message m) { ReqServerInfo(s); });
+            _handlers.Add(typeof(ReqCreatePlayerMessage).Name, delegate(Session s, Message m) { ReqCreatePlayer(s, (ReqCreatePlayerMessage)m); });
+        }
+
+        /// <summary>Runs the handler of the request; a request without one is logged and ignored.</summary>
+        public void Handle(Session session, Message msg)
+        {
+            lock (this)
+            {
+                Action<Session, Message> handler;
+                if (!_handlers.TryGetValue(msg.GetType().Name, out handler))
+                {
+                    Console.WriteLine("[GameServer] unhandled request " + msg.GetType().Name);
+                    return;
+                }
+                handler(session, msg);
+            }
+        }
+
+        public void OnSessionClosed(Session session)
+        {
+            lock (this)
+            {
+                if (session.Account != null && session.Account.Session == session)
+                {
+                    session.Account.Session = null;
+                }
+            }
+        }
+
+        /// <summary>The account with this name or userId@channel key, or null.</summary>
+        public Account FindAccount(string key)
+        {
+            lock (this)
+            {
+                Account account;
+                _accounts.TryGetValue(key, out account);
+                return account;
+            }
+        }
+
+        #region HTTP side
+
+        /// <summary>The server list (ServerListInfo JSON), every server at 127.0.0.1:tcpPort.</summary>
+        public string GetServerList(int tcpPort)
+        {
+            ServerListInfo info = new ServerListInfo();
+            info.version = _seed.listVersion;
+            info.serverGroupList = new List<ServerGroupInfo>();
+            foreach (SeedGroup seedGroup in _seed.groups)
+            {
+                ServerGroupInfo group = new ServerGroupInfo();
+                group.id = seedGroup.id;
+                group.name = seedGroup.name;
+                group.type = seedGroup.type;
+                group.serverList = new List<ServerInfo>();
+                foreach (int serverId in seedGroup.servers)
+                {
+                    SeedServer seedServer = FindServer(serverId);
+                    ServerInfo server = new ServerInfo();
+                    server.id = seedServer.id;
+                    server.name = seedServer.name;
+                    server.no = seedServer.no;
+                    server.ip = "127.0.0.1";
+                    server.port = tcpPort;
+                    server.state = (byte)seedServer.state;
+                    group.serverList.Add(server);
+                }
+                info.serverGroupList.Add(group);
+            }
+            return JsonConvert.SerializeObject(info);
+        }
+
+        public string GetAnnouncement()
+        {
+            return _seed.announcement ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The channel login check: any non-empty user id passes and gets a login sign, which the
+        /// platform login to the game server must carry.
+        /// </summary>
+        public string CheckPlatformLogin(NameValueCollection form)
+        {
+            string userId = form["userId"];
+            Dictionary<string, object> reply = new Dictionary<string, object>();
+            if (string.IsNullOrEmpty(userId))
+            {
+                reply.Add("code", 1);
+                reply.Add("msg", "empty userId");
+                return JsonConvert.SerializeObject(reply);
+            }
+            string sign;
+            lock (this)
+            {
+                sign = _random.Next().ToString("x8") + _random.Next().ToString("x8");
+                _loginSigns[userId] = sign;
+            }
+            Dictionary<string, object> data = new Dictionary<string, object>();
+            data.Add("uid", userId);
+            data.Add("loginSign", sign);
+            data.Add("time", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            reply.Add("code", 0);
+            reply.Add("msg", string.Empty);
+            reply.Add("data", data);
+            return JsonConvert.SerializeObject(reply);
+        }
+
+        /// <summary>The players of the channel account (account, channelKey), as a JSON text in data.</summary>
+        public string GetLastServers(NameValueCollection form)
+        {
+            List<ServerPlayerShortInfo> list = new List<ServerPlayerShortInfo>();
+            lock (this)
+            {
+                // After a rapid login the client's user id is the account id.
+                Account account = FindPlatformAccount(form["account"], form["channelKey"]);
+                long accountId;
+                if (account == null && long.TryParse(form["account"], out accountId))
+                {
+                    account = FindAccountById(accountId);
+                }
+                if (account != null)
+                {
+                    foreach (Player player in account.Players)
+                    {
+                        ServerPlayerShortInfo info = new ServerPlayerShortInfo();
+                        info.serverId = player.ServerId;
+                        SeedServer server = FindServer(player.ServerId);
+                        info.serverName = server == null ? string.Empty : server.name;
+                        info.roleName = player.Name;
+                        info.roleLevel = player.Level;
+                        info.roleId = player.PlayerId.ToString();
+                        list.Add(info);
+                    }
+                }
+            }
+            Dictionary<string, object> reply = new Dictionary<string, object>();
+            reply.Add("code", 1);
+            reply.Add("msg", string.Empty);
+            reply.Add("data", JsonConvert.SerializeObject(list));
+            return JsonConvert.SerializeObject(reply);
+        }
+
+        #endregion
+
+        #region requests
+
+        private void ReqLogin(Session session, ReqLoginMessage req)
+        {
+            if (string.IsNullOrEmpty(req.Name))
+            {
+                SendLoginResult(session, LoginResult.AccountOrPasswordInvalid);
+                return;
+            }
+            Account account;
+            if (_accounts.TryGetValue(req.Name, out account))
+            {
+                if (account.Password != (req.Password ?? string.Empty))
+                {
+                    SendLoginResult(session, LoginResult.AccountOrPasswordInvalid);
+                    return;
+                }
+            }
+            else
+            {
+                account = CreateAccount(req.Name, req.Name, req.Password ?? string.Empty);
+            }
+            Login(session, account, req.ServerId, req.GameVersion, req.MsgCount);
+        }
+
+        private void ReqPlatFormLogin(Session session, ReqPlatFormLoginMessage req)
+        {
+            string sign;
+            if (string.IsNullOrEmpty(req.UserId) || !_loginSigns.TryGetValue(req.UserId, out sign) || sign != req.Token)
+            {
+                SendLoginResult(session, LoginResult.AccountOrPasswordInvalid);
+                return;
+            }
+            Account account = null;
+            long accountId;
+            if (req.MsgCount >= 0 && long.TryParse(req.UserId, out accountId))
+            {
+                account = FindAccountById(accountId);
+            }
+            if (account == null)
+            {
+                account = FindPlatformAccount(req.UserId, req.Channel);
+            }
+            if (account == null)
+            {
+                account = CreateAccount(req.UserId + "@" + req.Channel, req.UserId, null);
+            }
+            Login(session, account, req.ServerId, req.GameVersion, req.MsgCount);
+        }
+
+        private void Login(Session session, Account account, int serverId, string gameVersion, int msgCount)
+        {
+            SeedServer server = FindServer(serverId);
+            LoginResult result = LoginResult.GameServerLoginSuccess;
+            if (account.Banned)
+            {
+                result = LoginResult.BannedAccount;
+            }
+            else if (server == null || server.state == (int)ServerState.Stop)
+            {
+                result = LoginResult.ServerNotOpen;
+            }
+            else if (!string.IsNullOrEmpty(_seed.minGameVersion) && GameVersion.Compare(gameVersion, _seed.minGameVersion) < 0)
+            {
+                result = LoginResult.NeedNewVersion;
+            }
+            else if (_seed.maxOnlinePerServer > 0 && CountOnline(serverId, account) >= _seed.maxOnlinePerServer)
+            {
+                result = LoginResult.ExceedMaxPlayerCount;
+            }
+            if (result != LoginResult.GameServerLoginSuccess)
+            {
+                SendLoginResult(session, result);
+                return;
+            }
+
+            if (account.Session != null && account.Session != session)
+            {
+                ResCloseGameServerMessage close = new ResCloseGameServerMessage();
+                close.Type = (int)CloseGameServerResult.AccountConflicting;
+                account.Session.Send(close);
+                account.Session.Close();
+            }
+            if (session.Account != null && session.Account != account && session.Account.Session == session)
+            {
+                session.Account.Session = null;
+            }
+            account.Session = session;
+            session.Account = account;
+            session.ServerId = serverId;
+            session.Player = account.FindPlayer(serverId);
+
+            ResLoginResultMessage res = new ResLoginResultMessage();
+            res.IsSuccess = (int)LoginResult.GameServerLoginSuccess - (int)LoginResult.GameServerLoginFailed;
+            res.HavePlayer = session.Player == null ? 0 : 1;
+            res.Type = msgCount >= 0 && session.Player != null && account.LastGameStartServerId == serverId ? 1 : 0;
+            res.AccountId = account.AccountId;
+            res.AccountName = account.Name;
+            res.CreateTime = session.Player == null ? 0 : session.Player.CreateTime;
+            res.GangLeaderAccountName = string.Empty;
+            session.Send(res);
+
+            ResAuditStateMessage audit = new ResAuditStateMessage();
+            audit.State = _seed.inAudit ? 0 : 1;
+            audit.PfList = new List<string>(_seed.asyncLoadChannels);
+            audit.CheckSexyChanel = new List<string>(_seed.checkSexyChannels);
+            session.Send(audit);
+
+            if (session.Player != null)
+            {
+                GameStart(session);
+            }
+        }
+
+        private void ReqServerInfo(Session session)
+        {
+            SeedServer server = session.Account == null ? null : FindServer(session.ServerId);
+            if (server == null)
+            {
+                Console.WriteLine("[GameServer] server info asked before login");
+                return;
+            }
+            ResServerInfoMessage res = new ResServerInfoMessage();
+            res.ServerOpenTime = server.openTime;
+            session.Send(res);
+        }
+
+        private void ReqCreatePlayer(Session session, ReqCreatePlayerMessage req)
+        {
+            CreatePlayerResult result = CreatePlayerResult.Success;
+            if (session.Account == null || session.Player != null)
+            {
+                result = CreatePlayerResult.UnknowError;
+            }
+            else if (!IsLegalName(req.Name))
+            {
+                result = CreatePlayerResult.IllegalCharacter;
+            }
+            else if (IsNameTaken(session.ServerId, req.Name))
+            {
+                result = CreatePlayerResult.ExistName;
+            }
+
+            if (result == CreatePlayerResult.Success)
+            {
+                session.Player = CreatePlayer(session.ServerId, req.Name, 1, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                session.Account.Players.Add(session.Player);
+            }
+            ResCreatePlayerResultMessage res = new ResCreatePlayerResultMessage();
+            res.ErrId = (int)result;
+            session.Send(res);
+
+            if (result == CreatePlayerResult.Success)
+            {
+                GameStart(session);
+            }
+        }
+
+        private void GameStart(Session session)
+        {
+            session.Account.LastGameStartServerId = session.ServerId;
+            session.Send(new ResGameStartMessage());
+        }
+
+        #endregion
+
+        private void SendLoginResult(Session session, LoginResult result)
+        {
+            ResLoginResultMessage res = new ResLoginResultMessage();
+            res.IsSuccess = (int)result - (int)LoginResult.GameServerLoginFailed;
+            res.AccountName = string.Empty;
+            res.GangLeaderAccountName = string.Empty;
+            session.Send(res);
+        }
+
+        private Account CreateAccount(string key, string name, string password)
+        {
+            Account account = new Account();
+            account.AccountId = _nextAccountId++;
+            account.Key = key;
+            account.Name = name;
+            account.Password = password;
+            _accounts.Add(key, account);
+            return account;
+        }
+
+        private Player CreatePlayer(int serverId, string name, int level, long createTime)
+        {
+            Player player = new Player();
+            player.ServerId = serverId;
+            player.PlayerId = _nextPlayerId++;
+            player.Name = name;
+            player.Level = level;
+            player.CreateTime = createTime;
+            return player;
+        }
+
+        private Account FindAccountById(long accountId)
+        {
+            foreach (Account account in _accounts.Values)
+            {
+                if (account.AccountId == accountId)
+                {
+                    return account;
+                }
+            }
+            return null;
+        }
+
+        private Account FindPlatformAccount(string userId, string channel)
+        {
+            Account account;
+            _accounts.TryGetValue(userId + "@" + channel, out account);
+            return account;
+        }
+
+        private SeedServer FindServer(int serverId)
+        {
+            foreach (SeedServer server in _seed.servers)
+            {
+                if (server.id == serverId)
+                {
+                    return server;
+                }
+            }
+            return null;
+        }
+
+        private int CountOnline(int serverId, Account except)
+        {
+            int count = 0;
+            foreach (Account account in _accounts.Values)
+            {
+                if (account != except && account.Session != null && account.Session.ServerId == serverId)
+                {
+                    ++count;
+                }
+            }
+            return count;
+        }
+
+        private bool IsNameTaken(int serverId, string name)
+        {
+            foreach (Account account in _accounts.Values)
+            {
+                Player player = account.FindPlayer(serverId);
+                if (player != null && player.Name == name)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Letters (any script), digits and '_' only.</summary>
+        private static bool IsLegalName(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return false;
+            }
+            foreach (char c in name)
+            {
+                if (!char.IsLetterOrDigit(c) && c != '_')
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+    }
+}
