@@ -9,7 +9,6 @@ using Debug = UnityEngine.Debug;
 using LitJson;
 
 
-using Configuration;
 using UnityEngine;
 /// <summary>
 /// 搜狗语音管理类
@@ -34,8 +33,9 @@ public class SogouVoiceManager:Singleton<SogouVoiceManager>
         WORKING = 2,//语音识别工作中
     }
 
-	private void Awake()
+	protected override void Awake()
 	{
+        base.Awake();
         state = VoiceState.DEFAULT;
         VOICE_WORK_TIME_OUT = 3;
 	}
