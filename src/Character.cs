@@ -223,7 +223,7 @@ public class Character:IDestroy
     /// <param name="type"></param>
     private void OnCharacterInfoChanged(Character character, CharacterChangedType type)
     {
-        if (type == CharacterChangedType.ExceedGrowth || type == CharacterChangedType.None)
+        if (type == CharacterChangedType.ExceedGrowth)
             return;
         if (type == CharacterChangedType.StageUp)
             CurAttributeChangeType |= (int)AttributeChangeType.FriendShipCharStageUp;

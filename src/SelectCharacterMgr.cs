@@ -690,21 +690,22 @@ public class SelectCharacterMgr : GameSystem
         if (isNeedUnSelect)
         {
             UnselectAll();
+            SelectCharacters(_tempSelectedList);
         }
         else
         {
             _selectedList.Clear();
+            _selectedList.AddRange(_tempSelectedList);
         }
-        _selectedList.AddRange(_tempSelectedList);
     }
 
     /// <summary>
-    /// Normal and ShowUnlockHideUsedLimit put used characters last. Other show types sort by unlock
-    /// only.
+    /// ShowAllHideUsedLimit and ShowUnlockHideUsedLimit put used characters last. Other show
+    /// types sort by unlock only.
     /// </summary>
     private int SortCharacter(SelectCharacter a, SelectCharacter b)
     {
-        if (_showType == SelectCharacterShowType.Normal || _showType == SelectCharacterShowType.ShowUnlockHideUsedLimit)
+        if (_showType == SelectCharacterShowType.ShowAllHideUsedLimit || _showType == SelectCharacterShowType.ShowUnlockHideUsedLimit)
         {
             return SortByUsed(a, b);
         }
@@ -753,9 +754,9 @@ public class SelectCharacterMgr : GameSystem
             return 1;
         }
 
-        // In Normal mode, locked characters with more shards come first. Those at 100% or more
-        // tie-break by id, so a full 1.0 and 1.2 are not reordered by progress.
-        if (_showType == SelectCharacterShowType.Normal)
+        // In ShowAllHideUsedLimit mode, locked characters with more shards come first. Those at
+        // 100% or more tie-break by id, so a full 1.0 and 1.2 are not reordered by progress.
+        if (_showType == SelectCharacterShowType.ShowAllHideUsedLimit)
         {
             if (a.ChipProgress >= 1 && b.ChipProgress >= 1)
             {

@@ -1,0 +1,268 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 战斗: one battle at a time, from StartBattle (which loads the level) through its start, its
+/// finish and the return to another level.
+/// </summary>
+public class BattleMgr : GameSystem
+{
+    public enum BattleQuitType
+    {
+        None,
+        ForceQuit,
+    }
+
+    /// <summary>
+    /// Raised when the battle level has started.
+    /// </summary>
+    public event Callback<bool> OnBattleStartEvent;
+    /// <summary>
+    /// Raised when the fight is over, with whether the player won.
+    /// </summary>
+    public event Callback<bool> OnBattleFinishedEvent;
+    /// <summary>
+    /// Raised when the player has left the battle level.
+    /// </summary>
+    public event Callback OnBattleEndEvent;
+
+    private BattleSystemType _curBattleSystemType = BattleSystemType.None;
+    private int _levelId;
+    private List<int> _characterList = new List<int>();
+    private float _timeLimit;
+    private bool _isInBattle;
+    private bool _isBattleRunning;
+    private bool _isBattleFinished;
+    private bool _isBattleLocked;
+    private List<FightSkillInfo> _playerPetSkillList = new List<FightSkillInfo>();
+    private List<FightSkillInfo> _enemyPetSkillList = new List<FightSkillInfo>();
+    private Dictionary<Camp, GlobalBattleAttributeInfo> _globalAttributes = new Dictionary<Camp, GlobalBattleAttributeInfo>();
+
+    public BattleSystemType CurBattleSystemType
+    {
+        get { return _curBattleSystemType; }
+    }
+
+    public int LevelId
+    {
+        get { return _levelId; }
+    }
+
+    /// <summary>
+    /// The ids of the player's fighting characters.
+    /// </summary>
+    public List<int> CharacterList
+    {
+        get { return _characterList; }
+    }
+
+    /// <summary>
+    /// 战斗限时(秒)
+    /// </summary>
+    public float TimeLimit
+    {
+        get { return _timeLimit; }
+    }
+
+    /// <summary>
+    /// From StartBattle until the player has left the battle level.
+    /// </summary>
+    public bool IsInBattle
+    {
+        get { return _isInBattle; }
+    }
+
+    /// <summary>
+    /// From the start of the battle level until the fight is over.
+    /// </summary>
+    public bool IsBattleRunning
+    {
+        get { return _isBattleRunning; }
+    }
+
+    /// <summary>
+    /// Held by a system that owns the current battle; no other battle starts meanwhile.
+    /// </summary>
+    public bool IsBattleLocked
+    {
+        get { return _isBattleLocked; }
+        set { _isBattleLocked = value; }
+    }
+
+    public List<FightSkillInfo> PlayerPetSkillList
+    {
+        get { return _playerPetSkillList; }
+    }
+
+    public List<FightSkillInfo> EnemyPetSkillList
+    {
+        get { return _enemyPetSkillList; }
+    }
+
+    public override void OnLogout()
+    {
+        if (_isInBattle)
+        {
+            LeaveBattle();
+        }
+        _isBattleLocked = false;
+    }
+
+    /// <summary>
+    /// Loads the level of the battle. Refused while another battle is on or locked, or when the
+    /// level has no config.
+    /// </summary>
+    public bool StartBattle(BattleSystemType type, int levelId, List<int> characterList, int timeLimit)
+    {
+        if (_isInBattle || _isBattleLocked)
+        {
+            return false;
+        }
+        LevelConfig config = ConfigManager.Instance.Level.GetConfigById(levelId);
+        if (config == null)
+        {
+            return false;
+        }
+
+        _curBattleSystemType = type;
+        _levelId = levelId;
+        _characterList.Clear();
+        if (characterList != null)
+        {
+            _characterList.AddRange(characterList);
+        }
+        _timeLimit = timeLimit;
+        _playerPetSkillList.Clear();
+        _enemyPetSkillList.Clear();
+        _globalAttributes.Clear();
+        _isInBattle = true;
+        _isBattleRunning = false;
+        _isBattleFinished = false;
+
+        LevelManager levelMgr = Singleton<LevelManager>.Instance;
+        levelMgr.LevelStartEvent += OnLevelStart;
+        levelMgr.StartLevel(config.SceneName, false);
+        return true;
+    }
+
+    /// <summary>
+    /// Ends the fight, called by the level when it is won or lost.
+    /// </summary>
+    public void FinishBattle(bool isSuccess)
+    {
+        if (!_isBattleRunning)
+        {
+            return;
+        }
+        _isBattleRunning = false;
+        _isBattleFinished = true;
+        if (OnBattleFinishedEvent != null)
+        {
+            OnBattleFinishedEvent(isSuccess);
+        }
+    }
+
+    /// <summary>
+    /// Gives the battle up as lost and returns to the main level.
+    /// </summary>
+    public void CancelBattle(BattleQuitType quitType)
+    {
+        if (!_isInBattle)
+        {
+            return;
+        }
+        FinishBattle(false);
+        _isBattleFinished = true;
+        LevelManager levelMgr = Singleton<LevelManager>.Instance;
+        levelMgr.StartLevel(levelMgr.MainLevel, false);
+    }
+
+    public GlobalBattleAttributeInfo GetGlobalAttribute(Camp camp)
+    {
+        GlobalBattleAttributeInfo info = null;
+        if (!_globalAttributes.TryGetValue(camp, out info))
+        {
+            info = new GlobalBattleAttributeInfo();
+            _globalAttributes.Add(camp, info);
+        }
+        return info;
+    }
+
+    /// <summary>
+    /// The first level start after StartBattle is the battle level; the next one, once the fight
+    /// is over, is the way out of it.
+    /// </summary>
+    private void OnLevelStart()
+    {
+        if (!_isBattleRunning && !_isBattleFinished)
+        {
+            _isBattleRunning = true;
+            if (OnBattleStartEvent != null)
+            {
+                OnBattleStartEvent(true);
+            }
+        }
+        else if (_isBattleFinished)
+        {
+            LeaveBattle();
+        }
+    }
+
+    private void LeaveBattle()
+    {
+        LevelManager levelMgr = Singleton<LevelManager>.Instance;
+        if (levelMgr != null)
+        {
+            levelMgr.LevelStartEvent -= OnLevelStart;
+        }
+        _isInBattle = false;
+        _isBattleRunning = false;
+        _isBattleFinished = false;
+        _curBattleSystemType = BattleSystemType.None;
+        if (OnBattleEndEvent != null)
+        {
+            OnBattleEndEvent();
+        }
+    }
+
+    public static SystemType GetSystemType(BattleSystemType type)
+    {
+        switch (type)
+        {
+            case BattleSystemType.Destiny:
+                return SystemType.Destiny;
+            case BattleSystemType.SoulTrial:
+                return SystemType.Soultrial;
+            case BattleSystemType.Mission:
+                return SystemType.Levels;
+            case BattleSystemType.Arena:
+                return SystemType.Arena;
+            case BattleSystemType.Butterfly:
+                return SystemType.Butterfly;
+            case BattleSystemType.GangActivity:
+                return SystemType.GangInstance;
+            case BattleSystemType.LimitArena:
+                return SystemType.LimitArena;
+            case BattleSystemType.MemoryRoad:
+                return SystemType.MemoryRoad;
+            case BattleSystemType.Unlimit:
+                return SystemType.Unlimit;
+            case BattleSystemType.GangBattle:
+                return SystemType.GangBattle;
+            case BattleSystemType.TopArena:
+                return SystemType.TopArena;
+            case BattleSystemType.AdvanceTrial:
+                return SystemType.AdvanceTrial;
+            case BattleSystemType.Escort:
+                return SystemType.Escort;
+            case BattleSystemType.WorldBoos:
+                return SystemType.WorldBoss;
+            case BattleSystemType.Warriors:
+                return SystemType.Warriors;
+            case BattleSystemType.IchigoTrial:
+                return SystemType.Trial;
+            case BattleSystemType.Explore:
+                return SystemType.Explore;
+        }
+        return SystemType.None;
+    }
+}

@@ -1,0 +1,5 @@
+public enum CharacterMiscType
+{
+    None,
+    Hurt,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 角色形态
+/// </summary>
+public enum FormType
+{
+    Normal,
+    Skeleton,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 图标配置的系统id
+/// </summary>
+public enum IconSystemId
+{
+    Item = 1,
+    Shop = 2,
+}

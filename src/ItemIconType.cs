@@ -1,0 +1,5 @@
+public enum ItemIconType
+{
+    Simple,
+    HasNum,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 道具类型(道具配置的ItemType)
+/// </summary>
+public enum ItemType
+{
+    None = 0,
+    SoulPiece = 1,
+    StaticBloodUpgrade = 2,
+}
