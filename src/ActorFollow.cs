@@ -220,7 +220,7 @@ public class ActorFollow : ActorState
         _point = point;
         _isFaceRight = _actor.Orienter.IsFacingRight;
         // Sorting layer comes from the owner's camp; other camps leave the layer untouched.
-        if(actor.Attack.Camp == Camp.Hero)
+        if(actor.Attack.Camp == Camp.Player)
         {
             if (transform.GetComponent<SpriteRenderer>() != null)
             {

@@ -139,13 +139,13 @@ public class PassiveSkillManager : Singleton<PassiveSkillManager>
             };
 
             float[] pct = new float[] { 0.5f, 0.6f, 0.7f };
-            HitBuffSkill slillHitBuffSkill = new HitBuffSkill(1, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, 2, ActorSpecialState.State.NONE, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
+            HitBuffSkill slillHitBuffSkill = new HitBuffSkill(1, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, 2, ActorSpecialState.State.None, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
             _passiveSkillTemplateDict.Add(slillHitBuffSkill.Id, slillHitBuffSkill); 
 
-            slillHitBuffSkill = new HitBuffSkill(2, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, 3, ActorSpecialState.State.NONE, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
+            slillHitBuffSkill = new HitBuffSkill(2, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, 3, ActorSpecialState.State.None, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
             _passiveSkillTemplateDict.Add(slillHitBuffSkill.Id, slillHitBuffSkill);
 
-            slillHitBuffSkill = new HitBuffSkill(3, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, 1, ActorSpecialState.State.NONE, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
+            slillHitBuffSkill = new HitBuffSkill(3, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, 1, ActorSpecialState.State.None, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
             _passiveSkillTemplateDict.Add(slillHitBuffSkill.Id, slillHitBuffSkill);
 
 
@@ -179,7 +179,7 @@ public class PassiveSkillManager : Singleton<PassiveSkillManager>
             CritDamageSkill critDamageSkill = new CritDamageSkill(12, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, PassiveSkill.ActiveType.None);
             _passiveSkillTemplateDict.Add(critDamageSkill.Id, critDamageSkill);
 
-            HurtBuffSkill hurtBuffSkill = new HurtBuffSkill(13, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, ActorSpecialState.State.NONE, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
+            HurtBuffSkill hurtBuffSkill = new HurtBuffSkill(13, true, PassiveSkill.AffectTarget.Self, 102, 14015, config, 1f, pct, AttackType.Skill, ActorSpecialState.State.None, ActorBaseState.OnHurt, PassiveSkill.ActiveType.None);
             _passiveSkillTemplateDict.Add(hurtBuffSkill.Id, hurtBuffSkill);
         }
 

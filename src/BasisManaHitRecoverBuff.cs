@@ -1,0 +1,27 @@
+/// <summary>
+/// Raises the mana the target recovers when it hits by a per-level fraction.
+/// </summary>
+public class BasisManaHitRecoverBuff : LevelValueBuff
+{
+    public BasisManaHitRecoverBuff()
+    {
+    }
+
+    public BasisManaHitRecoverBuff(int id, float[] duration, int descId, int fxId, int flag, float[] value)
+        : base(id, duration, descId, fxId, flag, value)
+    {
+    }
+
+    /// <summary>
+    /// The configured value is a fraction of the target's base amount.
+    /// </summary>
+    protected override float ToDelta(float value)
+    {
+        return _target.Attributes.mpHitRecover * value;
+    }
+
+    protected override void AddDelta(float delta)
+    {
+        _target.Attributes.mpHitRecover += delta;
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+public class ButterflyOpponentInfo
+{
+    public List<ArenaFightCharacterInfo> OppoCharacterInfos { get; set; }
+
+    public List<ArenaFightCharacterInfo> GetOppoCharacterInfos()
+    {
+        return OppoCharacterInfos;
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Side of a fighter. MaxCount is the number of sides and also marks "both sides" where a single
+/// camp is expected.
+/// </summary>
+public enum Camp
+{
+    Player,
+    Enemy,
+    MaxCount,
+}

@@ -1,0 +1,5 @@
+public class FightSkillInfo
+{
+    public int SkillId { get; set; }
+    public int SkillLevel { get; set; }
+}

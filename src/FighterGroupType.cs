@@ -1,0 +1,5 @@
+public enum FighterGroupType
+{
+    Self,
+    Enemy,
+}

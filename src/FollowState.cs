@@ -1,0 +1,6 @@
+public enum FollowState
+{
+    Idle,
+    run,
+    Dash,
+}

@@ -1,0 +1,6 @@
+public enum GlobalBuffUpdateType
+{
+    Add,
+    Remove,
+    Update,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of hit reported by ActorAttackState.OnHitEvent.
+/// </summary>
+public enum HitType
+{
+    Normal,
+    Trigger,
+    DOT,
+    Success,
+}

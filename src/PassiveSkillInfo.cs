@@ -1,0 +1,4 @@
+public class PassiveSkillInfo
+{
+    public int characterId;
+}

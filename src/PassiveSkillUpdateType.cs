@@ -1,0 +1,5 @@
+public enum PassiveSkillUpdateType
+{
+    Add,
+    Remove,
+}

@@ -1,0 +1,5 @@
+public class SkillInfo
+{
+    public int SkillId { get; set; }
+    public int Enhance { get; set; }
+}

@@ -1,0 +1,5 @@
+public class SoulAbilityInfo
+{
+    public int Id { get; set; }
+    public int SoulAbilityLevel { get; set; }
+}

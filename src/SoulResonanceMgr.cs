@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 玄羽共鸣: the soul resonances the player has unlocked and the ones selected to take into battle.
+/// </summary>
+public class SoulResonanceMgr : GameSystem
+{
+    private Dictionary<int, SoulResonanceInfo> _soulResonanceDict = new Dictionary<int, SoulResonanceInfo>();
+    private List<int> _selectSoulResonanceList = new List<int>();
+
+    public event Callback OnSelectedSoulResonanceChangedEvent;
+
+    public List<int> SelectSoulResonanceList
+    {
+        get { return _selectSoulResonanceList; }
+    }
+
+    public override void OnLogin(bool isInit)
+    {
+        if (!isInit)
+        {
+            return;
+        }
+        _soulResonanceDict.Clear();
+        _selectSoulResonanceList.Clear();
+    }
+
+    /// <summary>
+    /// Adds an unlocked resonance, or replaces the one with the same id.
+    /// </summary>
+    public void UpdateSoulResonance(SoulResonanceInfo info)
+    {
+        _soulResonanceDict[info.Id] = info;
+    }
+
+    /// <summary>
+    /// Null for a resonance the player has not unlocked.
+    /// </summary>
+    public SoulResonanceInfo GetSoulResonance(int id)
+    {
+        SoulResonanceInfo info = null;
+        _soulResonanceDict.TryGetValue(id, out info);
+        return info;
+    }
+
+    public void SetSelectSoulResonanceList(List<int> idList)
+    {
+        _selectSoulResonanceList.Clear();
+        _selectSoulResonanceList.AddRange(idList);
+        if (OnSelectedSoulResonanceChangedEvent != null)
+        {
+            OnSelectedSoulResonanceChangedEvent();
+        }
+    }
+
+    /// <summary>
+    /// Whether a battle system takes soul resonances along, as its system config says.
+    /// </summary>
+    public static bool IsSupport(BattleSystemType systemType)
+    {
+        SystemGlobalConfig config = SystemGlobalConfigs.GetSystemGlobalConfig(systemType);
+        return config != null && config.SoulResonance == 1;
+    }
+}

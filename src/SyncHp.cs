@@ -1,0 +1,5 @@
+public class SyncHp
+{
+    public int CharId { get; set; }
+    public int LeftHp { get; set; }
+}

@@ -1,0 +1,5 @@
+public class TopArenaRankingFightersInfo
+{
+    public int CharacterId { get; set; }
+    public int CharacterStage { get; set; }
+}
