@@ -210,10 +210,8 @@ public class HurtAndCyclicalBuff : Buff
 			// The current buff id is set only around the DOT call so damage handling can attribute
 			// it, then cleared.
 			instance.CurBuffId = this.Id;
-			// This multiplies the stored value, so the mitigation compounds across ticks rather
-			// than applying once.
-			this._curSusedHurt *= actor.FinalMitigationSoulPressHurtPct;
-			actor.OnDOT(this._caster, this._curSusedHurt, false, ActorBasicState.HpChangeMiscType.Default);
+			// The mitigation applies once to each tick's damage.
+			actor.OnDOT(this._caster, this._curSusedHurt * actor.FinalMitigationSoulPressHurtPct, false, ActorBasicState.HpChangeMiscType.Default);
 			instance.CurBuffId = 0;
 		}
 	}
