@@ -154,7 +154,7 @@ public class ArenaPanel : MonoBehaviour
             {
                 case (int)ArenaMgr.ArenaFailType.ExceedMaxCount:
                     alertMgr.OpenYesOrNoPanel(string.Format(LanUtil.GetLanStr(2526), arenaMgr.AddTimesCost),
-                        AddFightCount,yesText:null,noText:null,needTimeOut:true);
+                        AddFightCount,btnYesText:null,btnNoText:null);
                     break;
                 case (int)ArenaMgr.ArenaFailType.Cooling:
                     // CDTime is divided by 60 as whole numbers, so 90 shows 1; the seconds are
@@ -444,7 +444,7 @@ public class ArenaPanel : MonoBehaviour
         else if (failType == ArenaMgr.ArenaFailType.ExceedMaxCount)
         {
             alertMgr.OpenYesOrNoPanel(string.Format(LanUtil.GetLanStr(2526), arenaMgr.AddTimesCost),
-                AddFightCount, yesText: null, noText: null, needTimeOut: true);
+                AddFightCount, btnYesText: null, btnNoText: null);
         }
 
         // The opponent is sent to the manager only when no failure was found.
@@ -493,13 +493,13 @@ public class ArenaPanel : MonoBehaviour
         if (arenaMgr.SelfArenaInfo.LeftCount == 0)
         {
             alertMgr.OpenYesOrNoPanel(string.Format(LanUtil.GetLanStr(2526), arenaMgr.AddTimesCost),
-                AddFightCount, yesText: null, noText: null, needTimeOut: true);
+                AddFightCount, btnYesText: null, btnNoText: null);
         }
         else if (arenaMgr.FightCD > 0)
         {
             int costDiamond = ArenaMgr.ArenaSetting.FightNowCost;
             alertMgr.OpenYesOrNoPanel(string.Format(LanUtil.GetLanStr(2525), costDiamond), ClearCd,
-                yesText: null, noText: null, needTimeOut: true);
+                btnYesText: null, btnNoText: null);
         }
     }
 

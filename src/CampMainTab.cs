@@ -190,7 +190,7 @@ public class CampMainTab : MonoBehaviour {
             var item = GetTab(itemCount);
 
             BaseMainCamp mainCamp = originList[i];
-            if (mainCamp.Type == CampType.Normal)
+            if (mainCamp.Type == BaseMainCamp.MainCampType.Normal)
             {
                 // Each main event is shown by its first sub-tab; an empty sub list throws.
                 item.Init(mainCamp.SubTabInfoList[0], i);

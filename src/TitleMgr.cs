@@ -742,9 +742,9 @@ public class TitleMgr : GameSystem
             return WearResult.TitleNotExist;
         }
         CondtionTitleStatus condtionTitleStatus = (CondtionTitleStatus)info.State;
-        // Only Activated blocks wearing; every other state, including a title already worn,
+        // Only UnActivate blocks wearing; every other state, including a title already worn,
         // passes, and the server decides.
-        if (condtionTitleStatus == CondtionTitleStatus.Activated)
+        if (condtionTitleStatus == CondtionTitleStatus.UnActivate)
         {
             return WearResult.NotActive;
         }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Sent on entering the arena; answered with ResArenaInfoMessage and ResArenaOpponentListMessage.
+/// </summary>
+public class ReqArenaInfoMessage : Message
+{
+}

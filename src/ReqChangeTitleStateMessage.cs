@@ -1,0 +1,4 @@
+public class ReqChangeTitleStateMessage : Message
+{
+    public int TitleId { get; set; }
+}

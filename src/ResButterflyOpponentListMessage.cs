@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class ResButterflyOpponentListMessage : Message
+{
+    public List<ButterflyOpponentInfo> OpponentList { get; set; }
+}

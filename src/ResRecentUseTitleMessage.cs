@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+public class ResRecentUseTitleMessage : Message
+{
+    public List<int> RecentUseList { get; set; }
+
+    public List<int> GetRecentUseList()
+    {
+        return RecentUseList;
+    }
+}

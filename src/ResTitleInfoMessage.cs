@@ -1,0 +1,4 @@
+public class ResTitleInfoMessage : Message
+{
+    public TitleInfo TitleInfo { get; set; }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+public class ResTitleInfosMessage : Message
+{
+    public List<TitleInfo> Infos { get; set; }
+
+    public List<TitleInfo> GetInfos()
+    {
+        return Infos;
+    }
+}

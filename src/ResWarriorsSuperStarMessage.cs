@@ -1,0 +1,4 @@
+public class ResWarriorsSuperStarMessage : Message
+{
+    public PeerlessSuperStar SuperStarInfo { get; set; }
+}
