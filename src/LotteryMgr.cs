@@ -301,7 +301,7 @@ public class LotteryMgr : GameSystem
 		{
 			// Swaps each slot with a randomly chosen slot at or after it, so rewards don't appear
 			// in the order the server sent them.
-			int index = UnityEngine.Random.Range(i, count - 1);
+			int index = UnityEngine.Random.Range(i, count);
 			LotteryRewardItem item = _rewardItems[index];
 			_rewardItems[index] = _rewardItems[i];
 			_rewardItems[i] = item;
@@ -586,11 +586,11 @@ public class LotteryMgr : GameSystem
 			{
 				return StartLotteryResult.Free;
 			}
-			return (gold >= GoldCost) ? StartLotteryResult.Success : StartLotteryResult.NotEnoughMoney;
+			return (gold >= GoldCost) ? StartLotteryResult.Success : StartLotteryResult.NotGold;
 		}
 		if (type == LotteryType.TenGold)
 		{
-			return (gold >= GoldTenCost) ? StartLotteryResult.Success : StartLotteryResult.NotEnoughMoney;
+			return (gold >= GoldTenCost) ? StartLotteryResult.Success : StartLotteryResult.NotGold;
 		}
 		if (type == LotteryType.Soul)
 		{
@@ -605,7 +605,7 @@ public class LotteryMgr : GameSystem
 			{
 				num = itemInfo.ItemCount;
 			}
-			return (num >= SoulCost) ? StartLotteryResult.Success : StartLotteryResult.NotEnoughSoul;
+			return (num >= SoulCost) ? StartLotteryResult.Success : StartLotteryResult.NotSoul;
 		}
 		if (type == LotteryType.TenSoul)
 		{
@@ -615,7 +615,7 @@ public class LotteryMgr : GameSystem
 			{
 				num2 = itemInfo2.ItemCount;
 			}
-			return (num2 >= SoulTenCost) ? StartLotteryResult.Success : StartLotteryResult.NotEnoughSoul;
+			return (num2 >= SoulTenCost) ? StartLotteryResult.Success : StartLotteryResult.NotSoul;
 		}
 		// Any type not handled above is treated as Special, which requires the VIP privilege
 		// tracked in _goldSpecialRewardStatus.
@@ -629,7 +629,7 @@ public class LotteryMgr : GameSystem
 		{
 			num3 = itemInfo3.ItemCount;
 		}
-		return (num3 >= SpecialCost) ? StartLotteryResult.Success : StartLotteryResult.NotEnoughSoul;
+		return (num3 >= SpecialCost) ? StartLotteryResult.Success : StartLotteryResult.NotSoul;
 	}
 
 	public StartLotteryResult StartLottery(LotteryType type)

@@ -903,10 +903,10 @@ public class RechargeMgr : GameSystem
                 string text = (itemConfig != null) ? LanUtil.GetLanStr(itemConfig.ItemName) : commodityId.ToString();
                 // The platform payment call and the request event are skipped in the OSX editor,
                 // but None is still returned.
-                if (PlatformUtil.platform != RuntimePlatform.OSXEditor)
+                if (Application.platform != RuntimePlatform.OSXEditor)
                 {
                     // PriceCount is passed in raw, without PRICE_RATIO applied.
-                    PlatformUtil.Recharge((float)rechargeBaseInfo.CommodityPrice.PriceCount, commodityId, 1, text);
+                    PlatformUtil.Recharge(rechargeBaseInfo.CommodityPrice.PriceCount, commodityId, 1, text);
                     if (this.OnRequestRechargeEvent != null)
                     {
                         this.OnRequestRechargeEvent();

@@ -4,10 +4,7 @@
 
 using System;
 using System.Collections.Generic;
-using CSProtocol;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 /// <summary>
 /// Holds one RechargeRankInfo per rank type, rebuilt on each server sync, and runs a single

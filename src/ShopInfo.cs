@@ -1,4 +1,3 @@
-using DataProtoType;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,0 +1,9 @@
+/// <summary>
+/// First-charge record of a commodity.
+/// </summary>
+public class FirstChargeCommodityInfo
+{
+    public int CommodityId { get; set; }
+
+    public int BuyTime { get; set; }
+}

@@ -1,0 +1,6 @@
+public class LotteryRewardItem
+{
+    public int ItemId { get; set; }
+
+    public int ItemCount { get; set; }
+}

@@ -1,0 +1,153 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Month cards, permanent month cards and privilege cards. Purchases and validity come from
+/// RechargeMgr: its purchase event and the month card records of each commodity info refresh.
+/// </summary>
+public class MonthCardMgr : GameSystem
+{
+    public enum ValidityChangedType
+    {
+        Start,      //有效期开始
+        Change,     //有效期变化
+        Expire,     //有效期结束
+    }
+
+    public class MonthCard
+    {
+        public int CardId;
+
+        public CommodityType CommodityType;
+
+        public int PurchasedTimes;
+
+        public int Validity;
+
+        /// <summary>
+        /// A card that cannot be bought again: a permanent or privilege card once bought. The
+        /// renewable month card is never expired.
+        /// </summary>
+        public bool IsExpiry
+        {
+            get
+            {
+                if (CommodityType == CommodityType.MonthCard)
+                {
+                    return false;
+                }
+                return PurchasedTimes > 0;
+            }
+        }
+    }
+
+    private Dictionary<int, MonthCard> _monthCardDic = new Dictionary<int, MonthCard>();
+
+    public event Callback<int, bool> OnPurchasedMonthCardEvent;
+
+    public event Callback<int, MonthCardMgr.ValidityChangedType, int> OnMonthCardValidityChangedEvent;
+
+    public override void Init()
+    {
+        RechargeMgr rechargeMgr = Singleton<GameManager>.Instance.RechargeMgr;
+        rechargeMgr.OnPurchaseCommodityEvent += OnPurchaseCommodity;
+        rechargeMgr.OnInitCommodityInfoEvent += OnInitCommodityInfo;
+    }
+
+    public override void Destroy()
+    {
+        GameManager instance = Singleton<GameManager>.Instance;
+        if (instance != null)
+        {
+            instance.RechargeMgr.OnPurchaseCommodityEvent -= OnPurchaseCommodity;
+            instance.RechargeMgr.OnInitCommodityInfoEvent -= OnInitCommodityInfo;
+        }
+    }
+
+    public override void OnLogout()
+    {
+        _monthCardDic.Clear();
+    }
+
+    /// <summary>
+    /// Never null: a card that was never bought comes back with no purchases.
+    /// </summary>
+    public MonthCard GetMonthCard(int id)
+    {
+        MonthCard card = null;
+        if (!_monthCardDic.TryGetValue(id, out card))
+        {
+            card = new MonthCard();
+            card.CardId = id;
+            card.CommodityType = CommodityType.MonthCard;
+            UpdateCardType(card);
+            _monthCardDic.Add(id, card);
+        }
+        return card;
+    }
+
+    private static void UpdateCardType(MonthCard card)
+    {
+        RechargeBaseInfo info = Singleton<GameManager>.Instance.RechargeMgr.GetRechargeBaseInfo(card.CardId);
+        if (info != null)
+        {
+            card.CommodityType = (CommodityType)info.CommodityType;
+        }
+    }
+
+    private static bool IsMonthCardType(CommodityType type)
+    {
+        return type == CommodityType.MonthCard || type == CommodityType.PermanentMonthCard || type == CommodityType.Privilege;
+    }
+
+    private void OnPurchaseCommodity(int commodityId, CommodityType type, int purchasedTimes)
+    {
+        if (!IsMonthCardType(type))
+        {
+            return;
+        }
+        MonthCard card = GetMonthCard(commodityId);
+        card.CommodityType = type;
+        card.PurchasedTimes = purchasedTimes;
+        if (OnPurchasedMonthCardEvent != null)
+        {
+            OnPurchasedMonthCardEvent(commodityId, card.IsExpiry);
+        }
+    }
+
+    /// <summary>
+    /// The server lists only cards that were bought, so a listed card counts as bought once at
+    /// least.
+    /// </summary>
+    private void OnInitCommodityInfo()
+    {
+        List<MonthCardInfo> monthCardInfos = Singleton<GameManager>.Instance.RechargeMgr.MonthCardInfos;
+        for (int i = 0; i < monthCardInfos.Count; i++)
+        {
+            MonthCardInfo info = monthCardInfos[i];
+            MonthCard card = GetMonthCard(info.CardId);
+            UpdateCardType(card);
+            if (card.PurchasedTimes == 0)
+            {
+                card.PurchasedTimes = 1;
+            }
+            if (card.Validity == info.LastTime)
+            {
+                continue;
+            }
+            ValidityChangedType changedType = ValidityChangedType.Change;
+            if (info.LastTime <= 0)
+            {
+                changedType = ValidityChangedType.Expire;
+            }
+            else if (card.Validity <= 0)
+            {
+                changedType = ValidityChangedType.Start;
+            }
+            card.Validity = info.LastTime;
+            if (OnMonthCardValidityChangedEvent != null)
+            {
+                OnMonthCardValidityChangedEvent(info.CardId, changedType, info.LastTime);
+            }
+        }
+    }
+}

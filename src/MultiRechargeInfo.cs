@@ -1,0 +1,9 @@
+/// <summary>
+/// Daily multi-recharge record of a commodity.
+/// </summary>
+public class MultiRechargeInfo
+{
+    public int CommodityId { get; set; }
+
+    public int BuyTime { get; set; }
+}

@@ -1,0 +1,4 @@
+public class ReqBuyMillionLotteryItemMessage : Message
+{
+    public int Num { get; set; }
+}

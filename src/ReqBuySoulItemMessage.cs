@@ -1,0 +1,4 @@
+public class ReqBuySoulItemMessage : Message
+{
+    public int CommodityId { get; set; }
+}

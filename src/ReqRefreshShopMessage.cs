@@ -1,0 +1,4 @@
+public class ReqRefreshShopMessage : Message
+{
+    public int ShopType { get; set; }
+}

@@ -1,0 +1,4 @@
+public class ReqShopInfoMessage : Message
+{
+    public int ShopType { get; set; }
+}

@@ -1,0 +1,9 @@
+public class ResLotteryInfoMessage : Message
+{
+    public ResLotteryInfoMessage()
+    {
+        LotteryInfo = new LotteryInfo();
+    }
+
+    public LotteryInfo LotteryInfo { get; set; }
+}
