@@ -55,6 +55,7 @@ public class ExploreMgr : GameSystem
         NotEnoughChar,
         FinishAllLevel,
         Success,
+        NotOpen,
     }
 
     public const int MAX_CHARACTER_COUNT = 9;
@@ -1194,8 +1195,8 @@ public class ExploreMgr : GameSystem
     {
         // If no threshold is met, or HpColor is empty, the state stays Red.
         ExploreHpState result = ExploreHpState.Red;
-        // During a fight every character shows Green, whatever value is passed in.
-        if (IsInFight)
+        // Outside a fight every character shows Green, whatever value is passed in.
+        if (!IsInFight)
         {
             return ExploreHpState.Green;
         }

@@ -382,9 +382,9 @@ public class PetPanel : MonoBehaviour
     {
 
         // FeedPet is a local check, and the server request is sent only when that check returns
-        // Ok. Any other result is shown as a tip by ShowRes.
+        // Success. Any other result is shown as a tip by ShowRes.
         FeedPetReult result = Singleton<GameManager>.Instance.PetMgr.FeedPet(FeedPetNum.All, FeedType.Free);
-        if (result == FeedPetReult.Ok)
+        if (result == FeedPetReult.Success)
         {
             Singleton<GameManager>.Instance.PetMgr.ReqFeedPet(FeedPetNum.All, FeedType.Free);
         }
@@ -397,7 +397,7 @@ public class PetPanel : MonoBehaviour
     {
 
         FeedPetReult result = Singleton<GameManager>.Instance.PetMgr.FeedPet(FeedPetNum.Once, FeedType.Free);
-        if (result == FeedPetReult.Ok)
+        if (result == FeedPetReult.Success)
         {
             Singleton<GameManager>.Instance.PetMgr.ReqFeedPet(FeedPetNum.Once, FeedType.Free);
         }
@@ -408,7 +408,7 @@ public class PetPanel : MonoBehaviour
     {
 
         FeedPetReult result = Singleton<GameManager>.Instance.PetMgr.FeedPet(FeedPetNum.Once, FeedType.Pay);
-        if (result == FeedPetReult.Ok)
+        if (result == FeedPetReult.Success)
         {
             Singleton<GameManager>.Instance.PetMgr.ReqFeedPet(FeedPetNum.Once, FeedType.Pay);
         }
@@ -420,7 +420,7 @@ public class PetPanel : MonoBehaviour
 
         // The "All" pay button feeds in a batch of ten, while free "All" uses FeedPetNum.All.
         FeedPetReult result = Singleton<GameManager>.Instance.PetMgr.FeedPet(FeedPetNum.Ten, FeedType.Pay);
-        if (result == FeedPetReult.Ok)
+        if (result == FeedPetReult.Success)
         {
             Singleton<GameManager>.Instance.PetMgr.ReqFeedPet(FeedPetNum.Ten, FeedType.Pay);
         }
@@ -428,7 +428,7 @@ public class PetPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Ok and any result not listed here show nothing. PetLevelMax swaps in the max-level layout
+    /// Success and any result not listed here show nothing. PetLevelMax swaps in the max-level layout
     /// instead of showing a tip.
     /// </summary>
     private void ShowRes(FeedPetReult result)

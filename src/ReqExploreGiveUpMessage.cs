@@ -1,0 +1,6 @@
+/// <summary>
+/// Gives up the current explore run.
+/// </summary>
+public class ReqExploreGiveUpMessage : Message
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// End of an explore fight; Result 0 means won.
+/// </summary>
+public class ResEndExploreFightMessage : Message
+{
+    public int Result { get; set; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Reply to ReqFeedPetMessage; FeedResult above 0 means the feed failed.
+/// </summary>
+public class ResFeedPetResultMessage : Message
+{
+    public int FeedResult { get; set; }
+}
