@@ -56,4 +56,16 @@ public class ActorResourceManager : Singleton<ActorResourceManager>
     {
         new PreloadPrefabRequest(actorName).PreSpawnSync();
     }
+
+    /// <summary>
+    /// Preloads the prefabs of a character at a stage.
+    /// </summary>
+    public void AddPreLoadTask(int charId, int stageLevel)
+    {
+        CharacterResourceConfig.CharacterResource resource = CharacterResourceConfig.GetResourceConfigByCharacterId(charId, stageLevel);
+        if (resource != null && !string.IsNullOrEmpty(resource.prefab))
+        {
+            PreLoadActor(resource.prefab);
+        }
+    }
 }

@@ -29,7 +29,7 @@ public class AdaptiveIphoneX : MonoBehaviour
         }
 
         var apdativeMachine = Global.IsUiNeedAdaptive;
-        if (apdativeMachine == AdaptiveMachine.none)
+        if (apdativeMachine == AdaptiveMachine.None)
             return;
 
         // LandscapeLeft selects rightPosition, yet the offset is taken from the machine's

@@ -17,7 +17,7 @@ public class AdaptiveListener : MonoBehaviour
     void OnScreenLandscapeDirectoryChange(string param)
     {
         // On machines needing no adaptation, the direction stays LandscapeLeft and no event fires.
-        if(Global.IsUiNeedAdaptive == AdaptiveMachine.none)
+        if(Global.IsUiNeedAdaptive == AdaptiveMachine.None)
             return;
 
         // Unrecognised strings return here, changing nothing and raising no event.

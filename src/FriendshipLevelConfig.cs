@@ -7,6 +7,8 @@ public class FriendshipLevelConfig
     private int _iD;
     [SerializeField]
     private FriendshipRankNeed[] _rankNeed;
+    [SerializeField]
+    private AttributeTypeValueEx[] _attributes;
 
     public int ID
     {
@@ -16,5 +18,10 @@ public class FriendshipLevelConfig
     public FriendshipRankNeed[] RankNeed
     {
         get { return _rankNeed; }
+    }
+
+    public AttributeTypeValueEx[] Attributes
+    {
+        get { return _attributes; }
     }
 }

@@ -17,7 +17,7 @@ public class GameManager : Singleton<GameManager>
     private BattleMgr _battle;
     private BattlePrepareMgr _battlePrepareMgr;
     private ItemManager _itemMgr;
-    private SystemUnLockMgr _systemUnLockMgr;
+    private SystemUnlockMgr _systemUnLockMgr;
     private VipMgr _vipMgr;
     private RechargeMgr _rechargeMgr;
     private RechargeRankMgr _rechargeRankMgr;
@@ -57,6 +57,7 @@ public class GameManager : Singleton<GameManager>
     private GlobalBuffManager _buffMgr;
     private StaticBloodMgr _staticBloodMgr;
     private ErrorMgr _errorMgr;
+    private EquipmentMgr _equipment;
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -125,7 +126,7 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
-    public SystemUnLockMgr SystemUnLockMgr
+    public SystemUnlockMgr SystemUnLockMgr
     {
         get
         {
@@ -445,6 +446,14 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public EquipmentMgr Equipment
+    {
+        get
+        {
+            return _equipment;
+        }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -454,7 +463,7 @@ public class GameManager : Singleton<GameManager>
         _battle = AddSystem(new BattleMgr());
         _battlePrepareMgr = AddSystem(new BattlePrepareMgr());
         _itemMgr = AddSystem(new ItemManager());
-        _systemUnLockMgr = AddSystem(new SystemUnLockMgr());
+        _systemUnLockMgr = AddSystem(new SystemUnlockMgr());
         _vipMgr = AddSystem(new VipMgr());
         _rechargeMgr = AddSystem(new RechargeMgr());
         _rechargeRankMgr = AddSystem(new RechargeRankMgr());
@@ -494,6 +503,7 @@ public class GameManager : Singleton<GameManager>
         _buffMgr = AddSystem(new GlobalBuffManager());
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
         _errorMgr = AddSystem(new ErrorMgr());
+        _equipment = AddSystem(new EquipmentMgr());
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

@@ -9,6 +9,8 @@ public class LevelConfig
     private int _serial;
     [SerializeField]
     private int _levelName;
+    [SerializeField]
+    private string _sceneName;
 
     public int Id
     {
@@ -23,5 +25,10 @@ public class LevelConfig
     public int LevelName
     {
         get { return _levelName; }
+    }
+
+    public string SceneName
+    {
+        get { return _sceneName; }
     }
 }

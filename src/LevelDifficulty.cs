@@ -1,5 +1,5 @@
 public enum LevelDifficulty
 {
-    Normal,
-    Elite
+    Normal = 1,
+    Elite = 2
 }

@@ -15,7 +15,9 @@ public class LevelManager : Singleton<LevelManager>
     private int _levelStartPauseCount;
     private int _levelFinishPauseCount;
     private Dictionary<Camp, List<ActorBasicState>> _actorDict = new Dictionary<Camp, List<ActorBasicState>>();
+    private Dictionary<Camp, ActorBasicState> _skeletonDict = new Dictionary<Camp, ActorBasicState>();
     private Dictionary<Camp, int> _sortingOrderDict = new Dictionary<Camp, int>();
+    private bool _isBattleStart;
 
     public event Callback<string> LevelStartLoadingEvent;
     public event Callback LevelLoadedEvent;
@@ -62,6 +64,17 @@ public class LevelManager : Singleton<LevelManager>
         }
     }
 
+    /// <summary>
+    /// True from the start of a battle level until the next level starts loading.
+    /// </summary>
+    public bool IsBattleStart
+    {
+        get
+        {
+            return _isBattleStart;
+        }
+    }
+
     public bool IsLevelFinishPaused
     {
         get
@@ -76,7 +89,9 @@ public class LevelManager : Singleton<LevelManager>
         {
             LevelStartLoadingEvent(levelName);
         }
+        _isBattleStart = false;
         _actorDict.Clear();
+        _skeletonDict.Clear();
         _sortingOrderDict.Clear();
         StartCoroutine(StartLevelImpl(levelName, isAsync));
     }
@@ -125,6 +140,7 @@ public class LevelManager : Singleton<LevelManager>
         {
             LevelSceneEvent(LevelSceneEventType.LevelInitialized);
         }
+        _isBattleStart = !IsMainLevel && !IsLoginLevel;
         if (LevelStartEvent != null)
         {
             LevelStartEvent();
@@ -166,5 +182,58 @@ public class LevelManager : Singleton<LevelManager>
             _actorDict.Add(camp, actors);
         }
         return actors;
+    }
+
+    /// <summary>
+    /// The camp's skeleton (its summoned actor), null when it has none.
+    /// </summary>
+    public ActorBasicState FindSkeleton(Camp camp)
+    {
+        ActorBasicState skeleton;
+        _skeletonDict.TryGetValue(camp, out skeleton);
+        return skeleton;
+    }
+
+    /// <summary>
+    /// The living actor of the camp with the least health, null when none lives.
+    /// </summary>
+    public ActorBasicState FindFrailestActor(Camp camp)
+    {
+        ActorBasicState frailest = null;
+        List<ActorBasicState> actors = GetActorList(camp);
+        for (int i = 0; i < actors.Count; ++i)
+        {
+            if (actors[i].IsAlive && (frailest == null || actors[i].Health < frailest.Health))
+            {
+                frailest = actors[i];
+            }
+        }
+        return frailest;
+    }
+
+    /// <summary>
+    /// A living actor of the camp picked at random, null when none lives.
+    /// </summary>
+    public ActorBasicState FindOneLiveActor(Camp camp)
+    {
+        List<ActorBasicState> alive = GetActorList(camp).FindAll(actor => actor.IsAlive);
+        return alive.Count == 0 ? null : alive[Random.Range(0, alive.Count)];
+    }
+
+    public static string GetSortingLayerByCamp(Camp camp)
+    {
+        return camp == Camp.Player ? SortingLayers.PLAYER : SortingLayers.ENEMY;
+    }
+
+    /// <summary>
+    /// The next sorting order of the camp, so later actors draw over earlier ones.
+    /// </summary>
+    public int AdvanceSortingOrder(Camp camp)
+    {
+        int order;
+        _sortingOrderDict.TryGetValue(camp, out order);
+        ++order;
+        _sortingOrderDict[camp] = order;
+        return order;
     }
 }

@@ -11,6 +11,10 @@ public class ObjectPool<T> where T : new()
     private readonly UnityAction<T> _actionOnGet;
     private readonly UnityAction<T> _actionOnRelease;
 
+    public ObjectPool()
+    {
+    }
+
     public ObjectPool(UnityAction<T> actionOnGet, UnityAction<T> actionOnRelease)
     {
         _actionOnGet = actionOnGet;

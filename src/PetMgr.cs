@@ -190,7 +190,7 @@ public class PetMgr : GameSystem
     void UpdateUnlockState()
     {
         this._isSystemOpen = true;
-        SystemUnLockMgr mgr = GameManager.Instance.SystemUnLockMgr;
+        SystemUnlockMgr mgr = GameManager.Instance.SystemUnLockMgr;
         mgr.UpdateSystemUnlockState(SystemType.Pet, true);
         UpDateCanFeedPig();
     }

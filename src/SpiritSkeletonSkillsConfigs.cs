@@ -21,6 +21,13 @@ public class SpiritSkeletonSkillsConfigs : ISerializationCallbackReceiver
         return config;
     }
 
+    public SpiritSkeletonSkillsConfig FindConfigById(int id)
+    {
+        SpiritSkeletonSkillsConfig config = null;
+        _configs.TryGetValue(id, out config);
+        return config;
+    }
+
     public void OnAfterDeserialize()
     {
         _configs = new Dictionary<int, SpiritSkeletonSkillsConfig>();

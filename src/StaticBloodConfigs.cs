@@ -21,6 +21,13 @@ public class StaticBloodConfigs : ISerializationCallbackReceiver
         return config;
     }
 
+    public StaticBloodConfig FindConfigById(int id)
+    {
+        StaticBloodConfig config = null;
+        _configs.TryGetValue(id, out config);
+        return config;
+    }
+
     public void OnAfterDeserialize()
     {
         _configs = new Dictionary<int, StaticBloodConfig>();

@@ -9,6 +9,8 @@ public class SystemGlobalConfig
     private int _isTitle;
     [SerializeField]
     private int _supportCharacter;
+    [SerializeField]
+    private int _soulResonance;
 
     public int Id
     {
@@ -23,5 +25,10 @@ public class SystemGlobalConfig
     public int SupportCharacter
     {
         get { return _supportCharacter; }
+    }
+
+    public int SoulResonance
+    {
+        get { return _soulResonance; }
     }
 }

@@ -7,6 +7,13 @@ public class UIAtlas : MonoBehaviour
     [SerializeField]
     private List<UISpriteData> mSprites = new List<UISpriteData>();
 
+    public Material spriteMaterial;
+
+    public Texture texture
+    {
+        get { return spriteMaterial != null ? spriteMaterial.mainTexture : null; }
+    }
+
     public UISpriteData GetSprite(string name)
     {
         if (string.IsNullOrEmpty(name))

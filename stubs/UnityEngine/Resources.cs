@@ -68,6 +68,11 @@ namespace UnityEngine
         {
         }
 
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation();
+        }
+
         private static string FindFile(string path, params string[] extensions)
         {
             foreach (string ext in extensions)

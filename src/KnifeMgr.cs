@@ -1,0 +1,17 @@
+/// <summary>
+/// Knives: the attributes they add to every character.
+/// </summary>
+public class KnifeMgr : GameSystem
+{
+    private CharacterAttributesMin _attributes = new CharacterAttributesMin();
+
+    public event Callback AttributesChangedEvent;
+
+    public CharacterAttributesMin Attributes
+    {
+        get
+        {
+            return _attributes;
+        }
+    }
+}
