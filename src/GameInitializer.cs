@@ -322,7 +322,7 @@ public class GameInitializer : Singleton<GameInitializer> {
            {
             startIndex = IeCount;
            }
-            for (int i = 0; i <= startIndex; i++) {
+            for (int i = 0; i <= startIndex && i < count; i++) {
                 resourceManager.LoadPrefabAsync<Transform>(GameStartPreloadList[i].name, ResourcePriority.Normal, true, CreateGameStartPreloadInstance);
             }
                 _asyncGameStarLoadIndex =startIndex;

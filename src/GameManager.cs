@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Holds the game's systems. Creates them on Awake, then tells each of them about login, game start
-/// and logout, and destroys them with itself.
+/// Holds the game's systems. Creates them once the game has initialised, then tells each of them
+/// about login, game start and logout, and destroys them with itself.
 /// </summary>
 public class GameManager : Singleton<GameManager>
 {
@@ -457,6 +457,12 @@ public class GameManager : Singleton<GameManager>
     protected override void Awake()
     {
         base.Awake();
+        // The systems read the design tables, so they are made once the game has initialised.
+        Singleton<GameInitializer>.Instance.GameInitEvent += InitSystems;
+    }
+
+    private void InitSystems()
+    {
         _mainPlayer = AddSystem(new MainPlayer());
         _selectCharacterMgr = AddSystem(new SelectCharacterMgr());
         _mission = AddSystem(new MissionMgr());
@@ -512,6 +518,11 @@ public class GameManager : Singleton<GameManager>
 
     protected override void OnDestroy()
     {
+        GameInitializer gameInitializer = Singleton<GameInitializer>.Instance;
+        if (gameInitializer != null)
+        {
+            gameInitializer.GameInitEvent -= InitSystems;
+        }
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Destroy();

@@ -1,10 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Starts levels: announces the load, loads the scene, waits while a listener holds the start
-/// (LevelStartPause), then starts the level. Keeps the actors of the running level by camp.
+/// Starts levels: announces the load and loads the scene; when a scene has loaded, waits while a
+/// listener holds the start (LevelStartPause), then starts the level. Keeps the actors of the
+/// running level by camp.
 /// </summary>
 public class LevelManager : Singleton<LevelManager>
 {
@@ -83,6 +85,21 @@ public class LevelManager : Singleton<LevelManager>
         }
     }
 
+    protected override void Awake()
+    {
+        base.Awake();
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    protected override void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        base.OnDestroy();
+    }
+
+    /// <summary>
+    /// Announces the level and loads its scene; the level starts once the scene has loaded.
+    /// </summary>
     public void StartLevel(string levelName, bool isAsync)
     {
         if (LevelStartLoadingEvent != null)
@@ -93,27 +110,34 @@ public class LevelManager : Singleton<LevelManager>
         _actorDict.Clear();
         _skeletonDict.Clear();
         _sortingOrderDict.Clear();
-        StartCoroutine(StartLevelImpl(levelName, isAsync));
-    }
-
-    private IEnumerator StartLevelImpl(string levelName, bool isAsync)
-    {
         LevelLoader levelLoader = Singleton<LevelLoader>.Instance;
         if (isAsync)
         {
             levelLoader.LoadLevelAsync(levelName, true, true);
-            while (levelLoader.IsAsyncLoadingLevel)
-            {
-                yield return null;
-            }
         }
         else
         {
             levelLoader.LoadLevel(levelName, true, true);
-            // The scene is replaced at the start of the next frame.
-            yield return null;
         }
-        _curLevel = levelName;
+    }
+
+    /// <summary>
+    /// Every loaded scene is a level: its UI group is chosen, then listeners of LevelLoadedEvent
+    /// may hold the start (LevelStartPause) while they prepare it.
+    /// </summary>
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        _curLevel = scene.name;
+        UIManager uiMgr = Singleton<UIManager>.Instance;
+        if (uiMgr != null)
+        {
+            uiMgr.CurUiGroupType = IsLoginLevel ? UIGroupType.Login : (IsMainLevel ? UIGroupType.Main : UIGroupType.Battle);
+        }
+        StartCoroutine(StartLevelImpl(scene.name));
+    }
+
+    private IEnumerator StartLevelImpl(string levelName)
+    {
         if (Global.LOG)
         {
             Debug.Log("Level loaded: " + levelName);

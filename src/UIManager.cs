@@ -307,12 +307,17 @@ public class UIManager : Singleton<UIManager>
     {
         mainUIRoot.gameObject.SetActive(true);
 
-        // Only Main and Battle scenes preload UI; Login and unknown groups skip it.
+        // Main and Battle scenes preload their UI asynchronously; local scenes such as Login
+        // activate their groups at once.
         var sceneType = GetUISceneType(_curUiGroupType);
         if (sceneType == UISceneType.Main || sceneType == UISceneType.Battle)
         {
             // 异步加载所有ui
             StartCoroutine(LevelStartPreload());
+        }
+        else
+        {
+            ActiveUIGroup();
         }
 
         EasyTouchNGUISetup();

@@ -53,5 +53,18 @@ namespace GameServer
         public string name;
         public int level;
         public long createTime;
+        public int gold;
+        public int soul;
+        public int vipLevel;
+        public List<SeedCharacter> characters = new List<SeedCharacter>();
+        /// <summary>Finished story levels, as difficulty ids (level id * 10 + difficulty).</summary>
+        public List<int> finishedLevels = new List<int>();
+    }
+
+    public class SeedCharacter
+    {
+        public int charId;
+        public int stageLevel;
+        public int growthLevel;
     }
 }

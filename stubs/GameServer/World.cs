@@ -42,6 +42,11 @@ namespace GameServer
         public string Name;
         public int Level;
         public long CreateTime;
+        public int Gold;
+        public int Soul;
+        public int VipLevel;
+        public List<SeedCharacter> Characters = new List<SeedCharacter>();
+        public List<int> FinishedLevels = new List<int>();
     }
 
     public class World
@@ -63,7 +68,13 @@ namespace GameServer
                 account.Banned = seedAccount.banned;
                 foreach (SeedPlayer seedPlayer in seedAccount.players)
                 {
-                    account.Players.Add(CreatePlayer(seedPlayer.serverId, seedPlayer.name, seedPlayer.level, seedPlayer.createTime));
+                    Player player = CreatePlayer(seedPlayer.serverId, seedPlayer.name, seedPlayer.level, seedPlayer.createTime);
+                    player.Gold = seedPlayer.gold;
+                    player.Soul = seedPlayer.soul;
+                    player.VipLevel = seedPlayer.vipLevel;
+                    player.Characters.AddRange(seedPlayer.characters);
+                    player.FinishedLevels.AddRange(seedPlayer.finishedLevels);
+                    account.Players.Add(player);
                 }
             }
 
@@ -372,9 +383,42 @@ namespace GameServer
             }
         }
 
+        /// <summary>The player's state (base info, characters, finished levels), then the game start.</summary>
         private void GameStart(Session session)
         {
+            Player player = session.Player;
             session.Account.LastGameStartServerId = session.ServerId;
+
+            ResPlayerBaseInfoMessage info = new ResPlayerBaseInfoMessage();
+            info.PlayerInfo = new PlayerBaseInfo();
+            info.PlayerInfo.ServerId = player.ServerId;
+            info.PlayerInfo.AccountId = session.Account.AccountId;
+            info.PlayerInfo.PlayerId = player.PlayerId;
+            info.PlayerInfo.PlayerName = player.Name;
+            info.PlayerInfo.PlayerLevel = player.Level;
+            info.PlayerInfo.Gold = player.Gold;
+            info.PlayerInfo.Soul = player.Soul;
+            info.PlayerInfo.VipLevel = player.VipLevel;
+            info.PlayerInfo.CurCharacterId = player.Characters.Count > 0 ? player.Characters[0].charId : 0;
+            session.Send(info);
+
+            ResCharacterListMessage characters = new ResCharacterListMessage();
+            characters.CharacterList = new List<CharacterInfos>();
+            foreach (SeedCharacter seedCharacter in player.Characters)
+            {
+                CharacterInfos character = new CharacterInfos();
+                character.CharId = seedCharacter.charId;
+                character.IsUnlock = true;
+                character.StageLevel = seedCharacter.stageLevel;
+                character.GrowthLevel = seedCharacter.growthLevel;
+                characters.CharacterList.Add(character);
+            }
+            session.Send(characters);
+
+            ResLevelRecordMessage levels = new ResLevelRecordMessage();
+            levels.FinishedLevelList = new List<int>(player.FinishedLevels);
+            session.Send(levels);
+
             session.Send(new ResGameStartMessage());
         }
 

@@ -7,7 +7,7 @@ using UnityEngine;
 public class UITextList : MonoBehaviour
 {
     public UILabel textLabel;
-    public UIProgressBar scrollBar;
+    public UIScrollBar scrollBar;
     public int paragraphHistory = 100;
 
     private readonly List<string> _paragraphs = new List<string>();
@@ -41,10 +41,9 @@ public class UITextList : MonoBehaviour
             maxLines = Mathf.FloorToInt((float)textLabel.height / textLabel.fontSize);
         }
         int scrollHeight = Mathf.Max(0, lines.Count - maxLines);
-        UIScrollBar sb = scrollBar as UIScrollBar;
-        if (sb != null)
+        if (scrollBar != null)
         {
-            sb.barSize = lines.Count == 0 ? 1f : 1f - (float)scrollHeight / lines.Count;
+            scrollBar.barSize = lines.Count == 0 ? 1f : 1f - (float)scrollHeight / lines.Count;
         }
         if (textLabel != null)
         {

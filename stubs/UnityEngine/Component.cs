@@ -51,6 +51,11 @@ namespace UnityEngine
             return _gameObject.GetComponent(type);
         }
 
+        public T[] GetComponents<T>()
+        {
+            return _gameObject.GetComponents<T>();
+        }
+
         public T GetComponentInChildren<T>()
         {
             return _gameObject.GetComponentInChildren<T>();

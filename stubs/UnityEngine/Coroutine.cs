@@ -66,6 +66,7 @@ namespace UnityEngine
             get { return DoneCheck == null || DoneCheck(); }
         }
 
+        /// <summary>A load held back by allowSceneActivation stops at 0.9, as in Unity.</summary>
         public float progress
         {
             get { return isDone ? 1f : 0.9f; }

@@ -37,7 +37,7 @@ namespace UnityEngine
         private static readonly List<PendingDestroy> _destroyQueue = new List<PendingDestroy>();
         private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
         internal static readonly List<Action> EndOfFrame = new List<Action>();
-        internal static Action PendingSceneLoad;
+        internal static Func<bool> PendingSceneLoad;
 
         public static bool QuitRequested { get; internal set; }
 
@@ -53,11 +53,9 @@ namespace UnityEngine
         public static void RunFrame()
         {
             Time.Advance(FrameTime);
-            if (PendingSceneLoad != null)
+            if (PendingSceneLoad != null && PendingSceneLoad())
             {
-                Action load = PendingSceneLoad;
                 PendingSceneLoad = null;
-                load();
             }
             MonoBehaviour[] list = _behaviours.ToArray();
             foreach (MonoBehaviour mb in list)

@@ -154,6 +154,19 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in Components)
+            {
+                if (c is T && !c._destroyed)
+                {
+                    found.Add((T)(object)c);
+                }
+            }
+            return found.ToArray();
+        }
+
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);

@@ -125,6 +125,11 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
+        }
+
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> found = new List<Object>();

@@ -205,7 +205,7 @@ namespace UnityEngine
 
         private static void Fill(Component owner, int depth)
         {
-            if (depth > 3 || owner.GetType().Assembly == typeof(Resources).Assembly)
+            if (depth > 3)
             {
                 return;
             }

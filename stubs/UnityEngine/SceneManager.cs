@@ -1,7 +1,16 @@
 // Stand-in for UnityEngine.SceneManagement: scenes hold nothing, so a load destroys every root
-// object not marked DontDestroyOnLoad and sets the active scene's name, at the next frame.
+// object not marked DontDestroyOnLoad, sets the active scene's name and raises sceneLoaded, at the
+// start of the first frame in which the load may activate.
+using UnityEngine.Events;
+
 namespace UnityEngine.SceneManagement
 {
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive
+    }
+
     public struct Scene
     {
         private string _name;
@@ -21,6 +30,8 @@ namespace UnityEngine.SceneManagement
     {
         private static Scene _activeScene = new Scene(string.Empty);
 
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
         public static Scene GetActiveScene()
         {
             return _activeScene;
@@ -34,8 +45,14 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             bool loaded = false;
+            AsyncOperation operation = new AsyncOperation();
+            operation.DoneCheck = () => loaded;
             Engine.PendingSceneLoad = () =>
             {
+                if (!operation.allowSceneActivation)
+                {
+                    return false;
+                }
                 foreach (GameObject go in Engine.SceneObjects())
                 {
                     if (go.transform.parent == null && !go._dontDestroyOnLoad && !go._destroyed)
@@ -45,9 +62,13 @@ namespace UnityEngine.SceneManagement
                 }
                 _activeScene = new Scene(sceneName);
                 loaded = true;
+                UnityAction<Scene, LoadSceneMode> handler = sceneLoaded;
+                if (handler != null)
+                {
+                    handler(_activeScene, LoadSceneMode.Single);
+                }
+                return true;
             };
-            AsyncOperation operation = new AsyncOperation();
-            operation.DoneCheck = () => loaded;
             return operation;
         }
     }

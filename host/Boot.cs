@@ -1,0 +1,199 @@
+// The start: does Unity's part when the player opens the game, and no more. Starts the game-server
+// stand-in in-process (unless given a URL), creates the objects of the first scene ("Login") with
+// their inspector values, and hands over to the frame loop (Engine.RunFrames).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Boot
+{
+    public const string FIRST_SCENE = "Login";
+
+    /// <summary>The in-process game-server stand-in; null when the host was given a server URL.</summary>
+    public static GameServer.Server Server;
+
+    /// <summary>Boots the game. serverUrl: a running stand-in's base URL, or null to start one here.</summary>
+    public static void Start(string serverUrl = null, string dataRoot = null)
+    {
+        Stop();
+        Application.DataRoot = dataRoot ?? Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        if (serverUrl == null)
+        {
+            Server = new GameServer.Server();
+            Server.Start();
+            serverUrl = Server.BaseUrl;
+        }
+        if (!serverUrl.EndsWith("/"))
+        {
+            serverUrl += "/";
+        }
+        HttpLogMgr.url = serverUrl + "log";
+
+        // The objects that live through every scene: the game's managers, each on its own root.
+        Create<TimerEventMgr>();
+        Create<TimeManager>();
+        Create<ResourceManager>();
+        Create<AssetBundleManager>();
+        Create<GameUpdate.ResourceManagerImpl>();
+        Create<PrefabConfig>();
+        Create<LevelLoader>();
+        Create<LevelManager>();
+        Create<GameSceneManager>();
+        Create<ConfigManager>();
+        Create<UnityNetWork>();
+        Create<HttpSynRequestMgr>();
+        Create<ResourceDownloadManager>();
+        Create<GameLogCacheManager>();
+        Create<LoginManager>(login =>
+        {
+            login.gameServerURL = serverUrl;
+            login.androidGameServerURL = serverUrl;
+            login.announcementURL = serverUrl;
+            login.androidAnnouncementURL = serverUrl;
+            login.loginServerURL = serverUrl + "login";
+            login.lastServerCacheURL = serverUrl + "lastserver";
+        });
+        GameObject uiRoot = Persistent("UI Root");
+        uiRoot.AddComponent<UIRoot>();
+        Create<UIManager>(ui =>
+        {
+            ui.mainUIRoot = uiRoot.GetComponent<UIRoot>();
+            ui.panelPrefabConfigList = PanelPrefabConfigs();
+            ui.mainPreloadPanelList = new List<PanelType>();
+            ui.mainOtherPanelList = new List<PanelType>();
+        });
+        CreateLockMsgPanel(uiRoot.transform);
+        Create<AlertMgr>();
+        Create<AtlasUnloaderManager>();
+        Create<ActorResourceManager>();
+        Create<EffectManager>();
+        Create<BuffManager>();
+        Create<PassiveSkillManager>();
+        Create<SceneBuffManager>();
+        Create<SceneSkillManager>();
+        Create<TaskManager>();
+        Create<GameInitializer>(init =>
+        {
+            // The first scene is the login scene itself, so no level is loaded at start.
+            init.firstLevel = string.Empty;
+            init.loginLevel = FIRST_SCENE;
+            init.firstLoadPrefabList = new List<TagNamePair>();
+            init.gameStartAsyncPreloadPrefabList = new List<TagNamePair>();
+            init.needAdaptiveMachineList = new List<NeedAdaptiveMachine>();
+        });
+
+        Create<GameManager>(game => game.gameVersion = "1.0.0");
+        // The first scene opens; then its own objects: the login screen.
+        SceneManager.LoadScene(FIRST_SCENE);
+        Engine.RunFrame();
+        CreateLoginScreen();
+    }
+
+    /// <summary>Ends a previous boot in this process: its objects and its server.</summary>
+    public static void Stop()
+    {
+        Engine.Reset();
+        if (Server != null)
+        {
+            Server.Stop();
+            Server = null;
+        }
+    }
+
+    private static GameObject Persistent(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<DontDestroyOnLoad>();
+        return go;
+    }
+
+    /// <summary>A persistent object carrying T, with its inspector values set before it wakes.</summary>
+    private static T Create<T>(Action<T> inspector = null) where T : MonoBehaviour
+    {
+        GameObject go = Persistent(typeof(T).Name);
+        go.SetActive(false);
+        T component = go.AddComponent<T>();
+        if (inspector != null)
+        {
+            inspector(component);
+        }
+        go.SetActive(true);
+        return component;
+    }
+
+    /// <summary>The panels that UIManager makes from prefabs: their scripts carry OpenClosePanel.</summary>
+    private static List<UIManager.PanelPrefabConfig> PanelPrefabConfigs()
+    {
+        List<UIManager.PanelPrefabConfig> list = new List<UIManager.PanelPrefabConfig>();
+        list.Add(PanelConfig(PanelType.AlertMessage, "AlertItemMessage", UIGroupType.GlobalShared));
+        list.Add(PanelConfig(PanelType.OtherPlayerInfoPanel, "OtherPlayerInfo", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ArenaPanel, "ArenaPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ShopPanel, "ShopPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.EventMenuPanel, "EventMenuPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.CharacterShowPanel, "CharacterShowPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.TotalRewardTipsPanel, "TotalRewardPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.FightQuitPanel, "FightQuitPanel", UIGroupType.Battle));
+        return list;
+    }
+
+    private static UIManager.PanelPrefabConfig PanelConfig(PanelType type, string prefab, UIGroupType group)
+    {
+        UIManager.PanelPrefabConfig config = new UIManager.PanelPrefabConfig();
+        config.type = type;
+        config.name = prefab;
+        config.group = group;
+        return config;
+    }
+
+    private static void CreateLockMsgPanel(Transform uiRoot)
+    {
+        GameObject go = new GameObject("LockMsgPanel");
+        go.SetActive(false);
+        go.transform.SetParent(uiRoot, false);
+        go.AddComponent<OpenClosePanel>();
+        LockMsgPanel panel = go.AddComponent<LockMsgPanel>();
+        panel.msgNotice = new GameObject("msgNotice");
+        panel.msgNotice.transform.SetParent(go.transform, false);
+        panel.delayShowNotice = 1f;
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// The login scene's screen: the login, create-character and announcement panels under one
+    /// root, wired to each other as in the scene.
+    /// </summary>
+    private static void CreateLoginScreen()
+    {
+        GameObject root = new GameObject("UI Root (Login)");
+        root.SetActive(false);
+        root.AddComponent<UIRoot>();
+        LoginMainPanel main = Instance<LoginMainPanel>("LoginMainPanel", root.transform);
+        LoginPanel login = Instance<LoginPanel>("LoginPanel", root.transform);
+        CreateCharacterPanel create = Instance<CreateCharacterPanel>("CreateCharacterPanel", root.transform);
+        Instance<LoginAnnouncementPanel>("LoginAnnouncementPanel", root.transform);
+        Wire(ref main.loginPanel, login.GetComponent<OpenClosePanel>());
+        Wire(ref main.createCharacterPanel, create.GetComponent<OpenClosePanel>());
+        Wire(ref login.loginMainPanel, main);
+        Wire(ref create.loginPanelManager, main);
+        root.SetActive(true);
+    }
+
+    private static T Instance<T>(string prefab, Transform parent) where T : Component
+    {
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab), parent);
+        go.name = prefab;
+        return go.GetComponent<T>();
+    }
+
+    /// <summary>Points a reference at the real object in place of the prefab's blank one.</summary>
+    private static void Wire<T>(ref T field, T value) where T : Component
+    {
+        if (field != null)
+        {
+            UnityEngine.Object.DestroyImmediate(field.gameObject);
+        }
+        field = value;
+    }
+}

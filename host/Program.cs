@@ -1,0 +1,161 @@
+// The host's screen and input, kept minimal: line commands from standard input.
+//   frames N           run N frames
+//   click PATH         click the object at PATH (its UIButton/UIEventListener get "OnClick")
+//   input PATH TEXT    type TEXT into the UIInput at PATH (a PATH with spaces goes in "quotes")
+//   dump [PATH]        print the active UI objects with their label texts and sprite names
+//   quit
+// Arguments: [--server URL] [--data DIR] [--log] (--log turns on the game's own log lines, Global.LOG)
+using System;
+using System.Text;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string serverUrl = null;
+        string dataRoot = null;
+        for (int i = 0; i < args.Length; ++i)
+        {
+            if (args[i] == "--server" && i + 1 < args.Length)
+            {
+                serverUrl = args[++i];
+            }
+            else if (args[i] == "--data" && i + 1 < args.Length)
+            {
+                dataRoot = args[++i];
+            }
+            else if (args[i] == "--log")
+            {
+                Global.LOG = true;
+            }
+        }
+        Boot.Start(serverUrl, dataRoot);
+        string line;
+        while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string result = Run(line.Trim());
+            if (result != null)
+            {
+                Console.WriteLine(result);
+            }
+        }
+        Boot.Stop();
+        return 0;
+    }
+
+    /// <summary>Runs one command line; returns what it prints (null for nothing).</summary>
+    public static string Run(string line)
+    {
+        if (line.Length == 0)
+        {
+            return null;
+        }
+        string[] parts = line.Split(new[] { ' ' }, 3);
+        switch (parts[0])
+        {
+            case "frames":
+                Engine.RunFrames(int.Parse(parts[1]));
+                return null;
+            case "click":
+                return Click(Rest(line, 1));
+            case "input":
+                string rest = Rest(line, 1);
+                int split = rest.StartsWith("\"") ? rest.IndexOf('"', 1) + 1 : rest.IndexOf(' ');
+                return split <= 0 ? Input(rest.Trim('"'), string.Empty)
+                    : Input(rest.Substring(0, split).Trim('"'), rest.Substring(split).Trim());
+            case "dump":
+                return Dump(parts.Length > 1 ? Rest(line, 1) : null);
+            case "quit":
+                Application.Quit();
+                return null;
+            default:
+                return "unknown command: " + parts[0];
+        }
+    }
+
+    private static string Rest(string line, int skip)
+    {
+        string[] parts = line.Split(new[] { ' ' }, skip + 1);
+        return parts.Length > skip ? parts[skip] : string.Empty;
+    }
+
+    public static string Click(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null)
+        {
+            return "no active object at " + path;
+        }
+        go.SendMessage("OnClick");
+        return null;
+    }
+
+    public static string Input(string path, string text)
+    {
+        GameObject go = GameObject.Find(path);
+        UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+        if (input == null)
+        {
+            return "no active input at " + path;
+        }
+        input.value = text;
+        return null;
+    }
+
+    public static string Dump(string path)
+    {
+        StringBuilder sb = new StringBuilder();
+        if (path != null)
+        {
+            GameObject go = GameObject.Find(path);
+            if (go == null)
+            {
+                return "no active object at " + path;
+            }
+            Dump(go.transform, 0, sb);
+        }
+        else
+        {
+            foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())
+            {
+                Dump(root.transform, 0, sb);
+            }
+        }
+        return sb.ToString().TrimEnd();
+    }
+
+    private static void Dump(Transform t, int depth, StringBuilder sb)
+    {
+        // Blank objects (no component but the transform, no children) are left out.
+        if (!t.gameObject.activeInHierarchy || (t.childCount == 0 && t.GetComponents<Component>().Length == 1))
+        {
+            return;
+        }
+        sb.Append(' ', depth * 2).Append(t.name);
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null && !string.IsNullOrEmpty(label.text))
+        {
+            sb.Append("  label: \"").Append(label.text).Append('"');
+        }
+        UISprite sprite = t.GetComponent<UISprite>();
+        if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+        {
+            sb.Append("  sprite: ").Append(sprite.spriteName);
+        }
+        UIInput input = t.GetComponent<UIInput>();
+        if (input != null)
+        {
+            sb.Append("  input: \"").Append(input.value).Append('"');
+        }
+        if (t.GetComponent<UIButton>() != null)
+        {
+            sb.Append("  [button]");
+        }
+        sb.AppendLine();
+        for (int i = 0; i < t.childCount; ++i)
+        {
+            Dump(t.GetChild(i), depth + 1, sb);
+        }
+    }
+}
