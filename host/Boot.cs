@@ -74,6 +74,9 @@ public static class Boot
         Create<SceneBuffManager>();
         Create<SceneSkillManager>();
         Create<TaskManager>();
+        // The first scene's update driver (left out of the build with the hot-update system) sets
+        // up the channel SDK before it lets GameInitializer start.
+        PlatformUtil.InitSDK();
         Create<GameInitializer>(init =>
         {
             // The first scene is the login scene itself, so no level is loaded at start.

@@ -301,7 +301,7 @@ public class ExplorePanel : MonoBehaviour
         var mgr = gameMgr.ExploreMgr;
         float lessTime = mgr.LessTime;
         // Remaining time is cut to whole seconds before formatting.
-        lessTimeLabel.text = string.Format(LanUtil.GetLanStr(101666), StringBuilderExtension.FormatPassedTime2((int) lessTime));
+        lessTimeLabel.text = string.Format(LanUtil.GetLanStr(101666), ((int) lessTime).FormatPassedTime2());
     }
 
     private void LastRoundOnClick()

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J1: from the start to the login screen, then login and the main level.
+public class BootTests : IDisposable
+{
+    public void Dispose()
+    {
+        Boot.Stop();
+    }
+
+    [Fact]
+    public void BootsToLoginThenLogsInToTheMainLevel()
+    {
+        GameRun.Boot();
+        OpenClosePanel loginPanel = GameObject.Find("UI Root (Login)/LoginPanel").GetComponent<OpenClosePanel>();
+        GameRun.Until(() => loginPanel.IsOpened, "the login screen");
+
+        bool gameStarted = false;
+        GameRun.Until(() => GameManager.Instance.MainPlayer != null, "the game's systems");
+        GameManager.Instance.GameStartEvent += isInit => gameStarted = isInit;
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel, "the main level");
+
+        Assert.Equal(LoginState.GameStart, GameRun.Login.State);
+        Assert.True(gameStarted);
+        Assert.Equal("Tester", GameManager.Instance.MainPlayer.PlayerInfo.PlayerName);
+        Assert.Null(GameObject.Find("UI Root (Login)"));
+    }
+}

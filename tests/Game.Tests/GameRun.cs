@@ -1,0 +1,58 @@
+using System;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Boots the game through the host's own start and drives it as the player does: frames, host
+/// commands, and a login.
+/// </summary>
+public static class GameRun
+{
+    public const string LOGIN_PANEL = "UI Root (Login)/LoginPanel/";
+
+    public static void Boot(string dataRoot = null)
+    {
+        global::Boot.Start(null, dataRoot);
+    }
+
+    /// <summary>Runs frames until the condition holds; the server answers in real time, so each
+    /// frame also gives it a moment.</summary>
+    public static void Until(Func<bool> condition, string what, int maxFrames = 3000)
+    {
+        for (int i = 0; i < maxFrames && !condition(); ++i)
+        {
+            Engine.RunFrame();
+            Thread.Sleep(1);
+        }
+        Assert.True(condition(), "timed out waiting for " + what);
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; ++i)
+        {
+            Engine.RunFrame();
+            Thread.Sleep(1);
+        }
+    }
+
+    public static string Run(string command)
+    {
+        return Program.Run(command);
+    }
+
+    public static LoginManager Login
+    {
+        get { return Singleton<LoginManager>.Instance; }
+    }
+
+    /// <summary>Types the account into the login screen and presses login.</summary>
+    public static void LoginAs(string account, string password)
+    {
+        Until(() => Login.CurServer != null, "the server list");
+        Assert.Null(Run("input \"" + LOGIN_PANEL + "userName\" " + account));
+        Assert.Null(Run("input \"" + LOGIN_PANEL + "passWord\" " + password));
+        Assert.Null(Run("click " + LOGIN_PANEL + "loginButton"));
+    }
+}
