@@ -130,7 +130,7 @@ public static class Boot
     private static List<UIManager.PanelPrefabConfig> PanelPrefabConfigs()
     {
         List<UIManager.PanelPrefabConfig> list = new List<UIManager.PanelPrefabConfig>();
-        list.Add(PanelConfig(PanelType.AlertMessage, "AlertItemMessage", UIGroupType.GlobalShared));
+        list.Add(PanelConfig(PanelType.AlertMessage, "AlertMessage", UIGroupType.GlobalShared));
         list.Add(PanelConfig(PanelType.OtherPlayerInfoPanel, "OtherPlayerInfo", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ArenaPanel, "ArenaPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ShopPanel, "ShopPanel", UIGroupType.Main));

@@ -6,6 +6,7 @@ using UnityEngine;
 /// (none with noTween) the finished events. Reports every step to UIManager, where it registers
 /// under its panel type.
 /// </summary>
+[RequireComponent(typeof(UIPanel))]
 public class OpenClosePanel : MonoBehaviour
 {
     public PanelType panelType = PanelType.None;

@@ -149,7 +149,8 @@ namespace UnityEngine
 
         /// <summary>
         /// A blank prefab: a GameObject named after the asset, carrying the game's MonoBehaviour of
-        /// that name if it has one, whose component and GameObject fields hold blank children.
+        /// that name if it has one (and the components it requires), whose component and
+        /// GameObject fields hold blank children.
         /// </summary>
         public static GameObject Placeholder(string name)
         {
@@ -161,7 +162,11 @@ namespace UnityEngine
                 Type type = FindBehaviour(name);
                 if (type != null)
                 {
-                    Fill(go.AddComponent(type), 0);
+                    go.AddComponent(type);
+                    foreach (Component c in go.Components.ToArray())
+                    {
+                        Fill(c, 0);
+                    }
                 }
                 return go;
             }
