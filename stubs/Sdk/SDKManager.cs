@@ -12,6 +12,8 @@ namespace Sdk
         public const string SDK_OBJECT = "SDK_Object";
 
         public static string UserName = "player";
+        /// <summary>The device's answer to IsNeedAdapt ("vivo" for a notched screen); empty for none.</summary>
+        public static string AdaptDevice = string.Empty;
         public static string ChannelLabel = "pf_android_daldemex_ssjxbt";
         public static readonly List<string> Calls = new List<string>();
 
@@ -104,10 +106,9 @@ namespace Sdk
             return UserName;
         }
 
-        /// <summary>No screen adaptation.</summary>
         public string IsNeedAdapt()
         {
-            return string.Empty;
+            return AdaptDevice;
         }
 
         private void SendLogin(string customparams)
