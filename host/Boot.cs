@@ -88,15 +88,24 @@ public static class Boot
         });
 
         Create<GameManager>(game => game.gameVersion = "1.0.0");
-        // The first scene opens; then its own objects: the login screen.
+        // The login scene's own objects come with it each time it loads, the first time too.
+        SceneManager.sceneLoaded += OnSceneLoaded;
         SceneManager.LoadScene(FIRST_SCENE);
         Engine.RunFrame();
-        CreateLoginScreen();
+    }
+
+    private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (scene.name == FIRST_SCENE)
+        {
+            CreateLoginScreen();
+        }
     }
 
     /// <summary>Ends a previous boot in this process: its objects and its server.</summary>
     public static void Stop()
     {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
         Engine.Reset();
         if (Server != null)
         {

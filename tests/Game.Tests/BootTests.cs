@@ -14,8 +14,7 @@ public class BootTests : IDisposable
     public void BootsToLoginThenLogsInToTheMainLevel()
     {
         GameRun.Boot();
-        OpenClosePanel loginPanel = GameObject.Find("UI Root (Login)/LoginPanel").GetComponent<OpenClosePanel>();
-        GameRun.Until(() => loginPanel.IsOpened, "the login screen");
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
 
         bool gameStarted = false;
         GameRun.Until(() => GameManager.Instance.MainPlayer != null, "the game's systems");

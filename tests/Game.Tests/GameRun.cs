@@ -42,6 +42,13 @@ public static class GameRun
         return Program.Run(command);
     }
 
+    /// <summary>True when the panel at the path is active and open.</summary>
+    public static bool IsOpened(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        return go != null && go.GetComponent<OpenClosePanel>().IsOpened;
+    }
+
     public static LoginManager Login
     {
         get { return Singleton<LoginManager>.Instance; }
@@ -50,7 +57,7 @@ public static class GameRun
     /// <summary>Types the account into the login screen and presses login.</summary>
     public static void LoginAs(string account, string password)
     {
-        Until(() => Login.CurServer != null, "the server list");
+        Until(() => Login.CurServer != null && IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
         Assert.Null(Run("input \"" + LOGIN_PANEL + "userName\" " + account));
         Assert.Null(Run("input \"" + LOGIN_PANEL + "passWord\" " + password));
         Assert.Null(Run("click " + LOGIN_PANEL + "loginButton"));

@@ -66,11 +66,10 @@ public class UiTests : IDisposable
     public void LockOverlayShowsWhileARequestWaits()
     {
         LogInToMainLevel();
-        OpenClosePanel lockPanel = GameObject.Find("UI Root/LockMsgPanel").GetComponent<OpenClosePanel>();
-        Assert.False(lockPanel.IsOpened);
+        Assert.False(GameRun.IsOpened("UI Root/LockMsgPanel"));
 
         UnityNetWork.Instance.SendMessage(new ReqServerInfoMessage());
-        Assert.True(lockPanel.IsOpened);
-        GameRun.Until(() => !lockPanel.IsOpened, "the reply to unlock");
+        Assert.True(GameRun.IsOpened("UI Root/LockMsgPanel"));
+        GameRun.Until(() => !GameRun.IsOpened("UI Root/LockMsgPanel"), "the reply to unlock");
     }
 }
