@@ -1,6 +1,7 @@
 // The start: does Unity's part when the player opens the game, and no more. Starts the game-server
-// stand-in in-process (unless given a URL), creates the objects of the first scene ("Login") with
-// their inspector values, and hands over to the frame loop (Engine.RunFrames).
+// stand-in in-process (unless given a URL), creates the objects of the first scene with their
+// inspector values, and the login scene's objects whenever that scene loads; then hands over to the
+// frame loop (Engine.RunFrames).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,9 @@ using UnityEngine.SceneManagement;
 
 public static class Boot
 {
-    public const string FIRST_SCENE = "Login";
+    /// <summary>The scene the game opens with: it holds the managers; GameInitializer then loads the login scene.</summary>
+    public const string FIRST_SCENE = "Start";
+    public const string LOGIN_SCENE = "Login";
 
     /// <summary>The in-process game-server stand-in; null when the host was given a server URL.</summary>
     public static GameServer.Server Server;
@@ -30,6 +33,9 @@ public static class Boot
             serverUrl += "/";
         }
         HttpLogMgr.url = serverUrl + "log";
+        // The first scene is open when its objects wake.
+        SceneManager.LoadScene(FIRST_SCENE);
+        Engine.RunFrame();
 
         // The objects that live through every scene: the game's managers, each on its own root.
         Create<TimerEventMgr>();
@@ -74,29 +80,26 @@ public static class Boot
         Create<SceneBuffManager>();
         Create<SceneSkillManager>();
         Create<TaskManager>();
-        // The first scene's update driver (left out of the build with the hot-update system) sets
-        // up the channel SDK before it lets GameInitializer start.
-        PlatformUtil.InitSDK();
         Create<GameInitializer>(init =>
         {
-            // The first scene is the login scene itself, so no level is loaded at start.
-            init.firstLevel = string.Empty;
-            init.loginLevel = FIRST_SCENE;
+            init.firstLevel = LOGIN_SCENE;
+            init.loginLevel = LOGIN_SCENE;
             init.firstLoadPrefabList = new List<TagNamePair>();
             init.gameStartAsyncPreloadPrefabList = new List<TagNamePair>();
             init.needAdaptiveMachineList = new List<NeedAdaptiveMachine>();
         });
 
         Create<GameManager>(game => game.gameVersion = "1.0.0");
-        // The login scene's own objects come with it each time it loads, the first time too.
+        // The first scene's update driver (left out of the build with the hot-update system) sets
+        // up the channel SDK before GameInitializer starts.
+        PlatformUtil.InitSDK();
+        // The login scene's own objects come with it each time it loads.
         SceneManager.sceneLoaded += OnSceneLoaded;
-        SceneManager.LoadScene(FIRST_SCENE);
-        Engine.RunFrame();
     }
 
     private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        if (scene.name == FIRST_SCENE)
+        if (scene.name == LOGIN_SCENE)
         {
             CreateLoginScreen();
         }

@@ -42,7 +42,7 @@ public class UiTests : IDisposable
     [Fact]
     public void YesOrNoCallsBackWithTheButtonClicked()
     {
-        GameRun.Until(() => ConfigManager.Instance.LanUtil != null, "the global strings");
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
         AlertMgr alertMgr = AlertMgr.Instance;
         string panel = "UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/";
         bool? answer = null;
