@@ -180,7 +180,7 @@ public class LoginPanel : MonoBehaviour {
 	}
 
 	void UpdateCurrentGameVersion(){
-		string clientVersion = Singleton<GameManager>.Instance.GameVersion;
+		string clientVersion = Singleton<GameManager>.Instance.gameVersion;
 		string codeVersion = "F";
 		// The code version shows "F" when the DLL path is "fail", "N" when the assembly has no
 		// resource entry, otherwise its version.
