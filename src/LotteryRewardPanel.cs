@@ -11,7 +11,7 @@ public class LotteryRewardPanel : MonoBehaviour
     public UIButton btnClose;
 
     private OpenClosePanel _openClosePanel;
-    private List<ItemIconInfo> _itemIconList = new List<ItemIconInfo>();
+    private ItemIconList _itemIconList = new ItemIconList();
 
     private void Awake()
     {
@@ -31,31 +31,7 @@ public class LotteryRewardPanel : MonoBehaviour
 
     public void UpdateReward(List<LotteryRewardItem> rewardItems)
     {
-        int iconCreatedLength = _itemIconList.Count;
-        for (int i = 0; i < rewardItems.Count; i++)
-        {
-            ItemIconInfo iconInfo = null;
-            if (i < iconCreatedLength)
-            {
-                iconInfo = _itemIconList[i];
-            }
-            else
-            {
-                iconInfo = Instantiate(templateItem);
-                Transform iconTransform = iconInfo.transform;
-                iconTransform.parent = grid.transform;
-                iconTransform.localScale = templateItem.transform.localScale;
-                _itemIconList.Add(iconInfo);
-            }
-            iconInfo.gameObject.SetActive(true);
-            iconInfo.SetItem(rewardItems[i].ItemId, rewardItems[i].ItemCount);
-        }
-
-        for (int i = rewardItems.Count; i < iconCreatedLength; i++)
-        {
-            _itemIconList[i].gameObject.SetActive(false);
-        }
-        grid.Reposition();
+        _itemIconList.Show(templateItem, grid, rewardItems.Count, (iconInfo, i) => iconInfo.SetItem(rewardItems[i].ItemId, rewardItems[i].ItemCount));
     }
 
     private void OnClose()

@@ -11,7 +11,7 @@ public class RechargeRankRewardItem : MonoBehaviour
     public UIGrid grid;
     public ItemIconInfo templateItem;
 
-    private List<ItemIconInfo> _itemIconList = new List<ItemIconInfo>();
+    private ItemIconList _itemIconList = new ItemIconList();
 
     private void Awake()
     {
@@ -32,31 +32,7 @@ public class RechargeRankRewardItem : MonoBehaviour
         rankLabel.text = reward.Rank.ToString();
 
         List<RewardItem> rewardList = reward.RewardList;
-        int iconCreatedLength = _itemIconList.Count;
-        for (int i = 0; i < rewardList.Count; i++)
-        {
-            ItemIconInfo iconInfo = null;
-            if (i < iconCreatedLength)
-            {
-                iconInfo = _itemIconList[i];
-            }
-            else
-            {
-                iconInfo = Instantiate(templateItem);
-                Transform iconTransform = iconInfo.transform;
-                iconTransform.parent = grid.transform;
-                iconTransform.localScale = templateItem.transform.localScale;
-                _itemIconList.Add(iconInfo);
-            }
-            iconInfo.gameObject.SetActive(true);
-            iconInfo.SetItem(rewardList[i].itemId, rewardList[i].itemCount);
-        }
-
-        for (int i = rewardList.Count; i < iconCreatedLength; i++)
-        {
-            _itemIconList[i].gameObject.SetActive(false);
-        }
-        grid.Reposition();
+        _itemIconList.Show(templateItem, grid, rewardList.Count, (iconInfo, i) => iconInfo.SetItem(rewardList[i].itemId, rewardList[i].itemCount));
     }
 
     public void SetRewardPlayer(string playerName)

@@ -14,7 +14,7 @@ public class RewardPanel : MonoBehaviour
     public UIButton btnClose;
 
     private OpenClosePanel _openClosePanel;
-    private List<ItemIconInfo> _itemIconList = new List<ItemIconInfo>();
+    private ItemIconList _itemIconList = new ItemIconList();
     private List<RewardItem> _rewardItems = new List<RewardItem>();
     private string _defaultTitle;
     private Callback _onClose;
@@ -67,31 +67,7 @@ public class RewardPanel : MonoBehaviour
         _onClose = onClose;
         rewardEffect.SetActive(showEffect);
 
-        int iconCreatedLength = _itemIconList.Count;
-        for (int i = 0; i < items.Count; i++)
-        {
-            ItemIconInfo iconInfo = null;
-            if (i < iconCreatedLength)
-            {
-                iconInfo = _itemIconList[i];
-            }
-            else
-            {
-                iconInfo = Instantiate(templateItem);
-                Transform iconTransform = iconInfo.transform;
-                iconTransform.parent = grid.transform;
-                iconTransform.localScale = templateItem.transform.localScale;
-                _itemIconList.Add(iconInfo);
-            }
-            iconInfo.gameObject.SetActive(true);
-            iconInfo.SetItem(items[i].itemId, items[i].itemCount);
-        }
-
-        for (int i = items.Count; i < iconCreatedLength; i++)
-        {
-            _itemIconList[i].gameObject.SetActive(false);
-        }
-        grid.Reposition();
+        _itemIconList.Show(templateItem, grid, items.Count, (iconInfo, i) => iconInfo.SetItem(items[i].itemId, items[i].itemCount));
     }
 
     private void OnClose()
