@@ -8,7 +8,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Boot
+public static partial class Boot
 {
     /// <summary>The scene the game opens with: it holds the managers; GameInitializer then loads the login scene.</summary>
     public const string FIRST_SCENE = "Start";
@@ -103,7 +103,13 @@ public static class Boot
         {
             CreateLoginScreen();
         }
+        // Each area's scene objects, in its own file (Boot.<Area>.cs).
+        OnMainSceneLoaded(scene.name);
+        OnBattleSceneLoaded(scene.name);
     }
+
+    static partial void OnMainSceneLoaded(string sceneName);
+    static partial void OnBattleSceneLoaded(string sceneName);
 
     /// <summary>Ends a previous boot in this process: its objects and its server.</summary>
     public static void Stop()
@@ -150,8 +156,22 @@ public static class Boot
         list.Add(PanelConfig(PanelType.CharacterShowPanel, "CharacterShowPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.TotalRewardTipsPanel, "TotalRewardPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.FightQuitPanel, "FightQuitPanel", UIGroupType.Battle));
+        // Each area's panels, in its own file (Boot.<Area>.cs).
+        AddMainScenePanels(list);
+        AddBattlePanels(list);
+        AddTitlePanels(list);
+        AddArchiveArenaPanels(list);
+        AddRechargePanels(list);
+        AddExplorePanels(list);
         return list;
     }
+
+    static partial void AddMainScenePanels(List<UIManager.PanelPrefabConfig> list);
+    static partial void AddBattlePanels(List<UIManager.PanelPrefabConfig> list);
+    static partial void AddTitlePanels(List<UIManager.PanelPrefabConfig> list);
+    static partial void AddArchiveArenaPanels(List<UIManager.PanelPrefabConfig> list);
+    static partial void AddRechargePanels(List<UIManager.PanelPrefabConfig> list);
+    static partial void AddExplorePanels(List<UIManager.PanelPrefabConfig> list);
 
     private static UIManager.PanelPrefabConfig PanelConfig(PanelType type, string prefab, UIGroupType group)
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-    public class Seed
+    public partial class Seed
     {
         /// <summary>Version of the server list: clients whose version is not below it see only the review group.</summary>
         public string listVersion;
@@ -47,7 +47,7 @@ namespace GameServer
         public List<SeedPlayer> players = new List<SeedPlayer>();
     }
 
-    public class SeedPlayer
+    public partial class SeedPlayer
     {
         public int serverId;
         public string name;

@@ -35,7 +35,7 @@ namespace GameServer
         }
     }
 
-    public class Player
+    public partial class Player
     {
         public int ServerId;
         public long PlayerId;
@@ -47,9 +47,11 @@ namespace GameServer
         public int VipLevel;
         public List<SeedCharacter> Characters = new List<SeedCharacter>();
         public List<int> FinishedLevels = new List<int>();
+        /// <summary>The seed the player came from (a blank one for a player made in the game): the areas read their seeded state here.</summary>
+        public SeedPlayer Seed = new SeedPlayer();
     }
 
-    public class World
+    public partial class World
     {
         private readonly Seed _seed;
         private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
@@ -74,6 +76,7 @@ namespace GameServer
                     player.VipLevel = seedPlayer.vipLevel;
                     player.Characters.AddRange(seedPlayer.characters);
                     player.FinishedLevels.AddRange(seedPlayer.finishedLevels);
+                    player.Seed = seedPlayer;
                     account.Players.Add(player);
                 }
             }
@@ -82,6 +85,28 @@ namespace GameServer
             _handlers.Add(typeof(ReqPlatFormLoginMessage).Name, delegate(Session s, Message m) { ReqPlatFormLogin(s, (ReqPlatFormLoginMessage)m); });
             _handlers.Add(typeof(ReqServerInfoMessage).Name, delegate(Session s, Message m) { ReqServerInfo(s); });
             _handlers.Add(typeof(ReqCreatePlayerMessage).Name, delegate(Session s, Message m) { ReqCreatePlayer(s, (ReqCreatePlayerMessage)m); });
+            // Each area's requests, in its own file (World.<Area>.cs).
+            AddMainSceneHandlers();
+            AddUpdateHandlers();
+            AddBattleHandlers();
+            AddTitleHandlers();
+            AddArchiveArenaHandlers();
+            AddRechargeHandlers();
+            AddExploreHandlers();
+        }
+
+        partial void AddMainSceneHandlers();
+        partial void AddUpdateHandlers();
+        partial void AddBattleHandlers();
+        partial void AddTitleHandlers();
+        partial void AddArchiveArenaHandlers();
+        partial void AddRechargeHandlers();
+        partial void AddExploreHandlers();
+
+        /// <summary>Adds the handler of the request type T.</summary>
+        private void On<T>(Action<Session, T> handler) where T : Message
+        {
+            _handlers.Add(typeof(T).Name, delegate(Session s, Message m) { handler(s, (T)m); });
         }
 
         /// <summary>Runs the handler of the request; a request without one is logged and ignored.</summary>
@@ -419,8 +444,22 @@ namespace GameServer
             levels.FinishedLevelList = new List<int>(player.FinishedLevels);
             session.Send(levels);
 
+            // Each area's pushes at game start, in its own file (World.<Area>.cs).
+            SendMainScenePushes(session);
+            SendBattlePushes(session);
+            SendTitlePushes(session);
+            SendArchiveArenaPushes(session);
+            SendRechargePushes(session);
+            SendExplorePushes(session);
             session.Send(new ResGameStartMessage());
         }
+
+        partial void SendMainScenePushes(Session session);
+        partial void SendBattlePushes(Session session);
+        partial void SendTitlePushes(Session session);
+        partial void SendArchiveArenaPushes(Session session);
+        partial void SendRechargePushes(Session session);
+        partial void SendExplorePushes(Session session);
 
         #endregion
 
