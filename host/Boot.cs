@@ -179,6 +179,8 @@ public static partial class Boot
         config.type = type;
         config.name = prefab;
         config.group = group;
+        // A panel prefab carries OpenClosePanel beside its script.
+        Resources.PrefabComponents[prefab] = new Type[] { typeof(OpenClosePanel) };
         return config;
     }
 

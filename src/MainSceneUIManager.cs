@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +8,9 @@ using UnityEngine;
 /// </summary>
 public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
 {
+    /// <summary>Each system's panel, as set in the scene.</summary>
+    public List<SystemItem> systemItemList = new List<SystemItem>();
+
     private static SystemType _curSystem = SystemType.None;
 
     public static void SetCurSystem(SystemType systemType)
@@ -17,6 +21,32 @@ public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
     public static bool IsLevelUnlocked(int levelDifficultId)
     {
         return Singleton<GameManager>.Instance.Mission.IsLevelUnlocked(levelDifficultId);
+    }
+
+    public static bool IsSystemUnlock(SystemType systemType, int subType)
+    {
+        return Singleton<GameManager>.Instance.SystemUnLockMgr.IsSystemUnlock(systemType, subType);
+    }
+
+    public SystemItem GetSystemInfo(SystemType systemType)
+    {
+        return systemItemList.Find(item => item.systemType == systemType);
+    }
+
+    public void OpenPanel(PanelType panelType, bool isExclusive)
+    {
+        Singleton<UIManager>.Instance.OpenPanel(panelType);
+    }
+
+    /// <summary>
+    /// Opens the target's system when it is unlocked; a locked one stays shut.
+    /// </summary>
+    public void OpenTargetSystemEx(TargetSystem target)
+    {
+        if (IsSystemUnlock((SystemType)target.systemType, target.param1))
+        {
+            OpenTargetSystem(target);
+        }
     }
 
     public void ClosePanel(PanelType panelType)

@@ -9,6 +9,8 @@ public class SystemUnlockMgr : GameSystem
     // key: system type and sub type
     private Dictionary<long, bool> _unlockStates = new Dictionary<long, bool>();
 
+    public event Callback<SystemType, bool, int> OnSystemUnlockStateChangedEvent;
+
     public override void OnLogout()
     {
         _unlockStates.Clear();
@@ -16,7 +18,17 @@ public class SystemUnlockMgr : GameSystem
 
     public void UpdateSystemUnlockState(SystemType type, bool isUnlock, int subType = 0)
     {
-        _unlockStates[GetKey(type, subType)] = isUnlock;
+        long key = GetKey(type, subType);
+        bool wasUnlock;
+        if (_unlockStates.TryGetValue(key, out wasUnlock) && wasUnlock == isUnlock)
+        {
+            return;
+        }
+        _unlockStates[key] = isUnlock;
+        if (OnSystemUnlockStateChangedEvent != null)
+        {
+            OnSystemUnlockStateChangedEvent(type, isUnlock, subType);
+        }
     }
 
     /// <summary>

@@ -23,6 +23,12 @@ namespace UnityEngine
         /// <summary>How many blank entries a placeholder's list or array field holds.</summary>
         public static int PlaceholderListCount = 3;
 
+        /// <summary>
+        /// Components a placeholder prefab carries before its script, by prefab name: the host's
+        /// word for what the missing prefab holds (such as a panel's OpenClosePanel).
+        /// </summary>
+        public static readonly Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
+
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
         public static Object Load(string path)
@@ -160,6 +166,14 @@ namespace UnityEngine
             {
                 GameObject go = new GameObject(name);
                 Type type = FindBehaviour(name);
+                Type[] carried;
+                if (PrefabComponents.TryGetValue(name, out carried))
+                {
+                    foreach (Type t in carried)
+                    {
+                        go.AddComponent(t);
+                    }
+                }
                 if (type != null)
                 {
                     go.AddComponent(type);

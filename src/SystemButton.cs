@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// The main screen's button of one system: shown while SystemUnlockMgr reports the system
+/// unlocked, hidden while it is locked; a click opens the system's panel through
+/// MainSceneUIManager.
+/// </summary>
+public class SystemButton : MonoBehaviour
+{
+    public SystemType systemType;
+    public int subType;
+
+    public event Callback OnSystemLockStateChangeEvent;
+
+    void Awake()
+    {
+        Singleton<GameManager>.Instance.SystemUnLockMgr.OnSystemUnlockStateChangedEvent += OnSystemUnlockStateChanged;
+    }
+
+    void Start()
+    {
+        gameObject.SetActive(MainSceneUIManager.IsSystemUnlock(systemType, subType));
+    }
+
+    void OnDestroy()
+    {
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        if (gameMgr != null)
+        {
+            gameMgr.SystemUnLockMgr.OnSystemUnlockStateChangedEvent -= OnSystemUnlockStateChanged;
+        }
+    }
+
+    void OnClick()
+    {
+        MainSceneUIManager uiMgr = MainSceneUIManager.Instance;
+        if (uiMgr != null)
+        {
+            SystemItem systemInfo = uiMgr.GetSystemInfo(systemType);
+            MainSceneUIManager.SetCurSystem(systemType);
+            uiMgr.OpenPanel(systemInfo.panelType, systemInfo.isExclusive);
+        }
+    }
+
+    private void OnSystemUnlockStateChanged(SystemType type, bool isUnlock, int offset)
+    {
+        if (type != systemType || offset != subType || gameObject.activeSelf == isUnlock)
+        {
+            return;
+        }
+        gameObject.SetActive(isUnlock);
+        if (OnSystemLockStateChangeEvent != null)
+        {
+            OnSystemLockStateChangeEvent();
+        }
+    }
+}
