@@ -25,13 +25,37 @@ public static partial class Boot
 
         GameObject scene = new GameObject("MainScene");
         scene.SetActive(false);
+        CreateCharacterResources(scene.transform);
+        scene.AddComponent<ActorAttachEffectConfig>();
+        // The palette: white, with the stage colours (from index 36) going green, blue, purple, orange.
+        Color[] colors = new Color[71];
+        for (int i = 0; i < colors.Length; ++i)
+        {
+            colors[i] = Color.white;
+        }
+        colors[ColorConfig.STAGE_COLOR_START + 1] = Color.green;
+        colors[ColorConfig.STAGE_COLOR_START + 2] = Color.blue;
+        colors[ColorConfig.STAGE_COLOR_START + 3] = new Color(0.6f, 0.2f, 0.8f);
+        colors[ColorConfig.STAGE_COLOR_START + 4] = new Color(1f, 0.5f, 0f);
+        scene.AddComponent<ColorConfig>().colorConfigs = colors;
         scene.AddComponent<MainSceneManager>();
-        scene.AddComponent<MainSceneUIManager>().systemItemList = systems;
-        scene.SetActive(true);
+        MainSceneUIManager uiManager = scene.AddComponent<MainSceneUIManager>();
+        uiManager.systemItemList = systems;
+        MainSceneActorUtil actorUtil = scene.AddComponent<MainSceneActorUtil>();
+        actorUtil.playerLocation = new List<Vector3> { new Vector3(0f, 0f, 0f), new Vector3(-2f, 0f, 0f) };
+        actorUtil.leftBorder = -4f;
+        actorUtil.rightBorder = 4f;
 
         GameObject root = new GameObject("UI Root (Main)");
         root.SetActive(false);
         root.AddComponent<UIRoot>();
+        // The overhead plates and bubbles of the scene's actors, and their title badges.
+        MainSceneHUDRoot hud = Child(root.transform, "HUDRoot").AddComponent<MainSceneHUDRoot>();
+        hud.playerTittlePrefab = (GameObject)Resources.Load("PlayerHeadPanel");
+        hud.npcTittlePrefab = (GameObject)Resources.Load("NpcHeadPanel");
+        hud.bubblePrefab = (GameObject)Resources.Load("MainSceneBubble");
+        Child(root.transform, "GlobalDynamicRoot").AddComponent<GlobalDynamicRoot>().titleItem =
+            ((GameObject)Resources.Load("PlayerTitlePanel")).GetComponent<PlayerTitlePanel>();
         GameObject panel = Child(root.transform, "MainPanel");
         OpenClosePanel openClose = panel.AddComponent<OpenClosePanel>();
         // The main screen lies under the systems' panels and does not count for the top panel.
@@ -44,11 +68,68 @@ public static partial class Boot
             go.AddComponent<UIButton>();
             go.AddComponent<SystemButton>().systemType = system.systemType;
         }
+        uiManager.chatPreviewPanel = CreateChatPreview(panel.transform);
+        GameObject trigger = Child(panel.transform, "HomeTrigger");
+        trigger.SetActive(false);
+        MainPanelTrigger homeTrigger = trigger.AddComponent<MainPanelTrigger>();
+        homeTrigger.condition = SceneType.Home;
+        homeTrigger.activate = new List<EventDelegate> { new EventDelegate(() => grid.systemGrid.gameObject.SetActive(true)) };
+        homeTrigger.deactive = new List<EventDelegate> { new EventDelegate(() => grid.systemGrid.gameObject.SetActive(false)) };
         root.SetActive(true);
+        scene.SetActive(true);
+        trigger.SetActive(true);
         openClose.Open(true);
     }
 
+    /// <summary>The chat preview line of the main screen: it opens when a chat line comes.</summary>
+    private static OpenClosePanel CreateChatPreview(Transform panel)
+    {
+        GameObject go = Child(panel, "ChatPreview");
+        go.SetActive(false);
+        OpenClosePanel openClose = go.AddComponent<OpenClosePanel>();
+        openClose.panelGroup = PanelGroup.Popup;
+        MainSceneChatPreview preview = go.AddComponent<MainSceneChatPreview>();
+        preview.chatTrigger = Child(go.transform, "chatTrigger").AddComponent<UIEventTrigger>();
+        GameObject label = Child(go.transform, "labelChat");
+        preview.labelPoolRewardInfo = label.AddComponent<UILabel>();
+        label.AddComponent<UILabelEmoji>();
+        go.SetActive(true);
+        return openClose;
+    }
+
+    /// <summary>
+    /// The characters' art: each character's scene model (a placeholder carrying the actor's parts,
+    /// its binder set to the character) by resource id and stage.
+    /// </summary>
+    private static void CreateCharacterResources(Transform scene)
+    {
+        CharacterResourceConfig config = Child(scene, "CharacterResourceConfig").AddComponent<CharacterResourceConfig>();
+        config.characterConfigs = new List<CharacterResourceConfig.CharacterResource>();
+        foreach (CharacterConfig character in Singleton<ConfigManager>.Instance.Character.CharacterList)
+        {
+            CharacterResourceConfig.CharacterResource resource = new CharacterResourceConfig.CharacterResource();
+            resource.id = character.ResourceId;
+            resource.prefab = "Hero" + character.ResourceId;
+            resource.simplePrefab = "Hero" + character.ResourceId + "Simple";
+            config.characterConfigs.Add(resource);
+            Resources.PrefabComponents[resource.simplePrefab] = new System.Type[]
+            {
+                typeof(ActorBasicStateLite), typeof(ActorAttachPoint), typeof(ActorController), typeof(PlayerCommand), typeof(PlayerBinder)
+            };
+            GameObject model = (GameObject)Resources.Load(resource.simplePrefab);
+            model.GetComponent<ActorAttachPoint>().baseTransform = model.transform;
+            model.GetComponent<PlayerBinder>().characterId = character.Id;
+            model.GetComponent<PlayerBinder>().tittleOffset = new Vector3(0f, 2f, 0f);
+        }
+    }
+
     static partial void AddMainSceneSystems(List<SystemItem> systems);
+    static partial void AddMainSceneSystems(List<SystemItem> systems)
+    {
+        // The chat preview's click opens this system's panel.
+        systems.Add(MainScreenSystem(SystemType.Chat, PanelType.ChatPanel));
+    }
+
     static partial void AddUpdateSystems(List<SystemItem> systems);
     static partial void AddBattleSystems(List<SystemItem> systems);
     static partial void AddTitleSystems(List<SystemItem> systems);

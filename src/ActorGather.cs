@@ -222,7 +222,7 @@ public class ActorGather
             _info.SoulPressStage = stage;
         }
 
-        int skinId = SoulPressMgr.GetSkinId(_info.SoulPressStage);
+        int skinId = GetSkinId(_info.SoulPressStage);
         if(skinId > 0)
         {
             _player.UpdateActorEffect(skinId, ActorEffectUpdateMode.Add, _player.SortingOrder + 1, _player.SortingLayerName);
@@ -335,7 +335,7 @@ public class ActorGather
     /// </summary>
     public void RemoveSoulPressEffect()
     {
-        int skinId = SoulPressMgr.GetSkinId(_info.SoulPressStage);
+        int skinId = GetSkinId(_info.SoulPressStage);
         if (skinId == 0)
             return;
 

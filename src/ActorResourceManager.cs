@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -42,7 +43,7 @@ public class ActorResourceManager : Singleton<ActorResourceManager>
     /// <summary>
     /// Despawns after the given number of seconds (unscaled); 0 despawns now.
     /// </summary>
-    public void DespawnEx(Transform actor, int delay = 0)
+    public void DespawnEx(Transform actor, float delay = 0)
     {
         if (delay <= 0)
         {
@@ -50,6 +51,25 @@ public class ActorResourceManager : Singleton<ActorResourceManager>
             return;
         }
         Singleton<TimerEventMgr>.Instance.Add(delay, obj => Despawn((Transform)obj), actor, TimeType.Unscaled);
+    }
+
+    /// <summary>
+    /// Warms the pool with count instances of the prefab, spawned and put back at once.
+    /// </summary>
+    public void PreSpawn(string prefabName, int count, bool isActive, bool isDespawn)
+    {
+        List<Transform> list = new List<Transform>();
+        for (int i = 0; i < count; ++i)
+        {
+            list.Add(Spawn(prefabName, Vector3.zero, isActive));
+        }
+        for (int i = 0; isDespawn && i < list.Count; ++i)
+        {
+            if (list[i] != null)
+            {
+                Despawn(list[i]);
+            }
+        }
     }
 
     public void PreLoadActor(string actorName)

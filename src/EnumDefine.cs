@@ -368,6 +368,7 @@ public enum SoulPressChangeType
 {
     Upgrade,   //升级
     Breach,    //突破
+    EquipSkillWear,
 }
 
 public enum SoulPressUpResult

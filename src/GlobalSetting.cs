@@ -11,6 +11,8 @@ public class GlobalSetting
     private AttributeFightAbilityFactor _fightAbilityFactor;
     [SerializeField]
     private int[] _itemFrameResourceType;
+    [SerializeField]
+    private int[] _playerLevelRange;
 
     public int ConfigID
     {
@@ -20,6 +22,14 @@ public class GlobalSetting
     public string GameVersion
     {
         get { return _gameVersion; }
+    }
+
+    /// <summary>
+    /// The player-level bounds of the loading-tips bands, ascending.
+    /// </summary>
+    public int[] PlayerLevelRange
+    {
+        get { return _playerLevelRange; }
     }
 
     public AttributeFightAbilityFactor FightAbilityFactor

@@ -6,6 +6,25 @@ using System.Collections.Generic;
 public class HotSpringMgr : GameSystem
 {
     private List<int> _metCharacterList = new List<int>();
+    private bool _hasSpringBuff;
+
+    public event Callback SpringTickEvent;
+
+    /// <summary>
+    /// Whether the player is bathing now (a spring buff is on).
+    /// </summary>
+    public bool HasSpringBuff
+    {
+        get
+        {
+            return _hasSpringBuff;
+        }
+    }
+
+    public static SpringSetting GetSpringSetting()
+    {
+        return Singleton<ConfigManager>.Instance.SpringSetting.GetConfigById(1);
+    }
 
     public List<int> MetCharacterList
     {

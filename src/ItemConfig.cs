@@ -13,6 +13,8 @@ public class ItemConfig
     private int _itemType;
     [SerializeField]
     private int _itemRank;
+    [SerializeField]
+    private TargetSystem[] _dropLink;
 
     public int ItemID
     {
@@ -37,5 +39,13 @@ public class ItemConfig
     public int ItemRank
     {
         get { return _itemRank; }
+    }
+
+    /// <summary>
+    /// The systems that give the item, each a link in its tips.
+    /// </summary>
+    public TargetSystem[] DropLink
+    {
+        get { return _dropLink; }
     }
 }

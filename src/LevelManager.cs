@@ -20,6 +20,7 @@ public class LevelManager : Singleton<LevelManager>
     private Dictionary<Camp, ActorBasicState> _skeletonDict = new Dictionary<Camp, ActorBasicState>();
     private Dictionary<Camp, int> _sortingOrderDict = new Dictionary<Camp, int>();
     private bool _isBattleStart;
+    private ActorController _playerController;
 
     public event Callback<string> LevelStartLoadingEvent;
     public event Callback LevelLoadedEvent;
@@ -39,6 +40,21 @@ public class LevelManager : Singleton<LevelManager>
         get
         {
             return mainLevel;
+        }
+    }
+
+    /// <summary>
+    /// The controller of the player's own actor.
+    /// </summary>
+    public ActorController PlayerController
+    {
+        get
+        {
+            return _playerController;
+        }
+        set
+        {
+            _playerController = value;
         }
     }
 

@@ -11,6 +11,7 @@ public class MainPlayer : GameSystem
     public event Callback<PlayerAttributeType, int> OnPlayerAttributeChangedEvent;
     public event Callback OnCharacterListReceivedEvent;
     public event Callback<Character, CharacterChangedType> OnCharacterInfoChangedEvent;
+    public event Callback<string, string> OnCharacterNameChangedEvent;
     public event Callback<Character, int> OnCharacterAttributeChangedEvent;
     public event Callback<int> OnCharacterPieceCountChangedEvent;
 

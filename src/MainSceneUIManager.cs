@@ -10,8 +10,26 @@ public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
 {
     /// <summary>Each system's panel, as set in the scene.</summary>
     public List<SystemItem> systemItemList = new List<SystemItem>();
+    /// <summary>The main screen's chat preview, opened when a chat line comes.</summary>
+    public OpenClosePanel chatPreviewPanel;
 
     private static SystemType _curSystem = SystemType.None;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        Singleton<GameManager>.Instance.ChatMgr.OnPreviewChatEvent += OnPreviewChat;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        if (gameMgr != null)
+        {
+            gameMgr.ChatMgr.OnPreviewChatEvent -= OnPreviewChat;
+        }
+    }
 
     public static void SetCurSystem(SystemType systemType)
     {
@@ -72,5 +90,13 @@ public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
         }
         SetCurSystem(systemType);
         Singleton<UIManager>.Instance.OpenPanel(panelType, false, target);
+    }
+
+    private void OnPreviewChat()
+    {
+        if (chatPreviewPanel != null && !chatPreviewPanel.IsOpened)
+        {
+            chatPreviewPanel.Open();
+        }
     }
 }

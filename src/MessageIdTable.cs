@@ -122,6 +122,11 @@ public static class MessageIdTable
         { "ResVipPrivilegeMessage", 2134 },
         { "ResWarriorsOpponentMessage", 2135 },
         { "ResWarriorsSuperStarMessage", 2136 },
+        // main scene
+        { "ReqMainScenePlayersMessage", 2400 },
+        { "ResMainScenePlayersMessage", 2401 },
+        { "ReqChatMessage", 2402 },
+        { "ResChatMessage", 2403 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

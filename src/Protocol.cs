@@ -29,6 +29,7 @@ public class Protocol
     public event Callback<Message> OnResCampRewardMessage;
     public event Callback<Message> OnResCharacterInfoMessage;
     public event Callback<Message> OnResCharacterListMessage;
+    public event Callback<Message> OnResChatMessage;
     public event Callback<Message> OnResCloseGameServerMessage;
     public event Callback<Message> OnResCommodityExtraInfoMessage;
     public event Callback<Message> OnResCommodityInfosMessage;
@@ -59,6 +60,7 @@ public class Protocol
     public event Callback<Message> OnResLotteryInfoMessage;
     public event Callback<Message> OnResLotteryLimitInfoMessage;
     public event Callback<Message> OnResLotteryRewardMessage;
+    public event Callback<Message> OnResMainScenePlayersMessage;
     public event Callback<Message> OnResNuclearFusionMessage;
     public event Callback<Message> OnResOneKeyActivateArchiveMessage;
     public event Callback<Message> OnResPercentageListMessage;

@@ -1,8 +1,35 @@
-// Stand-in game server: the main scene's part of the state.
+// Stand-in game server: the main scene's part of the state: the other players of the server shown
+// in each player's main scene, chat lines, and level-ups.
+using System.Collections.Generic;
+
 namespace GameServer
 {
+    public partial class Seed
+    {
+        /// <summary>The characters a player made in the game starts with (the one it shows first).</summary>
+        public List<SeedCharacter> startCharacters = new List<SeedCharacter>();
+    }
+
     public partial class World
     {
+        partial void AddMainSceneHandlers()
+        {
+            On<ReqMainScenePlayersMessage>(ReqMainScenePlayers);
+            On<ReqChatMessage>(ReqChat);
+        }
+
+        /// <summary>A player starting the game joins the main scene of the others on the server.</summary>
+        partial void SendMainScenePushes(Session session)
+        {
+            foreach (Session other in OnlineSessions(session.ServerId))
+            {
+                if (other != session)
+                {
+                    other.Send(MainScenePlayers(other));
+                }
+            }
+        }
+
         /// <summary>Sets the player's level and tells the client, as a level-up does.</summary>
         public void SetLevel(Player player, int level)
         {
@@ -11,6 +38,77 @@ namespace GameServer
                 player.Level = level;
                 SendAttribute(player, PlayerAttributeType.Level, level);
             }
+        }
+
+        private void ReqMainScenePlayers(Session session, ReqMainScenePlayersMessage req)
+        {
+            if (session.Player != null)
+            {
+                session.Send(MainScenePlayers(session));
+            }
+        }
+
+        /// <summary>A chat line goes to every player online on the sender's server.</summary>
+        private void ReqChat(Session session, ReqChatMessage req)
+        {
+            if (session.Player == null || string.IsNullOrEmpty(req.Content))
+            {
+                return;
+            }
+            ResChatMessage res = new ResChatMessage();
+            res.PlayerName = session.Player.Name;
+            res.Content = req.Content;
+            foreach (Session other in OnlineSessions(session.ServerId))
+            {
+                other.Send(res);
+            }
+        }
+
+        /// <summary>The players of the session's server other than its own, online or not.</summary>
+        private ResMainScenePlayersMessage MainScenePlayers(Session session)
+        {
+            ResMainScenePlayersMessage res = new ResMainScenePlayersMessage();
+            res.Players = new List<PlayerSyncInfo>();
+            foreach (Account account in _accounts.Values)
+            {
+                Player player = account.FindPlayer(session.ServerId);
+                if (player == null || player == session.Player || player.Characters.Count == 0)
+                {
+                    continue;
+                }
+                PlayerSyncInfo info = new PlayerSyncInfo();
+                info.PlayerId = player.PlayerId;
+                info.PlayerName = player.Name;
+                info.PlayerLevel = player.Level;
+                info.VipLevel = player.VipLevel;
+                info.OfflineTime = account.Session != null && account.Session.Player == player ? -1 : 0;
+                List<CharacterSyncInfo> characters = new List<CharacterSyncInfo>();
+                foreach (SeedCharacter seedCharacter in player.Characters)
+                {
+                    CharacterSyncInfo character = new CharacterSyncInfo();
+                    character.CharacterId = seedCharacter.charId;
+                    character.StageLevel = seedCharacter.stageLevel;
+                    character.GrowthLevel = seedCharacter.growthLevel;
+                    characters.Add(character);
+                }
+                info.SetCharacterSyncInfo(characters);
+                res.Players.Add(info);
+            }
+            return res;
+        }
+
+        /// <summary>The sessions whose player is in the game on the server.</summary>
+        private List<Session> OnlineSessions(int serverId)
+        {
+            List<Session> sessions = new List<Session>();
+            foreach (Account account in _accounts.Values)
+            {
+                if (account.Session != null && account.Session.Player != null && account.Session.ServerId == serverId)
+                {
+                    sessions.Add(account.Session);
+                }
+            }
+            return sessions;
         }
 
         /// <summary>Sends the changed player attribute to the player's session, if online.</summary>

@@ -396,6 +396,7 @@ namespace GameServer
             if (result == CreatePlayerResult.Success)
             {
                 session.Player = CreatePlayer(session.ServerId, req.Name, 1, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                session.Player.Characters.AddRange(_seed.startCharacters);
                 session.Account.Players.Add(session.Player);
             }
             ResCreatePlayerResultMessage res = new ResCreatePlayerResultMessage();

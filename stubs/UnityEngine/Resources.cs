@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources: TextAssets and ScriptableObjects (JSON) from the Resources
-// folder beside the game; a prefab with no file is a blank placeholder (the missing art).
+// folder beside the game; a prefab or texture with no file is a blank placeholder (the missing art).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,6 +103,11 @@ namespace UnityEngine
             if (type.IsAssignableFrom(typeof(TextAsset)) && file != null)
             {
                 return new TextAsset(File.ReadAllBytes(file));
+            }
+            if (typeof(Texture).IsAssignableFrom(type))
+            {
+                // A texture that has no file is a blank one (the missing art).
+                return new Texture2D(0, 0);
             }
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {

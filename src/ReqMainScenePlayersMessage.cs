@@ -1,0 +1,6 @@
+/// <summary>
+/// Asks for the other players shown in the main scene.
+/// </summary>
+public class ReqMainScenePlayersMessage : Message
+{
+}
