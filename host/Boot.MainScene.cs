@@ -123,6 +123,18 @@ public static partial class Boot
         }
     }
 
+    static partial void AddMainScenePanels(List<UIManager.PanelPrefabConfig> list)
+    {
+        // The other player's details (listed in Boot.cs): its character list holds one character
+        // head, the template of the others.
+        Resources.PrefabComponents["CharacterItemInfo"] = new System.Type[] { typeof(CharacterHeadIcon) };
+        OtherPlayerInfo prefab = ((GameObject)Resources.Load("OtherPlayerInfo")).GetComponent<OtherPlayerInfo>();
+        if (prefab.characters.GetComponentInChildren<CharacterItemInfo>() == null)
+        {
+            Resources.Placeholder("CharacterItemInfo").transform.SetParent(prefab.characters.transform, false);
+        }
+    }
+
     static partial void AddMainSceneSystems(List<SystemItem> systems);
     static partial void AddMainSceneSystems(List<SystemItem> systems)
     {

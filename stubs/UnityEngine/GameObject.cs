@@ -242,18 +242,11 @@ namespace UnityEngine
                 }
                 if (name.Contains("/"))
                 {
-                    if (go.transform.parent == null)
+                    // Any active object at the path, also where a sibling before it has the same name.
+                    string path = name.StartsWith("/") ? name.Substring(1) : name;
+                    if (IsAtPath(go.transform, path))
                     {
-                        string path = name.StartsWith("/") ? name.Substring(1) : name;
-                        int slash = path.IndexOf('/');
-                        if (path.Substring(0, slash) == go.name)
-                        {
-                            Transform t = go.transform.Find(path.Substring(slash + 1));
-                            if (t != null && t.gameObject.activeInHierarchy)
-                            {
-                                return t.gameObject;
-                            }
-                        }
+                        return go;
                     }
                 }
                 else if (go.name == name)
@@ -262,6 +255,24 @@ namespace UnityEngine
                 }
             }
             return null;
+        }
+
+        private static bool IsAtPath(Transform t, string path)
+        {
+            for (; t != null; t = t.parent)
+            {
+                if (t.parent == null)
+                {
+                    return path == t.gameObject.name;
+                }
+                string tail = "/" + t.gameObject.name;
+                if (!path.EndsWith(tail))
+                {
+                    return false;
+                }
+                path = path.Substring(0, path.Length - tail.Length);
+            }
+            return false;
         }
 
         public static GameObject FindWithTag(string tag)

@@ -1,23 +1,30 @@
 using System;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// J70 and the way into every system: the main screen after login.
+// J70, J82, J83 and the way into every system: the main screen after login.
 public class MainSceneTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
+    private const string HUD = "UI Root (Main)/HUDRoot";
 
     public void Dispose()
     {
         Boot.Stop();
     }
 
-    [Fact]
-    public void LockedSystemButtonAppearsOnLevelUpAndOpensItsPanel()
+    private static void LogInToMainScene()
     {
         GameRun.Boot();
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null, "the main screen");
+    }
+
+    [Fact]
+    public void LockedSystemButtonAppearsOnLevelUpAndOpensItsPanel()
+    {
+        LogInToMainScene();
         Assert.Null(GameObject.Find(GRID + "Pet"));
 
         GameServer.Player player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
@@ -26,5 +33,45 @@ public class MainSceneTests : IDisposable
 
         Assert.Null(GameRun.Run("click " + GRID + "Pet"));
         GameRun.Until(() => GameRun.IsOpened("UI Root/UI Root Main(Clone)/PetPanel(Clone)"), "the pet panel");
+    }
+
+    [Fact]
+    public void ServersPlayersStandInTheSceneAndANewcomerJoinsAndChats()
+    {
+        LogInToMainScene();
+        GameRun.Until(() => GameRun.Run("dump " + HUD).Contains("\"Lv.18 Rival\""), "the seeded player's plate");
+        Assert.Contains("\"Lv.12 Tester\"", GameRun.Run("dump " + HUD));
+        Assert.Equal(ControllMode.Gesture, LevelManager.Instance.PlayerController.ControllMode);
+
+        using (TcpClient other = new TcpClient("127.0.0.1", Boot.Server.TcpPort))
+        {
+            ReqLoginMessage login = new ReqLoginMessage();
+            login.ServerId = 37;
+            login.Name = "newcomer";
+            login.Password = "pw";
+            login.GameVersion = "1.0.0";
+            SessionTests.Send(other.GetStream(), login);
+            ReqCreatePlayerMessage create = new ReqCreatePlayerMessage();
+            create.Name = "Newcomer";
+            SessionTests.Send(other.GetStream(), create);
+            GameRun.Until(() => GameRun.Run("dump " + HUD).Contains("\"Lv.1 Newcomer\""), "the newcomer's plate");
+
+            ReqChatMessage chat = new ReqChatMessage();
+            chat.Content = "hello";
+            SessionTests.Send(other.GetStream(), chat);
+            GameRun.Until(() => GameRun.Run("dump " + Boot.MAIN_SCREEN + "/ChatPreview").Contains("\"Newcomer: hello\""), "the chat preview");
+        }
+    }
+
+    [Fact]
+    public void HeadPanelCheckOpensThePlayersDetails()
+    {
+        LogInToMainScene();
+        GameRun.Until(() => GameObject.Find(HUD + "/PlayerHeadPanel(Clone)/checkBtn") != null, "the other player's plate");
+
+        Assert.Null(GameRun.Run("click " + HUD + "/PlayerHeadPanel(Clone)/checkBtn"));
+        const string PANEL = "UI Root/UI Root Main(Clone)/OtherPlayerInfo(Clone)";
+        GameRun.Until(() => GameRun.IsOpened(PANEL), "the player's details");
+        Assert.Contains("labName  label: \"Rival\"", GameRun.Run("dump " + PANEL));
     }
 }

@@ -86,7 +86,7 @@ public class SessionTests : IDisposable
         Assert.True(GameRun.Login.State < LoginState.LoginSuccessNoPlayer);
     }
 
-    private static void Send(NetworkStream stream, Message msg)
+    internal static void Send(NetworkStream stream, Message msg)
     {
         byte[] json = Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(msg));
         byte[] frame = new byte[8 + json.Length];
