@@ -90,6 +90,7 @@ public static partial class Boot
         });
 
         Create<GameManager>(game => game.gameVersion = "1.0.0");
+        Create<NotificationManager>();
         // The first scene's update driver (left out of the build with the hot-update system) sets
         // up the channel SDK before GameInitializer starts.
         PlatformUtil.InitSDK();

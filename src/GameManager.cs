@@ -58,6 +58,7 @@ public class GameManager : Singleton<GameManager>
     private StaticBloodMgr _staticBloodMgr;
     private ErrorMgr _errorMgr;
     private EquipmentMgr _equipment;
+    private TipsMgr _tipsMgr;
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -454,6 +455,14 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public TipsMgr TipsMgr
+    {
+        get
+        {
+            return _tipsMgr;
+        }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -510,6 +519,7 @@ public class GameManager : Singleton<GameManager>
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
+        _tipsMgr = AddSystem(new TipsMgr());
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

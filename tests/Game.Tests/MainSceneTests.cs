@@ -74,4 +74,35 @@ public class MainSceneTests : IDisposable
         GameRun.Until(() => GameRun.IsOpened(PANEL), "the player's details");
         Assert.Contains("labName  label: \"Rival\"", GameRun.Run("dump " + PANEL));
     }
+
+    [Fact]
+    public void ItemTipsDropLinkOpensItsSystem()
+    {
+        LogInToMainScene();
+        Boot.Server.World.SetLevel(Boot.Server.World.FindAccount("tester").FindPlayer(37), 20);
+        GameRun.Until(() => GameObject.Find(GRID + "Pet") != null, "the pet system");
+
+        ItemIconInfo.ShowTipsPanel(ItemTipsType.DetailTips, 2001);
+        const string PANEL = "UI Root/UI Root Main(Clone)/ItemTipsPanel(Clone)";
+        GameRun.Until(() => GameRun.IsOpened(PANEL), "the item tips");
+        Assert.Contains("labItemName  label: \"Swordsman\"", GameRun.Run("dump " + PANEL));
+        GameRun.Frames(2);
+
+        Assert.Null(GameRun.Run("click " + PANEL + "/linkTemplate(Clone)/btnLink"));
+        GameRun.Until(() => GameRun.IsOpened("UI Root/UI Root Main(Clone)/PetPanel(Clone)"), "the pet panel");
+    }
+
+    [Fact]
+    public void LoadingTipsComeFromThePlayersLevelBand()
+    {
+        GameRun.Boot();
+        GameRun.Until(() => GameManager.Instance.TipsMgr != null, "the game systems");
+        TipsMgr tips = GameManager.Instance.TipsMgr;
+        for (int i = 0; i < 20; ++i)
+        {
+            Assert.Contains(tips.GetRandTips(5), new[] { 140001, 140002 });
+            Assert.Contains(tips.GetRandTips(30), new[] { 140001, 140003 });
+            Assert.Contains(tips.GetRandTips(90), new[] { 140001, 140003 });
+        }
+    }
 }
