@@ -17,14 +17,16 @@ public static partial class Boot
     /// <summary>The in-process game-server stand-in; null when the host was given a server URL.</summary>
     public static GameServer.Server Server;
 
-    /// <summary>Boots the game. serverUrl: a running stand-in's base URL, or null to start one here.</summary>
-    public static void Start(string serverUrl = null, string dataRoot = null)
+    /// <summary>Boots the game. serverUrl: a running stand-in's base URL, or null to start one here;
+    /// updateFolder: the folder that one's update server serves (null for its own).</summary>
+    public static void Start(string serverUrl = null, string dataRoot = null, string updateFolder = null)
     {
         Stop();
         Application.DataRoot = dataRoot ?? Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
         if (serverUrl == null)
         {
             Server = new GameServer.Server();
+            Server.UpdateFolder = updateFolder ?? Server.UpdateFolder;
             Server.Start();
             serverUrl = Server.BaseUrl;
         }
@@ -43,6 +45,8 @@ public static partial class Boot
         Create<ResourceManager>();
         Create<AssetBundleManager>();
         Create<GameUpdate.ResourceManagerImpl>();
+        Create<GameUpdate.GameUpdateManager>();
+        Create<GameUpdate.ResourceUpdateManager>();
         Create<PrefabConfig>();
         Create<LevelLoader>();
         Create<LevelManager>();
@@ -90,9 +94,8 @@ public static partial class Boot
         });
 
         Create<GameManager>(game => game.gameVersion = "1.0.0");
-        // The first scene's update driver (left out of the build with the hot-update system) sets
-        // up the channel SDK before GameInitializer starts.
-        PlatformUtil.InitSDK();
+        // The update driver holds GameInitializer back until the game is up to date.
+        CreateUpdateObjects(serverUrl);
         // The login scene's own objects come with it each time it loads.
         SceneManager.sceneLoaded += OnSceneLoaded;
     }

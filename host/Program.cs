@@ -4,7 +4,8 @@
 //   input PATH TEXT    type TEXT into the UIInput at PATH (a PATH with spaces goes in "quotes")
 //   dump [PATH]        print the active UI objects with their label texts and sprite names
 //   quit
-// Arguments: [--server URL] [--data DIR] [--log] (--log turns on the game's own log lines, Global.LOG)
+// Arguments: [--server URL] [--data DIR] [--update DIR] [--log] (--update: the folder the in-process
+// update server serves; --log turns on the game's own log lines, Global.LOG)
 using System;
 using System.Text;
 using UnityEngine;
@@ -15,6 +16,7 @@ public static class Program
     {
         string serverUrl = null;
         string dataRoot = null;
+        string updateFolder = null;
         for (int i = 0; i < args.Length; ++i)
         {
             if (args[i] == "--server" && i + 1 < args.Length)
@@ -25,12 +27,16 @@ public static class Program
             {
                 dataRoot = args[++i];
             }
+            else if (args[i] == "--update" && i + 1 < args.Length)
+            {
+                updateFolder = args[++i];
+            }
             else if (args[i] == "--log")
             {
                 Global.LOG = true;
             }
         }
-        Boot.Start(serverUrl, dataRoot);
+        Boot.Start(serverUrl, dataRoot, updateFolder);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {

@@ -438,7 +438,7 @@ public class AllResourceUpdateManager : GameSystem
     /// <param name="value"></param>
     private void OnPlayerAttributeChanged(PlayerAttributeType type, int value)
     {
-        if (type != PlayerAttributeType.PlayerLevel)
+        if (type != PlayerAttributeType.Level)
         {
             return;
         }

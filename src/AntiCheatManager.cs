@@ -1,8 +1,6 @@
 using CodeStage.AntiCheat.Detectors;
-using CodeStage.AntiCheat.Utils;
 using UnityEngine;
 using System;
-using CodeStage.AntiCheat.Genuine.Platforms;
 
 /// <summary>
 /// Collects cheat detections from the Anti-Cheat Toolkit detectors, reports them to the server, and

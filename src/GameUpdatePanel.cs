@@ -226,7 +226,7 @@ public class GameUpdatePanel : MonoBehaviour
 
         GameUpdateManager gmMgr = Singleton<GameUpdateManager>.Instance;
 
-        if (state == GameUpdateState.Idle || state == GameUpdateState.Verifying)
+        if (state == GameUpdateState.UpdateInit || state == GameUpdateState.Verifying)
         {
             resourceUpdateRoot.SetActive(false);
             confirmObj.SetActive(false);
@@ -376,7 +376,7 @@ public class GameUpdatePanel : MonoBehaviour
         }
 
 
-        if (state == ResourceUpdateState.Idle
+        if (state == ResourceUpdateState.UpdateInit
             || state == ResourceUpdateState.ReourceListVerifying)
         {
             resourceUpdateRoot.SetActive(true);

@@ -1,9 +1,24 @@
 /// <summary>
-/// The game version that the version server reports; Compare orders two dotted version strings.
+/// The game version that the version server reports: the newest app version (with the store link
+/// for it), the resource version whose list names the files to have, and where to download them
+/// (empty for the download mirrors). Compare orders two dotted version strings.
 /// </summary>
-public class GameVersion
+public class GameVersion : ResourceUpdate.IResourceVersion
 {
     public int IsTest { get; set; }
+
+    public int AppVersion { get; set; }
+
+    public string ResourceVersion { get; set; }
+
+    public string NewAppUrl { get; set; }
+
+    public string ResourceUrl { get; set; }
+
+    public string GetResourceListFileName()
+    {
+        return "resources_" + ResourceVersion + ".txt";
+    }
 
     /// <summary>
     /// Compares part by part as numbers, so "1.10" comes after "1.9"; a missing or non-numeric

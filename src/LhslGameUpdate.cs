@@ -218,7 +218,7 @@ public class LhslGameUpdate : MonoBehaviour
         {
             //更新完成，判断是否成功
             var manager = Singleton<ResourceUpdateManager>.Instance;
-            if (manager.UpdateResult == ResourceUpdateResult.Successful)
+            if (manager.UpdateResult == ResourceUpdateResult.Success)
             {
                 SaveUpdatingUI();
                 //更新资源成功，执行游戏流程
@@ -452,10 +452,10 @@ public class LhslGameUpdate : MonoBehaviour
         var pfb = prefab as GameObject;
         if (pfb != null)
         {
-            ResourceManager.CreateInstance<GameObject>(pfb);
+            pfb = ResourceManager.CreateInstance<GameObject>(pfb);
+            var panel = pfb.GetComponent<Transform>();
+            panel.gameObject.SetActive(true);
         }
-        var panel = pfb.GetComponent<Transform>();
-        panel.gameObject.SetActive(true);
 
         _isUpdatingPanelLoaded = true;
     }

@@ -35,6 +35,7 @@ public static class MessageIdTable
         { "ReqExploreGiveUpMessage", 1009 },
         { "ReqFeedPetMessage", 1010 },
         { "ReqGetResourceUpdateRewardMessage", 1011 },
+        { "ReqPlayerHackTypeMessage", 1090 },
         { "ReqRechargeRankListMessage", 1012 },
         { "ReqRechargeSoulBingoMessage", 1013 },
         { "ReqRechargeTencentMessage", 1014 },

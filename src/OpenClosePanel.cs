@@ -12,6 +12,8 @@ public class OpenClosePanel : MonoBehaviour
     public PanelType panelType = PanelType.None;
     public PanelGroup panelGroup = PanelGroup.Main;
     public float tweenDuration = 0.2f;
+    /// <summary>A panel shown by its scene or prefab rather than by UIManager opens itself.</summary>
+    public bool openOnStart = false;
 
     private bool _isOpened;
     private OpenClosePanel _prePanel;
@@ -91,7 +93,11 @@ public class OpenClosePanel : MonoBehaviour
 
     void Start()
     {
-        if (!_isOpened)
+        if (openOnStart && !_isOpened)
+        {
+            Open(true);
+        }
+        else if (!_isOpened)
         {
             gameObject.SetActive(false);
         }

@@ -6,8 +6,6 @@
 
 using System;
 using UnityEngine;
-using TalkingDataUtils;
-using Configuration;
 using Object = UnityEngine.Object;
 
 

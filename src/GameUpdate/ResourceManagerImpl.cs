@@ -11,6 +11,14 @@ namespace GameUpdate
         private Dictionary<string, IResource> _resourceDict = new Dictionary<string, IResource>();
 
         /// <summary>
+        /// Records an updated file: the resource name now resolves to that file outside the package.
+        /// </summary>
+        public void AddExternalResourceFileName(string directory, string resourceName, string resourceFileName, IResource resource)
+        {
+            _resourceDict[resourceName] = resource;
+        }
+
+        /// <summary>
         /// The updated file of a resource, or the resource name itself when it was not updated.
         /// </summary>
         public string GetResourceFileName(string resourceName)

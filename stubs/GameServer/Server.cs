@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 
 namespace GameServer
 {
-    public class Server
+    public partial class Server
     {
         public const string SEED_FILE = "GameServerSeed.json";
 
@@ -197,6 +197,9 @@ namespace GameServer
                     }
                     reply = string.Empty;
                     break;
+                case var update when update.StartsWith("update/"):
+                    ServeUpdate(context, update.Substring(7));
+                    return;
                 default:
                     Console.WriteLine("[GameServer] unknown HTTP path " + path);
                     status = 404;

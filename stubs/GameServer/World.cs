@@ -451,6 +451,7 @@ namespace GameServer
             SendArchiveArenaPushes(session);
             SendRechargePushes(session);
             SendExplorePushes(session);
+            SendUpdatePushes(session);
             session.Send(new ResGameStartMessage());
         }
 
@@ -460,6 +461,7 @@ namespace GameServer
         partial void SendArchiveArenaPushes(Session session);
         partial void SendRechargePushes(Session session);
         partial void SendExplorePushes(Session session);
+        partial void SendUpdatePushes(Session session);
 
         #endregion
 

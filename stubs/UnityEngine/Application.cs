@@ -68,6 +68,15 @@ namespace UnityEngine
             return path;
         }
 
+        /// <summary>The URLs the game asked to open (a browser or store on a device), in order.</summary>
+        public static readonly System.Collections.Generic.List<string> OpenedUrls = new System.Collections.Generic.List<string>();
+
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("OpenURL " + url);
+            OpenedUrls.Add(url);
+        }
+
         public static void Quit()
         {
             Engine.Broadcast("OnApplicationQuit");

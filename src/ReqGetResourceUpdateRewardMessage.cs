@@ -1,0 +1,6 @@
+/// <summary>
+/// Claims the reward for having updated all resources.
+/// </summary>
+public class ReqGetResourceUpdateRewardMessage : Message
+{
+}

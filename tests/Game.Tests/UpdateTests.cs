@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+// J2 hot update at launch, J3 sub-packages, J4 background resource update and reward, J6 startup
+// telemetry, J7 anti-cheat, J15 voice input, J16 quit and restart.
+public class UpdateTests : IDisposable
+{
+    private const string PANEL = "UI Root Updating(Clone)/GameUpdatePanel/";
+
+    public void Dispose()
+    {
+        Boot.Stop();
+    }
+
+    /// <summary>An update server folder whose version has the given resources: path and text each.</summary>
+    private static string UpdateFolder(string resourceVersion, params string[] files)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":1,\"ResourceVersion\":\"" + resourceVersion + "\"}");
+        for (int i = 0; i < files.Length; i += 2)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, files[i])));
+            File.WriteAllText(Path.Combine(folder, files[i]), files[i + 1]);
+        }
+        return folder;
+    }
+
+    private static string ListLine(string path, string text)
+    {
+        byte[] data = Encoding.UTF8.GetBytes(text);
+        uint crc = (uint)new Ionic.Crc.CRC32().GetCrc32(new MemoryStream(data));
+        return string.Format("{0} 2 {1} {2:x8}\n", path, data.Length, crc);
+    }
+
+    [Fact]
+    public void NewerVersionDownloadsRetriesAMissingFileThenStarts()
+    {
+        // The server's list names two files, one of them missing from the server.
+        string folder = UpdateFolder("2", "Package0/Config/News.txt", "news");
+        File.WriteAllText(Path.Combine(folder, "resources_2.txt"),
+            ListLine("Package0/Config/News.txt", "news") + ListLine("Package1/Sound.bytes", "sound"));
+        global::Boot.Start(null, null, folder);
+
+        GameRun.Until(() => GameObject.Find(PANEL + "filesErrorObj") != null, "the file-error prompt");
+        string panel = GameRun.Run("dump " + PANEL.TrimEnd('/'));
+        Assert.Contains("stateLab  label: \"Downloading resources\"", panel);
+        Assert.Contains("progressDesLab  label: \"0.00MB/0.00MB\"", panel);
+        Assert.Contains("Package1/Sound.bytes", GameRun.Run("dump " + PANEL + "filesContentLab"));
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Package0/Config/News.txt")));
+        Assert.False(GameRun.IsOpened("UI Root (Login)/LoginPanel"));
+
+        // Its confirm button tries again once the file is there.
+        File.WriteAllText(Directory.CreateDirectory(Path.Combine(folder, "Package1")).FullName + "/Sound.bytes", "sound");
+        Assert.Null(GameRun.Run("click " + PANEL + "reUpdateBtn"));
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
+        Assert.Equal("sound", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package1/Sound.bytes")));
+        Assert.Equal("null", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Assembly-CSharp.dll.cfg")));
+    }
+}
