@@ -11,6 +11,11 @@ public static partial class Boot
     /// version.txt names the newest.</summary>
     public const int APP_VERSION = 1;
 
+    static partial void AddUpdatePanels(List<UIManager.PanelPrefabConfig> list)
+    {
+        list.Add(PanelConfig(PanelType.ResourceUpdatePanel, "ResourceUpdatePanel", UIGroupType.Main));
+    }
+
     private static void CreateUpdateObjects(string serverUrl)
     {
         CreateUpdatePanelPrefab();

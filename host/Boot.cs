@@ -166,6 +166,7 @@ public static partial class Boot
         AddArchiveArenaPanels(list);
         AddRechargePanels(list);
         AddExplorePanels(list);
+        AddUpdatePanels(list);
         return list;
     }
 
@@ -175,6 +176,7 @@ public static partial class Boot
     static partial void AddArchiveArenaPanels(List<UIManager.PanelPrefabConfig> list);
     static partial void AddRechargePanels(List<UIManager.PanelPrefabConfig> list);
     static partial void AddExplorePanels(List<UIManager.PanelPrefabConfig> list);
+    static partial void AddUpdatePanels(List<UIManager.PanelPrefabConfig> list);
 
     private static UIManager.PanelPrefabConfig PanelConfig(PanelType type, string prefab, UIGroupType group)
     {

@@ -58,6 +58,7 @@ public class GameManager : Singleton<GameManager>
     private StaticBloodMgr _staticBloodMgr;
     private ErrorMgr _errorMgr;
     private EquipmentMgr _equipment;
+    private AllResourceUpdateManager _allResourceUpdateMgr;
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -334,6 +335,14 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public AllResourceUpdateManager AllResourceUpdateMgr
+    {
+        get
+        {
+            return _allResourceUpdateMgr;
+        }
+    }
+
     public ChatMgr ChatMgr
     {
         get
@@ -457,6 +466,8 @@ public class GameManager : Singleton<GameManager>
     protected override void Awake()
     {
         base.Awake();
+        // The startup logs carry the game version from the first one on.
+        HttpLogMgr.Init(gameVersion);
         // The systems read the design tables, so they are made once the game has initialised.
         Singleton<GameInitializer>.Instance.GameInitEvent += InitSystems;
     }
@@ -510,6 +521,7 @@ public class GameManager : Singleton<GameManager>
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
+        _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

@@ -1,5 +1,5 @@
 // Stand-in for Anti-Cheat Toolkit's detectors (CodeStage.AntiCheat.Detectors): detection starts and
-// stays quiet; the callback is kept for the one that would raise it.
+// stays quiet; only a test's own Detect call raises a detection.
 using UnityEngine.Events;
 
 namespace CodeStage.AntiCheat.Detectors
@@ -12,6 +12,15 @@ namespace CodeStage.AntiCheat.Detectors
         {
             Callback = callback;
         }
+
+        /// <summary>A test's own call: the detector reports what it detects.</summary>
+        public static void Detect()
+        {
+            if (Callback != null)
+            {
+                Callback();
+            }
+        }
     }
 
     public static class ObscuredCheatingDetector
@@ -21,6 +30,15 @@ namespace CodeStage.AntiCheat.Detectors
         public static void StartDetection(UnityAction callback)
         {
             Callback = callback;
+        }
+
+        /// <summary>A test's own call: the detector reports what it detects.</summary>
+        public static void Detect()
+        {
+            if (Callback != null)
+            {
+                Callback();
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the app restart helper (Java class com.aldano.Util.RestartUtil): accepts the call.
+// Stand-in for the app restart helper (Java class com.aldano.Util.RestartUtil): records the call.
 using UnityEngine;
 
 namespace Sdk
@@ -6,6 +6,9 @@ namespace Sdk
     public class RestartUtil
     {
         private static readonly RestartUtil _instance = new RestartUtil();
+
+        /// <summary>How many restarts the game asked for.</summary>
+        public static int RestartCount;
 
         public static RestartUtil getInstance()
         {
@@ -15,6 +18,7 @@ namespace Sdk
         public void restart(string param)
         {
             Debug.Log("RestartUtil: restart " + param);
+            ++RestartCount;
         }
     }
 }

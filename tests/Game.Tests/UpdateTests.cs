@@ -60,4 +60,53 @@ public class UpdateTests : IDisposable
         Assert.Equal("sound", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package1/Sound.bytes")));
         Assert.Equal("null", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Assembly-CSharp.dll.cfg")));
     }
+
+    private static void LogInToMainLevel(string updateFolder = null)
+    {
+        global::Boot.Start(null, null, updateFolder);
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && UIManager.Instance.IsUIGroupLoaded, "the main level");
+    }
+
+    [Fact]
+    public void ResourcesPublishedWhilePlayingAreDownloadedThenTheRewardIsClaimed()
+    {
+        string folder = UpdateFolder("2", "Package0/a.txt", "a");
+        LogInToMainLevel(folder);
+        string panel = "UI Root/UI Root Main(Clone)/ResourceUpdatePanel(Clone)/";
+        AllResourceUpdateManager updateMgr = GameManager.Instance.AllResourceUpdateMgr;
+        Assert.True(updateMgr.HasReward);
+        Assert.False(updateMgr.AllResourceUpdateSuccessed);
+
+        // A newer version goes out while the player is in the game.
+        File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":1,\"ResourceVersion\":\"3\"}");
+        Directory.CreateDirectory(Path.Combine(folder, "Package2"));
+        File.WriteAllText(Path.Combine(folder, "Package2", "b.txt"), "b");
+        int restarts = Sdk.RestartUtil.RestartCount;
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ResourceUpdatePanel));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.ResourceUpdatePanel), "the update panel");
+        Assert.Null(GameRun.Run("click " + panel + "updateBtn"));
+
+        // Done: the new file is there and the game asks for a restart.
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the restart notice");
+        Assert.Equal("b", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package2/b.txt")));
+        Assert.Contains("label: \"1/1\"", GameRun.Run("dump " + panel.TrimEnd('/')));
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+        GameRun.Until(() => Sdk.RestartUtil.RestartCount == restarts + 1, "the restart");
+
+        Assert.Contains("label: \"1x100\"", GameRun.Run("dump " + panel + "rewardLab"));
+        Assert.Null(GameRun.Run("click " + panel + "rewardBtn"));
+        GameRun.Until(() => !updateMgr.HasReward, "the reward");
+        Assert.True(Boot.Server.World.FindAccount("tester").Players[0].ResourceUpdateRewardClaimed);
+    }
+
+    [Fact]
+    public void DetectedSpeedHackIsReportedToTheServer()
+    {
+        LogInToMainLevel();
+        CodeStage.AntiCheat.Detectors.SpeedHackDetector.Detect();
+        GameServer.Player player = Boot.Server.World.FindAccount("tester").Players[0];
+        GameRun.Until(() => player.HackTypes.Count == 1, "the report");
+        Assert.Equal((int)CheatType.SpeedHack, player.HackTypes[0]);
+    }
 }
