@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -108,5 +110,60 @@ public class UpdateTests : IDisposable
         GameServer.Player player = Boot.Server.World.FindAccount("tester").Players[0];
         GameRun.Until(() => player.HackTypes.Count == 1, "the report");
         Assert.Equal((int)CheatType.SpeedHack, player.HackTypes[0]);
+    }
+
+    [Fact]
+    public void StartupStepsArePostedToTheLogSinkWithTheGameVersion()
+    {
+        // A launch of its own (the log writer lives as long as the process) against this server.
+        GameServer.Server server = new GameServer.Server();
+        server.Start();
+        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        ProcessStartInfo start = new ProcessStartInfo("dotnet");
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+        start.ArgumentList.Add("--server");
+        start.ArgumentList.Add(server.BaseUrl);
+        start.ArgumentList.Add("--data");
+        start.ArgumentList.Add(data);
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        try
+        {
+            using (Process host = Process.Start(start))
+            {
+                host.StandardInput.WriteLine("frames 100");
+                for (int i = 0; i < 200 && server.LogRecords.Count < 3; ++i)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                host.StandardInput.WriteLine("quit");
+                host.StandardOutput.ReadToEnd();
+                host.WaitForExit();
+            }
+            JObject[] records = server.LogRecords.ConvertAll(JObject.Parse).ToArray();
+            Assert.True(records.Length >= 3);
+            for (int i = 0; i < records.Length; ++i)
+            {
+                Assert.Equal(i + 1, (int)records[i]["Step"]);
+                Assert.Equal("1.0.0", (string)records[i]["GameVersion"]);
+            }
+            Assert.True(File.Exists(Path.Combine(data, "persistent", "Cache", "HttpLogCache.txt")));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void BackKeyQuitAsksThenQuits()
+    {
+        global::Boot.Start();
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
+        QuitGameUtil.QuitGame();
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the confirm");
+        Assert.False(Engine.QuitRequested);
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+        GameRun.Until(() => Engine.QuitRequested, "the quit");
     }
 }
