@@ -58,7 +58,11 @@ public class GameManager : Singleton<GameManager>
     private StaticBloodMgr _staticBloodMgr;
     private ErrorMgr _errorMgr;
     private EquipmentMgr _equipment;
+<<<<<<< HEAD
     private TipsMgr _tipsMgr;
+=======
+    private AllResourceUpdateManager _allResourceUpdateMgr;
+>>>>>>> update
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -335,6 +339,14 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public AllResourceUpdateManager AllResourceUpdateMgr
+    {
+        get
+        {
+            return _allResourceUpdateMgr;
+        }
+    }
+
     public ChatMgr ChatMgr
     {
         get
@@ -466,6 +478,8 @@ public class GameManager : Singleton<GameManager>
     protected override void Awake()
     {
         base.Awake();
+        // The startup logs carry the game version from the first one on.
+        HttpLogMgr.Init(gameVersion);
         // The systems read the design tables, so they are made once the game has initialised.
         Singleton<GameInitializer>.Instance.GameInitEvent += InitSystems;
     }
@@ -519,7 +533,11 @@ public class GameManager : Singleton<GameManager>
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
+<<<<<<< HEAD
         _tipsMgr = AddSystem(new TipsMgr());
+=======
+        _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
+>>>>>>> update
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

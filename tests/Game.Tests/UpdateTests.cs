@@ -1,0 +1,169 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+// J2 hot update at launch, J3 sub-packages, J4 background resource update and reward, J6 startup
+// telemetry, J7 anti-cheat, J15 voice input, J16 quit and restart.
+public class UpdateTests : IDisposable
+{
+    private const string PANEL = "UI Root Updating(Clone)/GameUpdatePanel/";
+
+    public void Dispose()
+    {
+        Boot.Stop();
+    }
+
+    /// <summary>An update server folder whose version has the given resources: path and text each.</summary>
+    private static string UpdateFolder(string resourceVersion, params string[] files)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":1,\"ResourceVersion\":\"" + resourceVersion + "\"}");
+        for (int i = 0; i < files.Length; i += 2)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, files[i])));
+            File.WriteAllText(Path.Combine(folder, files[i]), files[i + 1]);
+        }
+        return folder;
+    }
+
+    private static string ListLine(string path, string text)
+    {
+        byte[] data = Encoding.UTF8.GetBytes(text);
+        uint crc = (uint)new Ionic.Crc.CRC32().GetCrc32(new MemoryStream(data));
+        return string.Format("{0} 2 {1} {2:x8}\n", path, data.Length, crc);
+    }
+
+    [Fact]
+    public void NewerVersionDownloadsRetriesAMissingFileThenStarts()
+    {
+        // The server's list names two files, one of them missing from the server.
+        string folder = UpdateFolder("2", "Package0/Config/News.txt", "news");
+        File.WriteAllText(Path.Combine(folder, "resources_2.txt"),
+            ListLine("Package0/Config/News.txt", "news") + ListLine("Package1/Sound.bytes", "sound"));
+        global::Boot.Start(null, null, folder);
+
+        GameRun.Until(() => GameObject.Find(PANEL + "filesErrorObj") != null, "the file-error prompt");
+        string panel = GameRun.Run("dump " + PANEL.TrimEnd('/'));
+        Assert.Contains("stateLab  label: \"Downloading resources\"", panel);
+        Assert.Contains("progressDesLab  label: \"0.00MB/0.00MB\"", panel);
+        Assert.Contains("Package1/Sound.bytes", GameRun.Run("dump " + PANEL + "filesContentLab"));
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Package0/Config/News.txt")));
+        Assert.False(GameRun.IsOpened("UI Root (Login)/LoginPanel"));
+
+        // Its confirm button tries again once the file is there.
+        File.WriteAllText(Directory.CreateDirectory(Path.Combine(folder, "Package1")).FullName + "/Sound.bytes", "sound");
+        Assert.Null(GameRun.Run("click " + PANEL + "reUpdateBtn"));
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
+        Assert.Equal("sound", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package1/Sound.bytes")));
+        Assert.Equal("null", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Assembly-CSharp.dll.cfg")));
+    }
+
+    private static void LogInToMainLevel(string updateFolder = null)
+    {
+        global::Boot.Start(null, null, updateFolder);
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && UIManager.Instance.IsUIGroupLoaded, "the main level");
+    }
+
+    [Fact]
+    public void ResourcesPublishedWhilePlayingAreDownloadedThenTheRewardIsClaimed()
+    {
+        string folder = UpdateFolder("2", "Package0/a.txt", "a");
+        LogInToMainLevel(folder);
+        string panel = "UI Root/UI Root Main(Clone)/ResourceUpdatePanel(Clone)/";
+        AllResourceUpdateManager updateMgr = GameManager.Instance.AllResourceUpdateMgr;
+        Assert.True(updateMgr.HasReward);
+        Assert.False(updateMgr.AllResourceUpdateSuccessed);
+
+        // A newer version goes out while the player is in the game.
+        File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":1,\"ResourceVersion\":\"3\"}");
+        Directory.CreateDirectory(Path.Combine(folder, "Package2"));
+        File.WriteAllText(Path.Combine(folder, "Package2", "b.txt"), "b");
+        int restarts = Sdk.RestartUtil.RestartCount;
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ResourceUpdatePanel));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.ResourceUpdatePanel), "the update panel");
+        Assert.Null(GameRun.Run("click " + panel + "updateBtn"));
+
+        // Done: the new file is there and the game asks for a restart.
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the restart notice");
+        Assert.Equal("b", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package2/b.txt")));
+        Assert.Contains("label: \"1/1\"", GameRun.Run("dump " + panel.TrimEnd('/')));
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+        GameRun.Until(() => Sdk.RestartUtil.RestartCount == restarts + 1, "the restart");
+
+        Assert.Contains("label: \"1x100\"", GameRun.Run("dump " + panel + "rewardLab"));
+        Assert.Null(GameRun.Run("click " + panel + "rewardBtn"));
+        GameRun.Until(() => !updateMgr.HasReward, "the reward");
+        Assert.True(Boot.Server.World.FindAccount("tester").Players[0].ResourceUpdateRewardClaimed);
+    }
+
+    [Fact]
+    public void DetectedSpeedHackIsReportedToTheServer()
+    {
+        LogInToMainLevel();
+        CodeStage.AntiCheat.Detectors.SpeedHackDetector.Detect();
+        GameServer.Player player = Boot.Server.World.FindAccount("tester").Players[0];
+        GameRun.Until(() => player.HackTypes.Count == 1, "the report");
+        Assert.Equal((int)CheatType.SpeedHack, player.HackTypes[0]);
+    }
+
+    [Fact]
+    public void StartupStepsArePostedToTheLogSinkWithTheGameVersion()
+    {
+        // A launch of its own (the log writer lives as long as the process) against this server.
+        GameServer.Server server = new GameServer.Server();
+        server.Start();
+        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        ProcessStartInfo start = new ProcessStartInfo("dotnet");
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+        start.ArgumentList.Add("--server");
+        start.ArgumentList.Add(server.BaseUrl);
+        start.ArgumentList.Add("--data");
+        start.ArgumentList.Add(data);
+        start.RedirectStandardInput = true;
+        start.RedirectStandardOutput = true;
+        try
+        {
+            using (Process host = Process.Start(start))
+            {
+                host.StandardInput.WriteLine("frames 100");
+                for (int i = 0; i < 200 && server.LogRecords.Count < 3; ++i)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                host.StandardInput.WriteLine("quit");
+                host.StandardOutput.ReadToEnd();
+                host.WaitForExit();
+            }
+            JObject[] records = server.LogRecords.ConvertAll(JObject.Parse).ToArray();
+            Assert.True(records.Length >= 3);
+            for (int i = 0; i < records.Length; ++i)
+            {
+                Assert.Equal(i + 1, (int)records[i]["Step"]);
+                Assert.Equal("1.0.0", (string)records[i]["GameVersion"]);
+            }
+            Assert.True(File.Exists(Path.Combine(data, "persistent", "Cache", "HttpLogCache.txt")));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void BackKeyQuitAsksThenQuits()
+    {
+        global::Boot.Start();
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
+        QuitGameUtil.QuitGame();
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the confirm");
+        Assert.False(Engine.QuitRequested);
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+        GameRun.Until(() => Engine.QuitRequested, "the quit");
+    }
+}
