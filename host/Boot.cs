@@ -94,15 +94,9 @@ public static partial class Boot
         });
 
         Create<GameManager>(game => game.gameVersion = "1.0.0");
-<<<<<<< HEAD
         Create<NotificationManager>();
-        // The first scene's update driver (left out of the build with the hot-update system) sets
-        // up the channel SDK before GameInitializer starts.
-        PlatformUtil.InitSDK();
-=======
         // The update driver holds GameInitializer back until the game is up to date.
         CreateUpdateObjects(serverUrl);
->>>>>>> update
         // The login scene's own objects come with it each time it loads.
         SceneManager.sceneLoaded += OnSceneLoaded;
     }

@@ -58,11 +58,8 @@ public class GameManager : Singleton<GameManager>
     private StaticBloodMgr _staticBloodMgr;
     private ErrorMgr _errorMgr;
     private EquipmentMgr _equipment;
-<<<<<<< HEAD
     private TipsMgr _tipsMgr;
-=======
     private AllResourceUpdateManager _allResourceUpdateMgr;
->>>>>>> update
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -533,11 +530,8 @@ public class GameManager : Singleton<GameManager>
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
-<<<<<<< HEAD
         _tipsMgr = AddSystem(new TipsMgr());
-=======
         _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
->>>>>>> update
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

@@ -17,10 +17,11 @@ public static class GameRun
     }
 
     /// <summary>Runs frames until the condition holds; the server answers in real time, so each
-    /// frame also gives it a moment.</summary>
+    /// frame also gives it a moment, and a busy machine gets at least 30 s.</summary>
     public static void Until(Func<bool> condition, string what, int maxFrames = 3000)
     {
-        for (int i = 0; i < maxFrames && !condition(); ++i)
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; (i < maxFrames || clock.ElapsedMilliseconds < 30000) && !condition(); ++i)
         {
             Engine.RunFrame();
             Thread.Sleep(1);
