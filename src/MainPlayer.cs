@@ -89,6 +89,15 @@ public class MainPlayer : GameSystem
         ClearCharacters();
     }
 
+    /// <summary>
+    /// The game start ends the first batch of attribute changes: what the other systems sent
+    /// before it (such as the owned titles) is not counted in the next change.
+    /// </summary>
+    public override void OnStart(bool isInit)
+    {
+        UpdateCharactersAttributesDelta();
+    }
+
     public override void OnLogout()
     {
         ClearCharacters();

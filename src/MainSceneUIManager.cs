@@ -33,9 +33,9 @@ public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
         return systemItemList.Find(item => item.systemType == systemType);
     }
 
-    public void OpenPanel(PanelType panelType, bool isExclusive)
+    public void OpenPanel(PanelType panelType, bool isExclusive, object param = null)
     {
-        Singleton<UIManager>.Instance.OpenPanel(panelType);
+        Singleton<UIManager>.Instance.OpenPanel(panelType, false, param);
     }
 
     /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The main screen's button of one system: shown while SystemUnlockMgr reports the system
 /// unlocked, hidden while it is locked; a click opens the system's panel through
-/// MainSceneUIManager.
+/// MainSceneUIManager, with the sub-system as the panel's entrance parameter.
 /// </summary>
 public class SystemButton : MonoBehaviour
 {
@@ -38,7 +38,7 @@ public class SystemButton : MonoBehaviour
         {
             SystemItem systemInfo = uiMgr.GetSystemInfo(systemType);
             MainSceneUIManager.SetCurSystem(systemType);
-            uiMgr.OpenPanel(systemInfo.panelType, systemInfo.isExclusive);
+            uiMgr.OpenPanel(systemInfo.panelType, systemInfo.isExclusive, subType);
         }
     }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameMessage;
 using UnityEngine;
-using Wrapper;
 
 /// <summary>
 /// 称号总览面板

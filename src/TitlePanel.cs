@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameMessage;
-using Wrapper;
 
 /// <summary>
 /// 称号系统
@@ -100,7 +98,7 @@ public class TitlePanel : MonoBehaviour
 
         TitleEntranceType enterType = (TitleEntranceType)param;
 
-        if (enterType == TitleEntranceType.Configered)
+        if (enterType == TitleEntranceType.None)
         {
             _titlePanel.Open();
             _buyPanel.Close(false);

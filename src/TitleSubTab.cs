@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using GameMessage;
-using Msg;
 
 /// <summary>
 /// 称号系统子tab

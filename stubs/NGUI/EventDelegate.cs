@@ -1,12 +1,24 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a list and called when the list runs.
+// As in NGUI, a callback on a MonoBehaviour is kept as its target and method, so a copy made by
+// Instantiate calls the copied target.
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    private Callback _callback;
+    [SerializeField]
+    private MonoBehaviour mTarget;
+    [SerializeField]
+    private string mMethodName;
+    [SerializeField]
     private bool _oneShot;
+    [NonSerialized]
+    private Callback _callback;
 
     public EventDelegate()
     {
@@ -15,16 +27,29 @@ public class EventDelegate
     public EventDelegate(Callback call)
     {
         _callback = call;
+        mTarget = call.Target as MonoBehaviour;
+        mMethodName = call.Method.Name;
+    }
+
+    private Callback Get()
+    {
+        if (_callback == null && mTarget != null)
+        {
+            MethodInfo method = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            _callback = (Callback)Delegate.CreateDelegate(typeof(Callback), mTarget, method);
+        }
+        return _callback;
     }
 
     /// <summary>Calls the callback; false when there is none.</summary>
     public bool Execute()
     {
-        if (_callback == null)
+        Callback callback = Get();
+        if (callback == null)
         {
             return false;
         }
-        _callback();
+        callback();
         return true;
     }
 
@@ -64,7 +89,7 @@ public class EventDelegate
         }
         foreach (EventDelegate del in list)
         {
-            if (del != null && del._callback == callback)
+            if (del != null && del.Get() == callback)
             {
                 return del;
             }
@@ -84,7 +109,7 @@ public class EventDelegate
         for (int i = 0; i < list.Count; ++i)
         {
             EventDelegate del = list[i];
-            if (del != null && del._callback == callback)
+            if (del != null && del.Get() == callback)
             {
                 list.RemoveAt(i);
                 return true;

@@ -12,6 +12,7 @@ public class UIScrollView : MonoBehaviour
     }
 
     public Movement movement = Movement.Horizontal;
+    public bool disableDragIfFits;
 
     private bool canMoveHorizontally
     {

@@ -29,6 +29,12 @@ namespace UnityEngine
         /// </summary>
         public static readonly Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
 
+        /// <summary>
+        /// The host's hands for a placeholder prefab that holds more than blank fields (a panel's
+        /// sub-panels and list rows), by prefab name: each is called on the new placeholder.
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> PrefabBuilders = new Dictionary<string, Action<GameObject>>();
+
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
         public static Object Load(string path)
@@ -181,6 +187,11 @@ namespace UnityEngine
                     {
                         Fill(c, 0);
                     }
+                }
+                Action<GameObject> build;
+                if (PrefabBuilders.TryGetValue(name, out build))
+                {
+                    build(go);
                 }
                 return go;
             }
