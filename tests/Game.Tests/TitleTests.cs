@@ -80,4 +80,60 @@ public class TitleTests : IDisposable
         Assert.Null(GameRun.Run("click " + PANEL + "_titlePanel/TitleOverviewPanel/_recentList1/_labButton"));
         GameRun.Until(() => _titles.CurWearedTitleId == 1, "the recent title worn");
     }
+
+    [Fact]
+    public void RowPreviewShowsTheTitleItsStatsAndTheFightingCharacter()
+    {
+        TitleItem veteran = Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 2);
+        Click(veteran.titleNameLable);
+        GameRun.Until(() => GameRun.IsOpened(PANEL + "_previewPanel"), "the preview");
+        Assert.Equal("Veteran", Label("_previewPanel/labTitle"));
+        Assert.Equal("Win 50 battles.", Label("_previewPanel/titleDec"));
+        Assert.Equal("ATK 20", Label("_previewPanel/titleAttributes/atkLabel"));
+        Assert.Equal("Text", Label("_previewPanel/titleLevel"));
+
+        // A picture title shows its sprite in place of the text.
+        Assert.Null(GameRun.Run("click " + PANEL + "subTab/gridTab/tab(Clone)"));
+        GameRun.Until(() => Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3) != null, "the arena titles");
+        Click(Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3).titleNameicon);
+        GameRun.Until(() => GameObject.Find(PANEL + "_previewPanel/picTitle") != null, "the picture title");
+        Assert.Equal("title_3", GameObject.Find(PANEL + "_previewPanel/picTitle").GetComponent<UISprite>().spriteName);
+        Assert.Null(GameObject.Find(PANEL + "_previewPanel/labTitle"));
+    }
+
+    [Fact]
+    public void FestivalShopCountsDownAndBuysWithSoulOrAsksForARecharge()
+    {
+        const string ALERT = "UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/";
+        Assert.Null(GameRun.Run("click " + PANEL + "festivalToggle"));
+        GameRun.Until(() => GameRun.IsOpened(PANEL + "_titlePanel/TitleFestivalPanel"), "the festival page");
+        Assert.Null(GameRun.Run("click " + PANEL + "_titlePanel/TitleFestivalPanel/buyTitle"));
+        GameRun.Until(() => GameRun.IsOpened(PANEL + "_buyPanel"), "the title shop");
+        GameRun.Frames(2);
+        Assert.Equal("Sale ends in 1d 00:00:00", Label("_buyPanel/timeLabel"));
+        GameRun.Frames(40);
+        Assert.Equal("Sale ends in 23:59:58", Label("_buyPanel/timeLabel"));
+        CanBuyTitleItem lantern = Row<CanBuyTitleItem>("_buyPanel", r => r.Id == 4);
+        CanBuyTitleItem blossom = Row<CanBuyTitleItem>("_buyPanel", r => r.Id == 5);
+        Assert.Equal("100", lantern._priceIcon.priceLabel.text);
+        Assert.Equal("1000", blossom._priceIcon.priceLabel.text);
+
+        Click(lantern._titleBuyButton);
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the buy confirm");
+        Assert.Null(GameRun.Run("click " + ALERT + "btnItemYesChoice"));
+        GameRun.Until(() => _titles.GetTitleInfo(4).State == (int)CondtionTitleStatus.CanWear, "the bought title");
+        GameRun.Until(() => GameManager.Instance.MainPlayer.PlayerInfo.Soul == 200, "the soul taken");
+        Assert.False(lantern._titleBuyButton.gameObject.activeSelf);
+        Assert.True(lantern._titleActive.gameObject.activeSelf);
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the bought notice");
+        Assert.Contains("You bought the title Lantern Night.", GameRun.Run("dump " + ALERT.TrimEnd('/')));
+        Assert.Null(GameRun.Run("click " + ALERT + "btnItemYesChoice"));
+        GameRun.Until(() => !UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the notice closed");
+
+        Click(blossom._titleBuyButton);
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the buy confirm");
+        Assert.Null(GameRun.Run("click " + ALERT + "btnItemYesChoice"));
+        GameRun.Until(() => GameRun.Run("dump " + ALERT.TrimEnd('/')).Contains("Not enough soul. Recharge now?"), "the recharge notice");
+        Assert.Equal(0, _titles.GetTitleInfo(5).State);
+    }
 }
