@@ -136,4 +136,28 @@ public class TitleTests : IDisposable
         GameRun.Until(() => GameRun.Run("dump " + ALERT.TrimEnd('/')).Contains("Not enough soul. Recharge now?"), "the recharge notice");
         Assert.Equal(0, _titles.GetTitleInfo(5).State);
     }
+
+    // PlayerBinder, which puts the worn title over the actor, is not in the build yet: the panel
+    // is given the worn title as the binder gives it.
+    [Fact]
+    public void OverheadTitleShowsTheWornTitleAndFollowsTheActor()
+    {
+        PlayerTitlePanel overhead = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("PlayerTitlePanel"))).GetComponent<PlayerTitlePanel>();
+        Transform actor = new GameObject("actor").transform;
+        _titles.CurWearedTitleChangeEvent += id => overhead.SetCharaterTitleInfo(id, _titles.CurWearedTitleLevel, actor, Vector3.up, 1);
+        overhead.SetCharaterTitleInfo(_titles.CurWearedTitleId, _titles.CurWearedTitleLevel, actor, Vector3.up, 1);
+        Assert.Equal("Novice", overhead.playerLabTitle.text);
+        Assert.Same(actor, overhead.followTarget.Target);
+
+        Assert.Null(GameRun.Run("click " + PANEL + "subTab/gridTab/tab(Clone)"));
+        GameRun.Until(() => Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3) != null, "the arena titles");
+        Click(Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3).canAdorn);
+        GameRun.Until(() => _titles.CurWearedTitleId == 3, "the picture title worn");
+        Assert.Equal("title_3", overhead.playerSprTitle.spriteName);
+        Assert.False(overhead.playerLabTitle.gameObject.activeSelf);
+
+        Click(Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3).dischargeButton);
+        GameRun.Until(() => !overhead.gameObject.activeSelf, "the title hidden");
+        Assert.Null(overhead.followTarget.Target);
+    }
 }
