@@ -160,4 +160,16 @@ public class TitleTests : IDisposable
         GameRun.Until(() => !overhead.gameObject.activeSelf, "the title hidden");
         Assert.Null(overhead.followTarget.Target);
     }
+
+    [Fact]
+    public void WearAndBuyChecksRefuseTitlesNotActivatedUnknownOrNotOnSale()
+    {
+        Assert.Equal(WearResult.NotActive, _titles.ReqChangeTitleState(4));
+        Assert.Equal(WearResult.TitleNotExist, _titles.ReqChangeTitleState(99));
+        Assert.Equal(BuyTitleResult.NotSell, _titles.ReqBuyFestivalTitle(4, (int)BuyTitleType.Rmb));
+        Assert.True(_titles.IsCanBuy);
+        GameRun.Frames(20);
+        Assert.Equal(1, _titles.CurWearedTitleId);
+        Assert.Equal(0, _titles.GetTitleInfo(4).State);
+    }
 }
