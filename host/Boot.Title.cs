@@ -110,6 +110,7 @@ public static partial class Boot
         row.name = "row";
         row.transform.SetParent(list.transform, false);
         TitleItem item = row.GetComponent<TitleItem>();
+        CanBuyTitleItem buyItem = row.GetComponent<CanBuyTitleItem>();
         if (item != null)
         {
             Wire(ref item._previewPanel, preview);
@@ -117,7 +118,6 @@ public static partial class Boot
         }
         else
         {
-            CanBuyTitleItem buyItem = row.GetComponent<CanBuyTitleItem>();
             Wire(ref buyItem._previewPanel, preview);
             Wire(ref buyItem._checkPanel, preview.GetComponent<OpenClosePanel>());
         }
