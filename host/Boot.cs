@@ -120,6 +120,9 @@ public static partial class Boot
     {
         SceneManager.sceneLoaded -= OnSceneLoaded;
         Engine.Reset();
+        // The channel connector chosen by the last boot goes with it, as a new run of the player
+        // starts with fresh statics.
+        typeof(PlatformUtil).GetField("_sdkConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         if (Server != null)
         {
             Server.Stop();

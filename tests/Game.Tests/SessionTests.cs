@@ -15,8 +15,6 @@ public class SessionTests : IDisposable
     {
         Sdk.SDKManager.UserName = "player";
         Boot.Stop();
-        // The channel connector is chosen once a process, as in the game; the next boot starts afresh.
-        typeof(PlatformUtil).GetField("_sdkConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
 
     private static void LogInToGameStart()
