@@ -50,11 +50,18 @@ namespace GameServer
             {
                 data = Encoding.UTF8.GetBytes(MakeResourceList(folder, (string)version["ResourceVersion"]));
             }
-            context.Response.StatusCode = data == null ? 404 : 200;
-            data = data ?? new byte[0];
-            context.Response.ContentLength64 = data.Length;
-            context.Response.OutputStream.Write(data, 0, data.Length);
-            context.Response.Close();
+            try
+            {
+                context.Response.StatusCode = data == null ? 404 : 200;
+                data = data ?? new byte[0];
+                context.Response.ContentLength64 = data.Length;
+                context.Response.OutputStream.Write(data, 0, data.Length);
+                context.Response.Close();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[GameServer] HTTP reply failed: " + e.Message);
+            }
         }
 
         /// <summary>"path version size crc" for each file in the folder's sub-folders.</summary>

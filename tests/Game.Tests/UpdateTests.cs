@@ -131,9 +131,9 @@ public class UpdateTests : IDisposable
         {
             using (Process host = Process.Start(start))
             {
-                host.StandardInput.WriteLine("frames 100");
-                for (int i = 0; i < 200 && server.LogRecords.Count < 3; ++i)
+                for (int i = 0; i < 400 && server.LogRecords.Count < 3; ++i)
                 {
+                    host.StandardInput.WriteLine("frames 2");
                     System.Threading.Thread.Sleep(50);
                 }
                 host.StandardInput.WriteLine("quit");
@@ -158,9 +158,14 @@ public class UpdateTests : IDisposable
     [Fact]
     public void BackKeyQuitAsksThenQuits()
     {
-        global::Boot.Start();
+        // On a channel SDK without an exit dialog of its own, the game asks.
+        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(data, "persistent", "Config"));
+        File.WriteAllText(Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
+        global::Boot.Start(null, data);
         GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
         QuitGameUtil.QuitGame();
+        Assert.Contains("QuitGame", Sdk.SDKManager.Calls);
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the confirm");
         Assert.False(Engine.QuitRequested);
         Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
