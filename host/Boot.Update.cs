@@ -1,5 +1,5 @@
-// The start, update area: the first scene's update driver (LhslGameUpdate) with its inspector
-// values, which sets up the channel SDK and holds GameInitializer back until the game is up to date;
+// The start, update area: the first scene's update driver (LhslGameUpdate, or GameSubPackManager
+// in the sub-package build) with its inspector values, which sets up the channel SDK and holds GameInitializer back until the game is up to date;
 // the other first-scene managers of the area; and the update panel's prefab ("UI Root Updating"
 // holding GameUpdatePanel with its texts), which the driver loads from its bundle.
 using System.Collections.Generic;
@@ -16,18 +16,32 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.ResourceUpdatePanel, "ResourceUpdatePanel", UIGroupType.Main));
     }
 
-    private static void CreateUpdateObjects(string serverUrl)
+    private static void CreateUpdateObjects(string serverUrl, bool subPackBuild)
     {
         CreateUpdatePanelPrefab();
-        Create<LhslGameUpdate>(update =>
+        if (subPackBuild)
         {
-            update.disableUpdate = false;
-            update.AppVersion = APP_VERSION;
-            update.gameVersionURL = serverUrl + "update/version";
-            update.country = "CN";
-            update.downloadURL = new string[] { serverUrl + "update/" };
-            update.downloadUrlIOS = new string[0];
-        });
+            Create<GameSubPackManager>(update =>
+            {
+                update.AppVersion = APP_VERSION;
+                update.gameVersionURL = serverUrl + "update/version";
+                update.country = "CN";
+                update.downloadURL = new string[] { serverUrl + "update/" };
+                update.downloadUrlIOS = new string[0];
+            });
+        }
+        else
+        {
+            Create<LhslGameUpdate>(update =>
+            {
+                update.disableUpdate = false;
+                update.AppVersion = APP_VERSION;
+                update.gameVersionURL = serverUrl + "update/version";
+                update.country = "CN";
+                update.downloadURL = new string[] { serverUrl + "update/" };
+                update.downloadUrlIOS = new string[0];
+            });
+        }
         Create<AntiCheatManager>();
         Create<TalkingDataManager>();
         Create<SogouVoiceManager>();

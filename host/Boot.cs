@@ -18,8 +18,9 @@ public static partial class Boot
     public static GameServer.Server Server;
 
     /// <summary>Boots the game. serverUrl: a running stand-in's base URL, or null to start one here;
-    /// updateFolder: the folder that one's update server serves (null for its own).</summary>
-    public static void Start(string serverUrl = null, string dataRoot = null, string updateFolder = null)
+    /// updateFolder: the folder that one's update server serves (null for its own); subPackBuild: the
+    /// sub-package build, whose first scene updates through GameSubPackManager.</summary>
+    public static void Start(string serverUrl = null, string dataRoot = null, string updateFolder = null, bool subPackBuild = false)
     {
         Stop();
         Application.DataRoot = dataRoot ?? Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
@@ -95,7 +96,7 @@ public static partial class Boot
 
         Create<GameManager>(game => game.gameVersion = "1.0.0");
         // The update driver holds GameInitializer back until the game is up to date.
-        CreateUpdateObjects(serverUrl);
+        CreateUpdateObjects(serverUrl, subPackBuild);
         // The login scene's own objects come with it each time it loads.
         SceneManager.sceneLoaded += OnSceneLoaded;
     }

@@ -4,8 +4,8 @@
 //   input PATH TEXT    type TEXT into the UIInput at PATH (a PATH with spaces goes in "quotes")
 //   dump [PATH]        print the active UI objects with their label texts and sprite names
 //   quit
-// Arguments: [--server URL] [--data DIR] [--update DIR] [--log] (--update: the folder the in-process
-// update server serves; --log turns on the game's own log lines, Global.LOG)
+// Arguments: [--server URL] [--data DIR] [--update DIR] [--subpack] [--log] (--update: the folder the
+// in-process update server serves; --subpack: the sub-package build; --log turns on the game's own log lines, Global.LOG)
 using System;
 using System.Text;
 using UnityEngine;
@@ -17,6 +17,7 @@ public static class Program
         string serverUrl = null;
         string dataRoot = null;
         string updateFolder = null;
+        bool subPackBuild = false;
         for (int i = 0; i < args.Length; ++i)
         {
             if (args[i] == "--server" && i + 1 < args.Length)
@@ -31,12 +32,16 @@ public static class Program
             {
                 updateFolder = args[++i];
             }
+            else if (args[i] == "--subpack")
+            {
+                subPackBuild = true;
+            }
             else if (args[i] == "--log")
             {
                 Global.LOG = true;
             }
         }
-        Boot.Start(serverUrl, dataRoot, updateFolder);
+        Boot.Start(serverUrl, dataRoot, updateFolder, subPackBuild);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {

@@ -521,7 +521,11 @@ public class GameManager : Singleton<GameManager>
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
-        _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
+        // The sub-package build's GameSubPackManager runs the in-game update and its reward itself.
+        if (Singleton<GameSubPackManager>.Instance == null)
+        {
+            _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
+        }
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

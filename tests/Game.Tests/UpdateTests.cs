@@ -171,4 +171,22 @@ public class UpdateTests : IDisposable
         Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
         GameRun.Until(() => Engine.QuitRequested, "the quit");
     }
+
+    [Fact]
+    public void SubPackageBuildFetchesTheFirstPackageThenTheOnesThePlayerLevelUnlocks()
+    {
+        string folder = UpdateFolder("2", "Package0/a.txt", "a", "Package1/b.txt", "b", "Package2/c.txt", "c");
+        global::Boot.Start(null, null, folder, true);
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
+        string persistent = Application.persistentDataPath;
+        Assert.True(File.Exists(Path.Combine(persistent, "Package0/a.txt")));
+        Assert.False(File.Exists(Path.Combine(persistent, "Package1/b.txt")));
+
+        // In the main level the player's level (12, past the first threshold) brings the rest.
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => GameSubPackManager.Instance.AllResourceUpdateSuccessed, "the other packages");
+        Assert.Equal("c", File.ReadAllText(Path.Combine(persistent, "Package2/c.txt")));
+        Assert.Equal("[10,20,30]", File.ReadAllText(Path.Combine(persistent, "Cache/SubLevelCache.txt")));
+        Assert.True(GameSubPackManager.Instance.ContinueGame);
+    }
 }
