@@ -530,6 +530,8 @@ public class GameManager : Singleton<GameManager>
         {
             _systemList[i].Init();
         }
+        // The channel SDK's connector follows the systems it reports on (role info, pay, login).
+        PlatformUtil.Init();
     }
 
     protected override void OnDestroy()

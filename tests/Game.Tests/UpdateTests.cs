@@ -192,4 +192,23 @@ public class UpdateTests : IDisposable
         Assert.Equal("[10,20,30]", File.ReadAllText(Path.Combine(persistent, "Cache/SubLevelCache.txt")));
         Assert.True(GameSubPackManager.Instance.ContinueGame);
     }
+
+    [Fact]
+    public void ChannelSdkConnectorReportsTheRoleAtGameStart()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(data, "persistent", "Config"));
+        File.WriteAllText(Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
+        Sdk.SDKManager.Calls.Clear();
+        global::Boot.Start(null, data);
+        GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess, "the platform login");
+        GameRun.Until(() => Time.realtimeSinceStartup > 4f, "the start button to accept clicks");
+        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
+        GameRun.Until(() => GameRun.Login.State == LoginState.LoginSuccessNoPlayer, "the game-server login");
+
+        string calls = string.Join("\n", Sdk.SDKManager.Calls);
+        Assert.Contains("Init", calls);
+        Assert.Contains("SendStatisticsEvent 2", calls);
+        Assert.Contains("SendStatisticsEvent 3", calls);
+    }
 }
