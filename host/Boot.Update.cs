@@ -14,6 +14,7 @@ public static partial class Boot
     static partial void AddUpdatePanels(List<UIManager.PanelPrefabConfig> list)
     {
         list.Add(PanelConfig(PanelType.ResourceUpdatePanel, "ResourceUpdatePanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ChatPanel, "ChatPanel", UIGroupType.Main));
     }
 
     private static void CreateUpdateObjects(string serverUrl, bool subPackBuild)

@@ -91,6 +91,17 @@ namespace UnityEngine
         /// <summary>Calls the named method on every MonoBehaviour of this object, if it is active.</summary>
         public void SendMessage(string methodName)
         {
+            SendMessage(methodName, new object[0]);
+        }
+
+        /// <summary>As SendMessage(methodName), passing the value (NGUI's OnPress gets whether it is pressed).</summary>
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, new object[] { value });
+        }
+
+        private void SendMessage(string methodName, object[] args)
+        {
             if (_destroyed || !activeInHierarchy)
             {
                 return;
@@ -100,7 +111,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null && !mb._destroyed)
                 {
-                    Engine.Send(mb, methodName);
+                    Engine.Send(mb, methodName, args);
                 }
             }
         }

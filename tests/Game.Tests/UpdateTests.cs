@@ -14,6 +14,7 @@ public class UpdateTests : IDisposable
 
     public void Dispose()
     {
+        Sdk.SDKManager.UserName = "player";
         Boot.Stop();
         // A launch's statics outlive it in this process: the next boot is not a sub-package build.
         AppConst.isMini = false;
@@ -32,6 +33,22 @@ public class UpdateTests : IDisposable
             File.WriteAllText(Path.Combine(folder, files[i]), files[i + 1]);
         }
         return folder;
+    }
+
+    /// <summary>A data folder whose Config/PlatformConfig.txt chooses the channel SDK.</summary>
+    private static string SdkDataRoot()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(data, "persistent", "Config"));
+        File.WriteAllText(Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
+        return data;
+    }
+
+    private static void SdkLogIn()
+    {
+        GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess, "the platform login");
+        GameRun.Until(() => Time.realtimeSinceStartup > 4f, "the start button to accept clicks");
+        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
     }
 
     private static string ListLine(string path, string text)
@@ -162,10 +179,7 @@ public class UpdateTests : IDisposable
     public void BackKeyQuitAsksThenQuits()
     {
         // On a channel SDK without an exit dialog of its own, the game asks.
-        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Path.Combine(data, "persistent", "Config"));
-        File.WriteAllText(Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
-        global::Boot.Start(null, data);
+        global::Boot.Start(null, SdkDataRoot());
         GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
         QuitGameUtil.QuitGame();
         Assert.Contains("QuitGame", Sdk.SDKManager.Calls);
@@ -196,19 +210,39 @@ public class UpdateTests : IDisposable
     [Fact]
     public void ChannelSdkConnectorReportsTheRoleAtGameStart()
     {
-        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Path.Combine(data, "persistent", "Config"));
-        File.WriteAllText(Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
         Sdk.SDKManager.Calls.Clear();
-        global::Boot.Start(null, data);
-        GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess, "the platform login");
-        GameRun.Until(() => Time.realtimeSinceStartup > 4f, "the start button to accept clicks");
-        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
+        global::Boot.Start(null, SdkDataRoot());
+        SdkLogIn();
         GameRun.Until(() => GameRun.Login.State == LoginState.LoginSuccessNoPlayer, "the game-server login");
 
         string calls = string.Join("\n", Sdk.SDKManager.Calls);
         Assert.Contains("Init", calls);
         Assert.Contains("SendStatisticsEvent 2", calls);
         Assert.Contains("SendStatisticsEvent 3", calls);
+    }
+
+    [Fact]
+    public void HeldVoiceButtonListensAndPutsTheRecognisedTextInTheChatInput()
+    {
+        Sdk.SDKManager.UserName = "voicer";
+        global::Boot.Start(null, SdkDataRoot());
+        SdkLogIn();
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && UIManager.Instance.IsUIGroupLoaded, "the main level");
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ChatPanel));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.ChatPanel), "the chat panel");
+        string panel = "UI Root/UI Root Main(Clone)/ChatPanel(Clone)/";
+        VoiceSliderPanel slider = GameObject.Find(panel.TrimEnd('/')).GetComponent<ChatPanel>().voiceSliderPanel;
+
+        GameObject.Find(panel + "voiceBtn").SendMessage("OnPress", true);
+        Sdk.SogoVoice.ReportVolume(60);
+        GameRun.Until(() => slider.slider.value == 0.6f, "the volume");
+        Assert.True(slider.gameObject.activeSelf);
+        GameObject.Find(panel + "voiceBtn").SendMessage("OnPress", false);
+        Assert.False(slider.gameObject.activeSelf);
+        Sdk.SogoVoice.ReportResult("see you at the arena");
+        GameRun.Until(() => GameObject.Find(panel + "chatInput").GetComponent<UIInput>().value == "see you at the arena", "the text");
+
+        Assert.Null(GameRun.Run("click " + panel + "sendBtn"));
+        Assert.Contains("see you at the arena", GameRun.Run("dump " + panel + "chatTextList"));
     }
 }

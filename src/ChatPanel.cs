@@ -1,0 +1,91 @@
+using UnityEngine;
+
+/// <summary>
+/// The chat screen: the chat lines, an input with its send button, and a voice button. Held, the
+/// voice button listens and the voice slider shows the volume; the recognised text goes into the
+/// input.
+/// </summary>
+[RequireComponent(typeof(OpenClosePanel))]
+public class ChatPanel : MonoBehaviour
+{
+    public UITextList chatTextList;
+    public UIInput chatInput;
+    public UIButton sendBtn;
+    public GameObject voiceBtn;
+    public VoiceSliderPanel voiceSliderPanel;
+
+    private OpenClosePanel _openClosePanel;
+
+    private void Awake()
+    {
+        _openClosePanel = GetComponent<OpenClosePanel>();
+        _openClosePanel.OnOpenStartEvent += OnOpenStart;
+        EventDelegate.Add(sendBtn.onClick, OnSend);
+        UIEventListener.Get(voiceBtn).onPress = OnVoicePress;
+
+        Singleton<GameManager>.Instance.ChatMgr.OnChatChangedEvent += RefreshChat;
+        SogouVoiceManager voiceMgr = Singleton<SogouVoiceManager>.Instance;
+        voiceMgr.VoiceResultEvent += OnVoiceResult;
+        voiceMgr.VoiceLinstenVolumChangeEvent += voiceSliderPanel.ShowVoiceChange;
+    }
+
+    private void OnDestroy()
+    {
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        if (gameMgr != null && gameMgr.ChatMgr != null)
+        {
+            gameMgr.ChatMgr.OnChatChangedEvent -= RefreshChat;
+        }
+        SogouVoiceManager voiceMgr = Singleton<SogouVoiceManager>.Instance;
+        if (voiceMgr != null)
+        {
+            voiceMgr.VoiceResultEvent -= OnVoiceResult;
+            voiceMgr.VoiceLinstenVolumChangeEvent -= voiceSliderPanel.ShowVoiceChange;
+        }
+    }
+
+    private void OnOpenStart(object param)
+    {
+        voiceSliderPanel.Hide();
+        RefreshChat();
+    }
+
+    private void RefreshChat()
+    {
+        chatTextList.Clear();
+        foreach (string line in Singleton<GameManager>.Instance.ChatMgr.ChatLines)
+        {
+            chatTextList.Add(line);
+        }
+    }
+
+    private void OnSend()
+    {
+        if (string.IsNullOrEmpty(chatInput.value))
+        {
+            return;
+        }
+        Singleton<GameManager>.Instance.ChatMgr.SendChat(chatInput.value);
+        chatInput.value = string.Empty;
+    }
+
+    private void OnVoicePress(GameObject go, bool isPressed)
+    {
+        SogouVoiceManager voiceMgr = Singleton<SogouVoiceManager>.Instance;
+        if (isPressed)
+        {
+            voiceSliderPanel.Show();
+            voiceMgr.StartListen();
+        }
+        else
+        {
+            voiceSliderPanel.Hide();
+            voiceMgr.StopListen();
+        }
+    }
+
+    private void OnVoiceResult(string text)
+    {
+        chatInput.value = text;
+    }
+}
