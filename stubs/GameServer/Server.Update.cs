@@ -27,11 +27,20 @@ namespace GameServer
         private void ServeUpdate(HttpListenerContext context, string file)
         {
             string folder = Path.GetFullPath(UpdateFolder);
-            JObject version = JObject.Parse(File.ReadAllText(Path.Combine(folder, "version.txt")));
+            string versionFile = Path.Combine(folder, "version.txt");
+            JObject version = new JObject();
+            try
+            {
+                version = JObject.Parse(File.ReadAllText(versionFile));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[GameServer] no version in " + versionFile + ": " + e.Message);
+            }
             string listFile = "resources_" + (string)version["ResourceVersion"] + ".txt";
             string path = Path.GetFullPath(Path.Combine(folder, file));
             byte[] data = null;
-            if (file == "version")
+            if (file == "version" && version.Count > 0)
             {
                 if (string.IsNullOrEmpty((string)version["ResourceUrl"]))
                 {
