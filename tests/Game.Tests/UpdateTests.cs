@@ -83,6 +83,20 @@ public class UpdateTests : IDisposable
         Assert.Equal("null", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Assembly-CSharp.dll.cfg")));
     }
 
+    [Fact]
+    public void NewerAppSendsThePlayerToTheStoreAndDoesNotStart()
+    {
+        string folder = UpdateFolder("1.0.0");
+        File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":2,\"ResourceVersion\":\"1.0.0\",\"NewAppUrl\":\"market://details?id=game\"}");
+        global::Boot.Start(null, null, folder);
+        GameRun.Until(() => GameObject.Find(PANEL + "confirmLab") != null
+            && GameObject.Find(PANEL + "confirmLab").GetComponent<UILabel>().text.StartsWith("A new version"), "the full-update notice");
+        Assert.Null(GameRun.Run("click " + PANEL + "confirmBtn"));
+        Assert.Equal("market://details?id=game", Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
+        GameRun.Frames(20);
+        Assert.Null(GameObject.Find("UI Root (Login)"));
+    }
+
     private static void LogInToMainLevel(string updateFolder = null)
     {
         global::Boot.Start(null, null, updateFolder);
