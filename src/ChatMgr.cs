@@ -1,15 +1,23 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Chat: the player the next whisper goes to, and the lines players sent that the main scene's
-/// chat preview has not shown yet.
+/// Chat: the lines players sent (the chat screen shows them all, the main scene's chat preview
+/// the ones it has not shown yet), and the player the next whisper goes to.
 /// </summary>
 public class ChatMgr : GameSystem
 {
     private string _whisperPlayerName = string.Empty;
     private Queue<ChatInfo> _previewQueue = new Queue<ChatInfo>();
 
+    private List<string> _chatLines = new List<string>();
+
     public event Callback OnPreviewChatEvent;
+    public event Callback OnChatChangedEvent;
+
+    public List<string> ChatLines
+    {
+        get { return _chatLines; }
+    }
 
     public bool HasPreviewInfo
     {
@@ -36,6 +44,15 @@ public class ChatMgr : GameSystem
     public override void OnLogout()
     {
         _previewQueue.Clear();
+        _chatLines.Clear();
+    }
+
+    /// <summary>Sends a line to the server's players; it shows when the server passes it on.</summary>
+    public void SendChat(string content)
+    {
+        ReqChatMessage req = new ReqChatMessage();
+        req.Content = content;
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
     }
 
     public void SelectWhisperPlayer(string playerName)
@@ -58,9 +75,14 @@ public class ChatMgr : GameSystem
         info.playerName = res.PlayerName;
         info.content = res.PlayerName + ": " + res.Content;
         _previewQueue.Enqueue(info);
+        _chatLines.Add(info.content);
         if (OnPreviewChatEvent != null)
         {
             OnPreviewChatEvent();
+        }
+        if (OnChatChangedEvent != null)
+        {
+            OnChatChangedEvent();
         }
     }
 }

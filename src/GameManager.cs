@@ -531,11 +531,17 @@ public class GameManager : Singleton<GameManager>
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
         _tipsMgr = AddSystem(new TipsMgr());
-        _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
+        // The sub-package build's GameSubPackManager runs the in-game update and its reward itself.
+        if (Singleton<GameSubPackManager>.Instance == null)
+        {
+            _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
+        }
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();
         }
+        // The channel SDK's connector follows the systems it reports on (role info, pay, login).
+        PlatformUtil.Init();
     }
 
     protected override void OnDestroy()

@@ -14,7 +14,11 @@ public class UpdateTests : IDisposable
 
     public void Dispose()
     {
+        Sdk.SDKManager.UserName = "player";
         Boot.Stop();
+        // A launch's statics outlive it in this process: the next boot is not a sub-package build.
+        AppConst.isMini = false;
+        AppConst.allResourceUpdateSuccessed = false;
     }
 
     /// <summary>An update server folder whose version has the given resources: path and text each.</summary>
@@ -29,6 +33,22 @@ public class UpdateTests : IDisposable
             File.WriteAllText(Path.Combine(folder, files[i]), files[i + 1]);
         }
         return folder;
+    }
+
+    /// <summary>A data folder whose Config/PlatformConfig.txt chooses the channel SDK.</summary>
+    private static string SdkDataRoot()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(data, "persistent", "Config"));
+        File.WriteAllText(Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
+        return data;
+    }
+
+    private static void SdkLogIn()
+    {
+        GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess, "the platform login");
+        GameRun.Until(() => Time.realtimeSinceStartup > 4f, "the start button to accept clicks");
+        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
     }
 
     private static string ListLine(string path, string text)
@@ -61,6 +81,20 @@ public class UpdateTests : IDisposable
         GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
         Assert.Equal("sound", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package1/Sound.bytes")));
         Assert.Equal("null", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Assembly-CSharp.dll.cfg")));
+    }
+
+    [Fact]
+    public void NewerAppSendsThePlayerToTheStoreAndDoesNotStart()
+    {
+        string folder = UpdateFolder("1.0.0");
+        File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":2,\"ResourceVersion\":\"1.0.0\",\"NewAppUrl\":\"market://details?id=game\"}");
+        global::Boot.Start(null, null, folder);
+        GameRun.Until(() => GameObject.Find(PANEL + "confirmLab") != null
+            && GameObject.Find(PANEL + "confirmLab").GetComponent<UILabel>().text.StartsWith("A new version"), "the full-update notice");
+        Assert.Null(GameRun.Run("click " + PANEL + "confirmBtn"));
+        Assert.Equal("market://details?id=game", Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
+        GameRun.Frames(20);
+        Assert.Null(GameObject.Find("UI Root (Login)"));
     }
 
     private static void LogInToMainLevel(string updateFolder = null)
@@ -131,9 +165,9 @@ public class UpdateTests : IDisposable
         {
             using (Process host = Process.Start(start))
             {
-                host.StandardInput.WriteLine("frames 100");
-                for (int i = 0; i < 200 && server.LogRecords.Count < 3; ++i)
+                for (int i = 0; i < 400 && server.LogRecords.Count < 3; ++i)
                 {
+                    host.StandardInput.WriteLine("frames 2");
                     System.Threading.Thread.Sleep(50);
                 }
                 host.StandardInput.WriteLine("quit");
@@ -158,12 +192,71 @@ public class UpdateTests : IDisposable
     [Fact]
     public void BackKeyQuitAsksThenQuits()
     {
-        global::Boot.Start();
+        // On a channel SDK without an exit dialog of its own, the game asks.
+        global::Boot.Start(null, SdkDataRoot());
         GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
         QuitGameUtil.QuitGame();
+        Assert.Contains("QuitGame", Sdk.SDKManager.Calls);
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the confirm");
         Assert.False(Engine.QuitRequested);
         Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
         GameRun.Until(() => Engine.QuitRequested, "the quit");
+    }
+
+    [Fact]
+    public void SubPackageBuildFetchesTheFirstPackageThenTheOnesThePlayerLevelUnlocks()
+    {
+        string folder = UpdateFolder("2", "Package0/a.txt", "a", "Package1/b.txt", "b", "Package2/c.txt", "c");
+        global::Boot.Start(null, null, folder, true);
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
+        string persistent = Application.persistentDataPath;
+        Assert.True(File.Exists(Path.Combine(persistent, "Package0/a.txt")));
+        Assert.False(File.Exists(Path.Combine(persistent, "Package1/b.txt")));
+
+        // In the main level the player's level (12, past the first threshold) brings the rest.
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => GameSubPackManager.Instance.AllResourceUpdateSuccessed, "the other packages");
+        Assert.Equal("c", File.ReadAllText(Path.Combine(persistent, "Package2/c.txt")));
+        Assert.Equal("[10,20,30]", File.ReadAllText(Path.Combine(persistent, "Cache/SubLevelCache.txt")));
+        Assert.True(GameSubPackManager.Instance.ContinueGame);
+    }
+
+    [Fact]
+    public void ChannelSdkConnectorReportsTheRoleAtGameStart()
+    {
+        Sdk.SDKManager.Calls.Clear();
+        global::Boot.Start(null, SdkDataRoot());
+        SdkLogIn();
+        GameRun.Until(() => GameRun.Login.State == LoginState.LoginSuccessNoPlayer, "the game-server login");
+
+        string calls = string.Join("\n", Sdk.SDKManager.Calls);
+        Assert.Contains("Init", calls);
+        Assert.Contains("SendStatisticsEvent 2", calls);
+        Assert.Contains("SendStatisticsEvent 3", calls);
+    }
+
+    [Fact]
+    public void HeldVoiceButtonListensAndPutsTheRecognisedTextInTheChatInput()
+    {
+        Sdk.SDKManager.UserName = "voicer";
+        global::Boot.Start(null, SdkDataRoot());
+        SdkLogIn();
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && UIManager.Instance.IsUIGroupLoaded, "the main level");
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ChatPanel));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.ChatPanel), "the chat panel");
+        string panel = "UI Root/UI Root Main(Clone)/ChatPanel(Clone)/";
+        VoiceSliderPanel slider = GameObject.Find(panel.TrimEnd('/')).GetComponent<ChatPanel>().voiceSliderPanel;
+
+        GameObject.Find(panel + "voiceBtn").SendMessage("OnPress", true);
+        Sdk.SogoVoice.ReportVolume(60);
+        GameRun.Until(() => slider.slider.value == 0.6f, "the volume");
+        Assert.True(slider.gameObject.activeSelf);
+        GameObject.Find(panel + "voiceBtn").SendMessage("OnPress", false);
+        Assert.False(slider.gameObject.activeSelf);
+        Sdk.SogoVoice.ReportResult("see you at the arena");
+        GameRun.Until(() => GameObject.Find(panel + "chatInput").GetComponent<UIInput>().value == "see you at the arena", "the text");
+
+        Assert.Null(GameRun.Run("click " + panel + "sendBtn"));
+        GameRun.Until(() => GameRun.Run("dump " + panel + "chatTextList").Contains(": see you at the arena"), "the line back from the server");
     }
 }
