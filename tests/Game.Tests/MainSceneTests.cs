@@ -19,6 +19,7 @@ public class MainSceneTests : IDisposable
         GameRun.Boot();
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null, "the main screen");
+        GameRun.Until(() => GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main UI group");
     }
 
     [Fact]
