@@ -69,6 +69,10 @@ public static partial class Boot
             go.AddComponent<SystemButton>().systemType = system.systemType;
         }
         uiManager.chatPreviewPanel = CreateChatPreview(panel.transform);
+        GameObject notice = Child(panel.transform, "LimitTimeChallengeNotice");
+        notice.SetActive(false);
+        notice.AddComponent<LimitTimeChallengeTimeNotice>().countDownLab = Child(notice.transform, "countDownLab").AddComponent<UILabel>();
+        notice.SetActive(true);
         GameObject trigger = Child(panel.transform, "HomeTrigger");
         trigger.SetActive(false);
         MainPanelTrigger homeTrigger = trigger.AddComponent<MainPanelTrigger>();

@@ -33,6 +33,14 @@ public class ChatMgr : GameSystem
         }
     }
 
+    /// <summary>
+    /// Chat has no level gate: it is open from the game start.
+    /// </summary>
+    public override void OnStart(bool isInit)
+    {
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Chat, true);
+    }
+
     public override void OnLogout()
     {
         _previewQueue.Clear();

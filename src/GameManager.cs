@@ -59,6 +59,7 @@ public class GameManager : Singleton<GameManager>
     private ErrorMgr _errorMgr;
     private EquipmentMgr _equipment;
     private TipsMgr _tipsMgr;
+    private LimitTimeChallengeManager _limitTimeChallengeMgr;
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -463,6 +464,14 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public LimitTimeChallengeManager LimitTimeChallengeMgr
+    {
+        get
+        {
+            return _limitTimeChallengeMgr;
+        }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -520,6 +529,7 @@ public class GameManager : Singleton<GameManager>
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
         _tipsMgr = AddSystem(new TipsMgr());
+        _limitTimeChallengeMgr = AddSystem(new LimitTimeChallengeManager());
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

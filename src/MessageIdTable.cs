@@ -127,6 +127,7 @@ public static class MessageIdTable
         { "ResMainScenePlayersMessage", 2401 },
         { "ReqChatMessage", 2402 },
         { "ResChatMessage", 2403 },
+        { "ResLimitTimeChallengeInfoMessage", 2404 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

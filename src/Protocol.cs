@@ -58,6 +58,7 @@ public class Protocol
     public event Callback<Message> OnResLevelRecordMessage;
     public event Callback<Message> OnResLoginResultMessage;
     public event Callback<Message> OnResLotteryInfoMessage;
+    public event Callback<Message> OnResLimitTimeChallengeInfoMessage;
     public event Callback<Message> OnResLotteryLimitInfoMessage;
     public event Callback<Message> OnResLotteryRewardMessage;
     public event Callback<Message> OnResMainScenePlayersMessage;

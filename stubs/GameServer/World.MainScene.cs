@@ -10,6 +10,12 @@ namespace GameServer
         public List<SeedCharacter> startCharacters = new List<SeedCharacter>();
     }
 
+    public partial class SeedPlayer
+    {
+        /// <summary>The player's running limit-time challenges (id, seconds left at game start).</summary>
+        public List<LimitTimeChallengeInfo> limitTimeChallenges = new List<LimitTimeChallengeInfo>();
+    }
+
     public partial class World
     {
         partial void AddMainSceneHandlers()
@@ -18,9 +24,15 @@ namespace GameServer
             On<ReqChatMessage>(ReqChat);
         }
 
-        /// <summary>A player starting the game joins the main scene of the others on the server.</summary>
+        /// <summary>
+        /// The player's limit-time challenges; a player starting the game joins the main scene of
+        /// the others on the server.
+        /// </summary>
         partial void SendMainScenePushes(Session session)
         {
+            ResLimitTimeChallengeInfoMessage challenges = new ResLimitTimeChallengeInfoMessage();
+            challenges.Challenges = session.Player.Seed.limitTimeChallenges;
+            session.Send(challenges);
             foreach (Session other in OnlineSessions(session.ServerId))
             {
                 if (other != session)

@@ -106,4 +106,26 @@ public class MainSceneTests : IDisposable
             Assert.Contains(tips.GetRandTips(90), new[] { 140001, 140003 });
         }
     }
+
+    [Fact]
+    public void LimitTimeChallengeCountdownShowsTheNearestEnd()
+    {
+        LogInToMainScene();
+        const string LABEL = Boot.MAIN_SCREEN + "/LimitTimeChallengeNotice/countDownLab";
+        GameRun.Until(() => GameObject.Find(LABEL) != null, "the countdown");
+        Assert.StartsWith("01:0", GameObject.Find(LABEL).GetComponent<UILabel>().text);
+
+        GameServer.Session session = Boot.Server.World.FindAccount("tester").Session;
+        ResLimitTimeChallengeInfoMessage res = new ResLimitTimeChallengeInfoMessage();
+        res.Challenges = new System.Collections.Generic.List<LimitTimeChallengeInfo>();
+        res.Challenges.Add(new LimitTimeChallengeInfo { ChallengeId = 1, LeftTime = 3725 });
+        res.Challenges.Add(new LimitTimeChallengeInfo { ChallengeId = 2, LeftTime = 2 });
+        session.Send(res);
+        GameRun.Until(() => GameObject.Find(LABEL).GetComponent<UILabel>().text == "00:01", "the nearer challenge");
+        GameRun.Until(() => GameObject.Find(LABEL).GetComponent<UILabel>().text.StartsWith("01:0"), "the nearer challenge's end");
+
+        res.Challenges.Clear();
+        session.Send(res);
+        GameRun.Until(() => GameObject.Find(LABEL) == null, "no countdown");
+    }
 }
