@@ -128,4 +128,19 @@ public class MainSceneTests : IDisposable
         session.Send(res);
         GameRun.Until(() => GameObject.Find(LABEL) == null, "no countdown");
     }
+
+    [Fact]
+    public void PlayersActorIsBuiltAtItsPlaceWithItsPlateFollowingIt()
+    {
+        LogInToMainScene();
+        GameRun.Until(() => LevelManager.Instance.PlayerController != null, "the player's actor");
+        GameRun.Frames(2);
+        Transform actor = LevelManager.Instance.PlayerController.transform;
+        Assert.Equal(Vector3.zero, actor.position);
+        Assert.Equal(SortingLayers.PLAYER, actor.GetComponent<ActorBasicStateLite>().SortingLayerName);
+
+        PlayerHeadPanel plate = GameObject.Find(HUD + "/PlayerHeadPanel(Clone)").GetComponent<PlayerHeadPanel>();
+        Assert.Same(actor, plate.followTarget.Target);
+        Assert.Equal(actor.position + new Vector3(0f, 2f, 0f), plate.followTarget.transform.position);
+    }
 }
