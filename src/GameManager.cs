@@ -60,6 +60,7 @@ public class GameManager : Singleton<GameManager>
     private EquipmentMgr _equipment;
     private TipsMgr _tipsMgr;
     private AllResourceUpdateManager _allResourceUpdateMgr;
+    private LimitTimeChallengeManager _limitTimeChallengeMgr;
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -472,6 +473,14 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public LimitTimeChallengeManager LimitTimeChallengeMgr
+    {
+        get
+        {
+            return _limitTimeChallengeMgr;
+        }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -536,6 +545,7 @@ public class GameManager : Singleton<GameManager>
         {
             _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
         }
+        _limitTimeChallengeMgr = AddSystem(new LimitTimeChallengeManager());
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

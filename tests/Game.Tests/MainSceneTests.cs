@@ -19,6 +19,7 @@ public class MainSceneTests : IDisposable
         GameRun.Boot();
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null, "the main screen");
+        GameRun.Until(() => GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main UI group");
     }
 
     [Fact]
@@ -104,5 +105,42 @@ public class MainSceneTests : IDisposable
             Assert.Contains(tips.GetRandTips(30), new[] { 140001, 140003 });
             Assert.Contains(tips.GetRandTips(90), new[] { 140001, 140003 });
         }
+    }
+
+    [Fact]
+    public void LimitTimeChallengeCountdownShowsTheNearestEnd()
+    {
+        LogInToMainScene();
+        const string LABEL = Boot.MAIN_SCREEN + "/LimitTimeChallengeNotice/countDownLab";
+        GameRun.Until(() => GameObject.Find(LABEL) != null, "the countdown");
+        Assert.StartsWith("01:0", GameObject.Find(LABEL).GetComponent<UILabel>().text);
+
+        GameServer.Session session = Boot.Server.World.FindAccount("tester").Session;
+        ResLimitTimeChallengeInfoMessage res = new ResLimitTimeChallengeInfoMessage();
+        res.Challenges = new System.Collections.Generic.List<LimitTimeChallengeInfo>();
+        res.Challenges.Add(new LimitTimeChallengeInfo { ChallengeId = 1, LeftTime = 3725 });
+        res.Challenges.Add(new LimitTimeChallengeInfo { ChallengeId = 2, LeftTime = 2 });
+        session.Send(res);
+        GameRun.Until(() => GameObject.Find(LABEL).GetComponent<UILabel>().text == "00:01", "the nearer challenge");
+        GameRun.Until(() => GameObject.Find(LABEL).GetComponent<UILabel>().text.StartsWith("01:0"), "the nearer challenge's end");
+
+        res.Challenges.Clear();
+        session.Send(res);
+        GameRun.Until(() => GameObject.Find(LABEL) == null, "no countdown");
+    }
+
+    [Fact]
+    public void PlayersActorIsBuiltAtItsPlaceWithItsPlateFollowingIt()
+    {
+        LogInToMainScene();
+        GameRun.Until(() => LevelManager.Instance.PlayerController != null, "the player's actor");
+        GameRun.Frames(2);
+        Transform actor = LevelManager.Instance.PlayerController.transform;
+        Assert.Equal(Vector3.zero, actor.position);
+        Assert.Equal(SortingLayers.PLAYER, actor.GetComponent<ActorBasicStateLite>().SortingLayerName);
+
+        PlayerHeadPanel plate = GameObject.Find(HUD + "/PlayerHeadPanel(Clone)").GetComponent<PlayerHeadPanel>();
+        Assert.Same(actor, plate.followTarget.Target);
+        Assert.Equal(actor.position + new Vector3(0f, 2f, 0f), plate.followTarget.transform.position);
     }
 }
