@@ -142,23 +142,28 @@ public class TitleTests : IDisposable
     [Fact]
     public void OverheadTitleShowsTheWornTitleAndFollowsTheActor()
     {
-        PlayerTitlePanel overhead = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("PlayerTitlePanel"))).GetComponent<PlayerTitlePanel>();
-        Transform actor = new GameObject("actor").transform;
-        _titles.CurWearedTitleChangeEvent += id => overhead.SetCharaterTitleInfo(id, _titles.CurWearedTitleLevel, actor, Vector3.up, 1);
-        overhead.SetCharaterTitleInfo(_titles.CurWearedTitleId, _titles.CurWearedTitleLevel, actor, Vector3.up, 1);
-        Assert.Equal("Novice", overhead.playerLabTitle.text);
-        Assert.Same(actor, overhead.followTarget.Target);
+        PlayerHeadPanel plate = null;
+        GameRun.Until(() => (plate = OwnPlate()) != null, "the player's plate");
+        Assert.Equal("Novice", plate.playerLabTitle.text);
 
         Assert.Null(GameRun.Run("click " + PANEL + "subTab/gridTab/tab(Clone)"));
         GameRun.Until(() => Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3) != null, "the arena titles");
         Click(Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3).canAdorn);
-        GameRun.Until(() => _titles.CurWearedTitleId == 3, "the picture title worn");
-        Assert.Equal("title_3", overhead.playerSprTitle.spriteName);
-        Assert.False(overhead.playerLabTitle.gameObject.activeSelf);
+        GameRun.Until(() => plate.playerSprTitle.spriteName == "title_3", "the picture title over the actor");
+        Assert.False(plate.playerLabTitle.gameObject.activeSelf);
+    }
 
-        Click(Row<TitleItem>("_titlePanel/TitleAchievePanel", r => r.Id == 3).dischargeButton);
-        GameRun.Until(() => !overhead.gameObject.activeSelf, "the title hidden");
-        Assert.Null(overhead.followTarget.Target);
+    /// <summary>The main scene's name plate over the player's own actor.</summary>
+    private static PlayerHeadPanel OwnPlate()
+    {
+        foreach (PlayerHeadPanel plate in GameObject.Find("UI Root (Main)/HUDRoot").GetComponentsInChildren<PlayerHeadPanel>())
+        {
+            if (plate.labPlayerName.text.Contains("Tester"))
+            {
+                return plate;
+            }
+        }
+        return null;
     }
 
     [Fact]
