@@ -42,7 +42,7 @@ public class ActorResourceManager : Singleton<ActorResourceManager>
     /// <summary>
     /// Despawns after the given number of seconds (unscaled); 0 despawns now.
     /// </summary>
-    public void DespawnEx(Transform actor, int delay = 0)
+    public void DespawnEx(Transform actor, float delay = 0)
     {
         if (delay <= 0)
         {

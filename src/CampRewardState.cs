@@ -1,5 +1,6 @@
 /// <summary>
-/// NotReached is 0, the default of a camp entry the server did not mark.
+/// NotReached (also named UnReach) is 0, the default of a camp entry the server did not mark.
+/// OverDue: the day of the entry has passed unclaimed.
 /// </summary>
 public enum CampRewardState
 {
@@ -7,4 +8,6 @@ public enum CampRewardState
     Reached,
     Rewarded,
     TimeNotReach,
+    OverDue,
+    UnReach = NotReached,
 }

@@ -9,6 +9,7 @@ public class CampSpecialMgr : GameSystem
     public event Callback OnActivitiesChangeEvent;
     public event Callback OnActivityRewardItemsEvent;
     public event Callback<CampVoExtend> SingleCampVoChangedEvent;
+    public event Callback<CampTypeExtend> OnDeleteActivityEvent;
 
     private List<MainCampExtend> _mainCampList = new List<MainCampExtend>();
 
@@ -84,6 +85,46 @@ public class CampSpecialMgr : GameSystem
         return defaultGroup;
     }
 
+    /// <summary>
+    /// The entries by sub group of the first event of the entrance, or null.
+    /// </summary>
+    public Dictionary<int, List<CampVoExtend>> GetInfoDicByEntranceType(CampEntranceType entranceType)
+    {
+        for (int i = 0; i < _mainCampList.Count; i++)
+        {
+            if (_mainCampList[i].entranceType == entranceType)
+                return _mainCampList[i].campDic;
+        }
+        return null;
+    }
+
+    public CampVoExtend GetCampVo(int id, int mainGroup, int subGroup)
+    {
+        MainCampExtend mainCamp = GetMainCampByType((CampTypeExtend)mainGroup);
+        List<CampVoExtend> list = mainCamp == null ? null : mainCamp.GetCampVoList(subGroup);
+        return list == null ? null : list.Find(delegate(CampVoExtend vo) { return vo.Id == id; });
+    }
+
+    /// <summary>
+    /// The reward item that would not fit in the bag, or null. The client knows no bag limit, so
+    /// every reward fits.
+    /// </summary>
+    public static ItemInfo GetFullItemAfterReward(List<CampBaseReward> rewardList)
+    {
+        return null;
+    }
+
+    /// <summary>
+    /// Claims the entry's reward (or makes its exchange); the server answers with the reward and
+    /// the changed entry.
+    /// </summary>
+    public void ReqExchange(int id)
+    {
+        ReqCampExchangeMessage req = new ReqCampExchangeMessage();
+        req.Id = id;
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
+    }
+
     private void AddCampVo(CampVoExtend campVo)
     {
         MainCampExtend mainCamp = GetMainCampByType((CampTypeExtend)campVo.MainGroup);
@@ -101,10 +142,17 @@ public class CampSpecialMgr : GameSystem
     {
         ResCampExtendInfosMessage message = msg as ResCampExtendInfosMessage;
         List<CampVoExtend> list = message.CampVoList;
+        List<MainCampExtend> oldList = new List<MainCampExtend>(_mainCampList);
         _mainCampList.Clear();
         for (int i = 0; i < list.Count; i++)
         {
             AddCampVo(list[i]);
+        }
+        // An event missing from the full list has ended.
+        for (int i = 0; i < oldList.Count; i++)
+        {
+            if (GetMainCampByType((CampTypeExtend)oldList[i].group) == null && OnDeleteActivityEvent != null)
+                OnDeleteActivityEvent((CampTypeExtend)oldList[i].group);
         }
         if (OnActivitiesChangeEvent != null)
             OnActivitiesChangeEvent();

@@ -23,6 +23,8 @@ public class GameManager : Singleton<GameManager>
     private RechargeRankMgr _rechargeRankMgr;
     private MonthCardMgr _monthCardMgr;
     private GrowthCardMgr _growthCardMgr;
+    private NewContinueChargeDayMgr _newContinueChargeDayMgr;
+    private SignMgr _sign;
     private ShopMgr _shop;
     private LotteryMgr _lottery;
     private ExchangeMgr _exchange;
@@ -171,6 +173,22 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _growthCardMgr;
+        }
+    }
+
+    public NewContinueChargeDayMgr NewContinueChargeDayMgr
+    {
+        get
+        {
+            return _newContinueChargeDayMgr;
+        }
+    }
+
+    public SignMgr Sign
+    {
+        get
+        {
+            return _sign;
         }
     }
 
@@ -489,6 +507,8 @@ public class GameManager : Singleton<GameManager>
         _campMgr = AddSystem(new CampMgr());
         _campSpecialMgr = AddSystem(new CampSpecialMgr());
         _baseCampMgr = AddSystem(new BaseCampMgr());
+        _newContinueChargeDayMgr = AddSystem(new NewContinueChargeDayMgr());
+        _sign = AddSystem(new SignMgr());
         _exploreMgr = AddSystem(new ExploreMgr());
         _petMgr = AddSystem(new PetMgr());
         _bengYuZhiLiMgr = AddSystem(new BengYuZhiLiMgr());

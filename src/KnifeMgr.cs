@@ -7,6 +7,11 @@ public class KnifeMgr : GameSystem
 
     public event Callback AttributesChangedEvent;
 
+    public static KnifeSkinConfig GetKnifeSkinConfig(int skinId)
+    {
+        return Singleton<ConfigManager>.Instance.KnifeSkinConfig.GetConfigById(skinId);
+    }
+
     public CharacterAttributesMin Attributes
     {
         get

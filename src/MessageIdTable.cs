@@ -122,6 +122,12 @@ public static class MessageIdTable
         { "ResVipPrivilegeMessage", 2134 },
         { "ResWarriorsOpponentMessage", 2135 },
         { "ResWarriorsSuperStarMessage", 2136 },
+        // recharge area: event claims, vip gifts, sign-in
+        { "ReqCampExchangeMessage", 2400 },
+        { "ReqGetVipRewardMessage", 2401 },
+        { "ReqSignMessage", 2402 },
+        { "ResVipGiftInfoMessage", 2410 },
+        { "ResSignInfoMessage", 2411 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

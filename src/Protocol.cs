@@ -78,6 +78,7 @@ public class Protocol
     public event Callback<Message> OnResResourceUpdateRewardInitMessage;
     public event Callback<Message> OnResRewardResultMessage;
     public event Callback<Message> OnResServerInfoMessage;
+    public event Callback<Message> OnResSignInfoMessage;
     public event Callback<Message> OnResShopBaseInfoMessage;
     public event Callback<Message> OnResShopInfoMessage;
     public event Callback<Message> OnResShopItemChangeMessage;
@@ -92,6 +93,7 @@ public class Protocol
     public event Callback<Message> OnResTopArenaOpponentMessage;
     public event Callback<Message> OnResUpGradeResultMessage;
     public event Callback<Message> OnResViewPlayerInfoMessage;
+    public event Callback<Message> OnResVipGiftInfoMessage;
     public event Callback<Message> OnResVipPrivilegeMessage;
     public event Callback<Message> OnResWarriorsOpponentMessage;
     public event Callback<Message> OnResWarriorsSuperStarMessage;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CSProtocol;
 using UnityEngine;
 /// <summary>
 /// Plain record for one camp bonus entry: reward list, group pair, claim state and display strings.

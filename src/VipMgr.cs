@@ -6,12 +6,15 @@ using System.Collections.Generic;
 public class VipMgr : GameSystem
 {
     private Dictionary<int, PrivilegeInfo> _privilegeDic = new Dictionary<int, PrivilegeInfo>();
+    private List<int> _gettedGiftList = new List<int>();
 
     public event Callback OnVipPrivilegeChangeEvent;
+    public event Callback OnVipGiftChangeEvent;
 
     public VipMgr()
     {
         Singleton<UnityNetWork>.Instance.Protocol.OnResVipPrivilegeMessage += ResVipPrivilege;
+        Singleton<UnityNetWork>.Instance.Protocol.OnResVipGiftInfoMessage += ResVipGiftInfo;
     }
 
     public int CurVipLv
@@ -28,12 +31,29 @@ public class VipMgr : GameSystem
         if (instance != null)
         {
             instance.Protocol.OnResVipPrivilegeMessage -= ResVipPrivilege;
+            instance.Protocol.OnResVipGiftInfoMessage -= ResVipGiftInfo;
         }
     }
 
     public override void OnLogout()
     {
         _privilegeDic.Clear();
+        _gettedGiftList.Clear();
+    }
+
+    /// <summary>
+    /// True when the gift of the VIP level has been claimed.
+    /// </summary>
+    public bool CheckVipGiftGetted(int vipLv)
+    {
+        return _gettedGiftList.Contains(vipLv);
+    }
+
+    public void ReqGetVipReward(int vipLv)
+    {
+        ReqGetVipRewardMessage req = new ReqGetVipRewardMessage();
+        req.VipLevel = vipLv;
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
     }
 
     /// <summary>
@@ -49,6 +69,17 @@ public class VipMgr : GameSystem
             _privilegeDic.Add(info.Id, info);
         }
         return info;
+    }
+
+    private void ResVipGiftInfo(Message msg)
+    {
+        ResVipGiftInfoMessage message = msg as ResVipGiftInfoMessage;
+        _gettedGiftList.Clear();
+        _gettedGiftList.AddRange(message.GettedList);
+        if (OnVipGiftChangeEvent != null)
+        {
+            OnVipGiftChangeEvent();
+        }
     }
 
     private void ResVipPrivilege(Message msg)

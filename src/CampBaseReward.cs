@@ -1,0 +1,7 @@
+/// <summary>
+/// One reward (or cost) item of an event entry.
+/// </summary>
+public class CampBaseReward
+{
+    public ItemInfo ItemInfo { get; set; }
+}

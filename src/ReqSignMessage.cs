@@ -1,0 +1,6 @@
+/// <summary>
+/// Signs in today.
+/// </summary>
+public class ReqSignMessage : Message
+{
+}
