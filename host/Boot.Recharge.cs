@@ -3,8 +3,87 @@ using System.Collections.Generic;
 
 public static partial class Boot
 {
+    static partial void AddRechargePanels(List<UIManager.PanelPrefabConfig> list)
+    {
+        // The shop prefab shows the general shop.
+        UnityEngine.Resources.PrefabValues["ShopPanel"] = go =>
+        {
+            ShopPanel shop = go.GetComponent<ShopPanel>();
+            shop.shopType = ShopType.PuyuanShop;
+            EventDelegate.Add(Button(go, "refreshBtn").onClick, shop.ForceRefreshShop);
+        };
+        // The buttons and bars the prefabs wire in the inspector.
+        UnityEngine.Resources.PrefabValues["BuyTipsPanel"] = go =>
+        {
+            BuyTipsPanel tips = go.GetComponent<BuyTipsPanel>();
+            EventDelegate.Add(tips.progressBar.onChange, tips.ChangeLabel);
+        };
+        // The rank panel finds its rank-type buttons and dates by path in each left box.
+        UnityEngine.Resources.PrefabValues["RechargeRankPanel"] = go =>
+        {
+            RechargeRankPanel rank = go.GetComponent<RechargeRankPanel>();
+            foreach (UnityEngine.GameObject box in new UnityEngine.GameObject[] { rank.leftBox1, rank.leftBox2 })
+            {
+                foreach (string button in new string[] { "LeftButtonBox/RankBox", "LeftButtonBox/RankBox1" })
+                {
+                    ChildAt(box, button).AddComponent<UIButton>();
+                    ChildAt(box, button + "/Label").AddComponent<UILabel>();
+                }
+                foreach (string label in new string[] { "TimeBox/StartTime", "TimeBox/EndTime", "TimeBox/Countdown" })
+                {
+                    ChildAt(box, label).AddComponent<UILabel>();
+                }
+            }
+        };
+        UnityEngine.Resources.PrefabValues["NewChrageDayPanel"] = go =>
+        {
+            go.GetComponent<NewChrageDayPanel>().templateRewardItem.rewardedEffect.effect = "RewardedEffect";
+        };
+        UnityEngine.Resources.PrefabValues["VipGiftPanel"] = go =>
+        {
+            VipGiftPanel gift = go.GetComponent<VipGiftPanel>();
+            EventDelegate.Add(gift.getGiftBtn.onClick, gift.OnGetGift);
+        };
+        list.Add(PanelConfig(PanelType.ReChargeSoulPanel, "ReChargeSoulPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.BuyItemPanel, "BuyItemPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.BuyTipsPanel, "BuyTipsPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ExchangePanel, "ExchangePanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.LotteryPanel, "LotteryPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.LotteryRewardPanel, "LotteryRewardPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.RechargeRankPanel, "RechargeRankPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.RechargeBigGiftPanel, "RechargeBigGiftPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.NewChrageDayPanel, "NewChrageDayPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.VipPanel, "VipPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.VipGiftPanel, "VipGiftPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.SignPanel, "SignPanel", UIGroupType.Main));
+    }
+
+    /// <summary>The object at the path under the root, made with its parents where missing.</summary>
+    private static UnityEngine.GameObject ChildAt(UnityEngine.GameObject root, string path)
+    {
+        UnityEngine.Transform t = root.transform;
+        foreach (string name in path.Split('/'))
+        {
+            UnityEngine.Transform child = t.Find(name);
+            t = child != null ? child : Child(t, name).transform;
+        }
+        return t.gameObject;
+    }
+
+    private static UIButton Button(UnityEngine.GameObject panel, string name)
+    {
+        return Child(panel.transform, name).AddComponent<UIButton>();
+    }
+
     static partial void AddRechargeSystems(List<SystemItem> systems)
     {
         systems.Add(MainScreenSystem(SystemType.Shop, PanelType.ShopPanel));
+        systems.Add(MainScreenSystem(SystemType.Recharge, PanelType.ReChargeSoulPanel));
+        systems.Add(MainScreenSystem(SystemType.Lottery, PanelType.LotteryPanel));
+        systems.Add(MainScreenSystem(SystemType.RechargeRank, PanelType.RechargeRankPanel));
+        systems.Add(MainScreenSystem(SystemType.ChrageActivve, PanelType.RechargeBigGiftPanel));
+        systems.Add(MainScreenSystem(SystemType.NewContinueChargeDay, PanelType.NewChrageDayPanel));
+        systems.Add(MainScreenSystem(SystemType.Vip, PanelType.VipPanel));
+        systems.Add(MainScreenSystem(SystemType.Sign, PanelType.SignPanel));
     }
 }

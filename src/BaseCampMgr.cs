@@ -7,6 +7,32 @@ public class BaseCampMgr : GameSystem
 {
     private List<BaseMainCamp> _mainCampList = new List<BaseMainCamp>();
 
+    public override void Init()
+    {
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        gameMgr.CampMgr.OnActivitiesChangeEvent += UpdateBigGiftUnlock;
+        gameMgr.CampSpecialMgr.OnActivitiesChangeEvent += UpdateBigGiftUnlock;
+    }
+
+    public override void Destroy()
+    {
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        if (gameMgr != null)
+        {
+            gameMgr.CampMgr.OnActivitiesChangeEvent -= UpdateBigGiftUnlock;
+            gameMgr.CampSpecialMgr.OnActivitiesChangeEvent -= UpdateBigGiftUnlock;
+        }
+    }
+
+    /// <summary>
+    /// The recharge big-gift entrance (SystemType.ChrageActivve) is shown while one of its events runs.
+    /// </summary>
+    private void UpdateBigGiftUnlock()
+    {
+        bool isOpen = GetMainCamp(CampEntranceType.rechargeBigGift).Count > 0;
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.ChrageActivve, isOpen, 0);
+    }
+
     /// <summary>
     /// Ordered by group. The list is reused by the next call.
     /// </summary>

@@ -14,6 +14,7 @@ public struct ItemTipsParam
     {
         this.itemId = itemId;
         this.validity = validity;
-        this.systemType = systemType;
+        // A ticket's buy tips sell it through the exchange (soul) path.
+        this.systemType = systemType == SystemType.None && System.Enum.IsDefined(typeof(TicketType), itemId) ? SystemType.Exchange : systemType;
     }
 }

@@ -126,6 +126,7 @@ public static class MessageIdTable
         { "ReqCampExchangeMessage", 2400 },
         { "ReqGetVipRewardMessage", 2401 },
         { "ReqSignMessage", 2402 },
+        { "ReqBuyShopItemMessage", 2403 },
         { "ResVipGiftInfoMessage", 2410 },
         { "ResSignInfoMessage", 2411 },
     };

@@ -234,6 +234,7 @@ public class NewContinueChargeDayMgr : GameSystem
         IsOpen = true;
         if (OpenEvent != null)
             OpenEvent();
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.NewContinueChargeDay, true, 0);
     }
 
     private void InitHongActiveitList(List<CampVoExtend> info)

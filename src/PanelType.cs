@@ -58,4 +58,8 @@ public enum PanelType
     TotalRewardTipsPanel,
     WarriorsPanel,
     WarriorsSuperStarPanel,
+    VipGiftPanel,
+    NewChrageDayPanel,
+    SignPanel,
+    VipPanel,
 }

@@ -65,6 +65,14 @@ public class ShopMgr : GameSystem
         _refreshTimer = Singleton<TimerEventMgr>.Instance.Add(0f, UpdateRefreshTime, 0, 1f, TimeType.Unscaled);
     }
 
+    /// <summary>
+    /// The shop has no level gate: it opens at game start.
+    /// </summary>
+    public override void OnStart(bool isInit)
+    {
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Shop, true, 0);
+    }
+
     public override void OnLogout()
     {
         _shopInfoDic.Clear();
@@ -138,6 +146,17 @@ public class ShopMgr : GameSystem
     {
         ReqRefreshShopMessage msg = new ReqRefreshShopMessage();
         msg.ShopType = (int)type;
+        Singleton<UnityNetWork>.Instance.SendMessage(msg, false);
+    }
+
+    /// <summary>
+    /// Buys the slot of the shop; the server answers with the slot sold out.
+    /// </summary>
+    public void ReqBuyShopItem(ShopType type, int index)
+    {
+        ReqBuyShopItemMessage msg = new ReqBuyShopItemMessage();
+        msg.ShopType = (int)type;
+        msg.Index = index;
         Singleton<UnityNetWork>.Instance.SendMessage(msg, false);
     }
 

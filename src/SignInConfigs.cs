@@ -21,6 +21,11 @@ public class SignInConfigs : ISerializationCallbackReceiver
         return config;
     }
 
+    public List<SignInConfig> ConfigList
+    {
+        get { return _configList; }
+    }
+
     public void OnAfterDeserialize()
     {
         _configs = new Dictionary<int, SignInConfig>();

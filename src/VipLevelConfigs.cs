@@ -21,6 +21,11 @@ public class VipLevelConfigs : ISerializationCallbackReceiver
         return config;
     }
 
+    public List<VipLevelConfig> ConfigList
+    {
+        get { return _configList; }
+    }
+
     public void OnAfterDeserialize()
     {
         _configs = new Dictionary<int, VipLevelConfig>();

@@ -35,6 +35,14 @@ public class VipMgr : GameSystem
         }
     }
 
+    /// <summary>
+    /// The VIP screen has no level gate: it opens at game start.
+    /// </summary>
+    public override void OnStart(bool isInit)
+    {
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Vip, true, 0);
+    }
+
     public override void OnLogout()
     {
         _privilegeDic.Clear();

@@ -1,11 +1,16 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a list and called when the list runs.
 using System.Collections.Generic;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
+    // Serialized, as the inspector's target and method are: a prefab's delegate is copied onto
+    // the instance.
+    [UnityEngine.SerializeField]
     private Callback _callback;
+    [UnityEngine.SerializeField]
     private bool _oneShot;
 
     public EventDelegate()

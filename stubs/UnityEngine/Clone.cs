@@ -129,6 +129,17 @@ namespace UnityEngine
                 object mapped;
                 return map.TryGetValue(value, out mapped) ? mapped : value;
             }
+            if (value is Delegate)
+            {
+                // A handler on an object of the copied tree is called on its copy.
+                Delegate handler = (Delegate)value;
+                object target;
+                if (handler.Target != null && map.TryGetValue(handler.Target, out target))
+                {
+                    return Delegate.CreateDelegate(handler.GetType(), target, handler.Method);
+                }
+                return value;
+            }
             if (value is Array)
             {
                 Array src = (Array)value;

@@ -29,6 +29,12 @@ namespace UnityEngine
         /// </summary>
         public static readonly Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
 
+        /// <summary>
+        /// Inspector values a placeholder prefab holds, by prefab name: set on the blank prefab
+        /// once it is filled, as the missing prefab file would hold them.
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> PrefabValues = new Dictionary<string, Action<GameObject>>();
+
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
         public static Object Load(string path)
@@ -181,6 +187,11 @@ namespace UnityEngine
                     {
                         Fill(c, 0);
                     }
+                }
+                Action<GameObject> values;
+                if (PrefabValues.TryGetValue(name, out values))
+                {
+                    values(go);
                 }
                 return go;
             }

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// Confirms buying a shop slot (the open parameter is a BuyItemInfo): the item, its price after
+/// the shop's discount, and the buy button.
+/// </summary>
+[RequireComponent(typeof(OpenClosePanel))]
+public class BuyItemPanel : MonoBehaviour
+{
+    public ItemIconInfo itemIcon;
+    public UILabel priceLabel;
+    public UIButton buyBtn;
+    public UIButton closeBtn;
+
+    private OpenClosePanel _openClosePanel;
+    private BuyItemInfo _buyItemInfo;
+
+    void Awake()
+    {
+        _openClosePanel = GetComponent<OpenClosePanel>();
+        _openClosePanel.OnOpenStartEvent += OnOpenStart;
+        EventDelegate.Add(buyBtn.onClick, OnBuy);
+        EventDelegate.Add(closeBtn.onClick, OnClose);
+    }
+
+    void OnOpenStart(object param)
+    {
+        _buyItemInfo = param as BuyItemInfo;
+        ShopMgr shopMgr = Singleton<GameManager>.Instance.Shop;
+        ShopBaseInfo baseInfo = shopMgr.FindShopBaseInfo(_buyItemInfo.ShopItemId);
+        itemIcon.SetItem(baseInfo.ShopItemDetail.ItemId, baseInfo.ShopItemDetail.ItemCount);
+        int price = baseInfo.Price;
+        ShopInfo shopInfo = shopMgr.FindShopInfo(_buyItemInfo.ShopType);
+        if (shopInfo != null && shopInfo.DiscountNum > 0 && shopInfo.DiscountNum < 10000)
+        {
+            price = MathUtil.RoundToInt(price * shopInfo.DiscountNum * 0.0001f);
+        }
+        priceLabel.text = price.ToString();
+    }
+
+    private void OnBuy()
+    {
+        Singleton<GameManager>.Instance.Shop.ReqBuyShopItem(_buyItemInfo.ShopType, _buyItemInfo.Index);
+        OnClose();
+    }
+
+    private void OnClose()
+    {
+        _openClosePanel.Close(false);
+    }
+}

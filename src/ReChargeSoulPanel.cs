@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The top-up store: the player's soul, one row per commodity on sell (a click buys it, with soul
+/// or through the platform pay), and the soul bingo of the "perfect recharge" event. The open
+/// parameter is a Recharge or null.
+/// </summary>
+[RequireComponent(typeof(OpenClosePanel))]
+public class ReChargeSoulPanel : MonoBehaviour
+{
+    public UILabel soulLabel;
+    public UIGrid commodityGrid;
+    public UILabel commodityTemplate;
+    public UIButton bingoBtn;
+    public UILabel bingoLabel;
+    public UIButton closeBtn;
+
+    private OpenClosePanel _openClosePanel;
+    private List<UILabel> _commodityList = new List<UILabel>();
+
+    void Awake()
+    {
+        _openClosePanel = GetComponent<OpenClosePanel>();
+        _openClosePanel.OnOpenStartEvent += OnOpenStart;
+        commodityTemplate.gameObject.SetActive(false);
+        EventDelegate.Add(bingoBtn.onClick, OnBingo);
+        EventDelegate.Add(closeBtn.onClick, OnClose);
+
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        gameMgr.RechargeMgr.OnPurchaseCommodityEvent += OnPurchaseCommodity;
+        gameMgr.RechargeMgr.OnCommidityOnSellListUpdateEvent += UpdatePanel;
+        gameMgr.RechargeMgr.BingoCountChangedEvent += UpdatePanel;
+        gameMgr.RechargeMgr.CommodityBaseRewardRatioChangedEvent += UpdatePanel;
+        gameMgr.MainPlayer.OnPlayerAttributeChangedEvent += OnPlayerAttributeChanged;
+    }
+
+    void OnDestroy()
+    {
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        if (gameMgr != null)
+        {
+            gameMgr.RechargeMgr.OnPurchaseCommodityEvent -= OnPurchaseCommodity;
+            gameMgr.RechargeMgr.OnCommidityOnSellListUpdateEvent -= UpdatePanel;
+            gameMgr.RechargeMgr.BingoCountChangedEvent -= UpdatePanel;
+            gameMgr.RechargeMgr.CommodityBaseRewardRatioChangedEvent -= UpdatePanel;
+            gameMgr.MainPlayer.OnPlayerAttributeChangedEvent -= OnPlayerAttributeChanged;
+        }
+    }
+
+    void OnOpenStart(object param)
+    {
+        UpdatePanel();
+        Recharge recharge = param as Recharge;
+        if (recharge != null && recharge.CommodityId != 0)
+        {
+            Buy(recharge.CommodityId);
+        }
+    }
+
+    private void UpdatePanel()
+    {
+        if (!_openClosePanel.IsOpened)
+        {
+            return;
+        }
+        RechargeMgr rechargeMgr = Singleton<GameManager>.Instance.RechargeMgr;
+        soulLabel.text = Singleton<GameManager>.Instance.MainPlayer.PlayerInfo.Soul.ToString();
+        List<RechargeBaseInfo> list = rechargeMgr.OnSellCommidityList;
+        for (int i = 0; i < list.Count; i++)
+        {
+            RechargeBaseInfo info = list[i];
+            UILabel label = GetCommodityLabel(i);
+            label.name = info.CommodityId.ToString();
+            NormalCommodity commodity = rechargeMgr.GetNormalCommodity(info.CommodityId);
+            int bought = commodity == null ? 0 : commodity.PurchasedTimes;
+            float ratio = commodity == null ? 1f : commodity.BaseRewardRatio;
+            label.text = string.Format("{0} {1} {2}/{3} x{4}", info.CommodityId, RechargeMgr.GetPriceCount(info.CommodityPrice),
+                bought, info.Count, ratio);
+        }
+        for (int i = list.Count; i < _commodityList.Count; i++)
+        {
+            _commodityList[i].gameObject.SetActive(false);
+        }
+        commodityGrid.Reposition();
+        bingoBtn.gameObject.SetActive(rechargeMgr.IsBaseRewardRatioActivityOpen);
+        bingoLabel.text = string.Format("x{0} {1}/{2}", rechargeMgr.CurBaseRewardRatio, rechargeMgr.LeftBingoCount, rechargeMgr.MaxBingoCount);
+    }
+
+    private UILabel GetCommodityLabel(int index)
+    {
+        if (index >= _commodityList.Count)
+        {
+            UILabel label = Instantiate(commodityTemplate) as UILabel;
+            label.transform.SetParent(commodityGrid.transform, false);
+            UIEventListener.Get(label.gameObject).onClick = OnClickCommodity;
+            _commodityList.Add(label);
+        }
+        _commodityList[index].gameObject.SetActive(true);
+        return _commodityList[index];
+    }
+
+    private void OnClickCommodity(GameObject go)
+    {
+        Buy(int.Parse(go.name));
+    }
+
+    private void Buy(int commodityId)
+    {
+        PurchaseFailedType result = Singleton<GameManager>.Instance.RechargeMgr.ReqPurchaseCommodity(commodityId);
+        if (result == PurchaseFailedType.SoulNotEnough)
+        {
+            Singleton<AlertMgr>.Instance.NoticeRechargeSoul();
+        }
+        else if (result != PurchaseFailedType.None)
+        {
+            Singleton<AlertMgr>.Instance.OpenSimpleTips(result.ToString());
+        }
+    }
+
+    private void OnBingo()
+    {
+        RechargeSoulBingoResult result = Singleton<GameManager>.Instance.RechargeMgr.ReqRechargeSoulBingo();
+        if (result != RechargeSoulBingoResult.Success)
+        {
+            Singleton<AlertMgr>.Instance.OpenSimpleTips(result.ToString());
+        }
+    }
+
+    private void OnPurchaseCommodity(int commodityId, CommodityType type, int purchasedTimes)
+    {
+        UpdatePanel();
+    }
+
+    private void OnPlayerAttributeChanged(PlayerAttributeType type, int changeValue)
+    {
+        if (type == PlayerAttributeType.Soul)
+        {
+            UpdatePanel();
+        }
+    }
+
+    private void OnClose()
+    {
+        _openClosePanel.Close(false);
+    }
+}

@@ -1,0 +1,291 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J58-J69: the top-up store, bingo, VIP offers, tickets, lottery, ranks, events, VIP gifts, shop,
+// exchange and sign-in, each reached from the main screen and answered by the game-server stand-in.
+public class RechargeTests : IDisposable
+{
+    private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
+    private const string PANELS = "UI Root/UI Root Main(Clone)/";
+
+    private GameServer.Player _player;
+
+    public void Dispose()
+    {
+        Boot.Stop();
+    }
+
+    private static GameManager Game
+    {
+        get { return Singleton<GameManager>.Instance; }
+    }
+
+    /// <summary>Boots, logs the tester in and waits for the main screen and the server's pushes.</summary>
+    private void Start()
+    {
+        GameRun.Boot();
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => GameObject.Find(GRID + "Sign") != null && GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main screen");
+        _player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
+    }
+
+    /// <summary>Clicks the system's button and waits for its panel.</summary>
+    private static T Open<T>(string system, string panel) where T : Component
+    {
+        Assert.Null(GameRun.Run("click " + GRID + system));
+        GameRun.Until(() => GameRun.IsOpened(PANELS + panel + "(Clone)"), panel);
+        return GameObject.Find(PANELS + panel + "(Clone)").GetComponent<T>();
+    }
+
+    private static void Click(string path)
+    {
+        Assert.Null(GameRun.Run("click " + PANELS + path));
+    }
+
+    private static string Text(string path)
+    {
+        return GameObject.Find(PANELS + path).GetComponent<UILabel>().text;
+    }
+
+    private static bool Shown(string path)
+    {
+        return GameObject.Find(PANELS + path) != null;
+    }
+
+    [Fact]
+    public void J58_CatalogBuysWithSoulAndPlatformPayStaysUnpaid()
+    {
+        Start();
+        Open<ReChargeSoulPanel>("Recharge", "ReChargeSoulPanel");
+        Assert.Equal("300", Text("ReChargeSoulPanel(Clone)/soulLabel"));
+        Assert.StartsWith("101 50 0/3", Text("ReChargeSoulPanel(Clone)/commodityGrid/101"));
+
+        Click("ReChargeSoulPanel(Clone)/commodityGrid/101");
+        GameRun.Until(() => Text("ReChargeSoulPanel(Clone)/soulLabel") == "250", "the soul paid");
+        GameRun.Until(() => Text("ReChargeSoulPanel(Clone)/commodityGrid/101").StartsWith("101 50 1/3"), "the buy count");
+        Assert.Equal(5, _player.Items[2001]);
+
+        // Platform pay: the SDK stand-in reports nothing, so nothing is credited.
+        Click("ReChargeSoulPanel(Clone)/commodityGrid/102");
+        GameRun.Frames(30);
+        Assert.False(_player.CommodityBuyTimes.ContainsKey(102));
+        Assert.Equal(250, _player.Soul);
+        Assert.StartsWith("102 6 0/0", Text("ReChargeSoulPanel(Clone)/commodityGrid/102"));
+    }
+
+    [Fact]
+    public void J59_SoulBingoRaisesTheRatioUntilTheVipTimesAreUsed()
+    {
+        Start();
+        Open<ReChargeSoulPanel>("Recharge", "ReChargeSoulPanel");
+        Assert.Equal("x0 1/1", Text("ReChargeSoulPanel(Clone)/bingoLabel"));
+        Click("ReChargeSoulPanel(Clone)/bingoBtn");
+        GameRun.Until(() => Game.RechargeMgr.BingoCount == 1, "the bingo");
+        Assert.Equal(1, _player.BingoCount);
+        Assert.True(Game.RechargeMgr.CurBaseRewardRatio >= 1.5f);
+        Assert.Equal(Game.RechargeMgr.MaxBaseRewardRatio, Game.RechargeMgr.GetNormalCommodity(101).BaseRewardRatio);
+
+        Assert.Equal(RechargeSoulBingoResult.SoulBingoTimesNotEnough, Game.RechargeMgr.ReqRechargeSoulBingo());
+        Click("ReChargeSoulPanel(Clone)/commodityGrid/101");
+        // The base reward and, once, the extra of the bingo ratio.
+        int expected = 5 + (int)Math.Round(5 * (Game.RechargeMgr.MaxBaseRewardRatio - 1));
+        GameRun.Until(() => Game.ItemMgr.GetItemCount(2001) == expected, "the reward with the bingo extra");
+    }
+
+    [Fact]
+    public void J60_TimedVipOffersCountDownAndExpire()
+    {
+        Start();
+        RechargeMgr recharge = Game.RechargeMgr;
+        GameRun.Until(() => recharge.OnSellVipRecommend.Count == 2, "the VIP offers");
+        Assert.True(Game.SystemUnLockMgr.IsSystemUnlock(SystemType.VipRechargeCommodity));
+        GameRun.Frames(25);
+        float left = recharge.OnSellVipRecommend[1].OverTimeLeft;
+        Assert.InRange(left, 0.1f, 2.9f);
+        GameRun.Until(() => recharge.OnSellVipRecommend.Count == 1, "the short offer to expire");
+        Assert.Equal(201, recharge.OnSellVipRecommend[0].CommodityId);
+        Assert.True(recharge.OnSellVipRecommend[0].OverTimeLeft > 3000f);
+    }
+
+    [Fact]
+    public void J61_BuyTicketsForTheAmountAndNotWithoutSoul()
+    {
+        Start();
+        ItemIconInfo.ShowTipsPanel(ItemTipsType.BuyTips, (int)TicketType.Normal);
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyTipsPanel(Clone)"), "the buy tips");
+        Click("BuyTipsPanel(Clone)/plusBtn");
+        Assert.Equal("200", Text("BuyTipsPanel(Clone)/moneyCountLabel"));
+        Click("BuyTipsPanel(Clone)/buyBtn");
+        GameRun.Until(() => Game.ItemMgr.GetItemCount((int)TicketType.Normal) == 2, "the tickets");
+        Assert.Equal(100, _player.Soul);
+
+        ItemIconInfo.ShowTipsPanel(ItemTipsType.BuyTips, (int)TicketType.Special);
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyTipsPanel(Clone)"), "the buy tips again");
+        Click("BuyTipsPanel(Clone)/buyBtn");
+        GameRun.Frames(30);
+        Assert.True(Singleton<UIManager>.Instance.IsPanelOpend(PanelType.AlertMessage));
+        Assert.Equal(100, _player.Soul);
+        Assert.Equal(2, _player.Items[(int)TicketType.Special]);
+    }
+
+    [Fact]
+    public void J62_GoldSoulAndSpecialDrawsWithFreeDrawDiscountAndDailyLimit()
+    {
+        Start();
+        Open<OpenClosePanel>("Lottery", "LotteryPanel");
+        LotteryMgr lottery = Game.Lottery;
+        Assert.Equal(StartLotteryResult.Free, lottery.StartLottery(LotteryType.Gold));
+        GameRun.Until(() => lottery.FreeCount == 4, "the free draw");
+        Assert.True(lottery.NextGoldCD > 500f);
+        Assert.Equal(StartLotteryResult.Success, lottery.StartLottery(LotteryType.Gold));
+        GameRun.Until(() => _player.GoldDraws == 2, "the paid draw");
+        Assert.Equal(4000, _player.Gold);
+
+        // Ten gold draws cost 9000 at 80% by the discount event.
+        Assert.Equal(7200, lottery.GetCostInfo(LotteryType.TenGold).cost);
+        Assert.Equal(StartLotteryResult.Free, lottery.StartLottery(LotteryType.Soul));
+        GameRun.Until(() => _player.SoulDraws == 1, "the free soul draw");
+        GameRun.Until(() => lottery.NextSoulCD > 0f, "the soul cooldown");
+        Assert.Equal(StartLotteryResult.NotSoul, lottery.CanStartLottery(LotteryType.Soul));
+
+        Assert.Equal(StartLotteryResult.Success, lottery.StartLottery(LotteryType.Special));
+        GameRun.Until(() => lottery.CanStartLottery(LotteryType.Special) == StartLotteryResult.TodayTimesLimit, "the daily limit");
+        Assert.Equal(10, Game.ItemMgr.GetItemCount(2003));
+        Assert.Equal(1, Game.ItemMgr.GetItemCount((int)TicketType.Special));
+    }
+
+    [Fact]
+    public void J63_RechargeAndConsumeRanks()
+    {
+        Start();
+        Open<RechargeRankPanel>("RechargeRank", "RechargeRankPanel");
+        GameRun.Until(() => Game.RechargeRankMgr.GetRankInfoByType(RechargeRankMgr.RankType.Recharge).SumRank != null, "the rank list");
+        RechargeRankBean recharge = Game.RechargeRankMgr.GetRankInfoByType(RechargeRankMgr.RankType.Recharge).SumRank;
+        Assert.Equal(new[] { "Rival", "Tester" }, recharge.GetRankNameList());
+        Assert.Equal(2, recharge.MyRank);
+        Assert.Equal(2401, recharge.ImproveMoney);
+        RechargeRankBean consume = Game.RechargeRankMgr.GetRankInfoByType(RechargeRankMgr.RankType.Consume).SumRank;
+        Assert.Equal(0, consume.MyRank);
+        Assert.Equal(new[] { "Rival" }, consume.GetRankNameList());
+    }
+
+    [Fact]
+    public void J64_BigGiftCampaignOpensAndPaysItsClaim()
+    {
+        Start();
+        Open<RechargeBigGiftPanel>("ChrageActivve", "RechargeBigGiftPanel");
+        MainCampExtend camp = Game.CampSpecialMgr.GetMainCampByType(CampTypeExtend.RechargeLimit);
+        Assert.True(Game.CampSpecialMgr.CanGetReward(camp));
+        Game.CampSpecialMgr.ReqExchange(9101);
+        GameRun.Until(() => !Game.CampSpecialMgr.CanGetReward(camp), "the claim");
+        Assert.Equal(CampRewardState.Rewarded, camp.GetCampVoList(1)[0].RewardState);
+        GameRun.Until(() => Game.ItemMgr.GetItemCount((int)TicketType.Special) == 3, "the reward");
+    }
+
+    [Fact]
+    public void J65_ConsecutiveDayTopUpClaimAndStates()
+    {
+        Start();
+        Open<NewChrageDayPanel>("NewContinueChargeDay", "NewChrageDayPanel");
+        const string DAYS = "NewChrageDayPanel(Clone)/uiGrid/";
+        Assert.Equal("Day 2", Text(DAYS + "1/titleLab"));
+        Assert.True(Shown(DAYS + "0/rewardedObj"));
+        Assert.True(Shown(DAYS + "2/guoqiBtn"));
+        Assert.True(Shown(DAYS + "3/timeYuLan"));
+        Assert.False(Shown(DAYS + "3/rewardBtn"));
+
+        Click(DAYS + "1/rewardBtn");
+        GameRun.Until(() => Shown(DAYS + "1/rewardedObj"), "day 2 claimed");
+        Assert.False(Shown(DAYS + "1/rewardBtn"));
+        Assert.Equal(2, _player.Items[2002]);
+        Assert.Equal((int)CampRewardState.Rewarded, _player.CampStates[9202]);
+    }
+
+    [Fact]
+    public void J66_VipGiftClaimedWhenTheLevelAllowsAndRefusedBelow()
+    {
+        Start();
+        Open<VipPanel>("Vip", "VipPanel");
+        Click("VipPanel(Clone)/levelGrid/1");
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "VipGiftPanel(Clone)"), "the VIP gift");
+        VipGiftPanel gift = GameObject.Find(PANELS + "VipGiftPanel(Clone)").GetComponent<VipGiftPanel>();
+        Assert.True(gift.getGiftBtn.isEnabled);
+        Click("VipGiftPanel(Clone)/getGiftBtn");
+        GameRun.Until(() => Shown("VipGiftPanel(Clone)/receviedGiftObj"), "the gift claimed");
+        Assert.Equal(2, _player.Items[(int)TicketType.Normal]);
+        Assert.False(gift.getGiftBtn.isEnabled);
+
+        Click("VipPanel(Clone)/levelGrid/2");
+        GameRun.Until(() => Shown("VipGiftPanel(Clone)/waitGiftObj"), "the gift out of reach");
+        Assert.False(gift.getGiftBtn.isEnabled);
+        Game.VipMgr.ReqGetVipReward(2);
+        GameRun.Frames(30);
+        Assert.DoesNotContain(2, _player.VipGifts);
+    }
+
+    [Fact]
+    public void J67_ShopGridRefreshesAndBuys()
+    {
+        Start();
+        ShopPanel shop = Open<ShopPanel>("Shop", "ShopPanel");
+        GameRun.Until(() => Game.Shop.FindShopInfo(ShopType.PuyuanShop) != null, "the shop");
+        ShopInfo info = Game.Shop.FindShopInfo(ShopType.PuyuanShop);
+        Assert.Equal(2, info.ItemList.Count);
+        Assert.True(info.IsFreeRefresh);
+
+        Click("ShopPanel(Clone)/refreshBtn");
+        GameRun.Until(() => !info.IsFreeRefresh, "the free refresh");
+        Click("ShopPanel(Clone)/refreshBtn");
+        GameRun.Until(() => Game.ItemMgr.GetItemCount(5201) == 0, "the refresh by item");
+        Assert.Equal(300, _player.Soul);
+        Click("ShopPanel(Clone)/refreshBtn");
+        GameRun.Until(() => _player.Soul == 280, "the refresh by soul");
+        Boot.Server.World.SetSoul(_player, 10);
+        GameRun.Until(() => Game.MainPlayer.PlayerInfo.Soul == 10, "the soul");
+        Click("ShopPanel(Clone)/refreshBtn");
+        GameRun.Until(() => Singleton<UIManager>.Instance.IsPanelOpend(PanelType.AlertMessage), "the recharge notice");
+        Assert.Equal(10, _player.Soul);
+
+        Boot.Server.World.SetSoul(_player, 300);
+        ShopItemInfo slot = info.ItemList[0];
+        shop.BuyItem(slot);
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyItemPanel(Clone)"), "the buy panel");
+        Click("BuyItemPanel(Clone)/buyBtn");
+        GameRun.Until(() => info.GetItemByIndex(slot.Index).IsSellOut, "the slot sold out");
+        Assert.Equal(CheckBuyResult.SellOut, Game.Shop.CanBuyItem(ShopType.PuyuanShop, slot.Index));
+    }
+
+    [Fact]
+    public void J68_GoldExchangeUntilNoneAreLeft()
+    {
+        Start();
+        Assert.True(Singleton<AlertMgr>.Instance.OpenExchangePanel(ExchangeType.ExchangeGold));
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "ExchangePanel(Clone)"), "the exchange");
+        Assert.Equal("2 exchanges left today", Text("ExchangePanel(Clone)/labChanceCount"));
+        Click("ExchangePanel(Clone)/btnExchange");
+        GameRun.Until(() => Text("ExchangePanel(Clone)/labChanceCount") == "1 exchanges left today", "the exchange");
+        GameRun.Until(() => Game.MainPlayer.PlayerInfo.Gold == 7200, "the gold");
+        Assert.Equal(290, _player.Soul);
+        Click("ExchangePanel(Clone)/btnExchange");
+        GameRun.Until(() => Game.MainPlayer.PlayerInfo.Gold == 10500, "the second exchange");
+        Assert.Equal(ExchangeStatus.TimesNotEnough, Game.Exchange.ReqExchangeMsg(ExchangeType.ExchangeGold));
+        Assert.Equal(ExchangeStatus.Success, Game.Exchange.ReqExchangeMsg(ExchangeType.ExchangePower));
+        GameRun.Until(() => _player.EnergyExchanges == 1, "the energy exchange");
+        Assert.Equal(60, _player.Health);
+    }
+
+    [Fact]
+    public void J69_SignInTodayAndSeeItMarked()
+    {
+        Start();
+        Open<SignPanel>("Sign", "SignPanel");
+        Assert.True(Shown("SignPanel(Clone)/dayGrid/1/imgSigned"));
+        Assert.True(Shown("SignPanel(Clone)/dayGrid/2/imgNextSign"));
+        Click("SignPanel(Clone)/signBtn");
+        GameRun.Until(() => Shown("SignPanel(Clone)/dayGrid/2/imgSigned"), "today marked");
+        Assert.False(Shown("SignPanel(Clone)/dayGrid/2/imgNextSign"));
+        Assert.Equal(2, _player.SignedDays);
+        Assert.Equal(1, _player.Items[2002]);
+    }
+}
