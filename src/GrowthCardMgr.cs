@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Growth cards (成长基金). Purchases and the used value come from RechargeMgr: its purchase
-/// event and the growth card records of each commodity info refresh.
+/// Growth cards (成长基金), with the used value of each from the growth card records.
 /// </summary>
-public class GrowthCardMgr : GameSystem
+public class GrowthCardMgr : CommodityCardMgr<GrowthCardMgr.GrowthCard>
 {
     public class GrowthCard
     {
@@ -26,48 +25,21 @@ public class GrowthCardMgr : GameSystem
         }
     }
 
-    private Dictionary<int, GrowthCard> _growthCardDic = new Dictionary<int, GrowthCard>();
-
     public event Callback<int, bool, int> OnUseGrowthCardEvent;
 
-    public override void Init()
-    {
-        RechargeMgr rechargeMgr = Singleton<GameManager>.Instance.RechargeMgr;
-        rechargeMgr.OnPurchaseCommodityEvent += OnPurchaseCommodity;
-        rechargeMgr.OnInitCommodityInfoEvent += OnInitCommodityInfo;
-    }
-
-    public override void Destroy()
-    {
-        GameManager instance = Singleton<GameManager>.Instance;
-        if (instance != null)
-        {
-            instance.RechargeMgr.OnPurchaseCommodityEvent -= OnPurchaseCommodity;
-            instance.RechargeMgr.OnInitCommodityInfoEvent -= OnInitCommodityInfo;
-        }
-    }
-
-    public override void OnLogout()
-    {
-        _growthCardDic.Clear();
-    }
-
-    /// <summary>
-    /// Never null: a card that was never bought comes back with no purchases.
-    /// </summary>
     public GrowthCard GetGrowthCard(int id)
     {
-        GrowthCard card = null;
-        if (!_growthCardDic.TryGetValue(id, out card))
-        {
-            card = new GrowthCard();
-            card.CommodityId = id;
-            _growthCardDic.Add(id, card);
-        }
+        return GetCard(id);
+    }
+
+    protected override GrowthCard CreateCard(int id)
+    {
+        GrowthCard card = new GrowthCard();
+        card.CommodityId = id;
         return card;
     }
 
-    private void OnPurchaseCommodity(int commodityId, CommodityType type, int purchasedTimes)
+    protected override void OnPurchaseCommodity(int commodityId, CommodityType type, int purchasedTimes)
     {
         if (type != CommodityType.GrowthCard)
         {
@@ -76,11 +48,7 @@ public class GrowthCardMgr : GameSystem
         GetGrowthCard(commodityId).PurchasedTimes = purchasedTimes;
     }
 
-    /// <summary>
-    /// The server lists only cards that were bought, so a listed card counts as bought once at
-    /// least.
-    /// </summary>
-    private void OnInitCommodityInfo()
+    protected override void OnInitCommodityInfo()
     {
         List<GrowthCardInfo> growthCardInfos = Singleton<GameManager>.Instance.RechargeMgr.GrowthCardInfos;
         for (int i = 0; i < growthCardInfos.Count; i++)

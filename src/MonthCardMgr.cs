@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Month cards, permanent month cards and privilege cards. Purchases and validity come from
-/// RechargeMgr: its purchase event and the month card records of each commodity info refresh.
+/// Month cards, permanent month cards and privilege cards, with the validity of each from the
+/// month card records.
 /// </summary>
-public class MonthCardMgr : GameSystem
+public class MonthCardMgr : CommodityCardMgr<MonthCardMgr.MonthCard>
 {
     public enum ValidityChangedType
     {
@@ -40,48 +40,21 @@ public class MonthCardMgr : GameSystem
         }
     }
 
-    private Dictionary<int, MonthCard> _monthCardDic = new Dictionary<int, MonthCard>();
-
     public event Callback<int, bool> OnPurchasedMonthCardEvent;
 
     public event Callback<int, MonthCardMgr.ValidityChangedType, int> OnMonthCardValidityChangedEvent;
 
-    public override void Init()
-    {
-        RechargeMgr rechargeMgr = Singleton<GameManager>.Instance.RechargeMgr;
-        rechargeMgr.OnPurchaseCommodityEvent += OnPurchaseCommodity;
-        rechargeMgr.OnInitCommodityInfoEvent += OnInitCommodityInfo;
-    }
-
-    public override void Destroy()
-    {
-        GameManager instance = Singleton<GameManager>.Instance;
-        if (instance != null)
-        {
-            instance.RechargeMgr.OnPurchaseCommodityEvent -= OnPurchaseCommodity;
-            instance.RechargeMgr.OnInitCommodityInfoEvent -= OnInitCommodityInfo;
-        }
-    }
-
-    public override void OnLogout()
-    {
-        _monthCardDic.Clear();
-    }
-
-    /// <summary>
-    /// Never null: a card that was never bought comes back with no purchases.
-    /// </summary>
     public MonthCard GetMonthCard(int id)
     {
-        MonthCard card = null;
-        if (!_monthCardDic.TryGetValue(id, out card))
-        {
-            card = new MonthCard();
-            card.CardId = id;
-            card.CommodityType = CommodityType.MonthCard;
-            UpdateCardType(card);
-            _monthCardDic.Add(id, card);
-        }
+        return GetCard(id);
+    }
+
+    protected override MonthCard CreateCard(int id)
+    {
+        MonthCard card = new MonthCard();
+        card.CardId = id;
+        card.CommodityType = CommodityType.MonthCard;
+        UpdateCardType(card);
         return card;
     }
 
@@ -99,7 +72,7 @@ public class MonthCardMgr : GameSystem
         return type == CommodityType.MonthCard || type == CommodityType.PermanentMonthCard || type == CommodityType.Privilege;
     }
 
-    private void OnPurchaseCommodity(int commodityId, CommodityType type, int purchasedTimes)
+    protected override void OnPurchaseCommodity(int commodityId, CommodityType type, int purchasedTimes)
     {
         if (!IsMonthCardType(type))
         {
@@ -114,11 +87,7 @@ public class MonthCardMgr : GameSystem
         }
     }
 
-    /// <summary>
-    /// The server lists only cards that were bought, so a listed card counts as bought once at
-    /// least.
-    /// </summary>
-    private void OnInitCommodityInfo()
+    protected override void OnInitCommodityInfo()
     {
         List<MonthCardInfo> monthCardInfos = Singleton<GameManager>.Instance.RechargeMgr.MonthCardInfos;
         for (int i = 0; i < monthCardInfos.Count; i++)
