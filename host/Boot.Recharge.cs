@@ -39,6 +39,13 @@ public static partial class Boot
         {
             go.GetComponent<NewChrageDayPanel>().templateRewardItem.rewardedEffect.effect = "RewardedEffect";
         };
+        // The tab strips hold one tab each, the template of the others.
+        UnityEngine.Resources.PrefabValues["RechargeBigGiftPanel"] = go =>
+        {
+            RechargeBigGiftPanel bigGift = go.GetComponent<RechargeBigGiftPanel>();
+            UnityEngine.Resources.Placeholder("CampMainTabItem").transform.SetParent(bigGift.mainTab.gridTab.transform, false);
+            UnityEngine.Resources.Placeholder("CampSubTabItem").transform.SetParent(bigGift.subTab.gridTab.transform, false);
+        };
         UnityEngine.Resources.PrefabValues["VipGiftPanel"] = go =>
         {
             VipGiftPanel gift = go.GetComponent<VipGiftPanel>();

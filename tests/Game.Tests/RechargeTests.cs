@@ -175,6 +175,8 @@ public class RechargeTests : IDisposable
     {
         Start();
         Open<RechargeBigGiftPanel>("ChrageActivve", "RechargeBigGiftPanel");
+        Assert.Equal("Big gift", Text("RechargeBigGiftPanel(Clone)/mainTab/gridTab/CampMainTabItem/labName"));
+        // The claim of the entry, as its reward row sends it.
         MainCampExtend camp = Game.CampSpecialMgr.GetMainCampByType(CampTypeExtend.RechargeLimit);
         Assert.True(Game.CampSpecialMgr.CanGetReward(camp));
         Game.CampSpecialMgr.ReqExchange(9101);
