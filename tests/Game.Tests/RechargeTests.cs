@@ -75,6 +75,19 @@ public class RechargeTests : IDisposable
     }
 
     [Fact]
+    public void PlatformPayReportedByTheClientIsNotCredited()
+    {
+        Start();
+        RechargeResult? result = null;
+        Game.RechargeMgr.OnRechargeSuccessEvent += r => result = r;
+        Game.RechargeMgr.ReqRechargeTencentSuccess("openid", "key", "token", 102, "6", "1", "pf", "pfkey", 0);
+        GameRun.Until(() => result.HasValue, "the recharge reply");
+        Assert.False(result.Value.isSuccess);
+        Assert.False(_player.CommodityBuyTimes.ContainsKey(102));
+        Assert.Equal(600, _player.RechargeTotal);
+    }
+
+    [Fact]
     public void J59_SoulBingoRaisesTheRatioUntilTheVipTimesAreUsed()
     {
         Start();
