@@ -11,6 +11,8 @@ namespace GameServer
     {
         public Dictionary<int, int> Items = new Dictionary<int, int>();
         public Dictionary<int, int> CommodityBuyTimes = new Dictionary<int, int>();
+        /// <summary>When each timed VIP offer ends for the player, from the first time it was sent.</summary>
+        public Dictionary<int, DateTime> OfferEnds = new Dictionary<int, DateTime>();
         public List<int> BingoCommodities = new List<int>();
         public int BingoCount;
         /// <summary>The best bingo multiple (10000 = 1x), given once to each activity commodity, and the last one drawn.</summary>
@@ -133,6 +135,11 @@ namespace GameServer
             int bought = BuyTimes(player, req.CommodityId);
             // Soul prices are in hundredths, as the client shows them.
             int soul = info == null ? 0 : info.CommodityPrice.PriceCount / 100;
+            DateTime offerEnd;
+            if (player.OfferEnds.TryGetValue(req.CommodityId, out offerEnd) && offerEnd <= DateTime.UtcNow)
+            {
+                info = null;
+            }
             if (info == null || info.CommodityPrice.PriceType != 2 || player.Soul < soul
                 || (info.Count != 0 && bought >= info.Count) || player.VipLevel < VipNeed(info))
             {
@@ -209,9 +216,24 @@ namespace GameServer
         private void SendCommodityExtraInfo(Session session, Player player)
         {
             ResCommodityExtraInfoMessage res = new ResCommodityExtraInfoMessage();
-            res.OnsellExtraList.AddRange(_seed.vipOffers);
+            DateTime now = DateTime.UtcNow;
             foreach (RechargeExtraInfo offer in _seed.vipOffers)
             {
+                DateTime end;
+                if (!player.OfferEnds.TryGetValue(offer.CommodityId, out end))
+                {
+                    end = now.AddSeconds(double.Parse(offer.ExtProductId3));
+                    player.OfferEnds[offer.CommodityId] = end;
+                }
+                if (end > now)
+                {
+                    RechargeExtraInfo left = new RechargeExtraInfo();
+                    left.CommodityId = offer.CommodityId;
+                    left.DisplayType = offer.DisplayType;
+                    left.Precondition = offer.Precondition;
+                    left.ExtProductId3 = ((int)Math.Ceiling((end - now).TotalSeconds)).ToString();
+                    res.OnsellExtraList.Add(left);
+                }
                 int bought = BuyTimes(player, offer.CommodityId);
                 if (bought > 0)
                 {

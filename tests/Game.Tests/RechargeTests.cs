@@ -173,14 +173,19 @@ public class RechargeTests : IDisposable
     {
         Start();
         Open<RechargeRankPanel>("RechargeRank", "RechargeRankPanel");
-        GameRun.Until(() => Game.RechargeRankMgr.GetRankInfoByType(RechargeRankMgr.RankType.Recharge).SumRank != null, "the rank list");
-        RechargeRankBean recharge = Game.RechargeRankMgr.GetRankInfoByType(RechargeRankMgr.RankType.Recharge).SumRank;
-        Assert.Equal(new[] { "Rival", "Tester" }, recharge.GetRankNameList());
-        Assert.Equal(2, recharge.MyRank);
-        Assert.Equal(2401, recharge.ImproveMoney);
-        RechargeRankBean consume = Game.RechargeRankMgr.GetRankInfoByType(RechargeRankMgr.RankType.Consume).SumRank;
+        RechargeRankMgr ranks = Game.RechargeRankMgr;
+        GameRun.Until(() => ranks.GetRankInfoByType(RechargeRankMgr.RankType.Recharge).SumRank != null, "the rank list");
+        Click("RechargeRankPanel(Clone)/allRankBtn");
+        // Rival topped up 30 and the tester 6: 24 more climbs a place.
+        Assert.Equal("Total rank 2, 24 more to climb", Text("RechargeRankPanel(Clone)/myRank"));
+        Assert.Equal("Rival", Text("RechargeRankPanel(Clone)/rewardList0/playerLabel"));
+        Assert.Equal("Tester", Text("RechargeRankPanel(Clone)/rewardList1/playerLabel"));
+
+        RechargeRankBean consume = ranks.GetRankInfoByType(RechargeRankMgr.RankType.Consume).SumRank;
         Assert.Equal(0, consume.MyRank);
         Assert.Equal(new[] { "Rival" }, consume.GetRankNameList());
+        Click("RechargeRankPanel(Clone)/leftBox1/LeftButtonBox/RankBox1");
+        Assert.Equal("Spend 1 to enter the rank", Text("RechargeRankPanel(Clone)/myRank"));
     }
 
     [Fact]
