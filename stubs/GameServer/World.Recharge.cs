@@ -36,6 +36,8 @@ namespace GameServer
         public int SignedDays = -1;
         public bool SignedToday;
         public Dictionary<int, int> CampStates;
+        /// <summary>The day the daily counts belong to.</summary>
+        public DateTime Day;
     }
 
     public partial class World
@@ -66,6 +68,7 @@ namespace GameServer
         {
             Player player = session.Player;
             InitRechargeState(player);
+            NewDay(player);
             ResRechargeStateMessage state = new ResRechargeStateMessage();
             state.State = _seed.rechargeOpen ? 1 : 0;
             session.Send(state);
@@ -122,6 +125,27 @@ namespace GameServer
                 player.Soul = soul;
                 SendAttribute(player, PlayerAttributeType.Soul, soul);
             }
+        }
+
+        /// <summary>A new day clears the daily counts, and a new month the sign-in.</summary>
+        private static void NewDay(Player player)
+        {
+            DateTime today = DateTime.UtcNow.Date;
+            if (player.Day == today)
+            {
+                return;
+            }
+            if (player.Day != default(DateTime) && player.Day.Month != today.Month)
+            {
+                player.SignedDays = 0;
+            }
+            player.Day = today;
+            player.SignedToday = false;
+            player.TodaySoulDraws = new int[3];
+            player.ConsumeToday = 0;
+            player.GoldExchanges = 0;
+            player.EnergyExchanges = 0;
+            player.ShopFreeRefreshes.Clear();
         }
 
         #region top-up store
