@@ -63,6 +63,8 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.VipPanel, "VipPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.VipGiftPanel, "VipGiftPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SignPanel, "SignPanel", UIGroupType.Main));
+        // The mask that holds input while a lottery or reward effect plays.
+        list.Add(PanelConfig(PanelType.InputMaskPanel, "InputMaskPanel", UIGroupType.Main));
     }
 
     /// <summary>The object at the path under the root, made with its parents where missing.</summary>
