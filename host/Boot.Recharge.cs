@@ -63,6 +63,7 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.VipPanel, "VipPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.VipGiftPanel, "VipGiftPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SignPanel, "SignPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.RewardPanel, "RewardPanel", UIGroupType.Main));
         // The mask that holds input while a lottery or reward effect plays.
         list.Add(PanelConfig(PanelType.InputMaskPanel, "InputMaskPanel", UIGroupType.Main));
     }

@@ -220,6 +220,7 @@ public class RechargeTests : IDisposable
         Assert.False(Shown(DAYS + "1/rewardBtn"));
         Assert.Equal(2, _player.Items[2002]);
         Assert.Equal((int)CampRewardState.Rewarded, _player.CampStates[9202]);
+        GameRun.Until(() => Singleton<UIManager>.Instance.IsPanelOpend(PanelType.RewardPanel), "the reward shown");
     }
 
     [Fact]
