@@ -3,8 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The top-up store: the player's soul, one row per commodity on sell (a click buys it, with soul
-/// or through the platform pay), and the soul bingo of the "perfect recharge" event. The open
-/// parameter is a Recharge or null.
+/// or through the platform pay), and the soul bingo of the "perfect recharge" event.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
 public class ReChargeSoulPanel : MonoBehaviour
@@ -51,11 +50,6 @@ public class ReChargeSoulPanel : MonoBehaviour
     void OnOpenStart(object param)
     {
         UpdatePanel();
-        Recharge recharge = param as Recharge;
-        if (recharge != null && recharge.CommodityId != 0)
-        {
-            Buy(recharge.CommodityId);
-        }
     }
 
     private void UpdatePanel()
