@@ -129,6 +129,13 @@ public static class MessageIdTable
         { "ReqChatMessage", 2402 },
         { "ResChatMessage", 2403 },
         { "ResLimitTimeChallengeInfoMessage", 2404 },
+        // recharge area: event claims, vip gifts, sign-in
+        { "ReqCampExchangeMessage", 2500 },
+        { "ReqGetVipRewardMessage", 2501 },
+        { "ReqSignMessage", 2502 },
+        { "ReqBuyShopItemMessage", 2503 },
+        { "ResVipGiftInfoMessage", 2510 },
+        { "ResSignInfoMessage", 2511 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

@@ -20,6 +20,7 @@ public class ResourceConfig : MonoBehaviour
         Title = 4,
         PassiveSkill = 5,
         Infotip = 6,
+        Knife = 7,
         HotSpringRole = 14,
         HotSpringFace = 15,
     }

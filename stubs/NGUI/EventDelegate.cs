@@ -1,24 +1,17 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a list and called when the list runs.
-// As in NGUI, a callback on a MonoBehaviour is kept as its target and method, so a copy made by
-// Instantiate calls the copied target.
-using System;
 using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
 
-[Serializable]
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    [SerializeField]
-    private MonoBehaviour mTarget;
-    [SerializeField]
-    private string mMethodName;
-    [SerializeField]
-    private bool _oneShot;
-    [NonSerialized]
+    // Serialized, as the inspector's target and method are: a prefab's delegate is copied onto
+    // the instance.
+    [UnityEngine.SerializeField]
     private Callback _callback;
+    [UnityEngine.SerializeField]
+    private bool _oneShot;
 
     public EventDelegate()
     {
@@ -27,29 +20,16 @@ public class EventDelegate
     public EventDelegate(Callback call)
     {
         _callback = call;
-        mTarget = call.Target as MonoBehaviour;
-        mMethodName = call.Method.Name;
-    }
-
-    private Callback Get()
-    {
-        if (_callback == null && mTarget != null)
-        {
-            MethodInfo method = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            _callback = (Callback)Delegate.CreateDelegate(typeof(Callback), mTarget, method);
-        }
-        return _callback;
     }
 
     /// <summary>Calls the callback; false when there is none.</summary>
     public bool Execute()
     {
-        Callback callback = Get();
-        if (callback == null)
+        if (_callback == null)
         {
             return false;
         }
-        callback();
+        _callback();
         return true;
     }
 
@@ -89,7 +69,7 @@ public class EventDelegate
         }
         foreach (EventDelegate del in list)
         {
-            if (del != null && del.Get() == callback)
+            if (del != null && del._callback == callback)
             {
                 return del;
             }
@@ -109,7 +89,7 @@ public class EventDelegate
         for (int i = 0; i < list.Count; ++i)
         {
             EventDelegate del = list[i];
-            if (del != null && del.Get() == callback)
+            if (del != null && del._callback == callback)
             {
                 list.RemoveAt(i);
                 return true;
