@@ -146,10 +146,11 @@ public class RechargeTests : IDisposable
     public void J62_GoldSoulAndSpecialDrawsWithFreeDrawDiscountAndDailyLimit()
     {
         Start();
-        Open<OpenClosePanel>("Lottery", "LotteryPanel");
+        Open<LotteryPanel>("Lottery", "LotteryPanel");
         LotteryMgr lottery = Game.Lottery;
-        Assert.Equal(StartLotteryResult.Free, lottery.StartLottery(LotteryType.Gold));
+        Click("LotteryPanel(Clone)/btnGold");
         GameRun.Until(() => lottery.FreeCount == 4, "the free draw");
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "LotteryRewardPanel(Clone)"), "the reward panel");
         Assert.True(lottery.NextGoldCD > 500f);
         Assert.Equal(StartLotteryResult.Success, lottery.StartLottery(LotteryType.Gold));
         GameRun.Until(() => _player.GoldDraws == 2, "the paid draw");
