@@ -150,6 +150,7 @@ public class DiscoverySelectCharacter : MonoBehaviour {
         // sent but not dead.
         CharacterExtra character;
         for (int i = 0; i < alreadyUseIds.Count; i++) {
+            character = new CharacterExtra();
             character.isUsed = true;
             character.hp = 1;
             character.charId = alreadyUseIds[i];

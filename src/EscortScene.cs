@@ -183,7 +183,7 @@ public class EscortScene : MonoBehaviour
         // units right of the lane start.
         pos.x = startPos.x + totalDistance * percent;
 
-        Transform escor = Singleton<ActorResourceManager>.Instance.Spawn(config.actorPrefab, pos);
+        Transform escor = Singleton<ActorResourceManager>.Instance.SpawnEx(config.actorPrefab, pos);
         if (null != escor)
         {
             _escorList.Add(escor);

@@ -58,6 +58,10 @@ public class GameManager : Singleton<GameManager>
     private StaticBloodMgr _staticBloodMgr;
     private ErrorMgr _errorMgr;
     private EquipmentMgr _equipment;
+    private DiscoveryMgr _discoveryMgr;
+    private EscortMgr _escortMgr;
+    private ReactorMgr _reactorMgr;
+    private SelectSoulResonanceMgr _selectSoulResonanceMgr;
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -454,6 +458,38 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public DiscoveryMgr DiscoveryMgr
+    {
+        get
+        {
+            return _discoveryMgr;
+        }
+    }
+
+    public EscortMgr EscortMgr
+    {
+        get
+        {
+            return _escortMgr;
+        }
+    }
+
+    public ReactorMgr ReactorMgr
+    {
+        get
+        {
+            return _reactorMgr;
+        }
+    }
+
+    public SelectSoulResonanceMgr SelectSoulResonanceMgr
+    {
+        get
+        {
+            return _selectSoulResonanceMgr;
+        }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -510,6 +546,10 @@ public class GameManager : Singleton<GameManager>
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
+        _discoveryMgr = AddSystem(new DiscoveryMgr());
+        _escortMgr = AddSystem(new EscortMgr());
+        _reactorMgr = AddSystem(new ReactorMgr());
+        _selectSoulResonanceMgr = AddSystem(new SelectSoulResonanceMgr());
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();

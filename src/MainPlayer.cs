@@ -13,6 +13,7 @@ public class MainPlayer : GameSystem
     public event Callback<Character, CharacterChangedType> OnCharacterInfoChangedEvent;
     public event Callback<Character, int> OnCharacterAttributeChangedEvent;
     public event Callback<int> OnCharacterPieceCountChangedEvent;
+    public event Callback<int> OnFightAbilityChangedEvent;
 
     private PlayerBaseInfo _playerInfo = new PlayerBaseInfo();
     private List<Character> _characterList = new List<Character>();
@@ -327,6 +328,10 @@ public class MainPlayer : GameSystem
         if (OnCharacterAttributeChangedEvent != null)
         {
             OnCharacterAttributeChangedEvent(character, changeType);
+        }
+        if (OnFightAbilityChangedEvent != null)
+        {
+            OnFightAbilityChangedEvent(changeType);
         }
     }
 

@@ -39,6 +39,7 @@ public enum PanelType
     OtherPlayerInfoPanel,
     Overview,
     PetPanel,
+    ReactorPanel,
     RechargeBigGiftPanel,
     RechargeRankPanel,
     ReChargeSoulPanel,

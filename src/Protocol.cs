@@ -36,6 +36,9 @@ public class Protocol
     public event Callback<Message> OnResContinuousLoginMessage;
     public event Callback<Message> OnResCreatePlayerResultMessage;
     public event Callback<Message> OnResEndExploreFightMessage;
+    public event Callback<Message> OnResEscortInfoMessage;
+    public event Callback<Message> OnResEscortPlayerMessage;
+    public event Callback<Message> OnResEscortRobMessage;
     public event Callback<Message> OnResEventEeffectTipsInfoMessage;
     public event Callback<Message> OnResExchangeInfoMessage;
     public event Callback<Message> OnResExploreBaseInfoMessage;

@@ -104,7 +104,7 @@ public class ReactorMgr : GameSystem
         if (_isOpen)
         {
             // 解锁系统
-            SystemUnLockMgr unlockMgr = gameMgr.SystemUnLockMgr;
+            SystemUnlockMgr unlockMgr = gameMgr.SystemUnLockMgr;
             unlockMgr.UpdateSystemUnlockState(SystemType.Reactor, true);
         }
     }

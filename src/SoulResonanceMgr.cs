@@ -10,6 +10,19 @@ public class SoulResonanceMgr : GameSystem
 
     public event Callback OnSelectedSoulResonanceChangedEvent;
 
+    /// <summary>
+    /// Open once the player holds a soul resonance.
+    /// </summary>
+    public bool IsSystemOpen
+    {
+        get { return HasUnlockedSoulResonance(); }
+    }
+
+    public bool HasUnlockedSoulResonance()
+    {
+        return _soulResonanceDict.Count > 0;
+    }
+
     public List<int> SelectSoulResonanceList
     {
         get { return _selectSoulResonanceList; }

@@ -5,6 +5,7 @@ public class TimerEvent
 {
     private Callback _callback;
     private Callback<object> _paramCallback;
+    private Callback _completeCallback;
     private object _param;
     private int _repeat;
     private int _count;
@@ -22,6 +23,17 @@ public class TimerEvent
         _interval = interval;
         _timeType = timeType;
         _nextTime = TimerEventMgr.GetTime(timeType) + delay;
+    }
+
+    /// <summary>
+    /// Called once after the last of its Repeat runs.
+    /// </summary>
+    public Callback CompleteCallback
+    {
+        set
+        {
+            _completeCallback = value;
+        }
     }
 
     public bool IsCancelled
@@ -63,6 +75,10 @@ public class TimerEvent
         if (_repeat != 0 && _count >= _repeat)
         {
             _isCancelled = true;
+            if (_completeCallback != null)
+            {
+                _completeCallback();
+            }
         }
         return !_isCancelled;
     }

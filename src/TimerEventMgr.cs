@@ -27,6 +27,13 @@ public class TimerEventMgr : Singleton<TimerEventMgr>
         return Add(new TimerEvent(delay, callback, null, null, repeat, interval, timeType));
     }
 
+    public TimerEvent Add(float delay, Callback callback, Callback complete, int repeat, float interval, TimeType timeType = TimeType.Scaled)
+    {
+        TimerEvent timerEvent = new TimerEvent(delay, callback, null, null, repeat, interval, timeType);
+        timerEvent.CompleteCallback = complete;
+        return Add(timerEvent);
+    }
+
     public TimerEvent Add(float delay, Callback<object> callback, object param, TimeType timeType = TimeType.Scaled)
     {
         return Add(new TimerEvent(delay, null, callback, param, 1, 0f, timeType));

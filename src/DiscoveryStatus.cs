@@ -1,0 +1,9 @@
+/// <summary>
+/// 探险状态: None while the team is being picked.
+/// </summary>
+public enum DiscoveryStatus
+{
+    None,
+    Discovering,
+    Finished,
+}

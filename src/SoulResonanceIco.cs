@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// One soul-resonance slot: the resonance's id, or an empty slot.
+/// </summary>
+public class SoulResonanceIco : MonoBehaviour
+{
+    public UILabel labName;
+    public GameObject emptyMark;
+
+    private int _soulResonanceId;
+
+    public int SoulResonanceId
+    {
+        get { return _soulResonanceId; }
+    }
+
+    public void UpdateSoulResonance(int soulResonanceId)
+    {
+        _soulResonanceId = soulResonanceId;
+        labName.text = soulResonanceId.ToString();
+        emptyMark.SetActive(false);
+    }
+
+    public void ResetEmptySkill()
+    {
+        _soulResonanceId = 0;
+        labName.text = string.Empty;
+        emptyMark.SetActive(true);
+    }
+}

@@ -1,0 +1,424 @@
+// Stand-in game server: the explore area's part (explore, pets, training, reactor), each reply
+// computed from the request and the player's state, which keeps what changes.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public partial class SeedPlayer
+    {
+        /// <summary>Items held, by item id.</summary>
+        public Dictionary<int, int> bag = new Dictionary<int, int>();
+        public int petLevel = 1;
+    }
+
+    public partial class Player
+    {
+        public Dictionary<int, int> Bag;
+        public PetDataBean Pet;
+        public List<int> PetEquippedSkills = new List<int>();
+        public int ExploreChallengeTimes = EXPLORE_DAILY_TIMES;
+        public int ExploreBoughtTimes;
+        public int ExploreLevelId;
+        public List<int> ExploreTeam = new List<int>();
+        public List<int> ExploredLevels = new List<int>();
+        public Dictionary<int, int> HogyokuPower = new Dictionary<int, int>();
+
+        public const int EXPLORE_DAILY_TIMES = 2;
+    }
+
+    public partial class World
+    {
+        // The pet's table: foods, their satiety, the daily caps and the exp of each level.
+        private const int PET_FREE_FOOD = 5201;
+        private const int PET_PAY_FOOD = 5202;
+        private const int PET_FREE_SATIETY = 10;
+        private const int PET_PAY_SATIETY = 20;
+        private const int PET_FREE_DAILY = 100;
+        private const int PET_PAY_DAILY = 400;
+        private const int PET_SUM_DAILY = 500;
+        private const int PET_MAX_LEVEL = 10;
+        private const int PET_LEVEL_EXP = 50;
+        private static readonly int[] PET_SKILL_LEVELS = { 1, 3, 5 };
+        private static readonly int[] PET_BOX_LEVELS = { 1, 5, 8 };
+        // The explore lobby: a season's seconds, the first level and the price of each bought challenge.
+        private const int EXPLORE_SEASON_TIME = 3600;
+        private const int EXPLORE_FIRST_LEVEL = 1;
+        private static readonly int[] EXPLORE_BUY_PRICES = { 50, 100 };
+        // The training table: the items each step takes, by the character's training id.
+        // The reactor's recipes: the item made -> its material and how many one takes (as the
+        // design table's ItemComposeConfig).
+        private static readonly Dictionary<int, int[]> REACTOR_RECIPES = new Dictionary<int, int[]> { { 5402, new[] { 5401, 3 } } };
+        private static readonly int[][] HOGYOKU_NEED = { new[] { 5301, 1 }, new[] { 5301, 2 } };
+
+        partial void AddExploreHandlers()
+        {
+            On<ReqFeedPetMessage>(ReqFeedPet);
+            On<ReqUesSkillMessage>(ReqUesSkill);
+            On<ReqExploreChangeActorMessage>(ReqExploreChangeActor);
+            On<ReqBuyExploreTimesMessage>(ReqBuyExploreTimes);
+            On<ReqStartExploreFightMessage>(ReqStartExploreFight);
+            On<ReqExploreGiveUpMessage>(ReqExploreGiveUp);
+            On<ReqNuclearFusionMessage>(ReqNuclearFusion);
+            On<ReqUpGradeMessage>(ReqUpGrade);
+        }
+
+        partial void SendExplorePushes(Session session)
+        {
+            Player player = session.Player;
+            if (player.Bag == null)
+            {
+                player.Bag = new Dictionary<int, int>(player.Seed.bag);
+                player.Pet = new PetDataBean();
+                player.Pet.PetLevel = player.Seed.petLevel;
+                player.Pet.PetOldLevel = player.Seed.petLevel;
+            }
+            SendItems(session, new List<int>(player.Bag.Keys));
+            SendPetTable(session);
+            SendPet(session);
+            SendExploreBase(session);
+            SendExplorePlayer(session);
+
+            ResPercentageListMessage percentage = new ResPercentageListMessage();
+            percentage.TotalPercentageInfo = new List<PercentageInfo>();
+            for (int star = 0; star <= 1; ++star)
+            {
+                PercentageInfo info = new PercentageInfo();
+                info.StarNum = star;
+                info.Percent = star * 10;
+                percentage.TotalPercentageInfo.Add(info);
+            }
+            session.Send(percentage);
+        }
+
+        private void SendItems(Session session, List<int> itemIds)
+        {
+            ResItemInfoMessage res = new ResItemInfoMessage();
+            res.ItemList = new List<ItemInfo>();
+            foreach (int itemId in itemIds)
+            {
+                int count;
+                session.Player.Bag.TryGetValue(itemId, out count);
+                res.ItemList.Add(NewItem(itemId, count));
+            }
+            session.Send(res);
+        }
+
+        private static ItemInfo NewItem(int itemId, int count)
+        {
+            ItemInfo info = new ItemInfo();
+            info.ItemId = itemId;
+            info.ItemCount = count;
+            return info;
+        }
+
+        /// <summary>Takes count of the item; false (and nothing taken) when the bag holds fewer.</summary>
+        private static bool TakeItem(Player player, int itemId, int count)
+        {
+            int have;
+            player.Bag.TryGetValue(itemId, out have);
+            if (have < count)
+            {
+                return false;
+            }
+            player.Bag[itemId] = have - count;
+            return true;
+        }
+
+        #region pets
+
+        private void SendPetTable(Session session)
+        {
+            ResPetBoniAllInfoMessage res = new ResPetBoniAllInfoMessage();
+            res.PetMaxLevel = PET_MAX_LEVEL;
+            res.PetFreeFood = NewItem(PET_FREE_FOOD, PET_FREE_SATIETY);
+            res.PetPayFood = NewItem(PET_PAY_FOOD, PET_PAY_SATIETY);
+            res.PetFreeDailySatiety = PET_FREE_DAILY;
+            res.PetPayDailySatiety = PET_PAY_DAILY;
+            res.PetSumDailySatiety = PET_SUM_DAILY;
+            res.PetSatietyExchangeExperience = 1;
+            res.PetInfo = new List<PetBoniInfo>();
+            for (int level = 1; level <= PET_MAX_LEVEL; ++level)
+            {
+                PetBoniInfo info = new PetBoniInfo();
+                info.PetId = level;
+                info.PetTexture = 1;
+                info.PetNeedExprience = level * PET_LEVEL_EXP;
+                info.UpgradeEffect = new List<PetUpgradeEffect>();
+                res.PetInfo.Add(info);
+            }
+            session.Send(res);
+        }
+
+        private void SendPet(Session session)
+        {
+            Player player = session.Player;
+            ResPetInfoMessage info = new ResPetInfoMessage();
+            info.PetData = player.Pet;
+            session.Send(info);
+
+            ResPetSkillAndSkillBoxInfoMessage skills = new ResPetSkillAndSkillBoxInfoMessage();
+            skills.SkillInfo = new List<PetSkillInfo>();
+            for (int i = 0; i < PET_SKILL_LEVELS.Length; ++i)
+            {
+                PetSkillInfo skill = new PetSkillInfo();
+                skill.SkillId = i + 1;
+                skill.ActivateLevel = PET_SKILL_LEVELS[i];
+                skill.SkillLevel = 1;
+                skill.UpdateLevel = PET_SKILL_LEVELS[i];
+                skill.State = player.Pet.PetLevel < PET_SKILL_LEVELS[i] ? 0 : player.PetEquippedSkills.Contains(skill.SkillId) ? 2 : 1;
+                skills.SkillInfo.Add(skill);
+            }
+            skills.SkillBox = new List<SkiiBoxInfo>();
+            for (int i = 0; i < PET_BOX_LEVELS.Length; ++i)
+            {
+                SkiiBoxInfo box = new SkiiBoxInfo();
+                box.BoxId = i + 1;
+                box.NeedLevel = PET_BOX_LEVELS[i];
+                box.IsActive = player.Pet.PetLevel >= PET_BOX_LEVELS[i] ? 1 : 0;
+                box.IsEquipment = i < player.PetEquippedSkills.Count ? 1 : 0;
+                box.SkillId = i < player.PetEquippedSkills.Count ? player.PetEquippedSkills[i] : 0;
+                box.SkillLevel = box.SkillId == 0 ? 0 : 1;
+                skills.SkillBox.Add(box);
+            }
+            session.Send(skills);
+        }
+
+        /// <summary>
+        /// Feeds FeedTimes foods (-1: as many as the bag and the daily caps allow), each giving its
+        /// satiety as exp; fails when not one food can be given.
+        /// </summary>
+        private void ReqFeedPet(Session session, ReqFeedPetMessage req)
+        {
+            Player player = session.Player;
+            PetDataBean pet = player.Pet;
+            bool free = req.FeedType == 0;
+            int food = free ? PET_FREE_FOOD : PET_PAY_FOOD;
+            int satiety = free ? PET_FREE_SATIETY : PET_PAY_SATIETY;
+            int fed = 0;
+            while ((req.FeedTimes < 0 || fed < req.FeedTimes) && pet.PetLevel < PET_MAX_LEVEL
+                && pet.DailyAllSatiety + satiety <= PET_SUM_DAILY
+                && (free ? pet.FreeDailySatiety + satiety <= PET_FREE_DAILY : pet.PayDailySatiety + satiety <= PET_PAY_DAILY)
+                && TakeItem(player, food, 1))
+            {
+                ++fed;
+                pet.DailyAllSatiety += satiety;
+                if (free)
+                {
+                    pet.FreeDailySatiety += satiety;
+                }
+                else
+                {
+                    pet.PayDailySatiety += satiety;
+                }
+                pet.PetExp += satiety;
+                while (pet.PetLevel < PET_MAX_LEVEL && pet.PetExp >= pet.PetLevel * PET_LEVEL_EXP)
+                {
+                    pet.PetExp -= pet.PetLevel * PET_LEVEL_EXP;
+                    pet.PetOldLevel = pet.PetLevel;
+                    ++pet.PetLevel;
+                }
+            }
+            ResFeedPetResultMessage res = new ResFeedPetResultMessage();
+            res.FeedResult = fed > 0 ? 0 : 1;
+            session.Send(res);
+            if (fed > 0)
+            {
+                SendItems(session, new List<int> { food });
+                SendPet(session);
+            }
+        }
+
+        /// <summary>UseState 1 equips an unlocked skill into a free active box; 2 takes it off.</summary>
+        private void ReqUesSkill(Session session, ReqUesSkillMessage req)
+        {
+            Player player = session.Player;
+            int skillIndex = req.SkillId - 1;
+            if (skillIndex < 0 || skillIndex >= PET_SKILL_LEVELS.Length || player.Pet.PetLevel < PET_SKILL_LEVELS[skillIndex])
+            {
+                return;
+            }
+            int activeBoxes = 0;
+            foreach (int level in PET_BOX_LEVELS)
+            {
+                activeBoxes += player.Pet.PetLevel >= level ? 1 : 0;
+            }
+            if (req.UseState == 1 && !player.PetEquippedSkills.Contains(req.SkillId) && player.PetEquippedSkills.Count < activeBoxes)
+            {
+                player.PetEquippedSkills.Add(req.SkillId);
+            }
+            else if (req.UseState == 2)
+            {
+                player.PetEquippedSkills.Remove(req.SkillId);
+            }
+            SendPet(session);
+        }
+
+        #endregion
+
+        #region explore
+
+        private void SendExploreBase(Session session)
+        {
+            Player player = session.Player;
+            ResExploreBaseInfoMessage res = new ResExploreBaseInfoMessage();
+            res.LastRoundAcotrList = new List<int>(player.ExploreTeam);
+            res.LessTime = EXPLORE_SEASON_TIME;
+            res.ChallengeTimes = player.ExploreChallengeTimes;
+            res.BoughtTimes = player.ExploreBoughtTimes;
+            session.Send(res);
+        }
+
+        /// <summary>The map state: the level reached, the levels done and the team's hp.</summary>
+        private void SendExplorePlayer(Session session)
+        {
+            Player player = session.Player;
+            ResExplorePlayerInfoMessage res = new ResExplorePlayerInfoMessage();
+            res.LevelId = player.ExploreLevelId;
+            res.IsOpenBossCase = 1;
+            res.ExploredList = new List<int>(player.ExploredLevels);
+            res.FightList = new List<CharcaterLeftHpBean>();
+            foreach (int charId in player.ExploreTeam)
+            {
+                CharcaterLeftHpBean hp = new CharcaterLeftHpBean();
+                hp.CharacterId = charId;
+                hp.LeftHp = 100;
+                hp.MaxHp = 100;
+                hp.PassiveSkills = new List<FightSkillInfo>();
+                res.FightList.Add(hp);
+            }
+            res.BuffTipList = new List<BuffTipBean>();
+            res.ExperLevelList = new List<LevelEventInfo>();
+            res.BuffLevelList = new List<int>();
+            res.BossList = new List<CharcaterLeftHpBean>();
+            res.BossName = string.Empty;
+            session.Send(res);
+        }
+
+        /// <summary>Enters the map with the team: takes a challenge, starts at the first level.</summary>
+        private void ReqExploreChangeActor(Session session, ReqExploreChangeActorMessage req)
+        {
+            Player player = session.Player;
+            bool ok = player.ExploreChallengeTimes > 0 && req.CharacterList.Count >= 3 && OwnsAll(player, req.CharacterList);
+            if (ok)
+            {
+                --player.ExploreChallengeTimes;
+                player.ExploreTeam = new List<int>(req.CharacterList);
+                player.ExploreLevelId = EXPLORE_FIRST_LEVEL;
+                player.ExploredLevels.Clear();
+            }
+            ResExploreChangeActorMessage res = new ResExploreChangeActorMessage();
+            res.IsSuccess = ok ? 0 : 1;
+            session.Send(res);
+            if (ok)
+            {
+                SendExplorePlayer(session);
+            }
+        }
+
+        private static bool OwnsAll(Player player, List<int> charIds)
+        {
+            foreach (int charId in charIds)
+            {
+                if (!player.Characters.Exists(c => c.charId == charId))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>Buys a challenge at the next price, paid in soul.</summary>
+        private void ReqBuyExploreTimes(Session session, ReqBuyExploreTimesMessage req)
+        {
+            Player player = session.Player;
+            bool ok = player.ExploreBoughtTimes < EXPLORE_BUY_PRICES.Length
+                && EXPLORE_BUY_PRICES[player.ExploreBoughtTimes] == req.Price && player.Soul >= req.Price;
+            if (ok)
+            {
+                player.Soul -= req.Price;
+                ++player.ExploreBoughtTimes;
+                ++player.ExploreChallengeTimes;
+                SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
+            }
+            ResBuyExploreTimesMessage res = new ResBuyExploreTimesMessage();
+            res.Result = ok ? 0 : 1;
+            session.Send(res);
+            if (ok)
+            {
+                SendExploreBase(session);
+            }
+        }
+
+        /// <summary>The fight may start at the current level with members of the team.</summary>
+        private void ReqStartExploreFight(Session session, ReqStartExploreFightMessage req)
+        {
+            Player player = session.Player;
+            bool ok = player.ExploreLevelId != 0 && req.FightLevelId == player.ExploreLevelId
+                && player.ExploreTeam.Count > 0 && req.CharacterIds.TrueForAll(id => player.ExploreTeam.Contains(id));
+            ResStartExploreFightMessage res = new ResStartExploreFightMessage();
+            res.Result = ok ? 0 : 1;
+            session.Send(res);
+        }
+
+        private void ReqExploreGiveUp(Session session, ReqExploreGiveUpMessage req)
+        {
+            Player player = session.Player;
+            player.ExploreLevelId = 0;
+            player.ExploreTeam.Clear();
+            player.ExploredLevels.Clear();
+            SendExplorePlayer(session);
+        }
+
+        #endregion
+
+        #region reactor and training
+
+        /// <summary>Makes Num of the item from its recipe, when the bag holds the material.</summary>
+        private void ReqNuclearFusion(Session session, ReqNuclearFusionMessage req)
+        {
+            Player player = session.Player;
+            int[] recipe;
+            REACTOR_RECIPES.TryGetValue(req.ParticleId, out recipe);
+            ResNuclearFusionMessage res = new ResNuclearFusionMessage();
+            res.Type = req.OperateType;
+            bool ok = recipe != null && req.Num > 0 && TakeItem(player, recipe[0], recipe[1] * req.Num);
+            List<int> changed = new List<int> { req.ParticleId };
+            if (ok)
+            {
+                changed.Add(recipe[0]);
+                int have;
+                player.Bag.TryGetValue(req.ParticleId, out have);
+                player.Bag[req.ParticleId] = have + req.Num;
+            }
+            res.ReturnInfo = ok ? 0 : 1;
+            res.ItemInfo = NewItem(req.ParticleId, ok ? req.Num : 0);
+            if (ok)
+            {
+                SendItems(session, changed);
+            }
+            session.Send(res);
+        }
+
+        /// <summary>Trains the character one step, taking the step's items.</summary>
+        private void ReqUpGrade(Session session, ReqUpGradeMessage req)
+        {
+            Player player = session.Player;
+            int cur;
+            player.HogyokuPower.TryGetValue(req.HeroId, out cur);
+            bool ok = player.Characters.Exists(c => c.charId == req.HeroId) && cur < HOGYOKU_NEED.Length
+                && TakeItem(player, HOGYOKU_NEED[cur][0], HOGYOKU_NEED[cur][1]);
+            if (ok)
+            {
+                player.HogyokuPower[req.HeroId] = cur + 1;
+                SendItems(session, new List<int> { HOGYOKU_NEED[cur][0] });
+            }
+            ResUpGradeResultMessage res = new ResUpGradeResultMessage();
+            res.Result = ok ? 0 : 1;
+            res.ChracterId = req.HeroId;
+            res.HogykuPowerId = ok ? cur + 1 : cur;
+            session.Send(res);
+        }
+
+        #endregion
+    }
+}
