@@ -1,5 +1,6 @@
 // The explore area's panels and main-screen systems.
 using System.Collections.Generic;
+using UnityEngine;
 
 public static partial class Boot
 {
@@ -13,6 +14,21 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.BengYuZhiLiPanel, "BengYuZhiLiPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ReactorPanel, "ReactorPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.EscortPanel, "EscortPanel", UIGroupType.Main));
+        // The explore maps' items stand on the map's levels, as the prefabs hold them.
+        Resources.PrefabValues["ExplorePanel"] = go => SetMapLevels(go.GetComponent<ExplorePanel>().mapMinPanel.mapList);
+        Resources.PrefabValues["ExploreMapPanel"] = go =>
+        {
+            ExploreMapPanel panel = go.GetComponent<ExploreMapPanel>();
+            SetMapLevels(panel.mapList);
+            panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
+            panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
+        };
+        // The event tip lies on the prepare panel it returns to.
+        Resources.PrefabValues["ExplorePreparePanel"] = go =>
+        {
+            ExplorePreparePanel panel = go.GetComponent<ExplorePreparePanel>();
+            panel.eventTip.preparePanel = Own(panel.eventTip.preparePanel, panel);
+        };
     }
 
     static partial void AddExploreSystems(List<SystemItem> systems)
@@ -23,5 +39,20 @@ public static partial class Boot
         systems.Add(MainScreenSystem(SystemType.BengYuZhiLi, PanelType.BengYuZhiLiPanel));
         systems.Add(MainScreenSystem(SystemType.Reactor, PanelType.ReactorPanel));
         systems.Add(MainScreenSystem(SystemType.Escort, PanelType.EscortPanel));
+    }
+
+    /// <summary>A widget's reference to the panel that holds it, in place of its blank stand-in.</summary>
+    private static T Own<T>(T blank, T panel) where T : Component
+    {
+        Object.DestroyImmediate(blank.gameObject);
+        return panel;
+    }
+
+    private static void SetMapLevels(List<ExploreMapItem> mapList)
+    {
+        for (int i = 0; i < mapList.Count; ++i)
+        {
+            mapList[i].levelId = i + 1;
+        }
     }
 }

@@ -72,6 +72,7 @@ public static partial class Boot
         });
         CreateLockMsgPanel(uiRoot.transform);
         Create<AlertMgr>();
+        Create<ColorConfig>();
         Create<AtlasUnloaderManager>();
         Create<ActorResourceManager>();
         Create<EffectManager>();

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[RequireComponent(typeof(CharacterHeadIcon))]
 public class ExploreCharacterHead : MonoBehaviour {
     public ExploreCharType headType;
     public UIProgressBar hpBar;

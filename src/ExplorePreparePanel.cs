@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The step before an explore level: shows the level's kind and starts it (a fight for a normal or
-/// boss level, the event for an event level) or skips it; an event's result comes back in the tip,
-/// whose Next closes this panel for the map.
+/// boss level, with the map team's first living members; the event for an event level) or skips
+/// it; an event's result comes back in the tip, whose Next closes this panel for the map.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
 public class ExplorePreparePanel : MonoBehaviour
@@ -55,6 +56,16 @@ public class ExplorePreparePanel : MonoBehaviour
             mgr.ReqExecute();
             return;
         }
+        // The fight takes the first living members of the map's team.
+        List<int> fighters = new List<int>();
+        for (int i = 0; i < mgr.SelectCharList.Count && fighters.Count < ExploreMgr.MIN_CHARACTER_COUNT; i++)
+        {
+            if (mgr.GetCharaHp(mgr.SelectCharList[i]) > 0)
+            {
+                fighters.Add(mgr.SelectCharList[i]);
+            }
+        }
+        mgr.FightingCharacterList = fighters;
         ExploreMgr.ExploreEnterFightResult result = mgr.EnterMap();
         if (result != ExploreMgr.ExploreEnterFightResult.Success)
         {

@@ -19,6 +19,8 @@ namespace GameServer
         public int ExploreChallengeTimes = EXPLORE_DAILY_TIMES;
         public int ExploreBoughtTimes;
         public int ExploreLevelId;
+        public int ExploreSkipTimes;
+        public bool ExploreLastLevelFinish;
         public List<int> ExploreTeam = new List<int>();
         public List<int> ExploredLevels = new List<int>();
         public Dictionary<int, int> HogyokuPower = new Dictionary<int, int>();
@@ -44,6 +46,11 @@ namespace GameServer
         private const int EXPLORE_SEASON_TIME = 3600;
         private const int EXPLORE_FIRST_LEVEL = 1;
         private static readonly int[] EXPLORE_BUY_PRICES = { 50, 100 };
+        // The map as the explore tables hold it: each level's next level (0 after the last) and
+        // the event of each event level.
+        private static readonly Dictionary<int, int> EXPLORE_NEXT_LEVEL = new Dictionary<int, int> { { 1, 2 }, { 2, 3 }, { 3, 0 } };
+        private static readonly Dictionary<int, int> EXPLORE_LEVEL_EVENT = new Dictionary<int, int> { { 2, 1 } };
+        private const int EXPLORE_SKIP_TIMES = 1;
         // The training table: the items each step takes, by the character's training id.
         // The reactor's recipes: the item made -> its material and how many one takes (as the
         // design table's ItemComposeConfig).
@@ -58,6 +65,9 @@ namespace GameServer
             On<ReqBuyExploreTimesMessage>(ReqBuyExploreTimes);
             On<ReqStartExploreFightMessage>(ReqStartExploreFight);
             On<ReqExploreGiveUpMessage>(ReqExploreGiveUp);
+            On<ReqSyncExploreHpMessage>(ReqSyncExploreHp);
+            On<ReqExecuteEventMessage>(ReqExecuteEvent);
+            On<ReqSkipUpLevelMessage>(ReqSkipUpLevel);
             On<ReqNuclearFusionMessage>(ReqNuclearFusion);
             On<ReqUpGradeMessage>(ReqUpGrade);
         }
@@ -275,6 +285,8 @@ namespace GameServer
             ResExplorePlayerInfoMessage res = new ResExplorePlayerInfoMessage();
             res.LevelId = player.ExploreLevelId;
             res.IsOpenBossCase = 1;
+            res.SkipTimes = player.ExploreSkipTimes;
+            res.IsLastLevelFinish = player.ExploreLastLevelFinish ? 1 : 0;
             res.ExploredList = new List<int>(player.ExploredLevels);
             res.FightList = new List<CharcaterLeftHpBean>();
             foreach (int charId in player.ExploreTeam)
@@ -304,6 +316,8 @@ namespace GameServer
                 --player.ExploreChallengeTimes;
                 player.ExploreTeam = new List<int>(req.CharacterList);
                 player.ExploreLevelId = EXPLORE_FIRST_LEVEL;
+                player.ExploreSkipTimes = EXPLORE_SKIP_TIMES;
+                player.ExploreLastLevelFinish = false;
                 player.ExploredLevels.Clear();
             }
             ResExploreChangeActorMessage res = new ResExploreChangeActorMessage();
@@ -358,6 +372,82 @@ namespace GameServer
             ResStartExploreFightMessage res = new ResStartExploreFightMessage();
             res.Result = ok ? 0 : 1;
             session.Send(res);
+        }
+
+        /// <summary>The current level is done: the map moves to its next level.</summary>
+        private static void FinishExploreLevel(Player player)
+        {
+            player.ExploredLevels.Add(player.ExploreLevelId);
+            int next = EXPLORE_NEXT_LEVEL[player.ExploreLevelId];
+            player.ExploreLastLevelFinish = next == 0;
+            if (next != 0)
+            {
+                player.ExploreLevelId = next;
+            }
+        }
+
+        /// <summary>
+        /// The fight's hp, sent while it runs: all bosses down wins the level, all of the team
+        /// down loses it (and the map).
+        /// </summary>
+        private void ReqSyncExploreHp(Session session, ReqSyncExploreHpMessage req)
+        {
+            Player player = session.Player;
+            bool won = req.BossList.TrueForAll(hp => hp.LeftHp <= 0);
+            bool lost = req.PlayerList.TrueForAll(hp => hp.LeftHp <= 0);
+            if (!won && !lost)
+            {
+                return;
+            }
+            ResEndExploreFightMessage res = new ResEndExploreFightMessage();
+            res.Result = won ? 0 : 1;
+            session.Send(res);
+            if (won)
+            {
+                FinishExploreLevel(player);
+            }
+            else
+            {
+                player.ExploreLevelId = 0;
+            }
+            SendExplorePlayer(session);
+        }
+
+        /// <summary>Runs the event of the current event level and tells its result.</summary>
+        private void ReqExecuteEvent(Session session, ReqExecuteEventMessage req)
+        {
+            Player player = session.Player;
+            int eventId;
+            if (req.LevelId != player.ExploreLevelId || !EXPLORE_LEVEL_EVENT.TryGetValue(req.LevelId, out eventId))
+            {
+                return;
+            }
+            TipsInfoBean tip = new TipsInfoBean();
+            tip.TargetId = eventId;
+            tip.TextEffect = 1;
+            tip.CleanBuffList = new List<BuffTipBean>();
+            tip.ParamOneList = new List<int>();
+            tip.ParamTwoList = new List<int>();
+            ResEventEeffectTipsInfoMessage res = new ResEventEeffectTipsInfoMessage();
+            res.EventEeffectTips = new List<TipsInfoBean> { tip };
+            FinishExploreLevel(player);
+            SendExplorePlayer(session);
+            session.Send(res);
+        }
+
+        private void ReqSkipUpLevel(Session session, ReqSkipUpLevelMessage req)
+        {
+            Player player = session.Player;
+            bool ok = req.CurLevelId == player.ExploreLevelId && player.ExploreSkipTimes > 0;
+            if (ok)
+            {
+                --player.ExploreSkipTimes;
+                FinishExploreLevel(player);
+            }
+            ResSkipUpLevelMessage res = new ResSkipUpLevelMessage();
+            res.Result = ok ? 0 : 1;
+            session.Send(res);
+            SendExplorePlayer(session);
         }
 
         private void ReqExploreGiveUp(Session session, ReqExploreGiveUpMessage req)

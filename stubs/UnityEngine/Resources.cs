@@ -29,6 +29,12 @@ namespace UnityEngine
         /// </summary>
         public static readonly Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
 
+        /// <summary>
+        /// Inspector values a placeholder prefab holds, by prefab name: set by the host on the
+        /// blank prefab once it is made (such as a map's level ids).
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> PrefabValues = new Dictionary<string, Action<GameObject>>();
+
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
         public static Object Load(string path)
@@ -182,6 +188,11 @@ namespace UnityEngine
                         Fill(c, 0);
                     }
                 }
+                Action<GameObject> values;
+                if (PrefabValues.TryGetValue(name, out values))
+                {
+                    values(go);
+                }
                 return go;
             }
             finally
@@ -275,7 +286,10 @@ namespace UnityEngine
                 return child.transform;
             }
             Component c = child.AddComponent(type);
-            Fill(c, depth + 1);
+            foreach (Component carried in child.Components.ToArray())
+            {
+                Fill(carried, depth + 1);
+            }
             return c;
         }
     }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The explore area's jobs from the main screen: pets (J74), training (J76), reactor (J46).
+// The explore area's jobs from the main screen: explore lobby and map (J71, J72), pets (J74),
+// training (J76), reactor (J46).
 public class ExploreTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -53,6 +55,83 @@ public class ExploreTests : IDisposable
         PetMgr petMgr = GameManager.Instance.PetMgr;
         Assert.Equal(UseSkillReult.Success, petMgr.UseSkill(1, 1, 1));
         GameRun.Until(() => player.PetEquippedSkills.Contains(1) && petMgr.SkiiBoxInfoList[0].SkillId == 1, "the skill worn");
+    }
+
+    /// <summary>The lobby with its countdown running and the tester's three characters picked.</summary>
+    private static ExploreMgr OpenExplore()
+    {
+        ExploreMgr mgr = GameManager.Instance.ExploreMgr;
+        GameRun.Until(() => mgr.LessTime > 0, "the explore countdown");
+        Open("Explore", "ExplorePanel");
+        mgr.UpdateSelectCharList(new List<int> { 1001, 1002, 1003 });
+        return mgr;
+    }
+
+    private static void AnswerYes()
+    {
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the question");
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+    }
+
+    [Fact]
+    public void ExploreLobbyBuysAChallengeAndStartsWithTheTeam()
+    {
+        GameServer.Player player = Start(12);
+        ExploreMgr mgr = OpenExplore();
+        Assert.Equal(ExploreMgr.ExploreExchangeResult.Success, mgr.ReqBuyChallengeTimes());
+        GameRun.Until(() => mgr.ChallengeTimes == 3 && player.Soul == 250, "the bought challenge");
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the bought notice");
+        GameRun.Until(() => !UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the bought notice to go");
+
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/gameStartBtn"));
+        AnswerYes();
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 1, "the map");
+        Assert.Equal(2, player.ExploreChallengeTimes);
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, player.ExploreTeam);
+    }
+
+    [Fact]
+    public void ExploreMapFightsThenRunsTheEventThenGivesUp()
+    {
+        GameServer.Player player = Start(12);
+        ExploreMgr mgr = OpenExplore();
+        const string MAP = MAIN + "ExploreMapPanel(Clone)/";
+        const string PREPARE = MAIN + "ExplorePreparePanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/gameStartBtn"));
+        AnswerYes();
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map");
+
+        // Level 1 is a fight: the prepare panel asks for it and the server lets it start.
+        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the prepare panel");
+        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        GameRun.Until(() => mgr.IsInBattle, "the explore fight");
+        // The fight's hp sync with every boss down wins the level (the battle's part sends it).
+        ReqSyncExploreHpMessage sync = new ReqSyncExploreHpMessage();
+        sync.PlayerList = new List<SyncHp> { new SyncHp { CharId = 1001, LeftHp = 50 } };
+        sync.BossList = new List<SyncHp> { new SyncHp { CharId = 1, LeftHp = 0 } };
+        Singleton<UnityNetWork>.Instance.SendMessage(sync, false);
+        GameRun.Until(() => mgr.CurLevelId == 2, "the next level");
+        GameManager.Instance.Battle.CancelBattle(BattleMgr.BattleQuitType.None);
+        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && !GameManager.Instance.Battle.IsInBattle, "back from the fight");
+        Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
+
+        // Level 2 is an event: its result shows in the tip, whose Next closes the prepare panel.
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map again");
+        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the event's prepare panel");
+        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null, "the event tip");
+        Assert.Equal(3, player.ExploreLevelId);
+        Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the tip's next");
+
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map to give up");
+        Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
+        AnswerYes();
+        GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0, "the map given up");
     }
 
     [Fact]
