@@ -40,6 +40,20 @@ public class DiscoveryMgr : GameSystem
         return Singleton<ConfigManager>.Instance.DiscoverySetting.GetConfigById(1);
     }
 
+    public override void Init()
+    {
+        GameManager.Instance.MainPlayer.OnPlayerAttributeChangedEvent += OnPlayerAttributeChanged;
+    }
+
+    public override void Destroy()
+    {
+        GameManager gameMgr = GameManager.Instance;
+        if (gameMgr != null)
+        {
+            gameMgr.MainPlayer.OnPlayerAttributeChangedEvent -= OnPlayerAttributeChanged;
+        }
+    }
+
     public override void OnLogin(bool isInit)
     {
         if (!isInit)
@@ -51,6 +65,19 @@ public class DiscoveryMgr : GameSystem
     }
 
     public override void OnStart(bool isInit)
+    {
+        UpdateOpenState();
+    }
+
+    private void OnPlayerAttributeChanged(PlayerAttributeType type, int value)
+    {
+        if (type == PlayerAttributeType.Level)
+        {
+            UpdateOpenState();
+        }
+    }
+
+    private void UpdateOpenState()
     {
         GameManager gameMgr = GameManager.Instance;
         if (gameMgr.MainPlayer.PlayerInfo.PlayerLevel >= GetDiscoverySetting().NeedPlayerLevel)

@@ -10,10 +10,11 @@ public class DiscoveryPanel : MonoBehaviour
 
     void Awake()
     {
-        GetComponent<OpenClosePanel>().OnOpenStartEvent += OnOpenPanelStart;
+        // The picker's heads take their icons when they start, so it is set up once the panel is open.
+        GetComponent<OpenClosePanel>().OnOpenFinishedEvent += OnOpenFinished;
     }
 
-    private void OnOpenPanelStart(object param)
+    private void OnOpenFinished()
     {
         selectCharacter.InitDiscoveryCharacterStatus();
     }

@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One head slot; it reports clicks only while it holds a hero.
 /// </summary>
+[RequireComponent(typeof(CharacterHeadIcon))]
 public class DiscoverySelectCharacterHead : MonoBehaviour {
     public delegate void OnClickHead (int id);
 

@@ -135,6 +135,30 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
+    public void DiscoveryTeamOfThreeShowsItsPowerAndTreasureChance()
+    {
+        Start(20);
+        Open("Discovery", "DiscoveryPanel");
+        const string TEAM = MAIN + "DiscoveryPanel(Clone)/selectCharacter/";
+        SelectCharacterMgr picker = GameManager.Instance.SelectCharacterMgr;
+        GameRun.Until(() => picker.ShowType == SelectCharacterShowType.ShowUnlockUsedLimit, "the picker");
+        foreach (int charId in new[] { 1001, 1002, 1003, 1001 })
+        {
+            picker.SelectCharacter(charId);
+        }
+        List<int> team = GameManager.Instance.DiscoveryMgr.CurDiscoveryInfo.GetDiscoveryCharacters();
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, team);
+        Assert.Equal(1002, GameObject.Find(TEAM + "headList1").GetComponent<DiscoverySelectCharacterHead>().CharacterId);
+        float power = 0f;
+        team.ForEach(id => power += GameManager.Instance.MainPlayer.GetCharacterById(id).FightAbility);
+        Assert.Equal("Power: " + Mathf.CeilToInt(power), GameObject.Find(TEAM + "abilityValue").GetComponent<UILabel>().text);
+        // The chance grows from 0 at 10 power to 50% at 100 (the discovery's table).
+        Assert.InRange(power, 10f, 100f);
+        float chance = (power - 10f) / 90f * 0.5f;
+        Assert.Equal(string.Format("Treasure chance: {0:P0}", chance), GameObject.Find(TEAM + "probabilityValue").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
     public void TrainingUpgradesTheCurrentCharacterUntilTheMaterialRunsOut()
     {
         GameServer.Player player = Start(12);
