@@ -14,6 +14,7 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.BengYuZhiLiPanel, "BengYuZhiLiPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ReactorPanel, "ReactorPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.EscortPanel, "EscortPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.SoulResonanceSelectPanel, "SoulResonanceSelectPanel", UIGroupType.Main));
         // The explore maps' items stand on the map's levels, as the prefabs hold them.
         Resources.PrefabValues["ExplorePanel"] = go => SetMapLevels(go.GetComponent<ExplorePanel>().mapMinPanel.mapList);
         Resources.PrefabValues["ExploreMapPanel"] = go =>
@@ -23,12 +24,31 @@ public static partial class Boot
             panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
             panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
         };
+        Resources.PrefabValues["EscortPanel"] = go => SetEscortBags(go.GetComponent<EscortPanel>().showTweenPanel);
         // The event tip lies on the prepare panel it returns to.
         Resources.PrefabValues["ExplorePreparePanel"] = go =>
         {
             ExplorePreparePanel panel = go.GetComponent<ExplorePreparePanel>();
             panel.eventTip.preparePanel = Own(panel.eventTip.preparePanel, panel);
         };
+    }
+
+    /// <summary>The escort bags' sprites, a bag for each cargo and star.</summary>
+    private static void SetEscortBags(EscortShowTweenPanel panel)
+    {
+        List<EscortShowTweenPanel.EscorImg> bags = new List<EscortShowTweenPanel.EscorImg>();
+        foreach (SystemType system in new[] { SystemType.Arena, SystemType.Shop })
+        {
+            for (int star = 1; star <= panel.starList.Count; ++star)
+            {
+                EscortShowTweenPanel.EscorImg bag = new EscortShowTweenPanel.EscorImg();
+                bag.systemType = system;
+                bag.star = star;
+                bag.imgSprite = "bag_" + system + "_" + star;
+                bags.Add(bag);
+            }
+        }
+        panel.imgList = bags.ToArray();
     }
 
     static partial void AddExploreSystems(List<SystemItem> systems)

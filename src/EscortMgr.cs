@@ -330,7 +330,7 @@ public class EscortMgr : GameSystem
         }
         _robReward.Clear();
         _robReward.AddRange(rs.Reward);
-        _isInBattle = GameManager.Instance.Battle.StartBattle(BattleSystemType.Escort, 0, _team, 0);
+        _isInBattle = GameManager.Instance.Battle.StartBattle(BattleSystemType.Escort, rs.LevelId, _team, 0);
     }
 
     private void OnBattleFinished(bool isSuccess)

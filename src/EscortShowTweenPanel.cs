@@ -185,7 +185,7 @@ public class EscortShowTweenPanel : MonoBehaviour {
                 var selectScript = GameManager.Instance.SelectSoulResonanceMgr;
                 selectScript.ConfirmSelectEvent += OnConfimSelectSoulResonance;
             }
-            UIManager.Instance.OpenPanel(PanelType.SoulResonanceSelectPanel, false, mgr.GangBattleMgr.SoulResonanceIds);
+            UIManager.Instance.OpenPanel(PanelType.SoulResonanceSelectPanel, false, mgr.EscortMgr.SoulResonanceIds);
         } else {
             AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(102051));
         }

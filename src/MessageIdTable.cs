@@ -104,6 +104,7 @@ public static class MessageIdTable
         { "ResEscortInfoMessage", 3108 },
         { "ResEscortPlayerMessage", 3109 },
         { "ResEscortRobMessage", 3110 },
+        { "ResSoulResonanceListMessage", 3111 },
         // player, level records, arena, camp, shop, exchange, vip
         { "ReqAddRelationshipMessage", 2100 },
         { "ReqArenaInfoMessage", 2101 },

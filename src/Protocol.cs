@@ -86,6 +86,7 @@ public class Protocol
     public event Callback<Message> OnResShopItemChangeMessage;
     public event Callback<Message> OnResSkipUpLevelMessage;
     public event Callback<Message> OnResSoulBingoCommodityMessage;
+    public event Callback<Message> OnResSoulResonanceListMessage;
     public event Callback<Message> OnResStartExploreFightMessage;
     public event Callback<Message> OnResSyncRechargeRankMessage;
     public event Callback<Message> OnResTitleInfoMessage;

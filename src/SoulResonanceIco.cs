@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One soul-resonance slot: the resonance's id, or an empty slot.
+/// One soul-resonance slot: the resonance's id, or an empty slot; a click reports the id.
 /// </summary>
 public class SoulResonanceIco : MonoBehaviour
 {
@@ -9,6 +9,8 @@ public class SoulResonanceIco : MonoBehaviour
     public GameObject emptyMark;
 
     private int _soulResonanceId;
+
+    public event Callback<int> ClickEvent;
 
     public int SoulResonanceId
     {
@@ -27,5 +29,13 @@ public class SoulResonanceIco : MonoBehaviour
         _soulResonanceId = 0;
         labName.text = string.Empty;
         emptyMark.SetActive(true);
+    }
+
+    private void OnClick()
+    {
+        if (ClickEvent != null && _soulResonanceId != 0)
+        {
+            ClickEvent(_soulResonanceId);
+        }
     }
 }

@@ -28,6 +28,37 @@ public class SoulResonanceMgr : GameSystem
         get { return _selectSoulResonanceList; }
     }
 
+    public override void Init()
+    {
+        Singleton<UnityNetWork>.Instance.Protocol.OnResSoulResonanceListMessage += ResSoulResonanceList;
+    }
+
+    public override void Destroy()
+    {
+        UnityNetWork network = Singleton<UnityNetWork>.Instance;
+        if (network != null)
+        {
+            network.Protocol.OnResSoulResonanceListMessage -= ResSoulResonanceList;
+        }
+    }
+
+    private void ResSoulResonanceList(Message message)
+    {
+        ResSoulResonanceListMessage rs = message as ResSoulResonanceListMessage;
+        for (int i = 0; i < rs.SoulResonanceList.Count; i++)
+        {
+            UpdateSoulResonance(rs.SoulResonanceList[i]);
+        }
+    }
+
+    /// <summary>
+    /// The unlocked soul resonances' ids.
+    /// </summary>
+    public List<int> SoulResonanceIds
+    {
+        get { return new List<int>(_soulResonanceDict.Keys); }
+    }
+
     public override void OnLogin(bool isInit)
     {
         if (!isInit)

@@ -1,11 +1,30 @@
 // Stand-in game server: the explore area's part (explore, pets, training, reactor), each reply
 // computed from the request and the player's state, which keeps what changes.
 using System.Collections.Generic;
+using SPacket;
 
 namespace GameServer
 {
+    public partial class Seed
+    {
+        /// <summary>Other players' carts on the escort road.</summary>
+        public List<SeedEscortCart> escortCarts = new List<SeedEscortCart>();
+    }
+
+    public class SeedEscortCart
+    {
+        public long playerId;
+        public string name;
+        public int characterId;
+        public int system;
+        public int star;
+        public int elapsed;
+        public List<int> team = new List<int>();
+    }
+
     public partial class SeedPlayer
     {
+        public List<int> soulResonances = new List<int>();
         /// <summary>Items held, by item id.</summary>
         public Dictionary<int, int> bag = new Dictionary<int, int>();
         public int petLevel = 1;
@@ -24,6 +43,9 @@ namespace GameServer
         public List<int> ExploreTeam = new List<int>();
         public List<int> ExploredLevels = new List<int>();
         public Dictionary<int, int> HogyokuPower = new Dictionary<int, int>();
+        public EscortDetailInfo Escort;
+        public EscortPlayerInfo EscortCart;
+        public List<int> EscortTeam = new List<int>();
 
         public const int EXPLORE_DAILY_TIMES = 2;
     }
@@ -57,8 +79,22 @@ namespace GameServer
         private static readonly Dictionary<int, int[]> REACTOR_RECIPES = new Dictionary<int, int[]> { { 5402, new[] { 5401, 3 } } };
         private static readonly int[][] HOGYOKU_NEED = { new[] { 5301, 1 }, new[] { 5301, 2 } };
 
+        // The escort's table: the stars, the refresh prices, the trip, and the cargoes (a system and
+        // its reward item and count); a star adds a quarter to the reward.
+        private const int ESCORT_MAX_STAR = 3;
+        private const int ESCORT_ALL_STAR_COST = 100;
+        private const int ESCORT_ONCE_COST = 20;
+        private const int ESCORT_TIME = 600;
+        private const int ESCORT_DAILY_TIMES = 2;
+        private const int ESCORT_DAILY_ROBS = 2;
+        private const int ESCORT_ROB_LEVEL = 101;
+        private static readonly int[][] ESCORT_CARGOES = { new[] { (int)SystemType.Arena, 2001, 100 }, new[] { (int)SystemType.Shop, 2002, 50 } };
+
         partial void AddExploreHandlers()
         {
+            On<ReqEscortRefreshStarMessage>(ReqEscortRefreshStar);
+            On<ReqEscortStartMessage>(ReqEscortStart);
+            On<ReqEscortRobMessage>(ReqEscortRob);
             On<ReqFeedPetMessage>(ReqFeedPet);
             On<ReqUesSkillMessage>(ReqUesSkill);
             On<ReqExploreChangeActorMessage>(ReqExploreChangeActor);
@@ -87,6 +123,11 @@ namespace GameServer
             SendPet(session);
             SendExploreBase(session);
             SendExplorePlayer(session);
+            SendEscort(session);
+
+            ResSoulResonanceListMessage resonances = new ResSoulResonanceListMessage();
+            resonances.SoulResonanceList = player.Seed.soulResonances.ConvertAll(id => new SoulResonanceInfo { Id = id, Level = 1 });
+            session.Send(resonances);
 
             ResPercentageListMessage percentage = new ResPercentageListMessage();
             percentage.TotalPercentageInfo = new List<PercentageInfo>();
@@ -457,6 +498,129 @@ namespace GameServer
             player.ExploreTeam.Clear();
             player.ExploredLevels.Clear();
             SendExplorePlayer(session);
+        }
+
+        #endregion
+
+        #region escort
+
+        private void SendEscort(Session session)
+        {
+            Player player = session.Player;
+            if (player.Escort == null)
+            {
+                player.Escort = new EscortDetailInfo();
+                player.Escort.StarNum = 1;
+                player.Escort.AllStartCost = ESCORT_ALL_STAR_COST;
+                player.Escort.OnceCost = ESCORT_ONCE_COST;
+                player.Escort.FreeTimes = 1;
+                player.Escort.TotalTime = ESCORT_TIME;
+                player.Escort.EscortTimes = ESCORT_DAILY_TIMES;
+                player.Escort.RobTimes = ESCORT_DAILY_ROBS;
+                player.Escort.RewardBase = new List<EscortRewardBase>();
+                foreach (int[] cargo in ESCORT_CARGOES)
+                {
+                    player.Escort.RewardBase.Add(new EscortRewardBase { System = cargo[0], RewardId = cargo[1], RewardNum = cargo[2] });
+                }
+            }
+            player.Escort.RewardRatio = 10000 + (player.Escort.StarNum - 1) * 2500;
+            ResEscortInfoMessage res = new ResEscortInfoMessage();
+            res.Detail = player.Escort;
+            res.Players = EscortCarts();
+            session.Send(res);
+        }
+
+        /// <summary>The carts on the road: the seeded ones and every player's own.</summary>
+        private List<EscortPlayerInfo> EscortCarts()
+        {
+            List<EscortPlayerInfo> carts = new List<EscortPlayerInfo>();
+            foreach (SeedEscortCart seed in _seed.escortCarts)
+            {
+                carts.Add(new EscortPlayerInfo { PlayerID = seed.playerId, PlayerName = seed.name, CharacterId = seed.characterId,
+                    System = seed.system, StarNum = seed.star, Elapsed = seed.elapsed, TotalTime = ESCORT_TIME });
+            }
+            foreach (Account account in _accounts.Values)
+            {
+                foreach (Player other in account.Players)
+                {
+                    if (other.EscortCart != null)
+                    {
+                        carts.Add(other.EscortCart);
+                    }
+                }
+            }
+            return carts;
+        }
+
+        /// <summary>One star (free while free refreshes last, else for soul), or all stars at once.</summary>
+        private void ReqEscortRefreshStar(Session session, ReqEscortRefreshStarMessage req)
+        {
+            Player player = session.Player;
+            EscortDetailInfo escort = player.Escort;
+            bool free = req.UpAll == 0 && escort.FreeTimes > 0;
+            int cost = req.UpAll == 1 ? escort.AllStartCost : free ? 0 : escort.OnceCost;
+            if (escort.StarNum >= ESCORT_MAX_STAR || player.Soul < cost)
+            {
+                return;
+            }
+            player.Soul -= cost;
+            if (free)
+            {
+                --escort.FreeTimes;
+            }
+            escort.StarNum = req.UpAll == 1 ? ESCORT_MAX_STAR : escort.StarNum + 1;
+            if (cost > 0)
+            {
+                SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
+            }
+            SendEscort(session);
+        }
+
+        /// <summary>Sets off with the cargo: the player's cart joins the road.</summary>
+        private void ReqEscortStart(Session session, ReqEscortStartMessage req)
+        {
+            Player player = session.Player;
+            EscortDetailInfo escort = player.Escort;
+            bool known = escort.RewardBase.Exists(b => b.System == req.System);
+            if (!known || escort.EscortTimes <= 0 || player.EscortCart != null || req.Characters.Count == 0 || !OwnsAll(player, req.Characters))
+            {
+                return;
+            }
+            --escort.EscortTimes;
+            player.EscortTeam = new List<int>(req.Characters);
+            player.EscortCart = new EscortPlayerInfo { PlayerID = player.PlayerId, PlayerName = player.Name, CharacterId = req.Characters[0],
+                System = req.System, StarNum = escort.StarNum, Elapsed = 0, TotalTime = ESCORT_TIME };
+            ResEscortPlayerMessage add = new ResEscortPlayerMessage();
+            add.Mode = 0;
+            add.Player = player.EscortCart;
+            session.Send(add);
+            SendEscort(session);
+        }
+
+        /// <summary>
+        /// Robs another player's cart: a rob is taken, and the fight may start against the cart's
+        /// team for a fifth of its cargo.
+        /// </summary>
+        private void ReqEscortRob(Session session, ReqEscortRobMessage req)
+        {
+            Player player = session.Player;
+            EscortPlayerInfo cart = EscortCarts().Find(c => c.PlayerID == req.PlayerId);
+            ResEscortRobMessage res = new ResEscortRobMessage();
+            res.PlayerId = req.PlayerId;
+            res.Opponents = new List<int>();
+            res.Reward = new List<ItemInfo>();
+            bool ok = cart != null && cart.PlayerID != player.PlayerId && player.Escort.RobTimes > 0 && OwnsAll(player, req.Characters);
+            if (ok)
+            {
+                --player.Escort.RobTimes;
+                res.LevelId = ESCORT_ROB_LEVEL;
+                SeedEscortCart seed = _seed.escortCarts.Find(c => c.playerId == cart.PlayerID);
+                res.Opponents.AddRange(seed != null ? seed.team : new List<int> { cart.CharacterId });
+                int[] cargo = System.Array.Find(ESCORT_CARGOES, c => c[0] == cart.System);
+                res.Reward.Add(NewItem(cargo[1], cargo[2] / 5));
+            }
+            res.Result = ok ? 0 : 1;
+            session.Send(res);
         }
 
         #endregion

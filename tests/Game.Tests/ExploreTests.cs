@@ -159,6 +159,52 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
+    public void EscortRefreshesStarsPicksCargoAndResonancesGoesAndRobs()
+    {
+        GameServer.Player player = Start(28);
+        Open("Escort", "EscortPanel");
+        const string SHOW = MAIN + "EscortPanel(Clone)/showTweenPanel/";
+        EscortMgr mgr = GameManager.Instance.EscortMgr;
+        Assert.Null(GameRun.Run("click " + MAIN + "EscortPanel(Clone)/btnEscort"));
+        GameRun.Until(() => GameRun.IsOpened(SHOW.TrimEnd('/')), "the star and cargo panel");
+        Assert.Equal("1-star " + LanUtil.GetLanStr(100101), GameObject.Find(SHOW + "cargoName").GetComponent<UILabel>().text);
+
+        // All stars for soul, then the second cargo, a team and soul resonances (J77), and go.
+        Assert.Null(GameRun.Run("click " + SHOW + "allStartBtn"));
+        AnswerYes();
+        GameRun.Until(() => mgr.EscortMainDetailInfo.StarNum == 3 && player.Soul == 200, "the stars");
+        Assert.Equal("Reward: 150 " + LanUtil.GetLanStr(100101), GameObject.Find(SHOW + "cargoNum").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + SHOW + "escortCargoItemList1/btnSelect"));
+        Assert.Equal("Reward: 75 " + LanUtil.GetLanStr(100201), GameObject.Find(SHOW + "cargoNum").GetComponent<UILabel>().text);
+        GameRun.Until(() => GameManager.Instance.SelectCharacterMgr.ShowType == SelectCharacterShowType.ShowUnlockUsedLimit, "the picker");
+        GameManager.Instance.SelectCharacterMgr.SelectCharacter(1001);
+
+        const string PICK = MAIN + "SoulResonanceSelectPanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + SHOW + "soulResonance"));
+        GameRun.Until(() => GameRun.IsOpened(PICK.TrimEnd('/')), "the soul-resonance pick");
+        foreach (string item in new[] { "itemList0", "itemList1", "itemList2", "itemList1", "itemList1" })
+        {
+            Assert.Null(GameRun.Run("click " + PICK + item));
+        }
+        Assert.Equal("1,3,2", GameObject.Find(PICK + "labSelected").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + PICK + "btnConfirm"));
+        Assert.Equal(new List<int> { 1, 3, 2 }, mgr.SoulResonanceIds);
+        Assert.Equal("3", GameObject.Find(SHOW + "selfSoulResonanceIcoList1/labName").GetComponent<UILabel>().text);
+
+        Assert.Null(GameRun.Run("click " + SHOW + "goEscort"));
+        GameRun.Until(() => mgr.GetPlayerIndex(player.PlayerId) != -1, "the own cart");
+        Assert.Equal((int)SystemType.Shop, player.EscortCart.System);
+        Assert.Equal(new List<int> { 1001 }, player.EscortTeam);
+        Assert.Equal(2, mgr.CargoDetailInfo.Count);
+
+        // A rob of the rival's cart is answered with its team and starts the fight.
+        Assert.Equal(EscortMgr.RobCargo.Success, mgr.ReqCragoDetail(300001));
+        GameRun.Until(() => GameManager.Instance.Battle.IsInBattle, "the rob's fight");
+        Assert.Equal(1, player.Escort.RobTimes);
+        Assert.Equal(2001, mgr.RobReward[0].ItemId);
+    }
+
+    [Fact]
     public void TrainingUpgradesTheCurrentCharacterUntilTheMaterialRunsOut()
     {
         GameServer.Player player = Start(12);
