@@ -14,6 +14,7 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.BengYuZhiLiPanel, "BengYuZhiLiPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ReactorPanel, "ReactorPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.EscortPanel, "EscortPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.GirlPanel, "GirlPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SoulResonanceSelectPanel, "SoulResonanceSelectPanel", UIGroupType.Main));
         // The explore maps' items stand on the map's levels, as the prefabs hold them.
         Resources.PrefabValues["ExplorePanel"] = go => SetMapLevels(go.GetComponent<ExplorePanel>().mapMinPanel.mapList);
@@ -59,6 +60,7 @@ public static partial class Boot
         systems.Add(MainScreenSystem(SystemType.BengYuZhiLi, PanelType.BengYuZhiLiPanel));
         systems.Add(MainScreenSystem(SystemType.Reactor, PanelType.ReactorPanel));
         systems.Add(MainScreenSystem(SystemType.Escort, PanelType.EscortPanel));
+        systems.Add(MainScreenSystem(SystemType.Girls, PanelType.GirlPanel));
     }
 
     /// <summary>A widget's reference to the panel that holds it, in place of its blank stand-in.</summary>

@@ -12,6 +12,7 @@ public class ArenaMgr : GameSystem
     {
         Base,
         OpponentList,
+        PlayerArenaInfo,
     }
 
     /// <summary>

@@ -60,6 +60,9 @@ public class GameManager : Singleton<GameManager>
     private EquipmentMgr _equipment;
     private DiscoveryMgr _discoveryMgr;
     private EscortMgr _escortMgr;
+    private GirlMgr _girlMgr;
+    private CookMgr _cookMgr;
+    private GameState _curGameState = GameState.None;
     private ReactorMgr _reactorMgr;
     private SelectSoulResonanceMgr _selectSoulResonanceMgr;
 
@@ -474,6 +477,37 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public GirlMgr GirlMgr
+    {
+        get
+        {
+            return _girlMgr;
+        }
+    }
+
+    public CookMgr CookMgr
+    {
+        get
+        {
+            return _cookMgr;
+        }
+    }
+
+    /// <summary>
+    /// Start once the game has started, Battle while a battle runs.
+    /// </summary>
+    public GameState CurGameState
+    {
+        get
+        {
+            if (_curGameState == GameState.Start && _battle.IsInBattle)
+            {
+                return GameState.Battle;
+            }
+            return _curGameState;
+        }
+    }
+
     public ReactorMgr ReactorMgr
     {
         get
@@ -548,6 +582,8 @@ public class GameManager : Singleton<GameManager>
         _equipment = AddSystem(new EquipmentMgr());
         _discoveryMgr = AddSystem(new DiscoveryMgr());
         _escortMgr = AddSystem(new EscortMgr());
+        _cookMgr = AddSystem(new CookMgr());
+        _girlMgr = AddSystem(new GirlMgr());
         _reactorMgr = AddSystem(new ReactorMgr());
         _selectSoulResonanceMgr = AddSystem(new SelectSoulResonanceMgr());
         for (int i = 0; i < _systemList.Count; ++i)
@@ -590,6 +626,7 @@ public class GameManager : Singleton<GameManager>
 
     public void OnGameStart(bool isInit)
     {
+        _curGameState = GameState.Start;
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].OnStart(isInit);
@@ -602,6 +639,7 @@ public class GameManager : Singleton<GameManager>
 
     public void OnGameLogout(bool isReconnect)
     {
+        _curGameState = GameState.None;
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].OnLogout();

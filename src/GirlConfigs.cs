@@ -8,6 +8,11 @@ public class GirlConfigs : ISerializationCallbackReceiver
     [SerializeField]
     private List<GirlConfig> _configList;
 
+    public List<GirlConfig> ConfigList
+    {
+        get { return _configList; }
+    }
+
     public GirlConfig GetConfigById(int id)
     {
         GirlConfig config = null;

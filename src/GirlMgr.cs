@@ -1474,7 +1474,7 @@ public class GirlMgr : GameSystem
         ResRewardResultMessage info = msg as ResRewardResultMessage;
         // The reward message is shared across systems, so only GirlDatingMusic results are handled
         // here.
-        if (info.SystemType != (int)SystemType.GirlDatingMusic)
+        if (info.SystemType != (int)SystemType.Girls)
         {
             return;
         }

@@ -5,9 +5,16 @@ public class GirlSetting
 {
     [SerializeField]
     private int _configID;
+    [SerializeField]
+    private int _needLevel;
 
     public int ConfigID
     {
         get { return _configID; }
+    }
+
+    public int NeedLevel
+    {
+        get { return _needLevel; }
     }
 }

@@ -6,6 +6,25 @@ using System.Collections.Generic;
 public class HotSpringMgr : GameSystem
 {
     private List<int> _metCharacterList = new List<int>();
+    private int _totalTakeBathTimes;
+
+    public event Callback OnTotalTakeBathTimesChangedEvent;
+
+    /// <summary>
+    /// Baths taken in all.
+    /// </summary>
+    public int TotalTakeBathTimes
+    {
+        get { return _totalTakeBathTimes; }
+        set
+        {
+            _totalTakeBathTimes = value;
+            if (OnTotalTakeBathTimesChangedEvent != null)
+            {
+                OnTotalTakeBathTimesChangedEvent();
+            }
+        }
+    }
 
     public List<int> MetCharacterList
     {

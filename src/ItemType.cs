@@ -6,4 +6,6 @@ public enum ItemType
     None = 0,
     SoulPiece = 1,
     StaticBloodUpgrade = 2,
+    Dating = 3,
+    GirlFashion = 4,
 }

@@ -21,6 +21,14 @@ public class LevelDifficultyConfigs : ISerializationCallbackReceiver
         return config;
     }
 
+    /// <summary>
+    /// The difficulty of a difficulty id (level id * 10 + difficulty).
+    /// </summary>
+    public static LevelDifficulty GetLevelDifficulty(int difficultId)
+    {
+        return LevelConfigs.GetDifficultByDifficultId(difficultId);
+    }
+
     public void OnAfterDeserialize()
     {
         _configs = new Dictionary<int, LevelDifficultyConfig>();

@@ -96,6 +96,12 @@ public class MainPlayer : GameSystem
         _playerInfo = new PlayerBaseInfo();
     }
 
+    public bool IsCharacterUnlocked(int charId)
+    {
+        Character character = GetCharacterById(charId);
+        return character != null && character.IsUnlocked;
+    }
+
     public Character GetCharacterById(int charId)
     {
         Character character = null;

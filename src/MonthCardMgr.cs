@@ -46,6 +46,24 @@ public class MonthCardMgr : GameSystem
 
     public event Callback<int, MonthCardMgr.ValidityChangedType, int> OnMonthCardValidityChangedEvent;
 
+    /// <summary>
+    /// 特权卡: a privilege card bought and not expired.
+    /// </summary>
+    public bool HasPrivilegeCard
+    {
+        get
+        {
+            foreach (MonthCard card in _monthCardDic.Values)
+            {
+                if (card.CommodityType == CommodityType.Privilege && card.PurchasedTimes > 0 && !card.IsExpiry)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
     public override void Init()
     {
         RechargeMgr rechargeMgr = Singleton<GameManager>.Instance.RechargeMgr;

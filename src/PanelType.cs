@@ -31,6 +31,7 @@ public enum PanelType
     FightQuitPanel,
     GangBattleFightingPanel,
     GirlItemTipPanel,
+    GirlPanel,
     InputMaskPanel,
     ItemTipPanel,
     LotteryPanel,

@@ -29,6 +29,13 @@ public class ShopMgr : GameSystem
 
     public event Callback OnShopRefreshTimeUpdateEvent;
 
+#pragma warning disable 0067
+    /// <summary>
+    /// Raised with the Puyuan shop's purchase count when it changes.
+    /// </summary>
+    public event Callback<int> OnPuyuanShoppingTimesChangeEvent;
+#pragma warning restore 0067
+
     public ShopMgr()
     {
         Protocol protocol = Singleton<UnityNetWork>.Instance.Protocol;

@@ -43,6 +43,11 @@ namespace GameServer
         public List<int> ExploreTeam = new List<int>();
         public List<int> ExploredLevels = new List<int>();
         public Dictionary<int, int> HogyokuPower = new Dictionary<int, int>();
+        public Dictionary<int, GirlInfo> Girls = new Dictionary<int, GirlInfo>();
+        /// <summary>When each girl's dating cooldown ends.</summary>
+        public Dictionary<int, System.DateTime> GirlCdEnd = new Dictionary<int, System.DateTime>();
+        /// <summary>A privilege card, which fast dating needs; none unless a test gives one.</summary>
+        public bool HasPrivilegeCard;
         public EscortDetailInfo Escort;
         public EscortPlayerInfo EscortCart;
         public List<int> EscortTeam = new List<int>();
@@ -90,8 +95,22 @@ namespace GameServer
         private const int ESCORT_ROB_LEVEL = 101;
         private static readonly int[][] ESCORT_CARGOES = { new[] { (int)SystemType.Arena, 2001, 100 }, new[] { (int)SystemType.Shop, 2002, 50 } };
 
+        // The girls' table: each girl's default dress, the dating item and its gold, the dates a day
+        // and the cooldown after a date (seconds); a dress item gives its dress.
+        private static readonly Dictionary<int, int> GIRL_DEFAULT_DRESS = new Dictionary<int, int> { { 1, 1101 }, { 2, 1121 } };
+        private static readonly Dictionary<int, int> GIRL_DRESS_GIRL = new Dictionary<int, int> { { 1101, 1 }, { 1102, 1 }, { 1121, 2 } };
+        private const int GIRL_DATING_ITEM = 5501;
+        private const int GIRL_DATING_GOLD = 100;
+        private const int GIRL_DAILY_DATES = 3;
+        private const int GIRL_DATING_CD = 60;
+
         partial void AddExploreHandlers()
         {
+            On<ReqGirlGetGirlMessage>(ReqGirlGetGirl);
+            On<ReqGirlDateMessage>(ReqGirlDate);
+            On<ReqFastDateGirlMessage>(ReqFastDateGirl);
+            On<ReqGirlDressMessage>(ReqGirlDress);
+            On<ReqGirlEnableSuitMessage>(ReqGirlEnableSuit);
             On<ReqEscortRefreshStarMessage>(ReqEscortRefreshStar);
             On<ReqEscortStartMessage>(ReqEscortStart);
             On<ReqEscortRobMessage>(ReqEscortRob);
@@ -124,6 +143,10 @@ namespace GameServer
             SendExploreBase(session);
             SendExplorePlayer(session);
             SendEscort(session);
+
+            ResGirlInfoMessage girls = new ResGirlInfoMessage();
+            girls.Infos = new List<GirlInfo>(player.Girls.Values);
+            session.Send(girls);
 
             ResSoulResonanceListMessage resonances = new ResSoulResonanceListMessage();
             resonances.SoulResonanceList = player.Seed.soulResonances.ConvertAll(id => new SoulResonanceInfo { Id = id, Level = 1 });
@@ -498,6 +521,121 @@ namespace GameServer
             player.ExploreTeam.Clear();
             player.ExploredLevels.Clear();
             SendExplorePlayer(session);
+        }
+
+        #endregion
+
+        #region girls
+
+        private void SendGirl(Session session, GirlInfo girl)
+        {
+            ResGirlSingleInfoMessage res = new ResGirlSingleInfoMessage();
+            res.Girl = girl;
+            session.Send(res);
+        }
+
+        /// <summary>Meets a girl of the table not met yet: she comes in her default dress.</summary>
+        private void ReqGirlGetGirl(Session session, ReqGirlGetGirlMessage req)
+        {
+            Player player = session.Player;
+            int dress;
+            if (player.Girls.ContainsKey(req.GirlId) || !GIRL_DEFAULT_DRESS.TryGetValue(req.GirlId, out dress))
+            {
+                return;
+            }
+            GirlInfo girl = new GirlInfo { GirlId = req.GirlId, NowDress = dress, DressIds = new List<int> { dress }, DatingTimes = GIRL_DAILY_DATES };
+            player.Girls.Add(req.GirlId, girl);
+            SendGirl(session, girl);
+        }
+
+        /// <summary>One date: takes a date of the day, the dating item and the gold; raises the mood level.</summary>
+        private bool Date(Player player, GirlInfo girl)
+        {
+            UpdateGirlCd(player, girl);
+            if (girl.DatingTimes <= 0 || girl.DatingCD > 0 || player.Gold < GIRL_DATING_GOLD || !TakeItem(player, GIRL_DATING_ITEM, 1))
+            {
+                return false;
+            }
+            player.Gold -= GIRL_DATING_GOLD;
+            --girl.DatingTimes;
+            ++girl.DatingLevel;
+            player.GirlCdEnd[girl.GirlId] = System.DateTime.UtcNow.AddSeconds(GIRL_DATING_CD);
+            UpdateGirlCd(player, girl);
+            return true;
+        }
+
+        /// <summary>The cooldown's seconds left, as the girl's info tells them.</summary>
+        private static void UpdateGirlCd(Player player, GirlInfo girl)
+        {
+            System.DateTime end;
+            girl.DatingCD = player.GirlCdEnd.TryGetValue(girl.GirlId, out end) ? System.Math.Max(0, (int)System.Math.Ceiling((end - System.DateTime.UtcNow).TotalSeconds)) : 0;
+        }
+
+        private void ReqGirlDate(Session session, ReqGirlDateMessage req)
+        {
+            Player player = session.Player;
+            GirlInfo girl;
+            if (!player.Girls.TryGetValue(req.GirlId, out girl) || !Date(player, girl))
+            {
+                return;
+            }
+            SendItems(session, new List<int> { GIRL_DATING_ITEM });
+            SendAttribute(player, PlayerAttributeType.Gold, player.Gold);
+            ResGirlDateMessage res = new ResGirlDateMessage();
+            res.Girl = girl;
+            session.Send(res);
+        }
+
+        /// <summary>Dates every girl that can be dated; only with a privilege card.</summary>
+        private void ReqFastDateGirl(Session session, ReqFastDateGirlMessage req)
+        {
+            Player player = session.Player;
+            if (!player.HasPrivilegeCard)
+            {
+                return;
+            }
+            ResFastDateGirlMessage res = new ResFastDateGirlMessage();
+            res.GirlInfo = new List<GirlInfo>();
+            res.GirlIdList = new List<int>();
+            res.Reward = new List<MopReward>();
+            foreach (GirlInfo girl in player.Girls.Values)
+            {
+                if (Date(player, girl))
+                {
+                    res.GirlInfo.Add(girl);
+                    res.GirlIdList.Add(girl.GirlId);
+                    res.Reward.Add(new MopReward { GirlId = girl.GirlId, RewardInfo = new List<ItemInfo>() });
+                }
+            }
+            SendItems(session, new List<int> { GIRL_DATING_ITEM });
+            SendAttribute(player, PlayerAttributeType.Gold, player.Gold);
+            session.Send(res);
+        }
+
+        private void ReqGirlDress(Session session, ReqGirlDressMessage req)
+        {
+            GirlInfo girl;
+            if (session.Player.Girls.TryGetValue(req.GirlId, out girl) && girl.DressIds.Contains(req.NowDress))
+            {
+                girl.NowDress = req.NowDress;
+                SendGirl(session, girl);
+            }
+        }
+
+        /// <summary>A dress item of the girl gives her the dress.</summary>
+        private void ReqGirlEnableSuit(Session session, ReqGirlEnableSuitMessage req)
+        {
+            Player player = session.Player;
+            GirlInfo girl;
+            int owner;
+            if (!player.Girls.TryGetValue(req.GirlId, out girl) || girl.DressIds.Contains(req.DressId)
+                || !GIRL_DRESS_GIRL.TryGetValue(req.DressId, out owner) || owner != req.GirlId || !TakeItem(player, req.DressId, 1))
+            {
+                return;
+            }
+            girl.DressIds.Add(req.DressId);
+            SendItems(session, new List<int> { req.DressId });
+            SendGirl(session, girl);
         }
 
         #endregion

@@ -205,6 +205,31 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
+    public void GirlIsMetDatedNotFastDatedWithoutTheCardAndDressed()
+    {
+        GameServer.Player player = Start(12);
+        Open("Girls", "GirlPanel");
+        const string PANEL = MAIN + "GirlPanel(Clone)/";
+        Func<string> dates = () => GameObject.Find(PANEL + "labState").GetComponent<UILabel>().text;
+        Assert.Null(GameRun.Run("click " + PANEL + "btnMeet"));
+        GameRun.Until(() => dates() == "3", "the girl met");
+        Assert.Null(GameRun.Run("click " + PANEL + "btnDate"));
+        GameRun.Until(() => dates() == "2", "the date");
+        Assert.Equal(1, player.Bag[5501]);
+        Assert.Equal(4900, player.Gold);
+
+        Assert.Null(GameRun.Run("click " + PANEL + "btnFastDate"));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "no card");
+        Assert.Equal(2, player.Girls[1].DatingTimes);
+
+        // The second dress is got from its item, then worn.
+        Assert.Null(GameRun.Run("click " + PANEL + "btnDress"));
+        GameRun.Until(() => player.Girls[1].DressIds.Contains(1102) && GameManager.Instance.GirlMgr.FindGirlInfoById(1).Info.DressIds.Count == 2, "the new dress");
+        Assert.Null(GameRun.Run("click " + PANEL + "btnDress"));
+        GameRun.Until(() => player.Girls[1].NowDress == 1102 && GameObject.Find(PANEL + "labDress").GetComponent<UILabel>().text == "1102", "the dress worn");
+    }
+
+    [Fact]
     public void TrainingUpgradesTheCurrentCharacterUntilTheMaterialRunsOut()
     {
         GameServer.Player player = Start(12);

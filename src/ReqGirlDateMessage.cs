@@ -1,0 +1,7 @@
+/// <summary>
+/// Dates the girl.
+/// </summary>
+public class ReqGirlDateMessage : Message
+{
+    public int GirlId { get; set; }
+}

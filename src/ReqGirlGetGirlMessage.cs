@@ -1,0 +1,7 @@
+/// <summary>
+/// Meets the girl.
+/// </summary>
+public class ReqGirlGetGirlMessage : Message
+{
+    public int GirlId { get; set; }
+}
