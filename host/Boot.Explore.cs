@@ -14,6 +14,7 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.BengYuZhiLiPanel, "BengYuZhiLiPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ReactorPanel, "ReactorPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.EscortPanel, "EscortPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.EquipmentPanel, "EquipmentPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.GirlPanel, "GirlPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SoulResonanceSelectPanel, "SoulResonanceSelectPanel", UIGroupType.Main));
         // The explore maps' items stand on the map's levels, as the prefabs hold them.
@@ -61,6 +62,7 @@ public static partial class Boot
         systems.Add(MainScreenSystem(SystemType.Reactor, PanelType.ReactorPanel));
         systems.Add(MainScreenSystem(SystemType.Escort, PanelType.EscortPanel));
         systems.Add(MainScreenSystem(SystemType.Girls, PanelType.GirlPanel));
+        systems.Add(MainScreenSystem(SystemType.Equip, PanelType.EquipmentPanel));
     }
 
     /// <summary>A widget's reference to the panel that holds it, in place of its blank stand-in.</summary>

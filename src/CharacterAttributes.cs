@@ -17,10 +17,24 @@ public class CharacterAttributes : CharacterAttributesMin
     private const int TYPE_ATK_PCT = 103;
     private const int TYPE_DEF_PCT = 104;
 
+    // Text ids of an attribute's line: its value and gain ("{0} +{1}"), or its value alone.
+    private const int NAME_ID2_START = 4000;
+    private const int NAME_ID3_START = 4200;
+
     public float hpPct;
     public float staPct;
     public float atkPct;
     public float defPct;
+
+    public static int GetAttributeNameId2(AttributeType type)
+    {
+        return NAME_ID2_START + (int)type;
+    }
+
+    public static int GetAttributeNameId3(AttributeType type)
+    {
+        return NAME_ID3_START + (int)type;
+    }
 
     public override void Clear()
     {

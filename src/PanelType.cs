@@ -20,6 +20,7 @@ public enum PanelType
     CharViewReward,
     ChatPanel,
     DiscoveryPanel,
+    EquipmentPanel,
     EscortPanel,
     EventMenuPanel,
     ExchangePanel,

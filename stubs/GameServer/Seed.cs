@@ -66,5 +66,6 @@ namespace GameServer
         public int charId;
         public int stageLevel;
         public int growthLevel;
+        public List<EquipInfo> equips = new List<EquipInfo>();
     }
 }

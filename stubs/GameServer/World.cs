@@ -436,6 +436,7 @@ namespace GameServer
                 character.IsUnlock = true;
                 character.StageLevel = seedCharacter.stageLevel;
                 character.GrowthLevel = seedCharacter.growthLevel;
+                character.EquipInfos = seedCharacter.equips;
                 characters.CharacterList.Add(character);
             }
             session.Send(characters);

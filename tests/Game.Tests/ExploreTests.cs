@@ -230,6 +230,24 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
+    public void EquipmentShowsItsStatsWithNextLevelGainsAndItsBreachSkills()
+    {
+        Start(12);
+        Open("Equip", "EquipmentPanel");
+        const string PANEL = MAIN + "EquipmentPanel(Clone)/";
+        Func<string, string> label = path => GameObject.Find(PANEL + path).GetComponent<UILabel>().text;
+        // Equipment 11 at level 2 and 3: growth ratio about 1 + 0.1 * level of its stage's 100 hp
+        // and 10 attack.
+        float now = Equipment.GetGrowthRatio(2, 1, 1), next = Equipment.GetGrowthRatio(3, 1, 1);
+        Assert.InRange(now, 1.19f, 1.21f);
+        Assert.Equal(string.Format("HP {0} +10", Mathf.CeilToInt(100 * now)), label("attributeList0/labAttr"));
+        Assert.Equal(string.Format("Attack {0} +{1}", Mathf.CeilToInt(10 * now), Mathf.CeilToInt(10 * next - 10 * now)), label("attributeList1/labAttr"));
+        Assert.Null(GameObject.Find(PANEL + "attributeList2"));
+        Assert.Null(GameObject.Find(PANEL + "skillList0/labUnlockLevel"));
+        Assert.Equal("Unlocks at breach 3", label("skillList1/labUnlockLevel"));
+    }
+
+    [Fact]
     public void TrainingUpgradesTheCurrentCharacterUntilTheMaterialRunsOut()
     {
         GameServer.Player player = Start(12);
