@@ -38,6 +38,8 @@ namespace GameServer
         public int ExploreChallengeTimes = EXPLORE_DAILY_TIMES;
         public int ExploreBoughtTimes;
         public int ExploreLevelId;
+        /// <summary>Seconds left of the explore season when the player logs in.</summary>
+        public int ExploreLessTime = EXPLORE_SEASON_TIME;
         public int ExploreSkipTimes;
         public bool ExploreLastLevelFinish;
         public List<int> ExploreTeam = new List<int>();
@@ -53,6 +55,7 @@ namespace GameServer
         public List<int> EscortTeam = new List<int>();
 
         public const int EXPLORE_DAILY_TIMES = 2;
+        public const int EXPLORE_SEASON_TIME = 3600;
     }
 
     public partial class World
@@ -69,8 +72,7 @@ namespace GameServer
         private const int PET_LEVEL_EXP = 50;
         private static readonly int[] PET_SKILL_LEVELS = { 1, 3, 5 };
         private static readonly int[] PET_BOX_LEVELS = { 1, 5, 8 };
-        // The explore lobby: a season's seconds, the first level and the price of each bought challenge.
-        private const int EXPLORE_SEASON_TIME = 3600;
+        // The explore lobby: the first level and the price of each bought challenge.
         private const int EXPLORE_FIRST_LEVEL = 1;
         private static readonly int[] EXPLORE_BUY_PRICES = { 50, 100 };
         // The map as the explore tables hold it: each level's next level (0 after the last) and
@@ -336,7 +338,7 @@ namespace GameServer
             Player player = session.Player;
             ResExploreBaseInfoMessage res = new ResExploreBaseInfoMessage();
             res.LastRoundAcotrList = new List<int>(player.ExploreTeam);
-            res.LessTime = EXPLORE_SEASON_TIME;
+            res.LessTime = player.ExploreLessTime;
             res.ChallengeTimes = player.ExploreChallengeTimes;
             res.BoughtTimes = player.ExploreBoughtTimes;
             session.Send(res);

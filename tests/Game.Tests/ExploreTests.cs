@@ -15,9 +15,10 @@ public class ExploreTests : IDisposable
         Boot.Stop();
     }
 
-    private static GameServer.Player Start(int level)
+    private static GameServer.Player Start(int level, int exploreLessTime = GameServer.Player.EXPLORE_SEASON_TIME)
     {
         GameRun.Boot();
+        Boot.Server.World.FindAccount("tester").FindPlayer(37).ExploreLessTime = exploreLessTime;
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null
             && UIManager.Instance.GetUIGroup(UIGroupType.Main) != null, "the main screen");
@@ -132,6 +133,17 @@ public class ExploreTests : IDisposable
         Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
         AnswerYes();
         GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0, "the map given up");
+    }
+
+    [Fact]
+    public void ExploreLobbyClosesAndTheSystemLocksWhenTheSeasonRunsOut()
+    {
+        Start(12, 30);
+        ExploreMgr mgr = OpenExplore();
+        GameRun.Until(() => mgr.LessTime == 0, "the season's end");
+        GameRun.Until(() => !UIManager.Instance.IsPanelOpend(PanelType.ExplorePanel), "the lobby closed");
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the season's notice");
+        Assert.Null(GameObject.Find(GRID + "Explore"));
     }
 
     [Fact]
