@@ -26,6 +26,21 @@ public static partial class Boot
             panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
             panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
         };
+        // The pet panel shows its two foods; its skill list is a panel of its own, one row a skill.
+        Resources.PrefabValues["PetPanel"] = go =>
+        {
+            PetPanel panel = go.GetComponent<PetPanel>();
+            while (panel.feedItemList.Count > 2)
+            {
+                Object.DestroyImmediate(panel.feedItemList[2].gameObject);
+                panel.feedItemList.RemoveAt(2);
+            }
+            GameObject skillList = panel._skillListPanel.gameObject;
+            PetSkillListPanel list = (PetSkillListPanel)Resources.Carry(skillList, typeof(PetSkillListPanel));
+            GameObject row = new GameObject("row");
+            row.transform.SetParent(list.rankContent.transform, false);
+            Resources.Carry(row, typeof(PetSkillItem));
+        };
         Resources.PrefabValues["EscortPanel"] = go => SetEscortBags(go.GetComponent<EscortPanel>().showTweenPanel);
         // The event tip lies on the prepare panel it returns to.
         Resources.PrefabValues["ExplorePreparePanel"] = go =>

@@ -201,6 +201,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Adds a component to a placeholder's object with its fields filled as a placeholder's are:
+        /// for the host's PrefabValues, where the missing prefab holds more than its fields say.
+        /// </summary>
+        public static Component Carry(GameObject go, Type type)
+        {
+            Component c = go.AddComponent(type);
+            Fill(c, 0);
+            return c;
+        }
+
         private static readonly Dictionary<string, Type> _behaviourTypes = new Dictionary<string, Type>();
 
         private static Type FindBehaviour(string name)

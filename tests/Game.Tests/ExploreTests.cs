@@ -53,9 +53,16 @@ public class ExploreTests : IDisposable
         GameRun.Frames(20);
         Assert.Equal(3, player.Bag[5202]);
 
-        PetMgr petMgr = GameManager.Instance.PetMgr;
-        Assert.Equal(UseSkillReult.Success, petMgr.UseSkill(1, 1, 1));
-        GameRun.Until(() => player.PetEquippedSkills.Contains(1) && petMgr.SkiiBoxInfoList[0].SkillId == 1, "the skill worn");
+        // The skill list as a skill slot opens it (the slots' clicks wait on the main scene's
+        // CharacterPreviewManager); the first skill (open from pet level 1) is worn.
+        const string LIST = MAIN + "PetPanel(Clone)/_skillListPanel/";
+        GameObject.Find(MAIN + "PetPanel(Clone)").GetComponent<PetPanel>()._skillListPanel.Open(false, 1);
+        GameRun.Until(() => GameRun.IsOpened(LIST.TrimEnd('/')), "the skill list");
+        Assert.Equal("Wear", GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + LIST + "rankContent/row/clickButton"));
+        GameRun.Until(() => player.PetEquippedSkills.Contains(1)
+            && GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
+        Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
     }
 
     /// <summary>The lobby with its countdown running and the tester's three characters picked.</summary>
