@@ -1,5 +1,6 @@
 /// <summary>
-/// 探险: the team picked for the current discovery (up to three) and its config.
+/// 探险: the team picked for the current discovery (three), its config, and the discovery the
+/// server keeps (sent out with ReqStartDiscovery).
 /// </summary>
 public class DiscoveryMgr : GameSystem
 {
@@ -40,13 +41,21 @@ public class DiscoveryMgr : GameSystem
         return Singleton<ConfigManager>.Instance.DiscoverySetting.GetConfigById(1);
     }
 
+    public event Callback OnDiscoveryInfoChangedEvent;
+
     public override void Init()
     {
+        Singleton<UnityNetWork>.Instance.Protocol.OnResDiscoveryInfoMessage += ResDiscoveryInfo;
         GameManager.Instance.MainPlayer.OnPlayerAttributeChangedEvent += OnPlayerAttributeChanged;
     }
 
     public override void Destroy()
     {
+        UnityNetWork network = Singleton<UnityNetWork>.Instance;
+        if (network != null)
+        {
+            network.Protocol.OnResDiscoveryInfoMessage -= ResDiscoveryInfo;
+        }
         GameManager gameMgr = GameManager.Instance;
         if (gameMgr != null)
         {
@@ -98,5 +107,32 @@ public class DiscoveryMgr : GameSystem
     public void DeleteDiscoveryCharacterById(int charId)
     {
         _curDiscoveryInfo.DiscoveryCharacters.Remove(charId);
+    }
+
+    /// <summary>
+    /// Sends the picked team out; false while a discovery is out or the team is not full.
+    /// </summary>
+    public bool ReqStartDiscovery()
+    {
+        if (_curDiscoveryStatus != DiscoveryStatus.None || _curDiscoveryInfo.DiscoveryCharacters.Count != MAX_CHARACTER_COUNT)
+        {
+            return false;
+        }
+        ReqStartDiscoveryMessage msg = new ReqStartDiscoveryMessage();
+        msg.Characters = new System.Collections.Generic.List<int>(_curDiscoveryInfo.DiscoveryCharacters);
+        Singleton<UnityNetWork>.Instance.SendMessage(msg);
+        return true;
+    }
+
+    private void ResDiscoveryInfo(Message message)
+    {
+        ResDiscoveryInfoMessage rs = message as ResDiscoveryInfoMessage;
+        _curDiscoveryStatus = (DiscoveryStatus)rs.Status;
+        _curDiscoveryInfo.DiscoveryCharacters = rs.Characters;
+        _curDiscoveryInfo.TodayUsedCharacters = rs.TodayUsedCharacters;
+        if (OnDiscoveryInfoChangedEvent != null)
+        {
+            OnDiscoveryInfoChangedEvent();
+        }
     }
 }

@@ -105,6 +105,8 @@ public static class MessageIdTable
         { "ResEscortPlayerMessage", 3109 },
         { "ResEscortRobMessage", 3110 },
         { "ResSoulResonanceListMessage", 3111 },
+        { "ReqStartDiscoveryMessage", 3010 },
+        { "ResDiscoveryInfoMessage", 3112 },
         // player, level records, arena, camp, shop, exchange, vip
         { "ReqAddRelationshipMessage", 2100 },
         { "ReqArenaInfoMessage", 2101 },

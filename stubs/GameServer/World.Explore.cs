@@ -45,6 +45,9 @@ namespace GameServer
         public List<int> ExploreTeam = new List<int>();
         public List<int> ExploredLevels = new List<int>();
         public Dictionary<int, int> HogyokuPower = new Dictionary<int, int>();
+        public int DiscoveryStatus;
+        public List<int> DiscoveryTeam = new List<int>();
+        public List<int> DiscoveryUsedToday = new List<int>();
         public Dictionary<int, GirlInfo> Girls = new Dictionary<int, GirlInfo>();
         /// <summary>When each girl's dating cooldown ends.</summary>
         public Dictionary<int, System.DateTime> GirlCdEnd = new Dictionary<int, System.DateTime>();
@@ -108,6 +111,7 @@ namespace GameServer
 
         partial void AddExploreHandlers()
         {
+            On<ReqStartDiscoveryMessage>(ReqStartDiscovery);
             On<ReqGirlGetGirlMessage>(ReqGirlGetGirl);
             On<ReqGirlDateMessage>(ReqGirlDate);
             On<ReqFastDateGirlMessage>(ReqFastDateGirl);
@@ -145,6 +149,8 @@ namespace GameServer
             SendExploreBase(session);
             SendExplorePlayer(session);
             SendEscort(session);
+
+            SendDiscovery(session);
 
             ResGirlInfoMessage girls = new ResGirlInfoMessage();
             girls.Infos = new List<GirlInfo>(player.Girls.Values);
@@ -523,6 +529,39 @@ namespace GameServer
             player.ExploreTeam.Clear();
             player.ExploredLevels.Clear();
             SendExplorePlayer(session);
+        }
+
+        #endregion
+
+        #region discovery
+
+        // The discovery takes an hour (as the discovery table's ConsumeTime).
+        private const int DISCOVERY_TIME = 3600;
+
+        private void SendDiscovery(Session session)
+        {
+            Player player = session.Player;
+            ResDiscoveryInfoMessage res = new ResDiscoveryInfoMessage();
+            res.Status = player.DiscoveryStatus;
+            res.Characters = new List<int>(player.DiscoveryTeam);
+            res.TodayUsedCharacters = new List<int>(player.DiscoveryUsedToday);
+            res.LessTime = player.DiscoveryStatus == 0 ? 0 : DISCOVERY_TIME;
+            session.Send(res);
+        }
+
+        /// <summary>Three owned characters not sent today go out on the discovery.</summary>
+        private void ReqStartDiscovery(Session session, ReqStartDiscoveryMessage req)
+        {
+            Player player = session.Player;
+            if (player.DiscoveryStatus != 0 || req.Characters.Count != 3 || !OwnsAll(player, req.Characters)
+                || req.Characters.Exists(id => player.DiscoveryUsedToday.Contains(id)))
+            {
+                return;
+            }
+            player.DiscoveryStatus = 1;
+            player.DiscoveryTeam = new List<int>(req.Characters);
+            player.DiscoveryUsedToday.AddRange(req.Characters);
+            SendDiscovery(session);
         }
 
         #endregion

@@ -154,9 +154,9 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
-    public void DiscoveryTeamOfThreeShowsItsPowerAndTreasureChance()
+    public void DiscoveryTeamOfThreeShowsItsPowerAndTreasureChanceAndGoes()
     {
-        Start(20);
+        GameServer.Player player = Start(20);
         Open("Discovery", "DiscoveryPanel");
         const string TEAM = MAIN + "DiscoveryPanel(Clone)/selectCharacter/";
         SelectCharacterMgr picker = GameManager.Instance.SelectCharacterMgr;
@@ -175,6 +175,10 @@ public class ExploreTests : IDisposable
         Assert.InRange(power, 10f, 100f);
         float chance = (power - 10f) / 90f * 0.5f;
         Assert.Equal(string.Format("Treasure chance: {0:P0}", chance), GameObject.Find(TEAM + "probabilityValue").GetComponent<UILabel>().text);
+
+        Assert.Null(GameRun.Run("click " + TEAM + "btnDiscovery"));
+        GameRun.Until(() => GameManager.Instance.DiscoveryMgr.CurDiscoveryStatus == DiscoveryStatus.Discovering, "the team out");
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, player.DiscoveryUsedToday);
     }
 
     [Fact]

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Sends the team on the discovery.
+/// </summary>
+public class ReqStartDiscoveryMessage : Message
+{
+    public List<int> Characters { get; set; }
+}
