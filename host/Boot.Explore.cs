@@ -10,6 +10,7 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.ExplorePanel, "ExplorePanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ExploreMapPanel, "ExploreMapPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ExplorePreparePanel, "ExplorePreparePanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.CharacterSelectPanel, "CharacterSelectPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.DiscoveryPanel, "DiscoveryPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.BengYuZhiLiPanel, "BengYuZhiLiPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ReactorPanel, "ReactorPanel", UIGroupType.Main));

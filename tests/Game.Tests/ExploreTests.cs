@@ -65,13 +65,27 @@ public class ExploreTests : IDisposable
         Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
     }
 
+    /// <summary>Picks the characters in the character picker that the panel opened.</summary>
+    private static void Pick(params int[] charIds)
+    {
+        const string PICKER = MAIN + "CharacterSelectPanel(Clone)/";
+        GameRun.Until(() => GameRun.IsOpened(PICKER.TrimEnd('/')), "the character picker");
+        foreach (int charId in charIds)
+        {
+            Assert.Null(GameRun.Run("click " + PICKER + "characterGrid/" + charId));
+        }
+        Assert.Null(GameRun.Run("click " + PICKER + "btnClose"));
+    }
+
     /// <summary>The lobby with its countdown running and the tester's three characters picked.</summary>
     private static ExploreMgr OpenExplore()
     {
         ExploreMgr mgr = GameManager.Instance.ExploreMgr;
         GameRun.Until(() => mgr.LessTime > 0, "the explore countdown");
         Open("Explore", "ExplorePanel");
-        mgr.UpdateSelectCharList(new List<int> { 1001, 1002, 1003 });
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/changeCharaBtn"));
+        Pick(1001, 1002, 1003);
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, mgr.SelectCharList);
         return mgr;
     }
 
@@ -159,12 +173,7 @@ public class ExploreTests : IDisposable
         GameServer.Player player = Start(20);
         Open("Discovery", "DiscoveryPanel");
         const string TEAM = MAIN + "DiscoveryPanel(Clone)/selectCharacter/";
-        SelectCharacterMgr picker = GameManager.Instance.SelectCharacterMgr;
-        GameRun.Until(() => picker.ShowType == SelectCharacterShowType.ShowUnlockUsedLimit, "the picker");
-        foreach (int charId in new[] { 1001, 1002, 1003, 1001 })
-        {
-            picker.SelectCharacter(charId);
-        }
+        Pick(1001, 1002, 1003);
         List<int> team = GameManager.Instance.DiscoveryMgr.CurDiscoveryInfo.GetDiscoveryCharacters();
         Assert.Equal(new List<int> { 1001, 1002, 1003 }, team);
         Assert.Equal(1002, GameObject.Find(TEAM + "headList1").GetComponent<DiscoverySelectCharacterHead>().CharacterId);
@@ -199,8 +208,7 @@ public class ExploreTests : IDisposable
         Assert.Equal("Reward: 150 " + LanUtil.GetLanStr(100101), GameObject.Find(SHOW + "cargoNum").GetComponent<UILabel>().text);
         Assert.Null(GameRun.Run("click " + SHOW + "escortCargoItemList1/btnSelect"));
         Assert.Equal("Reward: 75 " + LanUtil.GetLanStr(100201), GameObject.Find(SHOW + "cargoNum").GetComponent<UILabel>().text);
-        GameRun.Until(() => GameManager.Instance.SelectCharacterMgr.ShowType == SelectCharacterShowType.ShowUnlockUsedLimit, "the picker");
-        GameManager.Instance.SelectCharacterMgr.SelectCharacter(1001);
+        Pick(1001);
 
         const string PICK = MAIN + "SoulResonanceSelectPanel(Clone)/";
         Assert.Null(GameRun.Run("click " + SHOW + "soulResonance"));
