@@ -41,8 +41,6 @@ public class DiscoveryMgr : GameSystem
         return Singleton<ConfigManager>.Instance.DiscoverySetting.GetConfigById(1);
     }
 
-    public event Callback OnDiscoveryInfoChangedEvent;
-
     public override void Init()
     {
         Singleton<UnityNetWork>.Instance.Protocol.OnResDiscoveryInfoMessage += ResDiscoveryInfo;
@@ -130,9 +128,5 @@ public class DiscoveryMgr : GameSystem
         _curDiscoveryStatus = (DiscoveryStatus)rs.Status;
         _curDiscoveryInfo.DiscoveryCharacters = rs.Characters;
         _curDiscoveryInfo.TodayUsedCharacters = rs.TodayUsedCharacters;
-        if (OnDiscoveryInfoChangedEvent != null)
-        {
-            OnDiscoveryInfoChangedEvent();
-        }
     }
 }

@@ -12,11 +12,6 @@ public class SoulResonanceIco : MonoBehaviour
 
     public event Callback<int> ClickEvent;
 
-    public int SoulResonanceId
-    {
-        get { return _soulResonanceId; }
-    }
-
     public void UpdateSoulResonance(int soulResonanceId)
     {
         _soulResonanceId = soulResonanceId;

@@ -535,9 +535,6 @@ namespace GameServer
 
         #region discovery
 
-        // The discovery takes an hour (as the discovery table's ConsumeTime).
-        private const int DISCOVERY_TIME = 3600;
-
         private void SendDiscovery(Session session)
         {
             Player player = session.Player;
@@ -545,7 +542,6 @@ namespace GameServer
             res.Status = player.DiscoveryStatus;
             res.Characters = new List<int>(player.DiscoveryTeam);
             res.TodayUsedCharacters = new List<int>(player.DiscoveryUsedToday);
-            res.LessTime = player.DiscoveryStatus == 0 ? 0 : DISCOVERY_TIME;
             session.Send(res);
         }
 
