@@ -1,15 +1,98 @@
 // The explore area's panels and main-screen systems.
 using System.Collections.Generic;
+using UnityEngine;
 
 public static partial class Boot
 {
     static partial void AddExplorePanels(List<UIManager.PanelPrefabConfig> list)
     {
         list.Add(PanelConfig(PanelType.PetPanel, "PetPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ExplorePanel, "ExplorePanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ExploreMapPanel, "ExploreMapPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ExplorePreparePanel, "ExplorePreparePanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.CharacterSelectPanel, "CharacterSelectPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.DiscoveryPanel, "DiscoveryPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.BengYuZhiLiPanel, "BengYuZhiLiPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ReactorPanel, "ReactorPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.EscortPanel, "EscortPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.EquipmentPanel, "EquipmentPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.GirlPanel, "GirlPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.SoulResonanceSelectPanel, "SoulResonanceSelectPanel", UIGroupType.Main));
+        // The explore maps' items stand on the map's levels, as the prefabs hold them.
+        Resources.PrefabBuilders["ExplorePanel"] = go => SetMapLevels(go.GetComponent<ExplorePanel>().mapMinPanel.mapList);
+        Resources.PrefabBuilders["ExploreMapPanel"] = go =>
+        {
+            ExploreMapPanel panel = go.GetComponent<ExploreMapPanel>();
+            SetMapLevels(panel.mapList);
+            panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
+            panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
+        };
+        // The pet panel shows its two foods; its skill list is a panel of its own, one row a skill.
+        Resources.PrefabBuilders["PetPanel"] = go =>
+        {
+            PetPanel panel = go.GetComponent<PetPanel>();
+            while (panel.feedItemList.Count > 2)
+            {
+                Object.DestroyImmediate(panel.feedItemList[2].gameObject);
+                panel.feedItemList.RemoveAt(2);
+            }
+            GameObject skillList = panel._skillListPanel.gameObject;
+            PetSkillListPanel list = (PetSkillListPanel)Resources.Carry(skillList, typeof(PetSkillListPanel));
+            GameObject row = new GameObject("row");
+            row.transform.SetParent(list.rankContent.transform, false);
+            Resources.Carry(row, typeof(PetSkillItem));
+        };
+        Resources.PrefabBuilders["EscortPanel"] = go => SetEscortBags(go.GetComponent<EscortPanel>().showTweenPanel);
+        // The event tip lies on the prepare panel it returns to.
+        Resources.PrefabBuilders["ExplorePreparePanel"] = go =>
+        {
+            ExplorePreparePanel panel = go.GetComponent<ExplorePreparePanel>();
+            panel.eventTip.preparePanel = Own(panel.eventTip.preparePanel, panel);
+        };
+    }
+
+    /// <summary>The escort bags' sprites, a bag for each cargo and star.</summary>
+    private static void SetEscortBags(EscortShowTweenPanel panel)
+    {
+        List<EscortShowTweenPanel.EscorImg> bags = new List<EscortShowTweenPanel.EscorImg>();
+        foreach (SystemType system in new[] { SystemType.Arena, SystemType.Shop })
+        {
+            for (int star = 1; star <= panel.starList.Count; ++star)
+            {
+                EscortShowTweenPanel.EscorImg bag = new EscortShowTweenPanel.EscorImg();
+                bag.systemType = system;
+                bag.star = star;
+                bag.imgSprite = "bag_" + system + "_" + star;
+                bags.Add(bag);
+            }
+        }
+        panel.imgList = bags.ToArray();
     }
 
     static partial void AddExploreSystems(List<SystemItem> systems)
     {
         systems.Add(MainScreenSystem(SystemType.Pet, PanelType.PetPanel));
+        systems.Add(MainScreenSystem(SystemType.Explore, PanelType.ExplorePanel));
+        systems.Add(MainScreenSystem(SystemType.Discovery, PanelType.DiscoveryPanel));
+        systems.Add(MainScreenSystem(SystemType.BengYuZhiLi, PanelType.BengYuZhiLiPanel));
+        systems.Add(MainScreenSystem(SystemType.Reactor, PanelType.ReactorPanel));
+        systems.Add(MainScreenSystem(SystemType.Escort, PanelType.EscortPanel));
+        systems.Add(MainScreenSystem(SystemType.Girls, PanelType.GirlPanel));
+        systems.Add(MainScreenSystem(SystemType.Equip, PanelType.EquipmentPanel));
+    }
+
+    /// <summary>A widget's reference to the panel that holds it, in place of its blank stand-in.</summary>
+    private static T Own<T>(T blank, T panel) where T : Component
+    {
+        Object.DestroyImmediate(blank.gameObject);
+        return panel;
+    }
+
+    private static void SetMapLevels(List<ExploreMapItem> mapList)
+    {
+        for (int i = 0; i < mapList.Count; ++i)
+        {
+            mapList[i].levelId = i + 1;
+        }
     }
 }

@@ -45,6 +45,11 @@ public abstract class CommodityCardMgr<TCard> : GameSystem
         return card;
     }
 
+    protected Dictionary<int, TCard>.ValueCollection Cards
+    {
+        get { return _cardDic.Values; }
+    }
+
     protected abstract TCard CreateCard(int id);
 
     protected abstract void OnPurchaseCommodity(int commodityId, CommodityType type, int purchasedTimes);

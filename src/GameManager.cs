@@ -63,6 +63,13 @@ public class GameManager : Singleton<GameManager>
     private TipsMgr _tipsMgr;
     private AllResourceUpdateManager _allResourceUpdateMgr;
     private LimitTimeChallengeManager _limitTimeChallengeMgr;
+    private DiscoveryMgr _discoveryMgr;
+    private EscortMgr _escortMgr;
+    private GirlMgr _girlMgr;
+    private CookMgr _cookMgr;
+    private GameState _curGameState = GameState.None;
+    private ReactorMgr _reactorMgr;
+    private SelectSoulResonanceMgr _selectSoulResonanceMgr;
 
     public event Callback<bool> GameLoginEvent;
     public event Callback<bool> GameStartEvent;
@@ -499,6 +506,69 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public DiscoveryMgr DiscoveryMgr
+    {
+        get
+        {
+            return _discoveryMgr;
+        }
+    }
+
+    public EscortMgr EscortMgr
+    {
+        get
+        {
+            return _escortMgr;
+        }
+    }
+
+    public GirlMgr GirlMgr
+    {
+        get
+        {
+            return _girlMgr;
+        }
+    }
+
+    public CookMgr CookMgr
+    {
+        get
+        {
+            return _cookMgr;
+        }
+    }
+
+    /// <summary>
+    /// Start once the game has started, Battle while a battle runs.
+    /// </summary>
+    public GameState CurGameState
+    {
+        get
+        {
+            if (_curGameState == GameState.Start && _battle.IsInBattle)
+            {
+                return GameState.Battle;
+            }
+            return _curGameState;
+        }
+    }
+
+    public ReactorMgr ReactorMgr
+    {
+        get
+        {
+            return _reactorMgr;
+        }
+    }
+
+    public SelectSoulResonanceMgr SelectSoulResonanceMgr
+    {
+        get
+        {
+            return _selectSoulResonanceMgr;
+        }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -566,6 +636,12 @@ public class GameManager : Singleton<GameManager>
             _allResourceUpdateMgr = AddSystem(new AllResourceUpdateManager());
         }
         _limitTimeChallengeMgr = AddSystem(new LimitTimeChallengeManager());
+        _discoveryMgr = AddSystem(new DiscoveryMgr());
+        _escortMgr = AddSystem(new EscortMgr());
+        _cookMgr = AddSystem(new CookMgr());
+        _girlMgr = AddSystem(new GirlMgr());
+        _reactorMgr = AddSystem(new ReactorMgr());
+        _selectSoulResonanceMgr = AddSystem(new SelectSoulResonanceMgr());
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].Init();
@@ -608,6 +684,7 @@ public class GameManager : Singleton<GameManager>
 
     public void OnGameStart(bool isInit)
     {
+        _curGameState = GameState.Start;
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].OnStart(isInit);
@@ -620,6 +697,7 @@ public class GameManager : Singleton<GameManager>
 
     public void OnGameLogout(bool isReconnect)
     {
+        _curGameState = GameState.None;
         for (int i = 0; i < _systemList.Count; ++i)
         {
             _systemList[i].OnLogout();

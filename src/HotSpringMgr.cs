@@ -26,6 +26,26 @@ public class HotSpringMgr : GameSystem
         return Singleton<ConfigManager>.Instance.SpringSetting.GetConfigById(1);
     }
 
+    private int _totalTakeBathTimes;
+
+    public event Callback OnTotalTakeBathTimesChangedEvent;
+
+    /// <summary>
+    /// Baths taken in all.
+    /// </summary>
+    public int TotalTakeBathTimes
+    {
+        get { return _totalTakeBathTimes; }
+        set
+        {
+            _totalTakeBathTimes = value;
+            if (OnTotalTakeBathTimesChangedEvent != null)
+            {
+                OnTotalTakeBathTimesChangedEvent();
+            }
+        }
+    }
+
     public List<int> MetCharacterList
     {
         get

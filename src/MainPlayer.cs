@@ -14,6 +14,7 @@ public class MainPlayer : GameSystem
     public event Callback<string, string> OnCharacterNameChangedEvent;
     public event Callback<Character, int> OnCharacterAttributeChangedEvent;
     public event Callback<int> OnCharacterPieceCountChangedEvent;
+    public event Callback<int> OnFightAbilityChangedEvent;
 
     private PlayerBaseInfo _playerInfo = new PlayerBaseInfo();
     private List<Character> _characterList = new List<Character>();
@@ -103,6 +104,12 @@ public class MainPlayer : GameSystem
     {
         ClearCharacters();
         _playerInfo = new PlayerBaseInfo();
+    }
+
+    public bool IsCharacterUnlocked(int charId)
+    {
+        Character character = GetCharacterById(charId);
+        return character != null && character.IsUnlocked;
     }
 
     public Character GetCharacterById(int charId)
@@ -337,6 +344,10 @@ public class MainPlayer : GameSystem
         if (OnCharacterAttributeChangedEvent != null)
         {
             OnCharacterAttributeChangedEvent(character, changeType);
+        }
+        if (OnFightAbilityChangedEvent != null)
+        {
+            OnFightAbilityChangedEvent(changeType);
         }
     }
 

@@ -44,6 +44,24 @@ public class MonthCardMgr : CommodityCardMgr<MonthCardMgr.MonthCard>
 
     public event Callback<int, MonthCardMgr.ValidityChangedType, int> OnMonthCardValidityChangedEvent;
 
+    /// <summary>
+    /// 特权卡: a privilege card bought and not expired.
+    /// </summary>
+    public bool HasPrivilegeCard
+    {
+        get
+        {
+            foreach (MonthCard card in Cards)
+            {
+                if (card.CommodityType == CommodityType.Privilege && card.PurchasedTimes > 0 && !card.IsExpiry)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
     public MonthCard GetMonthCard(int id)
     {
         return GetCard(id);

@@ -36,7 +36,11 @@ public class Protocol
     public event Callback<Message> OnResCommodityOnSellMessage;
     public event Callback<Message> OnResContinuousLoginMessage;
     public event Callback<Message> OnResCreatePlayerResultMessage;
+    public event Callback<Message> OnResDiscoveryInfoMessage;
     public event Callback<Message> OnResEndExploreFightMessage;
+    public event Callback<Message> OnResEscortInfoMessage;
+    public event Callback<Message> OnResEscortPlayerMessage;
+    public event Callback<Message> OnResEscortRobMessage;
     public event Callback<Message> OnResEventEeffectTipsInfoMessage;
     public event Callback<Message> OnResExchangeInfoMessage;
     public event Callback<Message> OnResExploreBaseInfoMessage;
@@ -87,6 +91,7 @@ public class Protocol
     public event Callback<Message> OnResShopItemChangeMessage;
     public event Callback<Message> OnResSkipUpLevelMessage;
     public event Callback<Message> OnResSoulBingoCommodityMessage;
+    public event Callback<Message> OnResSoulResonanceListMessage;
     public event Callback<Message> OnResStartExploreFightMessage;
     public event Callback<Message> OnResSyncRechargeRankMessage;
     public event Callback<Message> OnResTitleInfoMessage;

@@ -206,6 +206,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Adds a component to a placeholder's object with its fields filled as a placeholder's are:
+        /// for the host's PrefabBuilders, where the missing prefab holds more than its fields say.
+        /// </summary>
+        public static Component Carry(GameObject go, Type type)
+        {
+            Component c = go.AddComponent(type);
+            Fill(c, 0);
+            return c;
+        }
+
         private static readonly Dictionary<string, Type> _behaviourTypes = new Dictionary<string, Type>();
 
         private static Type FindBehaviour(string name)
@@ -291,7 +302,10 @@ namespace UnityEngine
                 return child.transform;
             }
             Component c = child.AddComponent(type);
-            Fill(c, depth + 1);
+            foreach (Component carried in child.Components.ToArray())
+            {
+                Fill(carried, depth + 1);
+            }
             return c;
         }
     }

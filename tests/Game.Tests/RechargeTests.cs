@@ -259,7 +259,7 @@ public class RechargeTests : IDisposable
         Click("ShopPanel(Clone)/refreshBtn");
         GameRun.Until(() => !info.IsFreeRefresh, "the free refresh");
         Click("ShopPanel(Clone)/refreshBtn");
-        GameRun.Until(() => Game.ItemMgr.GetItemCount(5201) == 0, "the refresh by item");
+        GameRun.Until(() => Game.ItemMgr.GetItemCount(5203) == 0, "the refresh by item");
         Assert.Equal(300, _player.Soul);
         Click("ShopPanel(Clone)/refreshBtn");
         GameRun.Until(() => _player.Soul == 280, "the refresh by soul");

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The explore area's jobs from the main screen: explore lobby and map (J71, J72), pets (J74),
+// training (J76), reactor (J46).
+public class ExploreTests : IDisposable
+{
+    private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
+    private const string MAIN = "UI Root/UI Root Main(Clone)/";
+
+    public void Dispose()
+    {
+        Boot.Stop();
+    }
+
+    private static GameServer.Player Start(int level, int exploreLessTime = GameServer.Player.EXPLORE_SEASON_TIME)
+    {
+        GameRun.Boot();
+        Boot.Server.World.FindAccount("tester").FindPlayer(37).ExploreLessTime = exploreLessTime;
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null
+            && UIManager.Instance.GetUIGroup(UIGroupType.Main) != null, "the main screen");
+        GameServer.Player player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
+        if (level != player.Level)
+        {
+            Boot.Server.World.SetLevel(player, level);
+        }
+        return player;
+    }
+
+    private static void Open(string system, string panel)
+    {
+        GameRun.Until(() => GameObject.Find(GRID + system) != null, "the " + system + " button");
+        Assert.Null(GameRun.Run("click " + GRID + system));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + panel + "(Clone)"), "the " + panel);
+    }
+
+    [Fact]
+    public void PetFeedsOnceThenAllUntilTheFoodRunsOut()
+    {
+        GameServer.Player player = Start(20);
+        Open("Pet", "PetPanel");
+        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/freeFeedButtonOnce"));
+        GameRun.Until(() => player.Items[5201] == 11 && player.Pet.PetExp == 10, "one free feed");
+        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/freeFeedButtonAll"));
+        // The daily free cap (100 satiety) stops at nine more foods of ten satiety.
+        GameRun.Until(() => player.Items[5201] == 2 && player.Pet.FreeDailySatiety == 100, "all free feeds");
+        Assert.Equal(2, player.Pet.PetLevel);
+        // Ten paid feeds with three paid foods is refused on the client.
+        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/payFeedButtonAll"));
+        GameRun.Frames(20);
+        Assert.Equal(3, player.Items[5202]);
+
+        // The skill list as a skill slot opens it (the slots' clicks wait on the main scene's
+        // CharacterPreviewManager); the first skill (open from pet level 1) is worn.
+        const string LIST = MAIN + "PetPanel(Clone)/_skillListPanel/";
+        GameObject.Find(MAIN + "PetPanel(Clone)").GetComponent<PetPanel>()._skillListPanel.Open(false, 1);
+        GameRun.Until(() => GameRun.IsOpened(LIST.TrimEnd('/')), "the skill list");
+        Assert.Equal("Wear", GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + LIST + "rankContent/row/clickButton"));
+        GameRun.Until(() => player.PetEquippedSkills.Contains(1)
+            && GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
+        Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
+    }
+
+    /// <summary>Picks the characters in the character picker that the panel opened.</summary>
+    private static void Pick(params int[] charIds)
+    {
+        const string PICKER = MAIN + "CharacterSelectPanel(Clone)/";
+        GameRun.Until(() => GameRun.IsOpened(PICKER.TrimEnd('/')), "the character picker");
+        foreach (int charId in charIds)
+        {
+            Assert.Null(GameRun.Run("click " + PICKER + "characterGrid/" + charId));
+        }
+        Assert.Null(GameRun.Run("click " + PICKER + "btnClose"));
+    }
+
+    /// <summary>The lobby with its countdown running and the tester's three characters picked.</summary>
+    private static ExploreMgr OpenExplore()
+    {
+        ExploreMgr mgr = GameManager.Instance.ExploreMgr;
+        GameRun.Until(() => mgr.LessTime > 0, "the explore countdown");
+        Open("Explore", "ExplorePanel");
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/changeCharaBtn"));
+        Pick(1001, 1002, 1003);
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, mgr.SelectCharList);
+        return mgr;
+    }
+
+    private static void AnswerYes()
+    {
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the question");
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+    }
+
+    [Fact]
+    public void ExploreLobbyBuysAChallengeAndStartsWithTheTeam()
+    {
+        GameServer.Player player = Start(12);
+        ExploreMgr mgr = OpenExplore();
+        Assert.Equal(ExploreMgr.ExploreExchangeResult.Success, mgr.ReqBuyChallengeTimes());
+        GameRun.Until(() => mgr.ChallengeTimes == 3 && player.Soul == 250, "the bought challenge");
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the bought notice");
+        GameRun.Until(() => !UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the bought notice to go");
+
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/gameStartBtn"));
+        AnswerYes();
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 1, "the map");
+        Assert.Equal(2, player.ExploreChallengeTimes);
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, player.ExploreTeam);
+    }
+
+    [Fact]
+    public void ExploreMapFightsThenRunsTheEventThenGivesUp()
+    {
+        GameServer.Player player = Start(12);
+        ExploreMgr mgr = OpenExplore();
+        const string MAP = MAIN + "ExploreMapPanel(Clone)/";
+        const string PREPARE = MAIN + "ExplorePreparePanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/gameStartBtn"));
+        AnswerYes();
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map");
+
+        // Level 1 is a fight: the prepare panel asks for it and the server lets it start.
+        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the prepare panel");
+        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        GameRun.Until(() => mgr.IsInBattle, "the explore fight");
+        // The fight's hp sync with every boss down wins the level (the battle's part sends it).
+        ReqSyncExploreHpMessage sync = new ReqSyncExploreHpMessage();
+        sync.PlayerList = new List<SyncHp> { new SyncHp { CharId = 1001, LeftHp = 50 } };
+        sync.BossList = new List<SyncHp> { new SyncHp { CharId = 1, LeftHp = 0 } };
+        Singleton<UnityNetWork>.Instance.SendMessage(sync, false);
+        GameRun.Until(() => mgr.CurLevelId == 2, "the next level");
+        GameManager.Instance.Battle.CancelBattle(BattleMgr.BattleQuitType.None);
+        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && !GameManager.Instance.Battle.IsInBattle, "back from the fight");
+        Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
+
+        // Level 2 is an event: its result shows in the tip, whose Next closes the prepare panel.
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map again");
+        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the event's prepare panel");
+        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null, "the event tip");
+        Assert.Equal(3, player.ExploreLevelId);
+        Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the tip's next");
+
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map to give up");
+        Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
+        AnswerYes();
+        GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0, "the map given up");
+    }
+
+    [Fact]
+    public void ExploreLobbyClosesAndTheSystemLocksWhenTheSeasonRunsOut()
+    {
+        Start(12, 30);
+        ExploreMgr mgr = OpenExplore();
+        GameRun.Until(() => mgr.LessTime == 0, "the season's end");
+        GameRun.Until(() => !UIManager.Instance.IsPanelOpend(PanelType.ExplorePanel), "the lobby closed");
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the season's notice");
+        Assert.Null(GameObject.Find(GRID + "Explore"));
+    }
+
+    [Fact]
+    public void DiscoveryTeamOfThreeShowsItsPowerAndTreasureChanceAndGoes()
+    {
+        GameServer.Player player = Start(20);
+        Open("Discovery", "DiscoveryPanel");
+        const string TEAM = MAIN + "DiscoveryPanel(Clone)/selectCharacter/";
+        Pick(1001, 1002, 1003);
+        List<int> team = GameManager.Instance.DiscoveryMgr.CurDiscoveryInfo.GetDiscoveryCharacters();
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, team);
+        Assert.Equal(1002, GameObject.Find(TEAM + "headList1").GetComponent<DiscoverySelectCharacterHead>().CharacterId);
+        float power = 0f;
+        team.ForEach(id => power += GameManager.Instance.MainPlayer.GetCharacterById(id).FightAbility);
+        Assert.Equal("Power: " + Mathf.CeilToInt(power), GameObject.Find(TEAM + "abilityValue").GetComponent<UILabel>().text);
+        // The chance grows from 0 at 10 power to 50% at 100 (the discovery's table).
+        Assert.InRange(power, 10f, 100f);
+        float chance = (power - 10f) / 90f * 0.5f;
+        Assert.Equal(string.Format("Treasure chance: {0:P0}", chance), GameObject.Find(TEAM + "probabilityValue").GetComponent<UILabel>().text);
+
+        Assert.Null(GameRun.Run("click " + TEAM + "btnDiscovery"));
+        GameRun.Until(() => GameManager.Instance.DiscoveryMgr.CurDiscoveryStatus == DiscoveryStatus.Discovering, "the team out");
+        Assert.Equal(new List<int> { 1001, 1002, 1003 }, player.DiscoveryUsedToday);
+    }
+
+    [Fact]
+    public void EscortRefreshesStarsPicksCargoAndResonancesGoesAndRobs()
+    {
+        GameServer.Player player = Start(28);
+        Open("Escort", "EscortPanel");
+        const string SHOW = MAIN + "EscortPanel(Clone)/showTweenPanel/";
+        EscortMgr mgr = GameManager.Instance.EscortMgr;
+        Assert.Null(GameRun.Run("click " + MAIN + "EscortPanel(Clone)/btnEscort"));
+        GameRun.Until(() => GameRun.IsOpened(SHOW.TrimEnd('/')), "the star and cargo panel");
+        Assert.Equal("1-star " + LanUtil.GetLanStr(100101), GameObject.Find(SHOW + "cargoName").GetComponent<UILabel>().text);
+
+        // All stars for soul, then the second cargo, a team and soul resonances (J77), and go.
+        Assert.Null(GameRun.Run("click " + SHOW + "allStartBtn"));
+        AnswerYes();
+        GameRun.Until(() => mgr.EscortMainDetailInfo.StarNum == 3 && player.Soul == 200, "the stars");
+        Assert.Equal("Reward: 150 " + LanUtil.GetLanStr(100101), GameObject.Find(SHOW + "cargoNum").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + SHOW + "escortCargoItemList1/btnSelect"));
+        Assert.Equal("Reward: 75 " + LanUtil.GetLanStr(100201), GameObject.Find(SHOW + "cargoNum").GetComponent<UILabel>().text);
+        Pick(1001);
+
+        const string PICK = MAIN + "SoulResonanceSelectPanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + SHOW + "soulResonance"));
+        GameRun.Until(() => GameRun.IsOpened(PICK.TrimEnd('/')), "the soul-resonance pick");
+        foreach (string item in new[] { "itemList0", "itemList1", "itemList2", "itemList1", "itemList1" })
+        {
+            Assert.Null(GameRun.Run("click " + PICK + item));
+        }
+        Assert.Equal("1,3,2", GameObject.Find(PICK + "labSelected").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + PICK + "btnConfirm"));
+        Assert.Equal(new List<int> { 1, 3, 2 }, mgr.SoulResonanceIds);
+        Assert.Equal("3", GameObject.Find(SHOW + "selfSoulResonanceIcoList1/labName").GetComponent<UILabel>().text);
+
+        Assert.Null(GameRun.Run("click " + SHOW + "goEscort"));
+        GameRun.Until(() => mgr.GetPlayerIndex(player.PlayerId) != -1, "the own cart");
+        Assert.Equal((int)SystemType.Shop, player.EscortCart.System);
+        Assert.Equal(new List<int> { 1001 }, player.EscortTeam);
+        Assert.Equal(2, mgr.CargoDetailInfo.Count);
+
+        // A rob of the rival's cart is answered with its team and starts the fight.
+        Assert.Equal(EscortMgr.RobCargo.Success, mgr.ReqCragoDetail(300001));
+        GameRun.Until(() => GameManager.Instance.Battle.IsInBattle, "the rob's fight");
+        Assert.Equal(1, player.Escort.RobTimes);
+        Assert.Equal(2001, mgr.RobReward[0].ItemId);
+    }
+
+    [Fact]
+    public void GirlIsMetDatedNotFastDatedWithoutTheCardAndDressed()
+    {
+        GameServer.Player player = Start(12);
+        Open("Girls", "GirlPanel");
+        const string PANEL = MAIN + "GirlPanel(Clone)/";
+        Func<string> dates = () => GameObject.Find(PANEL + "labState").GetComponent<UILabel>().text;
+        Assert.Null(GameRun.Run("click " + PANEL + "btnMeet"));
+        GameRun.Until(() => dates() == "3", "the girl met");
+        Assert.Null(GameRun.Run("click " + PANEL + "btnDate"));
+        GameRun.Until(() => dates() == "2", "the date");
+        Assert.Equal(1, player.Items[5501]);
+        Assert.Equal(4900, player.Gold);
+
+        Assert.Null(GameRun.Run("click " + PANEL + "btnFastDate"));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "no card");
+        Assert.Equal(2, player.Girls[1].DatingTimes);
+
+        // The second dress is got from its item, then worn.
+        Assert.Null(GameRun.Run("click " + PANEL + "btnDress"));
+        GameRun.Until(() => player.Girls[1].DressIds.Contains(1102) && GameManager.Instance.GirlMgr.FindGirlInfoById(1).Info.DressIds.Count == 2, "the new dress");
+        Assert.Null(GameRun.Run("click " + PANEL + "btnDress"));
+        GameRun.Until(() => player.Girls[1].NowDress == 1102 && GameObject.Find(PANEL + "labDress").GetComponent<UILabel>().text == "1102", "the dress worn");
+    }
+
+    [Fact]
+    public void EquipmentShowsItsStatsWithNextLevelGainsAndItsBreachSkills()
+    {
+        Start(12);
+        Open("Equip", "EquipmentPanel");
+        const string PANEL = MAIN + "EquipmentPanel(Clone)/";
+        Func<string, string> label = path => GameObject.Find(PANEL + path).GetComponent<UILabel>().text;
+        // Equipment 11 at level 2 and 3: growth ratio about 1 + 0.1 * level of its stage's 100 hp
+        // and 10 attack.
+        float now = Equipment.GetGrowthRatio(2, 1, 1), next = Equipment.GetGrowthRatio(3, 1, 1);
+        Assert.InRange(now, 1.19f, 1.21f);
+        Assert.Equal(string.Format("HP {0} +10", Mathf.CeilToInt(100 * now)), label("attributeList0/labAttr"));
+        Assert.Equal(string.Format("Attack {0} +{1}", Mathf.CeilToInt(10 * now), Mathf.CeilToInt(10 * next - 10 * now)), label("attributeList1/labAttr"));
+        Assert.Null(GameObject.Find(PANEL + "attributeList2"));
+        Assert.Null(GameObject.Find(PANEL + "skillList0/labUnlockLevel"));
+        Assert.Equal("Unlocks at breach 3", label("skillList1/labUnlockLevel"));
+    }
+
+    [Fact]
+    public void TrainingUpgradesTheCurrentCharacterUntilTheMaterialRunsOut()
+    {
+        GameServer.Player player = Start(12);
+        Open("BengYuZhiLi", "BengYuZhiLiPanel");
+        Assert.Null(GameRun.Run("click " + MAIN + "BengYuZhiLiPanel(Clone)/btnUpgrade"));
+        GameRun.Until(() => GameManager.Instance.MainPlayer.GetCharacterById(1001).BengYuId == 1, "the first step");
+        Assert.Equal(1, player.HogyokuPower[1001]);
+        Assert.Equal("1", GameObject.Find(MAIN + "BengYuZhiLiPanel(Clone)/labStep").GetComponent<UILabel>().text);
+        // The next step takes two items; the bag has none left.
+        Assert.Equal(UpGradeResult.NotMaterial, GameManager.Instance.BengYuZhiLiMgr.OnLevelUpCommand(1001));
+    }
+
+    [Fact]
+    public void ReactorComposesWithEnoughMaterialOnly()
+    {
+        GameServer.Player player = Start(12);
+        Open("Reactor", "ReactorPanel");
+        const string PANEL = MAIN + "ReactorPanel(Clone)/";
+        Assert.Equal("1", GameObject.Find(PANEL + "labMaxCount").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + PANEL + "btnCompose"));
+        GameRun.Until(() => GameObject.Find(PANEL + "labReward").GetComponent<UILabel>().text == "5402 x1", "the composed item");
+        Assert.Equal(1, player.Items[5402]);
+        Assert.Equal(1, player.Items[5401]);
+        Assert.Equal("0", GameObject.Find(PANEL + "labMaxCount").GetComponent<UILabel>().text);
+        Assert.Null(GameRun.Run("click " + PANEL + "btnCompose"));
+        GameRun.Frames(20);
+        Assert.Equal(1, player.Items[5402]);
+    }
+}
