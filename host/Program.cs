@@ -148,6 +148,11 @@ public static class Program
         {
             sb.Append("  input: \"").Append(input.value).Append('"');
         }
+        UIProgressBar bar = t.GetComponent<UIProgressBar>();
+        if (bar != null)
+        {
+            sb.Append("  value: ").Append(bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+        }
         if (t.GetComponent<UIButton>() != null)
         {
             sb.Append("  [button]");

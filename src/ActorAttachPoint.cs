@@ -27,6 +27,14 @@ public class ActorAttachPoint : MonoBehaviour
     }
 
     /// <summary>
+    /// Where the actor stands, from its base point.
+    /// </summary>
+    public Vector3 LocalFloorOffset
+    {
+        get { return transform.position - baseTransform.position; }
+    }
+
+    /// <summary>
     /// The offset of the follower's point, or with isOffset false its world position. A type with
     /// no point follows the actor's position itself.
     /// </summary>

@@ -11,9 +11,11 @@ public class ActorAttackState : BaseAttackState
     private BaseAttackState _attacker;
     private float _atk;
     private float _def;
+    private float _crit;
     private BattleAttributes _attributes = new BattleAttributes();
     private List<SkillInstance> _skillList = new List<SkillInstance>();
     private List<Buff> _buffList = new List<Buff>();
+    private List<PassiveSkill> _passiveSkillList = new List<PassiveSkill>();
 
     public event Callback<BaseAttackState, HitType> OnHitEvent;
     public event Callback<int> OnCastSkillEvent;
@@ -48,6 +50,15 @@ public class ActorAttackState : BaseAttackState
     {
         get { return _def; }
         set { _def = value; }
+    }
+
+    /// <summary>
+    /// Chance of a critical hit, in percent.
+    /// </summary>
+    public float Crit
+    {
+        get { return _crit; }
+        set { _crit = value; }
     }
 
     public BattleAttributes Attributes
@@ -86,6 +97,17 @@ public class ActorAttackState : BaseAttackState
 
     void OnDestroy()
     {
+        for (int i = 0; i < _passiveSkillList.Count; ++i)
+        {
+            _passiveSkillList[i].Disable();
+        }
+        _passiveSkillList.Clear();
+        for (int i = 0; i < _skillList.Count; ++i)
+        {
+            SkillUtil.ReleaseInstance(_skillList[i]);
+        }
+        _skillList.Clear();
+
         BuffManager buffMgr = Singleton<BuffManager>.Instance;
         for (int i = 0; i < _buffList.Count; ++i)
         {
@@ -99,6 +121,57 @@ public class ActorAttackState : BaseAttackState
         _buffList.Clear();
     }
 
+    /// <summary>
+    /// Gives the actor the skill and the passive skills that come with it.
+    /// </summary>
+    public void AddSkill(Skill skill)
+    {
+        SkillInstance instance = SkillUtil.CreateInstance(Camp, skill);
+        if (instance == null)
+        {
+            return;
+        }
+        _skillList.Add(instance);
+        PassiveSkillConfig[] passiveSkills = SkillUtil.GetSkillPassiveSkillList(skill.id);
+        for (int i = 0; passiveSkills != null && i < passiveSkills.Length; ++i)
+        {
+            PassiveSkill passiveSkill = Singleton<PassiveSkillManager>.Instance.CreateInstance(passiveSkills[i].id);
+            if (passiveSkill != null)
+            {
+                passiveSkill.Level = passiveSkills[i].level;
+                _passiveSkillList.Add(passiveSkill);
+                passiveSkill.Enable(this);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The fighter's attack, sent by its behaviour FSM: casts the first ready skill at the target.
+    /// The hit deals attack times the skill's factor less the target's defence, at least 1; a
+    /// critical hit deals half as much again plus the crit damage bonus.
+    /// </summary>
+    public void AttackTarget(GameObject target)
+    {
+        ActorBasicState sufferer = target.GetComponent<ActorBasicState>();
+        for (int i = 0; i < _skillList.Count; ++i)
+        {
+            SkillInstance skill = _skillList[i];
+            if (skill.SkillState != SkillState.Ready || !CastSkill(skill.Id))
+            {
+                continue;
+            }
+            CurHitSkillId = skill.Id;
+            float damage = Mathf.Max(1, _atk * skill.DamageFactor - sufferer.Attack.Def) * (1 + _attributes.finalDamagePct);
+            bool isCrit = Random.value * 100 < _crit;
+            if (isCrit)
+            {
+                damage *= 1.5f + _attributes.critDamagePct;
+            }
+            sufferer.OnHurt(this, damage, isCrit);
+            return;
+        }
+    }
+
     public Buff FindBuff(int id)
     {
         for (int i = 0; i < _buffList.Count; ++i)
@@ -109,6 +182,32 @@ public class ActorAttackState : BaseAttackState
             }
         }
         return null;
+    }
+
+    public Buff GetBuff(BuffType type)
+    {
+        for (int i = 0; i < _buffList.Count; ++i)
+        {
+            if (_buffList[i].BaseType == type)
+            {
+                return _buffList[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Removes every buff whose flag has any of the bits.
+    /// </summary>
+    public void ClearBuff(BuffFlag flag)
+    {
+        for (int i = _buffList.Count - 1; i >= 0; --i)
+        {
+            if (i < _buffList.Count && (_buffList[i].Flag & (int)flag) != 0)
+            {
+                RemoveBuff(_buffList[i].Id);
+            }
+        }
     }
 
     /// <summary>
@@ -124,7 +223,12 @@ public class ActorAttackState : BaseAttackState
             return;
         }
 
-        buff = Singleton<BuffManager>.Instance.CreateInstance(id);
+        BuffManager buffMgr = Singleton<BuffManager>.Instance;
+        if (Actor.ActorStateProxy.IsNegativeBuffImmune && buffMgr.IsNegativeBuff(id))
+        {
+            return;
+        }
+        buff = buffMgr.CreateInstance(id);
         if (buff == null)
         {
             return;

@@ -25,6 +25,17 @@ public class ActorBasicState : ActorState
     private float _lastSoulPressInjury;
     private bool _isCritHurt;
     private bool _isInvincible;
+    private bool _isUnbeatable;
+    private float _lastHurtRecoverHp;
+    private string _actorName = string.Empty;
+    private int _stage;
+    private int _growthLevel;
+    private int _soulPressStage;
+    private int _skeletonStage;
+    private float _staticHp;
+    private float _maxStaticHp;
+    private float _stamina;
+    private float _maxStamina;
     private bool _isDefenceBroken;
     private float _finalMitigationSoulPressHurtPct = 1;
 
@@ -38,6 +49,7 @@ public class ActorBasicState : ActorState
     public event Callback<ActorBasicState> OnDyingEvent;
     public event Callback<float, HpChangeMiscType> OnHealthChangedEvent;
     public event Callback<float> OnManaChangedEvent;
+    public event Callback<float> OnStaminaChangedEvent;
     public event Callback<bool> OnDefenceBrokenEvent;
     /// <summary>
     /// Previous and new base state.
@@ -144,8 +156,82 @@ public class ActorBasicState : ActorState
 
     public bool IsInvincible
     {
-        get { return _isInvincible; }
+        get { return _isInvincible || _isUnbeatable; }
         set { _isInvincible = value; }
+    }
+
+    public int Stage
+    {
+        get { return _stage; }
+        set { _stage = value; }
+    }
+
+    public int GrowthLevel
+    {
+        get { return _growthLevel; }
+        set { _growthLevel = value; }
+    }
+
+    public int SoulPressStage
+    {
+        get { return _soulPressStage; }
+        set { _soulPressStage = value; }
+    }
+
+    public int SkeletonStage
+    {
+        get { return _skeletonStage; }
+        set { _skeletonStage = value; }
+    }
+
+    /// <summary>
+    /// The static blood armour's health, shown on its own bar.
+    /// </summary>
+    public float StaticHp
+    {
+        get { return _staticHp; }
+        set { _staticHp = value; }
+    }
+
+    public float MaxStaticHp
+    {
+        get { return _maxStaticHp; }
+        set { _maxStaticHp = value; }
+    }
+
+    public float Stamina
+    {
+        get { return _stamina; }
+        set
+        {
+            float stamina = Mathf.Clamp(value, 0, _maxStamina);
+            float change = stamina - _stamina;
+            _stamina = stamina;
+            if (change != 0 && OnStaminaChangedEvent != null)
+            {
+                OnStaminaChangedEvent(change);
+            }
+        }
+    }
+
+    public float MaxStamina
+    {
+        get { return _maxStamina; }
+        set { _maxStamina = value; }
+    }
+
+    public string ActorName
+    {
+        get { return _actorName; }
+        set { _actorName = value; }
+    }
+
+    /// <summary>
+    /// Health lost to the last hit while a hurt-recover buff is on, the amount it may give back.
+    /// </summary>
+    public float LastHurtRecoverHp
+    {
+        get { return _lastHurtRecoverHp; }
     }
 
     public bool IsDefending
@@ -244,6 +330,36 @@ public class ActorBasicState : ActorState
         get { return _specialState; }
     }
     #endregion
+
+    public void SetUnbeatable(bool isUnbeatable)
+    {
+        _isUnbeatable = isUnbeatable;
+    }
+
+    /// <summary>
+    /// A hit from attacker: dodged while dashing, nothing while invincible, blocked while
+    /// defending with the defence intact; else the damage (halved by the actor's mitigation) is
+    /// taken and both sides hear of it.
+    /// </summary>
+    public void OnHurt(ActorAttackState attacker, float damage, bool isCrit)
+    {
+        if (!IsAlive || IsInState(ActorBaseState.Dash) || IsInvincible)
+        {
+            return;
+        }
+        if (IsDefending && !_isDefenceBroken)
+        {
+            damage = 0;
+        }
+        damage *= 1 - Attack.Attributes.finalMitigationPct;
+        if (_actorStateProxy.IsHurtRecoverHpEnabled)
+        {
+            _lastHurtRecoverHp = damage;
+        }
+        ChangeHealth(-damage, isCrit, false, HpChangeMiscType.Default);
+        Attack.OnHurt(attacker);
+        attacker.OnHit(Attack, HitType.Normal);
+    }
 
     public bool IsInState(ActorBaseState state)
     {

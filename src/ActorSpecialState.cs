@@ -14,6 +14,17 @@ public class ActorSpecialState
 
     private int[] _stateCounts = new int[4];
 
+    private bool _isFobidResetAttribute;
+
+    /// <summary>
+    /// Set when the actor is about to die, so its attributes are not reset meanwhile.
+    /// </summary>
+    public bool IsFobidResetAttribute
+    {
+        get { return _isFobidResetAttribute; }
+        set { _isFobidResetAttribute = value; }
+    }
+
     /// <summary>
     /// 被禁锢：不能行动，也不会触发被动技能
     /// </summary>

@@ -6,6 +6,8 @@ public class ActorStateProxy
 {
     private float _speedUp = 1.0f;
     private float _slowDown = 1.0f;
+    private bool _isHurtRecoverHpEnabled;
+    private bool _isNegativeBuffImmune;
 
     /// <summary>
     /// Factor on the actor's animation and move speed.
@@ -23,5 +25,28 @@ public class ActorStateProxy
     public void SetSlowDown(float value)
     {
         _slowDown = value;
+    }
+
+    public bool IsHurtRecoverHpEnabled
+    {
+        get { return _isHurtRecoverHpEnabled; }
+    }
+
+    /// <summary>
+    /// True while a cleanse keeps negative buffs off the actor.
+    /// </summary>
+    public bool IsNegativeBuffImmune
+    {
+        get { return _isNegativeBuffImmune; }
+    }
+
+    public void SetEnbaleHurtRecoverHp(bool isEnabled)
+    {
+        _isHurtRecoverHpEnabled = isEnabled;
+    }
+
+    public void SetNegativeBuffEnable(bool isImmune)
+    {
+        _isNegativeBuffImmune = isImmune;
     }
 }

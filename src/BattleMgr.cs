@@ -24,10 +24,17 @@ public class BattleMgr : GameSystem
     /// Raised when the player has left the battle level.
     /// </summary>
     public event Callback OnBattleEndEvent;
+    /// <summary>
+    /// Raised when the running battle can't go on (the server refused it).
+    /// </summary>
+    public event Callback OnBattleInvalidEvent;
 
     private BattleSystemType _curBattleSystemType = BattleSystemType.None;
     private int _levelId;
+    private string _sceneName;
+    private bool _isBattleSuccess;
     private List<int> _characterList = new List<int>();
+    private List<CharacterInfos> _enemyList = new List<CharacterInfos>();
     private float _timeLimit;
     private bool _isInBattle;
     private bool _isBattleRunning;
@@ -48,11 +55,28 @@ public class BattleMgr : GameSystem
     }
 
     /// <summary>
+    /// The result of the last finished fight.
+    /// </summary>
+    public bool IsBattleSuccess
+    {
+        get { return _isBattleSuccess; }
+    }
+
+    /// <summary>
     /// The ids of the player's fighting characters.
     /// </summary>
     public List<int> CharacterList
     {
         get { return _characterList; }
+    }
+
+    /// <summary>
+    /// The enemy's line-up, filled before StartBattle by a system whose enemies come from the
+    /// server; empty for a level that brings its own.
+    /// </summary>
+    public List<CharacterInfos> EnemyList
+    {
+        get { return _enemyList; }
     }
 
     /// <summary>
@@ -137,6 +161,8 @@ public class BattleMgr : GameSystem
         _isInBattle = true;
         _isBattleRunning = false;
         _isBattleFinished = false;
+        _isBattleSuccess = false;
+        _sceneName = config.SceneName;
 
         LevelManager levelMgr = Singleton<LevelManager>.Instance;
         levelMgr.LevelStartEvent += OnLevelStart;
@@ -155,6 +181,7 @@ public class BattleMgr : GameSystem
         }
         _isBattleRunning = false;
         _isBattleFinished = true;
+        _isBattleSuccess = isSuccess;
         if (OnBattleFinishedEvent != null)
         {
             OnBattleFinishedEvent(isSuccess);
@@ -176,6 +203,17 @@ public class BattleMgr : GameSystem
         levelMgr.StartLevel(levelMgr.MainLevel, false);
     }
 
+    /// <summary>
+    /// Tells the battle screens that the running battle can't go on.
+    /// </summary>
+    public void InvalidBattle()
+    {
+        if (_isInBattle && OnBattleInvalidEvent != null)
+        {
+            OnBattleInvalidEvent();
+        }
+    }
+
     public GlobalBattleAttributeInfo GetGlobalAttribute(Camp camp)
     {
         GlobalBattleAttributeInfo info = null;
@@ -189,10 +227,14 @@ public class BattleMgr : GameSystem
 
     /// <summary>
     /// The first level start after StartBattle is the battle level; the next one, once the fight
-    /// is over, is the way out of it.
+    /// is over, is the way out of it, unless the battle level itself was loaded again.
     /// </summary>
     private void OnLevelStart()
     {
+        if (_isBattleFinished && Singleton<LevelManager>.Instance.CurLevel == _sceneName)
+        {
+            _isBattleFinished = false;
+        }
         if (!_isBattleRunning && !_isBattleFinished)
         {
             _isBattleRunning = true;
@@ -218,6 +260,7 @@ public class BattleMgr : GameSystem
         _isBattleRunning = false;
         _isBattleFinished = false;
         _curBattleSystemType = BattleSystemType.None;
+        _enemyList.Clear();
         if (OnBattleEndEvent != null)
         {
             OnBattleEndEvent();

@@ -87,6 +87,18 @@ public abstract class Buff : IDeepCloneable<Buff>
     }
 
     [JsonIgnore]
+    public virtual BuffType BaseType
+    {
+        get { return BuffType.None; }
+    }
+
+    [JsonIgnore]
+    protected string TargetCharName
+    {
+        get { return _target == null ? string.Empty : _target.Actor.ActorName; }
+    }
+
+    [JsonIgnore]
     public bool IsEnabled
     {
         get { return _isEnabled; }

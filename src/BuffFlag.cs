@@ -5,4 +5,5 @@
 public enum BuffFlag
 {
     EffectNegative = 0x2,
+    Negative = EffectNegative,
 }

@@ -5,6 +5,10 @@
 public enum Camp
 {
     Player,
+    /// <summary>
+    /// The player's side, as the passive skills name it.
+    /// </summary>
+    Ally = Player,
     Enemy,
     MaxCount,
 }

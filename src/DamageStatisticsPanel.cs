@@ -343,7 +343,7 @@ public class DamageStatisticsPanel : MonoBehaviour
         {
             id = des[(int)DamageType.Injury].descriptionId;
         }
-        else if (healthPercent < des[(int)DamageType.SeriousInjury].value * 0.0001f && healthPercent > des[(int)DamageType.Dead].value * 0.0001f)
+        else if (healthPercent < des[(int)DamageType.Injury].value * 0.0001f && healthPercent >= des[(int)DamageType.SeriousInjury].value * 0.0001f)
         {
             id = des[(int)DamageType.SeriousInjury].descriptionId;
         }

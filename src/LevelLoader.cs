@@ -47,6 +47,14 @@ public class LevelLoader : Singleton<LevelLoader>
         }
     }
 
+    /// <summary>
+    /// Loads the running level's scene again.
+    /// </summary>
+    public void ReloadLevel()
+    {
+        Singleton<LevelManager>.Instance.StartLevel(SceneManager.GetActiveScene().name, false);
+    }
+
     public void ActiveLevel()
     {
         if (_asyncOperation != null)

@@ -20,6 +20,9 @@ public class LevelManager : Singleton<LevelManager>
     private Dictionary<Camp, ActorBasicState> _skeletonDict = new Dictionary<Camp, ActorBasicState>();
     private Dictionary<Camp, int> _sortingOrderDict = new Dictionary<Camp, int>();
     private bool _isBattleStart;
+    private bool _isLevelFinishing;
+    private bool _isScenePaused;
+    private bool _isActorPaused;
 
     public event Callback<string> LevelStartLoadingEvent;
     public event Callback LevelLoadedEvent;
@@ -33,6 +36,8 @@ public class LevelManager : Singleton<LevelManager>
     public event Callback<ActorBasicState, bool> BossAppearEvent;
     public event Callback<ActorBasicState> BossDyingEvent;
     public event Callback EnemyDyingEvent;
+    public event Callback<bool, bool> ScenePauseEvent;
+    public event Callback<bool> ActorPauseEvent;
 
     public string MainLevel
     {
@@ -85,6 +90,22 @@ public class LevelManager : Singleton<LevelManager>
         }
     }
 
+    public bool IsScenePaused
+    {
+        get
+        {
+            return _isScenePaused;
+        }
+    }
+
+    public bool IsActorPaused
+    {
+        get
+        {
+            return _isActorPaused;
+        }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -107,6 +128,7 @@ public class LevelManager : Singleton<LevelManager>
             LevelStartLoadingEvent(levelName);
         }
         _isBattleStart = false;
+        _isLevelFinishing = false;
         _actorDict.Clear();
         _skeletonDict.Clear();
         _sortingOrderDict.Clear();
@@ -165,6 +187,7 @@ public class LevelManager : Singleton<LevelManager>
             LevelSceneEvent(LevelSceneEventType.LevelInitialized);
         }
         _isBattleStart = !IsMainLevel && !IsLoginLevel;
+        ActorPause(false);
         if (LevelStartEvent != null)
         {
             LevelStartEvent();
@@ -194,6 +217,139 @@ public class LevelManager : Singleton<LevelManager>
         if (_levelFinishPauseCount > 0)
         {
             --_levelFinishPauseCount;
+        }
+    }
+
+    /// <summary>
+    /// Stops (true) or restarts the level's time; the second value tells whether the pause menu
+    /// is shown.
+    /// </summary>
+    public void ScenePause(bool isPaused, bool isShowMenu = true)
+    {
+        _isScenePaused = isPaused;
+        Time.timeScale = isPaused ? 0f : 1f;
+        if (ScenePauseEvent != null)
+        {
+            ScenePauseEvent(isPaused, isShowMenu);
+        }
+    }
+
+    /// <summary>
+    /// Stops (true) or restarts the actors' own decisions; the level's time goes on.
+    /// </summary>
+    public void ActorPause(bool isPaused)
+    {
+        _isActorPaused = isPaused;
+        foreach (List<ActorBasicState> actors in _actorDict.Values)
+        {
+            for (int i = 0; i < actors.Count; ++i)
+            {
+                EnableBehavior(actors[i], !isPaused && actors[i].IsAlive);
+            }
+        }
+        if (ActorPauseEvent != null)
+        {
+            ActorPauseEvent(isPaused);
+        }
+    }
+
+    /// <summary>
+    /// Adds a spawned fighter to its camp: the player's are announced as spawned, the enemy's as
+    /// appearing bosses. When a camp has no live fighter left the level finishes.
+    /// </summary>
+    public void AddActor(ActorBasicState actor, Camp camp)
+    {
+        GetActorList(camp).Add(actor);
+        actor.OnDyingEvent += OnActorDying;
+        if (camp == Camp.Player)
+        {
+            if (PlayerSpawnEvent != null)
+            {
+                PlayerSpawnEvent(actor);
+            }
+        }
+        else if (BossAppearEvent != null)
+        {
+            BossAppearEvent(actor, true);
+        }
+    }
+
+    /// <summary>
+    /// Turns the fighter's behaviour FSM, which decides its attacks, on or off.
+    /// </summary>
+    private static void EnableBehavior(ActorBasicState actor, bool isEnabled)
+    {
+        PlayMakerFSM fsm = ActionUtils.GetGameObjectFsm(actor.gameObject, Global.PLAYER_SIMULATE_FSM);
+        if (fsm != null)
+        {
+            fsm.enabled = isEnabled;
+        }
+    }
+
+    private void OnActorDying(ActorBasicState actor)
+    {
+        actor.OnDyingEvent -= OnActorDying;
+        EnableBehavior(actor, false);
+        Camp camp = actor.Attack.Camp;
+        if (camp == Camp.Player)
+        {
+            if (PlayerDyingEvent != null)
+            {
+                PlayerDyingEvent(actor);
+            }
+        }
+        else
+        {
+            if (EnemyDyingEvent != null)
+            {
+                EnemyDyingEvent();
+            }
+            if (BossDyingEvent != null)
+            {
+                BossDyingEvent(actor);
+            }
+        }
+        if (FindOneLiveActor(camp) == null)
+        {
+            FinishLevel(camp != Camp.Player);
+        }
+    }
+
+    /// <summary>
+    /// Ends the running battle level once: announces it, waits while an effect holds the finish
+    /// (LevelFinishPause), then hands the result to the battle.
+    /// </summary>
+    public void FinishLevel(bool isWin)
+    {
+        if (!_isBattleStart || _isLevelFinishing)
+        {
+            return;
+        }
+        _isLevelFinishing = true;
+        foreach (List<ActorBasicState> actors in _actorDict.Values)
+        {
+            for (int i = 0; i < actors.Count; ++i)
+            {
+                EnableBehavior(actors[i], false);
+            }
+        }
+        if (LevelFinishingEvent != null)
+        {
+            LevelFinishingEvent(isWin);
+        }
+        StartCoroutine(FinishLevelImpl(isWin));
+    }
+
+    private IEnumerator FinishLevelImpl(bool isWin)
+    {
+        while (IsLevelFinishPaused)
+        {
+            yield return null;
+        }
+        Singleton<GameManager>.Instance.Battle.FinishBattle(isWin);
+        if (LevelFinishedEvent != null)
+        {
+            LevelFinishedEvent();
         }
     }
 

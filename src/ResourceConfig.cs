@@ -19,6 +19,7 @@ public class ResourceConfig : MonoBehaviour
         ItemType = 3,
         Title = 4,
         PassiveSkill = 5,
+        SoulSkeletonStage = 6,
         HotSpringRole = 14,
         HotSpringFace = 15,
     }

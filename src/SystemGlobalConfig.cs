@@ -11,6 +11,12 @@ public class SystemGlobalConfig
     private int _supportCharacter;
     [SerializeField]
     private int _soulResonance;
+    [SerializeField]
+    private int _enableRestrain;
+    [SerializeField]
+    private int _pause;
+    [SerializeField]
+    private int _showDamage;
 
     public int Id
     {
@@ -30,5 +36,29 @@ public class SystemGlobalConfig
     public int SoulResonance
     {
         get { return _soulResonance; }
+    }
+
+    /// <summary>
+    /// 1: the HP bars show the restraint icons.
+    /// </summary>
+    public int EnableRestrain
+    {
+        get { return _enableRestrain; }
+    }
+
+    /// <summary>
+    /// 0: the fight can't be paused.
+    /// </summary>
+    public int Pause
+    {
+        get { return _pause; }
+    }
+
+    /// <summary>
+    /// 1: the damage panel is filled when the fight ends.
+    /// </summary>
+    public int ShowDamage
+    {
+        get { return _showDamage; }
     }
 }

@@ -396,6 +396,7 @@ namespace GameServer
             if (result == CreatePlayerResult.Success)
             {
                 session.Player = CreatePlayer(session.ServerId, req.Name, 1, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                session.Player.Characters.AddRange(_seed.newPlayerCharacters);
                 session.Account.Players.Add(session.Player);
             }
             ResCreatePlayerResultMessage res = new ResCreatePlayerResultMessage();
@@ -436,6 +437,8 @@ namespace GameServer
                 character.IsUnlock = true;
                 character.StageLevel = seedCharacter.stageLevel;
                 character.GrowthLevel = seedCharacter.growthLevel;
+                character.SkillInfos = CharacterSkills(seedCharacter.charId);
+                character.SoulAbilityInfos = CharacterSoulAbilities(seedCharacter.charId);
                 characters.CharacterList.Add(character);
             }
             session.Send(characters);

@@ -10,6 +10,11 @@ public class UIFollowTarget : MonoBehaviour
 
     private void LateUpdate()
     {
+        UpdatePos();
+    }
+
+    public void UpdatePos()
+    {
         if (Target != null)
         {
             transform.position = Target.position + targetOffset;

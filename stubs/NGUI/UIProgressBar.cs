@@ -10,6 +10,8 @@ public class UIProgressBar : MonoBehaviour
     public int numberOfSteps;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
+    public float alpha = 1f;
+
     private float _value = 1f;
 
     public float value

@@ -89,6 +89,22 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the named method on every MonoBehaviour of this object, if it is active.</summary>
+        public void SendMessage(string methodName, object value)
+        {
+            if (_destroyed || !activeInHierarchy)
+            {
+                return;
+            }
+            foreach (Component c in Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb._destroyed)
+                {
+                    Engine.Send(mb, methodName, value);
+                }
+            }
+        }
+
         public void SendMessage(string methodName)
         {
             if (_destroyed || !activeInHierarchy)

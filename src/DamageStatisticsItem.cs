@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// One row of the damage panel: a fighter's damage and its share of the side's, how long it
+/// lived and how hurt it came out; or a side's aura (soul press) damage.
+/// </summary>
+public class DamageStatisticsItem : MonoBehaviour
+{
+    public UILabel labelName;
+    public UILabel labelDamage;
+    public UILabel labelLiveTime;
+    public UILabel labelInjury;
+
+    public void SetCharacterInfo(DamageStatisticsPanel.DamageInfo info, float groupDamage, bool isWin)
+    {
+        // A slot no fighter filled stays hidden.
+        gameObject.SetActive(info.charId != 0);
+        if (info.charId == 0)
+        {
+            return;
+        }
+        CharacterConfig config = Singleton<ConfigManager>.Instance.Character.GetConfigById(info.charId);
+        labelName.text = LanUtil.GetLanStr(config.Name);
+        SetDamage(info.damage, groupDamage);
+        labelLiveTime.text = Mathf.RoundToInt(info.liveTime) + "s";
+        labelInjury.text = LanUtil.GetLanStr(info.injuryDescription);
+    }
+
+    public void SetCharacterInfo(DamageStatisticsPanel.SoulPressDamageInfo info, float groupDamage)
+    {
+        labelName.text = info.state.ToString();
+        SetDamage(info.damage, groupDamage);
+    }
+
+    private void SetDamage(float damage, float groupDamage)
+    {
+        int percent = groupDamage > 0 ? Mathf.RoundToInt(damage / groupDamage * 100) : 0;
+        labelDamage.text = Mathf.RoundToInt(damage) + " (" + percent + "%)";
+    }
+}
