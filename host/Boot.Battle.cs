@@ -28,6 +28,11 @@ public static partial class Boot
         hudRoot.transform.SetParent(uiRoot.transform, false);
         hudRoot.AddComponent<HUDRoot>();
         new GameObject("BattleStatisticsManager").AddComponent<BattleStatisticsManager>();
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<SetActiveCamera>();
+        new GameObject("DynamicHudManager").AddComponent<DynamicHudManager>();
         // The damage panel hears of the finish before the settlement opens it.
         DamageStatisticsPanel damagePanel = Instance<DamageStatisticsPanel>("DamageStatisticsPanel", uiRoot.transform);
         ButtonAreaPanel buttonArea = Instance<ButtonAreaPanel>("ButtonAreaPanel", uiRoot.transform);
@@ -47,6 +52,11 @@ public static partial class Boot
         spawner.SetActive(false);
         SpawnManager spawnMgr = spawner.AddComponent<SpawnManager>();
         spawnMgr.hpBarPrefab = hpBarPrefab;
+        spawnMgr.attackBlock.hitEffect = "HitEffect";
+        spawnMgr.attackBlock.hitEffectRandomDirection = new Vector3(-30, 30, 0.2f);
+        spawnMgr.attackBlock.shakeTime = 0.2f;
+        spawnMgr.attackBlock.shakeAmplitude = new Vector2(0.1f, 0.1f);
+        spawnMgr.attackBlock.shakeFrequency = 20;
         int[][] enemies;
         if (LevelEnemies.TryGetValue(sceneName, out enemies))
         {

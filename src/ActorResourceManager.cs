@@ -8,6 +8,17 @@ public class ActorResourceManager : Singleton<ActorResourceManager>
 {
     public const string ACTOR_POOL = "Actor";
 
+    private bool _isIgnoreTimeScale;
+
+    /// <summary>
+    /// Set around a spawn whose effect plays at full speed while the game is slowed.
+    /// </summary>
+    public bool IsIgnoreTimeScale
+    {
+        get { return _isIgnoreTimeScale; }
+        set { _isIgnoreTimeScale = value; }
+    }
+
     protected override void Awake()
     {
         base.Awake();
@@ -22,6 +33,11 @@ public class ActorResourceManager : Singleton<ActorResourceManager>
             actor.gameObject.SetActive(isActive);
         }
         return actor;
+    }
+
+    public Transform Spawn(string prefabName, Vector3 position, Quaternion rotation, Transform parent = null)
+    {
+        return Spawn(prefabName, position, rotation, parent, true);
     }
 
     public Transform Spawn(string prefabName, Vector3 position, bool isActive)

@@ -7,10 +7,19 @@ using UnityEngine;
 public class BaseAttackState : MonoBehaviour
 {
     public Camp camp;
+    /// <summary>
+    /// What the one hit wears, for the hit's sound.
+    /// </summary>
+    public int armorMaterial;
+    /// <summary>
+    /// The attack this one deals.
+    /// </summary>
+    public AttackBlock attackBlock = new AttackBlock();
 
     private BaseAttackState _sufferer;
     private BaseAttackState _parent;
     private int _curHitSkillId;
+    private AttackBlock _attackBlock;
 
     public event Callback OnHurtEvent;
 
@@ -47,8 +56,25 @@ public class BaseAttackState : MonoBehaviour
         set { _curHitSkillId = value; }
     }
 
+    /// <summary>
+    /// The attack of the last hit this one took.
+    /// </summary>
+    public AttackBlock AttackBlock
+    {
+        get { return _attackBlock; }
+    }
+
+    /// <summary>
+    /// Where hits land on this one.
+    /// </summary>
+    public Vector3 HurtPosition
+    {
+        get { return transform.position; }
+    }
+
     public virtual void OnHurt(BaseAttackState attacker)
     {
+        _attackBlock = attacker.attackBlock;
         if (OnHurtEvent != null)
         {
             OnHurtEvent();

@@ -9,6 +9,14 @@ public class CharacterHeadIcon : MonoBehaviour
     public UISprite headSprite;
     public UILabel growthLevelLabel;
 
+    /// <summary>
+    /// A fighter not known yet: an empty head.
+    /// </summary>
+    public void SetUnknowState()
+    {
+        UpdateHead(0, 0, 0);
+    }
+
     public void UpdateHead(int charId, int stage, int growthLevel, bool isShowGrowthLevel = false)
     {
         UIAtlas atlas = null;

@@ -56,6 +56,19 @@ public class FighterGroup
         get { return _fighterList.Count > 0 ? _fighterList[0].Id : 0; }
     }
 
+    /// <summary>
+    /// The line-up's power: its fighters' together.
+    /// </summary>
+    public float GetFighterPower()
+    {
+        float power = 0;
+        for (int i = 0; i < _fighterList.Count; ++i)
+        {
+            power += _fighterList[i].FightPower;
+        }
+        return power;
+    }
+
     public void Clear()
     {
         _fighterList.Clear();

@@ -58,6 +58,15 @@ public class FighterMin
         Set(src._id, src._stage, src._growthLevel, src._fightPower, src._soulEffectId, src._soulLevel);
     }
 
+    /// <summary>
+    /// The resource id of the fighter's character, for its portrait.
+    /// </summary>
+    public int GetPortraitResId()
+    {
+        CharacterConfig config = Singleton<ConfigManager>.Instance.Character.GetConfigById(_id);
+        return config == null ? 0 : config.ResourceId;
+    }
+
     public void Clear()
     {
         Set(0, 0, 0, 0, 0, 0);

@@ -21,6 +21,22 @@ public class HitSoundConfigs : ISerializationCallbackReceiver
         return config;
     }
 
+    /// <summary>
+    /// The sound of a hit by that weapon, that strong, on that armour; empty when none is set.
+    /// </summary>
+    public string GetHitSound(int weaponType, int hitStrengthType, int armorMaterial)
+    {
+        for (int i = 0; i < _configList.Count; i++)
+        {
+            HitSoundConfig config = _configList[i];
+            if (config.WeaponType == weaponType && config.HitStrengthType == hitStrengthType && config.ArmorMaterial == armorMaterial)
+            {
+                return config.Sound;
+            }
+        }
+        return string.Empty;
+    }
+
     public void OnAfterDeserialize()
     {
         _configs = new Dictionary<int, HitSoundConfig>();

@@ -353,6 +353,18 @@ public class LevelManager : Singleton<LevelManager>
         }
     }
 
+    /// <summary>
+    /// The player's first fighter, null when none stands.
+    /// </summary>
+    public ActorBasicState MainPlayer
+    {
+        get
+        {
+            List<ActorBasicState> players = GetActorList(Camp.Player);
+            return players.Count > 0 ? players[0] : null;
+        }
+    }
+
     public List<ActorBasicState> GetActorList(Camp camp)
     {
         List<ActorBasicState> actors;

@@ -23,6 +23,10 @@ public class SpawnManager : Singleton<SpawnManager>
     /// </summary>
     public float maxMana = 100;
     public GameObject hpBarPrefab;
+    /// <summary>
+    /// The attack the fighters deal: its hit effect, shake and sound.
+    /// </summary>
+    public AttackBlock attackBlock = new AttackBlock();
 
     public int TotalEnermyCount
     {
@@ -100,6 +104,7 @@ public class SpawnManager : Singleton<SpawnManager>
         ActorBasicState actor = go.AddComponent<ActorBasicState>();
         ActorAttackState attack = go.AddComponent<ActorAttackState>();
         go.AddComponent<HpBarBinder>().hpBarPrefab = hpBarPrefab;
+        go.AddComponent<BaseAttackEffect>();
         // The fighter's behaviour starts with the level.
         PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
         fsm.FsmName = Global.PLAYER_SIMULATE_FSM;
@@ -116,6 +121,7 @@ public class SpawnManager : Singleton<SpawnManager>
         actor.MaxStamina = attributes.sta;
         actor.Stamina = attributes.sta;
         attack.Camp = camp;
+        attack.attackBlock = attackBlock;
         attack.Atk = attributes.atk;
         attack.Def = attributes.def;
         attack.Crit = attributes.crit;

@@ -10,6 +10,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
 
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Sin(float f) { return (float)Math.Sin(f); }
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
