@@ -33,9 +33,14 @@ public static partial class Boot
         camera.AddComponent<Camera>();
         camera.AddComponent<SetActiveCamera>();
         new GameObject("DynamicHudManager").AddComponent<DynamicHudManager>();
+        new GameObject("ScreenRecordMgr").AddComponent<ScreenRecordMgr>();
         // The damage panel hears of the finish before the settlement opens it.
         DamageStatisticsPanel damagePanel = Instance<DamageStatisticsPanel>("DamageStatisticsPanel", uiRoot.transform);
         ButtonAreaPanel buttonArea = Instance<ButtonAreaPanel>("ButtonAreaPanel", uiRoot.transform);
+        // The result screens of the systems that have their own.
+        Instance<DestinyWinController>("DestinyWinController", uiRoot.transform);
+        Instance<EscortWinController>("EscortWinController", uiRoot.transform);
+        Instance<ExploreWinController>("ExploreWinController", uiRoot.transform);
         GameObject finish = new GameObject("LevelFinishManager");
         finish.SetActive(false);
         LevelFinishManager finishMgr = finish.AddComponent<LevelFinishManager>();

@@ -1,10 +1,93 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// Destiny fights. Its settings are the single row of the destiny fight settings table.
+/// Destiny fights. Its settings are the single row of the destiny fight settings table. A fight
+/// is the player's fighting character against the fight's enemy in the fight's level; a win gives
+/// the fight's rewards.
 /// </summary>
 public class DestinyMgr : GameSystem
 {
+    private int _fightId;
+    private bool _isBattleSuccess;
+    private List<ItemInfo> _rewardItems = new List<ItemInfo>();
+
+    public event Callback<bool> DestinyFinishedEvent;
+
+    public bool IsBattleSuccess
+    {
+        get { return _isBattleSuccess; }
+    }
+
+    /// <summary>
+    /// The rewards of the last fight; empty after a loss.
+    /// </summary>
+    public List<ItemInfo> RewardItems
+    {
+        get { return _rewardItems; }
+    }
+
     public static DestinyFightSetting GetDestinyFightSetting()
     {
         return Singleton<ConfigManager>.Instance.DestinyFightSettings.GetConfigById(1);
+    }
+
+    public override void Init()
+    {
+        Singleton<GameManager>.Instance.Battle.OnBattleFinishedEvent += OnBattleFinished;
+    }
+
+    /// <summary>
+    /// Starts the destiny fight, as the system's fight button does; false when it can't start.
+    /// </summary>
+    public bool StartFight(int fightId)
+    {
+        DestinyFightConfig config = Singleton<ConfigManager>.Instance.DestinyFightConfigs.GetConfigById(fightId);
+        if (config == null)
+        {
+            return false;
+        }
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        int selfId = gameMgr.Mission.FightingCharacter;
+        gameMgr.BattlePrepareMgr.ResetPrepareBattle(BattleSystemType.Destiny, selfId, config.EnemyId, config.EnemyStage, 0, 0, 0);
+
+        CharacterInfos enemy = new CharacterInfos();
+        enemy.CharId = config.EnemyId;
+        enemy.StageLevel = config.EnemyStage;
+        SkillInfo skill = new SkillInfo();
+        skill.SkillId = config.EnemySkill;
+        enemy.SkillInfos.Add(skill);
+        BattleMgr battleMgr = gameMgr.Battle;
+        List<int> characterList = new List<int>();
+        characterList.Add(selfId);
+        battleMgr.EnemyList.Add(enemy);
+        if (!battleMgr.StartBattle(BattleSystemType.Destiny, config.LevelId, characterList, config.TimeLimit))
+        {
+            battleMgr.EnemyList.Remove(enemy);
+            return false;
+        }
+        _fightId = fightId;
+        return true;
+    }
+
+    private void OnBattleFinished(bool isSuccess)
+    {
+        if (Singleton<GameManager>.Instance.Battle.CurBattleSystemType != BattleSystemType.Destiny)
+        {
+            return;
+        }
+        _isBattleSuccess = isSuccess;
+        _rewardItems.Clear();
+        DestinyFightConfig config = Singleton<ConfigManager>.Instance.DestinyFightConfigs.GetConfigById(_fightId);
+        for (int i = 0; isSuccess && i < config.Reward.Length; ++i)
+        {
+            ItemInfo item = new ItemInfo();
+            item.ItemId = config.Reward[i].itemId;
+            item.ItemCount = config.Reward[i].itemCount;
+            _rewardItems.Add(item);
+        }
+        if (DestinyFinishedEvent != null)
+        {
+            DestinyFinishedEvent(isSuccess);
+        }
     }
 }

@@ -34,6 +34,8 @@ public class GameManager : Singleton<GameManager>
     private WarriorsMgr _warriorsMgr;
     private WorldBossMgr _worlBossMgr;
     private IchigoTrialMgr _trialMgr;
+    private DestinyMgr _destinyMgr;
+    private EscortMgr _escortMgr;
     private CampMgr _campMgr;
     private CampSpecialMgr _campSpecialMgr;
     private BaseCampMgr _baseCampMgr;
@@ -251,6 +253,22 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _worlBossMgr;
+        }
+    }
+
+    public DestinyMgr DestinyMgr
+    {
+        get
+        {
+            return _destinyMgr;
+        }
+    }
+
+    public EscortMgr EscortMgr
+    {
+        get
+        {
+            return _escortMgr;
         }
     }
 
@@ -486,6 +504,8 @@ public class GameManager : Singleton<GameManager>
         _warriorsMgr = AddSystem(new WarriorsMgr());
         _worlBossMgr = AddSystem(new WorldBossMgr());
         _trialMgr = AddSystem(new IchigoTrialMgr());
+        _destinyMgr = AddSystem(new DestinyMgr());
+        _escortMgr = AddSystem(new EscortMgr());
         _campMgr = AddSystem(new CampMgr());
         _campSpecialMgr = AddSystem(new CampSpecialMgr());
         _baseCampMgr = AddSystem(new BaseCampMgr());

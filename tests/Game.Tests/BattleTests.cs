@@ -29,6 +29,31 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => Battle.IsBattleRunning, "the first level's fight");
     }
 
+    /// <summary>The seeded player, in the main level.</summary>
+    private static void LogInToMain()
+    {
+        GameRun.Boot();
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && LevelManager.Instance.IsBattleStart == false && Battle.CurBattleSystemType == BattleSystemType.None && GameRun.Login.State == LoginState.GameStart, "the main level");
+    }
+
+    [Fact]
+    public void DestinyWinShowsTheWinnersThenTheRewardsThenTheButtons()
+    {
+        LogInToMain();
+        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.StartFight(1));
+        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DestinyWinController/buttonAreaPanel"), "the destiny result", 6000);
+        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.IsBattleSuccess);
+        string result = GameRun.Run("dump " + BATTLE_UI + "DestinyWinController");
+        Assert.Contains("avatarLabel  label: \"Swordsman\"", result);
+        Assert.Contains("rewardLabel  label: \"" + LanUtil.GetLanStr(100101) + " x5\"", result);
+        Assert.DoesNotContain("btnRetry", result);
+        Assert.False(GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"));
+
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "DestinyWinController/buttonAreaPanel/btnConfirm"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+    }
+
     [Fact]
     public void FirstLevelIsFoughtToItsEndAndLeadsBackToMain()
     {
