@@ -14,6 +14,11 @@ public static partial class Boot
         { "Level103", new[] { new[] { 1003, 2, 2, 100301 } } },
     };
 
+    static partial void AddBattlePanels(List<UIManager.PanelPrefabConfig> list)
+    {
+        list.Add(PanelConfig(PanelType.MulitipleBattlePanel, "MulitipleBattlePanel", UIGroupType.Main));
+    }
+
     static partial void OnBattleSceneLoaded(string sceneName)
     {
         BattleMgr battleMgr = Singleton<GameManager>.Instance.Battle;

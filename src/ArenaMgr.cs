@@ -53,6 +53,7 @@ public class ArenaMgr : GameSystem
     private int _buyTimes;
     private int _addTimesDiscount = FULL_PRICE;
     private TimerEvent _timer;
+    private long _opponentId;
 
     public override void Init()
     {
@@ -60,6 +61,8 @@ public class ArenaMgr : GameSystem
         protocol.OnResArenaInfoMessage += ResArenaInfo;
         protocol.OnResArenaOpponentListMessage += ResArenaOpponentList;
         protocol.OnResArenaRewardMessage += ResArenaReward;
+        protocol.OnResArenaFightMessage += ResArenaFight;
+        Singleton<GameManager>.Instance.Battle.OnBattleFinishedEvent += OnBattleFinished;
 
         CampMgr campMgr = Singleton<GameManager>.Instance.CampMgr;
         campMgr.OnActivitiesChangeEvent += OnActivitiesChange;
@@ -96,6 +99,7 @@ public class ArenaMgr : GameSystem
             protocol.OnResArenaInfoMessage -= ResArenaInfo;
             protocol.OnResArenaOpponentListMessage -= ResArenaOpponentList;
             protocol.OnResArenaRewardMessage -= ResArenaReward;
+            protocol.OnResArenaFightMessage -= ResArenaFight;
         }
         GameManager gameMgr = Singleton<GameManager>.Instance;
         if (gameMgr != null)
@@ -274,6 +278,7 @@ public class ArenaMgr : GameSystem
             }
             return;
         }
+        _opponentId = playerId;
         UpdateOpponentFighterGroup(opponent);
         if (OnCurOpponentChangedEvent != null)
             OnCurOpponentChangedEvent();
@@ -378,6 +383,46 @@ public class ArenaMgr : GameSystem
         _addTimesDiscount = discount;
         if (OnAddTimesDiscountChangedEvent != null)
             OnAddTimesDiscountChangedEvent();
+    }
+    #endregion
+
+    #region Fight
+    /// <summary>
+    /// Asks to fight the selected opponent; the fight starts when the server agrees.
+    /// </summary>
+    public void ReqArenaFight()
+    {
+        ReqArenaFightMessage req = new ReqArenaFightMessage();
+        req.OpponentId = _opponentId;
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
+    }
+
+    private void ResArenaFight(Message msg)
+    {
+        ResArenaFightMessage message = msg as ResArenaFightMessage;
+        BattleMgr battleMgr = Singleton<GameManager>.Instance.Battle;
+        if (message.ReturnInfo != 0 || message.OpponentId != _opponentId)
+        {
+            battleMgr.InvalidBattle();
+            return;
+        }
+        battleMgr.EnemyList.AddRange(message.EnemyList);
+        if (!battleMgr.StartBattle(BattleSystemType.Arena, ArenaSetting.Level, _fightingCharacterList, ArenaSetting.TimeLimit))
+        {
+            battleMgr.EnemyList.Clear();
+        }
+    }
+
+    private void OnBattleFinished(bool isSuccess)
+    {
+        if (Singleton<GameManager>.Instance.Battle.CurBattleSystemType != BattleSystemType.Arena)
+        {
+            return;
+        }
+        ReqArenaFightResultMessage req = new ReqArenaFightResultMessage();
+        req.OpponentId = _opponentId;
+        req.IsWin = isSuccess;
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
     }
     #endregion
 

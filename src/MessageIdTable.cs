@@ -122,6 +122,10 @@ public static class MessageIdTable
         { "ResVipPrivilegeMessage", 2134 },
         { "ResWarriorsOpponentMessage", 2135 },
         { "ResWarriorsSuperStarMessage", 2136 },
+        // battle
+        { "ReqArenaFightMessage", 3101 },
+        { "ReqArenaFightResultMessage", 3102 },
+        { "ResArenaFightMessage", 3111 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

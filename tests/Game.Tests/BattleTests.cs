@@ -37,6 +37,50 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && LevelManager.Instance.IsBattleStart == false && Battle.CurBattleSystemType == BattleSystemType.None && GameRun.Login.State == LoginState.GameStart, "the main level");
     }
 
+    // J33 line-ups on the prepare panel, and the arena challenge fought to its end.
+    [Fact]
+    public void ArenaChallengeShowsTheLineUpsFightsAndMovesTheRanks()
+    {
+        LogInToMain();
+        // The arena's unlock comes with the arena's own issue, the main scene's palette with the
+        // main screen's.
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Arena, true);
+        new GameObject("ColorConfig").AddComponent<ColorConfig>();
+        // The arena state came at game start; the panel shows it from its second opening on (the
+        // arena's own issue answers the request it sends on entering).
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ArenaPanel));
+        GameRun.Frames(20);
+        ArenaPanel arena = Object.FindObjectOfType<ArenaPanel>();
+        arena.GetComponent<OpenClosePanel>().ClosePanel();
+        GameRun.Frames(20);
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ArenaPanel));
+        GameRun.Until(() => arena.oppents[0].opponentName.text == "Rival", "the opponents");
+        // The first slot holds the opponent just above; its head button selects it.
+        arena.oppents[0].SelectOpponent();
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.MulitipleBattlePanel), "the prepare panel");
+        MulitipleBattlePanel prepare = Object.FindObjectOfType<MulitipleBattlePanel>();
+        Assert.Contains("Rival", GameRun.Run("dump " + Path(prepare.enemyGroupShow.transform)));
+        Assert.Contains("Tester", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
+
+        Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
+        GameRun.Until(() => Battle.IsBattleRunning, "the arena fight");
+        Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
+        Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
+        Assert.Equal(1002, LevelManager.Instance.GetActorList(Camp.Enemy)[0].Id);
+        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"), "the damage panel", 6000);
+        Assert.True(Battle.IsBattleSuccess);
+        GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == 7, "the new rank");
+        Assert.Equal(4, Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.LeftCount);
+
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+    }
+
+    private static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+
     [Fact]
     public void DestinyWinShowsTheWinnersThenTheRewardsThenTheButtons()
     {
@@ -78,8 +122,8 @@ public class BattleTests : System.IDisposable
         Assert.True(GameObject.Find(BATTLE_UI + "DamageStatisticsPanel/playerWin").activeSelf);
         // The winner came out badly hurt, the loser down; each dealt all its side's damage.
         Assert.Matches("playerList0\n    labelName  label: \"Swordsman\"\n    labelDamage  label: \"\\d+ \\(100%\\)\"", panel);
-        Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(3820) + "\"", panel);
-        Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(3829) + "\"", panel);
+        Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2557) + "\"", panel);
+        Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2558) + "\"", panel);
 
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
