@@ -39,6 +39,11 @@ public static partial class Boot
         camera.AddComponent<SetActiveCamera>();
         new GameObject("DynamicHudManager").AddComponent<DynamicHudManager>();
         new GameObject("ScreenRecordMgr").AddComponent<ScreenRecordMgr>();
+        Instance<FightStatisticsPanel>("FightStatisticsPanel", uiRoot.transform);
+        FightPauseController pause = Instance<FightPauseController>("FightPauseController", uiRoot.transform);
+        EventDelegate.Add(pause.btnPause.onClick, pause.ScenePause);
+        Instance<FightInvalidController>("FightInvalidController", uiRoot.transform);
+        Instance<GameOver>("GameOver", uiRoot.transform);
         // The damage panel hears of the finish before the settlement opens it.
         DamageStatisticsPanel damagePanel = Instance<DamageStatisticsPanel>("DamageStatisticsPanel", uiRoot.transform);
         ButtonAreaPanel buttonArea = Instance<ButtonAreaPanel>("ButtonAreaPanel", uiRoot.transform);

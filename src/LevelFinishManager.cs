@@ -1,5 +1,5 @@
 /// <summary>
-/// Ends a level: settlement after a finish, or giving up. A system with a result screen of its
+/// Ends a level: a fight whose time runs out is lost; settlement after a finish, or giving up. A system with a result screen of its
 /// own (destiny, escort, explore) shows it; for the others this shows the damage panel and the
 /// buttons that lead out.
 /// </summary>
@@ -18,6 +18,12 @@ public class LevelFinishManager : Singleton<LevelFinishManager>
     {
         base.Awake();
         Singleton<GameManager>.Instance.Battle.OnBattleFinishedEvent += OnBattleFinished;
+        Singleton<BattleStatisticsManager>.Instance.TimeOutEvent += OnTimeOut;
+    }
+
+    private void OnTimeOut()
+    {
+        Singleton<LevelManager>.Instance.FinishLevel(false);
     }
 
     protected override void OnDestroy()
@@ -26,6 +32,11 @@ public class LevelFinishManager : Singleton<LevelFinishManager>
         if (gameMgr != null)
         {
             gameMgr.Battle.OnBattleFinishedEvent -= OnBattleFinished;
+        }
+        BattleStatisticsManager statistics = Singleton<BattleStatisticsManager>.Instance;
+        if (statistics != null)
+        {
+            statistics.TimeOutEvent -= OnTimeOut;
         }
         base.OnDestroy();
     }

@@ -37,6 +37,35 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && LevelManager.Instance.IsBattleStart == false && Battle.CurBattleSystemType == BattleSystemType.None && GameRun.Login.State == LoginState.GameStart, "the main level");
     }
 
+    // J43 pause, reload, invalid battle.
+    [Fact]
+    public void FightPausesReloadsAndLeavesWhenInvalid()
+    {
+        StartFirstLevel("pauser");
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "FightPauseController/btnPause"));
+        Assert.True(LevelManager.Instance.IsScenePaused);
+        ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        float health = enemy.Health;
+        GameRun.Frames(60);
+        Assert.Equal(health, enemy.Health);
+        // The pause menu (not in this build) resumes the scene.
+        LevelManager.Instance.ScenePause(false);
+        GameRun.Until(() => enemy.Health < health, "the fight going on");
+
+        // Game over's restart loads the level again: the fight starts over.
+        Object.FindObjectOfType<GameOver>().RestartLevel();
+        GameRun.Until(() => LevelManager.Instance.IsBattleStart && LevelManager.Instance.GetActorList(Camp.Enemy).Count == 1, "the level again");
+        enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        Assert.Equal(enemy.MaxHealth, enemy.Health);
+        Assert.True(Battle.IsBattleRunning);
+
+        Battle.InvalidBattle();
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the invalid notice");
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+        Assert.False(Battle.IsBattleSuccess);
+    }
+
     // J33 line-ups on the prepare panel, and the arena challenge fought to its end.
     [Fact]
     public void ArenaChallengeShowsTheLineUpsFightsAndMovesTheRanks()
@@ -67,6 +96,9 @@ public class BattleTests : System.IDisposable
         Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
         Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
         Assert.Equal(1002, LevelManager.Instance.GetActorList(Camp.Enemy)[0].Id);
+        // The arena's time limit counts down on the battle screen.
+        GameRun.Frames(30);
+        Assert.Matches("countDownLabel  label: \"8[89]\"", GameRun.Run("dump " + BATTLE_UI + "FightStatisticsPanel"));
         GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"), "the damage panel", 6000);
         Assert.True(Battle.IsBattleSuccess);
         GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == 7, "the new rank");
