@@ -125,6 +125,7 @@ public static class MessageIdTable
         // battle
         { "ReqArenaFightMessage", 3101 },
         { "ReqArenaFightResultMessage", 3102 },
+        { "ReqLevelResultMessage", 3103 },
         { "ResArenaFightMessage", 3111 },
     };
 

@@ -26,6 +26,21 @@ public class MissionMgr : GameSystem
     {
         Singleton<UnityNetWork>.Instance.Protocol.OnResLevelRecordMessage += ResLevelRecordMessage;
         Singleton<GameManager>.Instance.MainPlayer.OnPlayerInfoReceivedEvent += OnPlayerInfoReceived;
+        Singleton<GameManager>.Instance.Battle.OnBattleFinishedEvent += OnBattleFinished;
+    }
+
+    /// <summary>
+    /// A won story level is reported, so the server records it as finished.
+    /// </summary>
+    private void OnBattleFinished(bool isSuccess)
+    {
+        if (!isSuccess || Singleton<GameManager>.Instance.Battle.CurBattleSystemType != BattleSystemType.Mission)
+        {
+            return;
+        }
+        ReqLevelResultMessage req = new ReqLevelResultMessage();
+        req.DifficultId = GetDifficultId(_preparedLevelId, _preparedDifficulty);
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
     }
 
     public override void Destroy()

@@ -1,7 +1,8 @@
 // Stand-in game server: the battle area. A new player gets the starting characters; each
 // character's skills and soul abilities come from the seed. The arena fight: the start (the
 // opponent's fighters) and the result (a win takes the opponent's better rank), from the
-// player's arena state and the seeded opponents, which are sent at game start.
+// player's arena state and the seeded opponents, which are sent at game start. A won story level
+// is recorded as finished.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -49,6 +50,20 @@ namespace GameServer
         {
             On<ReqArenaFightMessage>(ReqArenaFight);
             On<ReqArenaFightResultMessage>(ReqArenaFightResult);
+            On<ReqLevelResultMessage>(ReqLevelResult);
+        }
+
+        /// <summary>The level counts as finished; the record goes back.</summary>
+        private void ReqLevelResult(Session session, ReqLevelResultMessage req)
+        {
+            Player player = session.Player;
+            if (!player.FinishedLevels.Contains(req.DifficultId))
+            {
+                player.FinishedLevels.Add(req.DifficultId);
+            }
+            ResLevelRecordMessage levels = new ResLevelRecordMessage();
+            levels.FinishedLevelList = new List<int>(player.FinishedLevels);
+            session.Send(levels);
         }
 
         partial void SendBattlePushes(Session session)

@@ -149,6 +149,7 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => !Battle.IsBattleRunning, "the end of the fight");
         Assert.False(enemy.IsAlive);
         Assert.True(Battle.IsBattleSuccess);
+        GameRun.Until(() => Singleton<GameManager>.Instance.Mission.IsCompleteFirstLevel(), "the first level recorded");
         Assert.Equal(1, BattleStatisticsManager.Instance.KillCount);
         string panel = GameRun.Run("dump " + BATTLE_UI + "DamageStatisticsPanel");
         Assert.True(GameObject.Find(BATTLE_UI + "DamageStatisticsPanel/playerWin").activeSelf);
