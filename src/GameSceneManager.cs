@@ -56,7 +56,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
             return;
         }
         _shakeTimeLeft -= Time.deltaTime;
-        float wave = _shakeTimeLeft > 0 ? Mathf.Sin(_shakeTimeLeft * _shakeFrequency * 2 * Mathf.PI) : 0;
+        float wave = _shakeTimeLeft > 0 ? Mathf.Sin((_shakeTimeLeft * _shakeFrequency + 0.25f) * 2 * Mathf.PI) : 0;
         _activeCamera.transform.position = _cameraPosition + _shakeAmplitude * wave;
     }
 

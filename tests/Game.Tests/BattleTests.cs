@@ -37,6 +37,54 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && LevelManager.Instance.IsBattleStart == false && Battle.CurBattleSystemType == BattleSystemType.None && GameRun.Login.State == LoginState.GameStart, "the main level");
     }
 
+    // J41 hit effects and shake.
+    [Fact]
+    public void HitPlaysItsEffectAndShakesTheCamera()
+    {
+        StartFirstLevel("shaker");
+        ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        Vector3 cameraPosition = GameSceneManager.Instance.ActiveCameraTransfom.position;
+        GameRun.Until(() => enemy.Health < enemy.MaxHealth, "a hit");
+        Assert.True(GameSceneManager.Instance.IsShaking);
+        GameRun.Frames(1);
+        Assert.NotEqual(cameraPosition, GameSceneManager.Instance.ActiveCameraTransfom.position);
+        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("HitEffect"));
+        GameRun.Until(() => !GameSceneManager.Instance.IsShaking, "the shake's end");
+        Assert.Equal(cameraPosition, GameSceneManager.Instance.ActiveCameraTransfom.position);
+    }
+
+    // J37 buffs: applied, working and expiring.
+    [Fact]
+    public void BuffMakesTheActorUnbeatableUntilItExpires()
+    {
+        StartFirstLevel("buffed");
+        ActorAttackState player = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack;
+        player.AddBuff(1, 1, player);
+        Assert.IsType<UnbeatableBuff>(player.FindBuff(1));
+        float health = player.Actor.Health;
+        GameRun.Frames(8);
+        Assert.True(player.Actor.IsInvincible);
+        Assert.Equal(health, player.Actor.Health);
+        GameRun.Until(() => player.FindBuff(1) == null, "the buff's end");
+        Assert.False(player.Actor.IsInvincible);
+        GameRun.Until(() => player.Actor.Health < health, "a hit after the buff");
+    }
+
+    // J38 passive skills: a skill's passive skill fires on its timer and adds its buff.
+    [Fact]
+    public void PassiveSkillAddsItsBuffOnItsTimer()
+    {
+        StartFirstLevel("passive");
+        // The fighters hold still; the fighter learns the skill that carries the passive skill.
+        LevelManager.Instance.ActorPause(true);
+        ActorAttackState fighter = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack;
+        fighter.AddSkill(new Skill(100301, 0));
+        GameRun.Until(() => fighter.FindBuff(1) != null, "the passive skill's buff");
+        Assert.True(fighter.Actor.IsInvincible);
+        GameRun.Until(() => fighter.FindBuff(1) == null, "the buff's end");
+        GameRun.Until(() => fighter.FindBuff(1) != null, "the next cycle");
+    }
+
     // J43 pause, reload, invalid battle.
     [Fact]
     public void FightPausesReloadsAndLeavesWhenInvalid()
