@@ -44,6 +44,7 @@ public static partial class Boot
         EventDelegate.Add(pause.btnPause.onClick, pause.ScenePause);
         Instance<FightInvalidController>("FightInvalidController", uiRoot.transform);
         Instance<GameOver>("GameOver", uiRoot.transform);
+        Instance<IchigoTrialHpBarPanel>("IchigoTrialHpBarPanel", uiRoot.transform);
         // The damage panel hears of the finish before the settlement opens it.
         DamageStatisticsPanel damagePanel = Instance<DamageStatisticsPanel>("DamageStatisticsPanel", uiRoot.transform);
         ButtonAreaPanel buttonArea = Instance<ButtonAreaPanel>("ButtonAreaPanel", uiRoot.transform);

@@ -37,6 +37,26 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && LevelManager.Instance.IsBattleStart == false && Battle.CurBattleSystemType == BattleSystemType.None && GameRun.Login.State == LoginState.GameStart, "the main level");
     }
 
+    // J42 HP bars following the actors, and the trial HP bar.
+    [Fact]
+    public void HpBarsFollowTheActorsAndTheTrialBarTheTrialHp()
+    {
+        StartFirstLevel("barred");
+        ActorBasicState player = LevelManager.Instance.GetActorList(Camp.Player)[0];
+        GameRun.Frames(2);
+        HpBar bar = System.Array.Find(Object.FindObjectsOfType<HpBar>(), b => b.Actor == player);
+        Assert.Equal(player.CachedTransform.position, bar.transform.position);
+        GameRun.Until(() => player.Health < player.MaxHealth, "a hit on the player");
+        Assert.Equal(player.Health / player.MaxHealth, bar.hpBar.value, 3);
+
+        // The trial level binds its fighter; the trial's HP comes from its manager, out of 15.
+        IchigoTrialHpBarPanel trial = Object.FindObjectOfType<IchigoTrialHpBarPanel>();
+        trial.SetActor(player, 5);
+        Assert.Contains("nameLabel  label: \"Swordsman\"", GameRun.Run("dump " + BATTLE_UI + "IchigoTrialHpBarPanel"));
+        Singleton<GameManager>.Instance.TrialMgr.PlayerHp = 6;
+        Assert.Equal(0.4f, trial.hpBarController.hpBar.value, 3);
+    }
+
     // J41 hit effects and shake.
     [Fact]
     public void HitPlaysItsEffectAndShakesTheCamera()
