@@ -79,6 +79,8 @@ public static partial class Boot
         Create<PassiveSkillManager>();
         Create<SceneBuffManager>();
         Create<SceneSkillManager>();
+        Create<SceneBuffUtil>();
+        Create<SceneSkillUtil>();
         Create<TaskManager>();
         Create<GameInitializer>(init =>
         {

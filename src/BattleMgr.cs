@@ -164,10 +164,25 @@ public class BattleMgr : GameSystem
         _isBattleSuccess = false;
         _sceneName = config.SceneName;
 
+        // The level's scene skills take effect on each side when its scene loads.
+        Singleton<SceneSkillUtil>.Instance.Init(ToFightSkills(config.PlayerSceneSkills), ToFightSkills(config.EnemySceneSkills));
         LevelManager levelMgr = Singleton<LevelManager>.Instance;
         levelMgr.LevelStartEvent += OnLevelStart;
         levelMgr.StartLevel(config.SceneName, false);
         return true;
+    }
+
+    private static List<FightSkillInfo> ToFightSkills(int[] skillIds)
+    {
+        List<FightSkillInfo> skills = new List<FightSkillInfo>();
+        for (int i = 0; skillIds != null && i < skillIds.Length; ++i)
+        {
+            FightSkillInfo skill = new FightSkillInfo();
+            skill.SkillId = skillIds[i];
+            skill.SkillLevel = 1;
+            skills.Add(skill);
+        }
+        return skills;
     }
 
     /// <summary>

@@ -11,6 +11,10 @@ public class LevelConfig
     private int _levelName;
     [SerializeField]
     private string _sceneName;
+    [SerializeField]
+    private int[] _playerSceneSkills;
+    [SerializeField]
+    private int[] _enemySceneSkills;
 
     public int Id
     {
@@ -30,5 +34,21 @@ public class LevelConfig
     public string SceneName
     {
         get { return _sceneName; }
+    }
+
+    /// <summary>
+    /// Scene skills the level gives the player's side, at level 1.
+    /// </summary>
+    public int[] PlayerSceneSkills
+    {
+        get { return _playerSceneSkills; }
+    }
+
+    /// <summary>
+    /// Scene skills the level gives the enemy's side, at level 1.
+    /// </summary>
+    public int[] EnemySceneSkills
+    {
+        get { return _enemySceneSkills; }
     }
 }

@@ -57,6 +57,30 @@ public class BattleTests : System.IDisposable
         Assert.Equal(0.4f, trial.hpBarController.hpBar.value, 3);
     }
 
+    // J39 the level's scene skills and buffs: level 102 gives the player's side a skill whose
+    // scene buff takes a tenth of each enemy's health a second, for 3 seconds.
+    [Fact]
+    public void LevelSceneSkillPutsItsBuffOnTheEnemiesForItsTime()
+    {
+        LogInToMain();
+        MissionMgr mission = Singleton<GameManager>.Instance.Mission;
+        mission.PrepareLevel(102, LevelDifficulty.Normal);
+        Assert.Equal(StartLevelResult.Success, mission.StartLevel());
+        GameRun.Until(() => Battle.IsBattleRunning, "the level's fight");
+        LevelManager.Instance.ActorPause(true);
+        Assert.True(SceneSkillUtil.Instance.IsExistPassiveSkill(60001));
+        ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        ActorBasicState player = LevelManager.Instance.GetActorList(Camp.Player)[0];
+        GameRun.Until(() => enemy.Health < enemy.MaxHealth, "the scene buff's tick");
+        Assert.Equal(enemy.MaxHealth * 0.9f, enemy.Health, 1);
+        Assert.Equal(player.MaxHealth, player.Health);
+        GameRun.Frames(100);
+        float health = enemy.Health;
+        Assert.True(health < enemy.MaxHealth * 0.9f * 0.9f);
+        GameRun.Frames(40);
+        Assert.Equal(health, enemy.Health);
+    }
+
     // J41 hit effects and shake.
     [Fact]
     public void HitPlaysItsEffectAndShakesTheCamera()
