@@ -50,7 +50,6 @@ public static partial class Boot
         ButtonAreaPanel buttonArea = Instance<ButtonAreaPanel>("ButtonAreaPanel", uiRoot.transform);
         // The result screens of the systems that have their own.
         Instance<DestinyWinController>("DestinyWinController", uiRoot.transform);
-        Instance<EscortWinController>("EscortWinController", uiRoot.transform);
         Instance<ExploreWinController>("ExploreWinController", uiRoot.transform);
         GameObject finish = new GameObject("LevelFinishManager");
         finish.SetActive(false);

@@ -35,7 +35,6 @@ public class GameManager : Singleton<GameManager>
     private WorldBossMgr _worlBossMgr;
     private IchigoTrialMgr _trialMgr;
     private DestinyMgr _destinyMgr;
-    private EscortMgr _escortMgr;
     private CampMgr _campMgr;
     private CampSpecialMgr _campSpecialMgr;
     private BaseCampMgr _baseCampMgr;
@@ -261,14 +260,6 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _destinyMgr;
-        }
-    }
-
-    public EscortMgr EscortMgr
-    {
-        get
-        {
-            return _escortMgr;
         }
     }
 
@@ -505,7 +496,6 @@ public class GameManager : Singleton<GameManager>
         _worlBossMgr = AddSystem(new WorldBossMgr());
         _trialMgr = AddSystem(new IchigoTrialMgr());
         _destinyMgr = AddSystem(new DestinyMgr());
-        _escortMgr = AddSystem(new EscortMgr());
         _campMgr = AddSystem(new CampMgr());
         _campSpecialMgr = AddSystem(new CampSpecialMgr());
         _baseCampMgr = AddSystem(new BaseCampMgr());

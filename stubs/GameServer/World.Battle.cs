@@ -38,10 +38,10 @@ namespace GameServer
 
     public partial class Player
     {
-        public int ArenaRank;
-        public int ArenaBestRank;
-        public int ArenaLeftCount;
-        public int ArenaWinTimes;
+        public int ArenaFightRank;
+        public int ArenaFightBestRank;
+        public int ArenaFightsLeft;
+        public int ArenaFightWins;
     }
 
     public partial class World
@@ -69,11 +69,11 @@ namespace GameServer
         partial void SendBattlePushes(Session session)
         {
             Player player = session.Player;
-            if (player.ArenaRank == 0)
+            if (player.ArenaFightRank == 0)
             {
-                player.ArenaRank = player.Seed.arenaRank > 0 ? player.Seed.arenaRank : _seed.arenaOpponents.Count + 1;
-                player.ArenaBestRank = player.ArenaRank;
-                player.ArenaLeftCount = player.Seed.arenaFights;
+                player.ArenaFightRank = player.Seed.arenaRank > 0 ? player.Seed.arenaRank : _seed.arenaOpponents.Count + 1;
+                player.ArenaFightBestRank = player.ArenaFightRank;
+                player.ArenaFightsLeft = player.Seed.arenaFights;
             }
             SendArenaState(session);
         }
@@ -83,10 +83,10 @@ namespace GameServer
             Player player = session.Player;
             ResArenaInfoMessage info = new ResArenaInfoMessage();
             info.SelfInfo = new ArenaInfo();
-            info.SelfInfo.Rank = player.ArenaRank;
-            info.SelfInfo.BestRank = player.ArenaBestRank;
-            info.SelfInfo.LeftCount = player.ArenaLeftCount;
-            info.TotalWinTimes = player.ArenaWinTimes;
+            info.SelfInfo.Rank = player.ArenaFightRank;
+            info.SelfInfo.BestRank = player.ArenaFightBestRank;
+            info.SelfInfo.LeftCount = player.ArenaFightsLeft;
+            info.TotalWinTimes = player.ArenaFightWins;
             info.FightCharacterList = new List<int>();
             for (int i = 0; i < player.Characters.Count && i < 3; ++i)
             {
@@ -97,7 +97,7 @@ namespace GameServer
             // The three opponents ranked just above the player.
             ResArenaOpponentListMessage list = new ResArenaOpponentListMessage();
             list.OpponentList = new List<ArenaOpponentInfo>();
-            List<SeedArenaOpponent> above = _seed.arenaOpponents.FindAll(o => o.rank < player.ArenaRank);
+            List<SeedArenaOpponent> above = _seed.arenaOpponents.FindAll(o => o.rank < player.ArenaFightRank);
             above.Sort((a, b) => b.rank.CompareTo(a.rank));
             for (int i = 0; i < above.Count && i < 3; ++i)
             {
@@ -134,7 +134,7 @@ namespace GameServer
             ResArenaFightMessage res = new ResArenaFightMessage();
             res.OpponentId = req.OpponentId;
             res.EnemyList = new List<CharacterInfos>();
-            if (opponent == null || session.Player.ArenaLeftCount <= 0)
+            if (opponent == null || session.Player.ArenaFightsLeft <= 0)
             {
                 res.ReturnInfo = 1;
                 session.Send(res);
@@ -158,22 +158,22 @@ namespace GameServer
         {
             Player player = session.Player;
             SeedArenaOpponent opponent = FindArenaOpponent(req.OpponentId);
-            if (opponent == null || player.ArenaLeftCount <= 0)
+            if (opponent == null || player.ArenaFightsLeft <= 0)
             {
                 return;
             }
-            --player.ArenaLeftCount;
+            --player.ArenaFightsLeft;
             if (req.IsWin)
             {
-                ++player.ArenaWinTimes;
-                if (opponent.rank < player.ArenaRank)
+                ++player.ArenaFightWins;
+                if (opponent.rank < player.ArenaFightRank)
                 {
                     int rank = opponent.rank;
-                    opponent.rank = player.ArenaRank;
-                    player.ArenaRank = rank;
-                    if (rank < player.ArenaBestRank)
+                    opponent.rank = player.ArenaFightRank;
+                    player.ArenaFightRank = rank;
+                    if (rank < player.ArenaFightBestRank)
                     {
-                        player.ArenaBestRank = rank;
+                        player.ArenaFightBestRank = rank;
                     }
                 }
             }
