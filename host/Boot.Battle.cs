@@ -44,6 +44,12 @@ public static partial class Boot
         EventDelegate.Add(pause.btnPause.onClick, pause.ScenePause);
         Instance<FightInvalidController>("FightInvalidController", uiRoot.transform);
         Instance<GameOver>("GameOver", uiRoot.transform);
+        // The trial bar is a panel of its own, closed outside the trial.
+        GameObject trialPrefab = Resources.Load<GameObject>("IchigoTrialHpBarPanel");
+        if (trialPrefab.GetComponent<OpenClosePanel>() == null)
+        {
+            trialPrefab.AddComponent<OpenClosePanel>();
+        }
         Instance<IchigoTrialHpBarPanel>("IchigoTrialHpBarPanel", uiRoot.transform);
         // The damage panel hears of the finish before the settlement opens it.
         DamageStatisticsPanel damagePanel = Instance<DamageStatisticsPanel>("DamageStatisticsPanel", uiRoot.transform);

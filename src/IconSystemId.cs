@@ -5,5 +5,5 @@ public enum IconSystemId
 {
     Item = 1,
     Shop = 2,
-    Restrain = 3,
+    Restrain = 4,
 }

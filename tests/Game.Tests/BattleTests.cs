@@ -50,8 +50,10 @@ public class BattleTests : System.IDisposable
         Assert.Equal(player.Health / player.MaxHealth, bar.hpBar.value, 3);
 
         // The trial level binds its fighter; the trial's HP comes from its manager, out of 15.
-        IchigoTrialHpBarPanel trial = Object.FindObjectOfType<IchigoTrialHpBarPanel>();
+        IchigoTrialHpBarPanel trial = GameObject.Find("UI Root (Battle)").transform.Find("IchigoTrialHpBarPanel").GetComponent<IchigoTrialHpBarPanel>();
+        Assert.False(trial.IsOpen);
         trial.SetActor(player, 5);
+        trial.IsOpen = true;
         Assert.Contains("nameLabel  label: \"Swordsman\"", GameRun.Run("dump " + BATTLE_UI + "IchigoTrialHpBarPanel"));
         Singleton<GameManager>.Instance.TrialMgr.PlayerHp = 6;
         Assert.Equal(0.4f, trial.hpBarController.hpBar.value, 3);
