@@ -20,17 +20,6 @@ public class GameSceneManager : Singleton<GameSceneManager>
     }
 
     /// <summary>
-    /// True while the camera shakes.
-    /// </summary>
-    public bool IsShaking
-    {
-        get
-        {
-            return _shakeTimeLeft > 0;
-        }
-    }
-
-    /// <summary>
     /// Shakes the active camera about where it stands, amplitude in each direction, frequency
     /// times a second, for time seconds.
     /// </summary>

@@ -1,22 +1,10 @@
 /// <summary>
-/// The game's wrapper for screen recording: a fight may be recorded until its result shows.
+/// The game's wrapper for screen recording: a fight's recording stops when its result shows. No
+/// recorder is part of this build, so there is nothing to stop.
 /// </summary>
 public class ScreenRecordMgr : Singleton<ScreenRecordMgr>
 {
-    private bool _isRecording;
-
-    public bool IsRecording
-    {
-        get { return _isRecording; }
-    }
-
-    public void StartRecording()
-    {
-        _isRecording = true;
-    }
-
     public void StopRecording()
     {
-        _isRecording = false;
     }
 }

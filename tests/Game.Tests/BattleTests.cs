@@ -91,11 +91,12 @@ public class BattleTests : System.IDisposable
         ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
         Vector3 cameraPosition = GameSceneManager.Instance.ActiveCameraTransfom.position;
         GameRun.Until(() => enemy.Health < enemy.MaxHealth, "a hit");
-        Assert.True(GameSceneManager.Instance.IsShaking);
         GameRun.Frames(1);
         Assert.NotEqual(cameraPosition, GameSceneManager.Instance.ActiveCameraTransfom.position);
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("HitEffect"));
-        GameRun.Until(() => !GameSceneManager.Instance.IsShaking, "the shake's end");
+        // The shake lasts 0.2 s and leaves the camera where it stood.
+        LevelManager.Instance.ActorPause(true);
+        GameRun.Frames(6);
         Assert.Equal(cameraPosition, GameSceneManager.Instance.ActiveCameraTransfom.position);
     }
 
