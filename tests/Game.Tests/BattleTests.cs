@@ -226,6 +226,55 @@ public class BattleTests : System.IDisposable
     }
 
     [Fact]
+    public void FightWhoseTimeRunsOutIsLostAndShowsTheLoseScreen()
+    {
+        LogInToMain();
+        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.StartFight(1));
+        GameRun.Until(() => Battle.IsBattleRunning, "the destiny fight");
+        LevelManager.Instance.ActorPause(true);
+        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DestinyWinController/buttonAreaPanel"), "the destiny result", 2000);
+        Assert.False(Battle.IsBattleSuccess);
+        Assert.All(LevelManager.Instance.GetActorList(Camp.Player), a => Assert.True(a.IsAlive));
+        string result = GameRun.Run("dump " + BATTLE_UI + "DestinyWinController");
+        Assert.Contains("losePanel\n    avatarLabel  label: \"Archer\"", result);
+        Assert.Contains("btnRetry", result);
+        Assert.Empty(Singleton<GameManager>.Instance.DestinyMgr.RewardItems);
+
+        // Fighting again loads the level anew.
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "DestinyWinController/buttonAreaPanel/btnRetry"));
+        GameRun.Until(() => Battle.IsBattleRunning && LevelManager.Instance.GetActorList(Camp.Enemy).Count == 1, "the fight again");
+    }
+
+    /// <summary>The hurt path: a dash dodges, invincibility and an intact defence take nothing,
+    /// a broken defence lets the hit through, less the mitigation.</summary>
+    [Fact]
+    public void HurtPathDodgesBlocksAndMitigates()
+    {
+        StartFirstLevel("hurt");
+        LevelManager.Instance.ActorPause(true);
+        ActorAttackState attacker = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack;
+        ActorBasicState target = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        float health = target.Health;
+
+        target.BaseState = ActorBaseState.Dash;
+        target.OnHurt(attacker, 100, false);
+        target.BaseState = ActorBaseState.Defend;
+        target.OnHurt(attacker, 100, false);
+        target.IsInvincible = true;
+        target.IsDefenceBroken = true;
+        target.OnHurt(attacker, 100, false);
+        Assert.Equal(health, target.Health);
+
+        target.IsInvincible = false;
+        target.Attack.Attributes.finalMitigationPct = 0.25f;
+        target.OnHurt(attacker, 100, true);
+        Assert.Equal(health - 75, target.Health);
+        Assert.True(target.IsCritHurt);
+        Assert.Same(target.Attack, attacker.Sufferer);
+        Assert.Same(attacker, target.Attack.Attacker);
+    }
+
+    [Fact]
     public void FirstLevelIsFoughtToItsEndAndLeadsBackToMain()
     {
         StartFirstLevel("rookie");
