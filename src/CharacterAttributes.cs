@@ -19,7 +19,7 @@ public class CharacterAttributes : CharacterAttributesMin
 
     // Text ids of an attribute's line: its value and gain ("{0} +{1}"), or its value alone.
     private const int NAME_ID2_START = 4000;
-    private const int NAME_ID3_START = 4200;
+    private const int NAME_ID3_START = 4400;
 
     public float hpPct;
     public float staPct;

@@ -36,6 +36,7 @@ public class GameManager : Singleton<GameManager>
     private WarriorsMgr _warriorsMgr;
     private WorldBossMgr _worlBossMgr;
     private IchigoTrialMgr _trialMgr;
+    private DestinyMgr _destinyMgr;
     private CampMgr _campMgr;
     private CampSpecialMgr _campSpecialMgr;
     private BaseCampMgr _baseCampMgr;
@@ -279,6 +280,14 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _worlBossMgr;
+        }
+    }
+
+    public DestinyMgr DestinyMgr
+    {
+        get
+        {
+            return _destinyMgr;
         }
     }
 
@@ -603,6 +612,7 @@ public class GameManager : Singleton<GameManager>
         _warriorsMgr = AddSystem(new WarriorsMgr());
         _worlBossMgr = AddSystem(new WorldBossMgr());
         _trialMgr = AddSystem(new IchigoTrialMgr());
+        _destinyMgr = AddSystem(new DestinyMgr());
         _campMgr = AddSystem(new CampMgr());
         _campSpecialMgr = AddSystem(new CampSpecialMgr());
         _baseCampMgr = AddSystem(new BaseCampMgr());

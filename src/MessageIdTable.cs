@@ -159,6 +159,11 @@ public static class MessageIdTable
         { "ReqBuyShopItemMessage", 2503 },
         { "ResVipGiftInfoMessage", 2510 },
         { "ResSignInfoMessage", 2511 },
+        // battle
+        { "ReqArenaFightMessage", 3201 },
+        { "ReqArenaFightResultMessage", 3202 },
+        { "ReqLevelResultMessage", 3203 },
+        { "ResArenaFightMessage", 3211 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

@@ -21,6 +21,7 @@ public class ResourceConfig : MonoBehaviour
         PassiveSkill = 5,
         Infotip = 6,
         Knife = 7,
+        SoulSkeletonStage = 8,
         HotSpringRole = 14,
         HotSpringFace = 15,
     }

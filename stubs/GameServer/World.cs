@@ -438,6 +438,8 @@ namespace GameServer
                 character.StageLevel = seedCharacter.stageLevel;
                 character.GrowthLevel = seedCharacter.growthLevel;
                 character.EquipInfos = seedCharacter.equips;
+                character.SkillInfos = CharacterSkills(seedCharacter.charId);
+                character.SoulAbilityInfos = CharacterSoulAbilities(seedCharacter.charId);
                 characters.CharacterList.Add(character);
             }
             session.Send(characters);

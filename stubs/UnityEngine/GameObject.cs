@@ -88,7 +88,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the named method on every MonoBehaviour of this object, if it is active.</summary>
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, new object[0]);

@@ -1,0 +1,311 @@
+using UnityEngine;
+using Xunit;
+
+// J35 live statistics, J36 damage panel, J40 skill cast and cooldown, J42 HP bars, J44 results:
+// a new player's first level fought to its end.
+public class BattleTests : System.IDisposable
+{
+    private const string BATTLE_UI = "UI Root (Battle)/";
+
+    public void Dispose()
+    {
+        Boot.Stop();
+    }
+
+    private static BattleMgr Battle
+    {
+        get { return Singleton<GameManager>.Instance.Battle; }
+    }
+
+    /// <summary>A new account, created and started: its first level's fight begins.</summary>
+    private static void StartFirstLevel(string account)
+    {
+        GameRun.Boot();
+        GameRun.LoginAs(account, "pw");
+        GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/CreateCharacterPanel"), "the create-character panel");
+        GameRun.Frames(2);
+        Assert.Null(GameRun.Run("input \"UI Root (Login)/CreateCharacterPanel/nameInput\" " + account));
+        Assert.Null(GameRun.Run("click UI Root (Login)/CreateCharacterPanel/createCharacterButton"));
+        GameRun.Until(() => Battle.IsBattleRunning, "the first level's fight");
+    }
+
+    /// <summary>The seeded player, in the main level.</summary>
+    private static void LogInToMain()
+    {
+        GameRun.Boot();
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && LevelManager.Instance.IsBattleStart == false && Battle.CurBattleSystemType == BattleSystemType.None && GameRun.Login.State == LoginState.GameStart, "the main level");
+        // The skill templates load in the background after the game starts, as a player reaches a fight later.
+        GameRun.Until(() => SceneSkillManager.Instance.AsyncTaskId == 0 && SceneBuffManager.Instance.AsyncTaskId == 0
+            && PassiveSkillManager.Instance.AsyncTaskId == 0 && BuffManager.Instance.AsyncTaskId == 0, "the skill templates");
+    }
+
+    // J42 HP bars following the actors, and the trial HP bar.
+    [Fact]
+    public void HpBarsFollowTheActorsAndTheTrialBarTheTrialHp()
+    {
+        StartFirstLevel("barred");
+        ActorBasicState player = LevelManager.Instance.GetActorList(Camp.Player)[0];
+        GameRun.Frames(2);
+        HpBar bar = System.Array.Find(Object.FindObjectsOfType<HpBar>(), b => b.Actor == player);
+        Assert.Equal(player.CachedTransform.position, bar.transform.position);
+        GameRun.Until(() => player.Health < player.MaxHealth, "a hit on the player");
+        Assert.Equal(player.Health / player.MaxHealth, bar.hpBar.value, 3);
+
+        // The trial level binds its fighter; the trial's HP comes from its manager, out of 15.
+        IchigoTrialHpBarPanel trial = GameObject.Find("UI Root (Battle)").transform.Find("IchigoTrialHpBarPanel").GetComponent<IchigoTrialHpBarPanel>();
+        Assert.False(trial.IsOpen);
+        trial.SetActor(player, 5);
+        trial.IsOpen = true;
+        Assert.Contains("nameLabel  label: \"Swordsman\"", GameRun.Run("dump " + BATTLE_UI + "IchigoTrialHpBarPanel"));
+        Singleton<GameManager>.Instance.TrialMgr.PlayerHp = 6;
+        Assert.Equal(0.4f, trial.hpBarController.hpBar.value, 3);
+    }
+
+    // J39 the level's scene skills and buffs: level 102 gives the player's side a skill whose
+    // scene buff takes a tenth of each enemy's health a second, for 3 seconds.
+    [Fact]
+    public void LevelSceneSkillPutsItsBuffOnTheEnemiesForItsTime()
+    {
+        LogInToMain();
+        MissionMgr mission = Singleton<GameManager>.Instance.Mission;
+        mission.PrepareLevel(102, LevelDifficulty.Normal);
+        Assert.Equal(StartLevelResult.Success, mission.StartLevel());
+        GameRun.Until(() => Battle.IsBattleRunning, "the level's fight");
+        LevelManager.Instance.ActorPause(true);
+        Assert.True(SceneSkillUtil.Instance.IsExistPassiveSkill(60001));
+        ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        ActorBasicState player = LevelManager.Instance.GetActorList(Camp.Player)[0];
+        GameRun.Until(() => enemy.Health < enemy.MaxHealth, "the scene buff's tick");
+        Assert.Equal(enemy.MaxHealth * 0.9f, enemy.Health, 1);
+        Assert.Equal(player.MaxHealth, player.Health);
+        GameRun.Frames(100);
+        float health = enemy.Health;
+        Assert.True(health < enemy.MaxHealth * 0.9f * 0.9f);
+        GameRun.Frames(40);
+        Assert.Equal(health, enemy.Health);
+    }
+
+    // J41 hit effects and shake.
+    [Fact]
+    public void HitPlaysItsEffectAndShakesTheCamera()
+    {
+        StartFirstLevel("shaker");
+        ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        Vector3 cameraPosition = GameSceneManager.Instance.ActiveCameraTransfom.position;
+        GameRun.Until(() => enemy.Health < enemy.MaxHealth, "a hit");
+        GameRun.Frames(1);
+        Assert.NotEqual(cameraPosition, GameSceneManager.Instance.ActiveCameraTransfom.position);
+        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("HitEffect"));
+        // The shake lasts 0.2 s and leaves the camera where it stood.
+        LevelManager.Instance.ActorPause(true);
+        GameRun.Frames(6);
+        Assert.Equal(cameraPosition, GameSceneManager.Instance.ActiveCameraTransfom.position);
+    }
+
+    // J37 buffs: applied, working and expiring.
+    [Fact]
+    public void BuffMakesTheActorUnbeatableUntilItExpires()
+    {
+        StartFirstLevel("buffed");
+        ActorAttackState player = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack;
+        player.AddBuff(1, 1, player);
+        Assert.IsType<UnbeatableBuff>(player.FindBuff(1));
+        float health = player.Actor.Health;
+        GameRun.Frames(8);
+        Assert.True(player.Actor.IsInvincible);
+        Assert.Equal(health, player.Actor.Health);
+        GameRun.Until(() => player.FindBuff(1) == null, "the buff's end");
+        Assert.False(player.Actor.IsInvincible);
+        GameRun.Until(() => player.Actor.Health < health, "a hit after the buff");
+    }
+
+    // J38 passive skills: a skill's passive skill fires on its timer and adds its buff.
+    [Fact]
+    public void PassiveSkillAddsItsBuffOnItsTimer()
+    {
+        StartFirstLevel("passive");
+        // The fighters hold still; the fighter learns the skill that carries the passive skill.
+        LevelManager.Instance.ActorPause(true);
+        ActorAttackState fighter = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack;
+        fighter.AddSkill(new Skill(100301, 0));
+        GameRun.Until(() => fighter.FindBuff(1) != null, "the passive skill's buff");
+        Assert.True(fighter.Actor.IsInvincible);
+        GameRun.Until(() => fighter.FindBuff(1) == null, "the buff's end");
+        GameRun.Until(() => fighter.FindBuff(1) != null, "the next cycle");
+    }
+
+    // J43 pause, reload, invalid battle.
+    [Fact]
+    public void FightPausesReloadsAndLeavesWhenInvalid()
+    {
+        StartFirstLevel("pauser");
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "FightPauseController/btnPause"));
+        Assert.True(LevelManager.Instance.IsScenePaused);
+        ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        float health = enemy.Health;
+        GameRun.Frames(60);
+        Assert.Equal(health, enemy.Health);
+        // The pause menu (not in this build) resumes the scene.
+        LevelManager.Instance.ScenePause(false);
+        GameRun.Until(() => enemy.Health < health, "the fight going on");
+
+        // Game over's restart loads the level again: the fight starts over.
+        Object.FindObjectOfType<GameOver>().RestartLevel();
+        GameRun.Until(() => LevelManager.Instance.IsBattleStart && LevelManager.Instance.GetActorList(Camp.Enemy).Count == 1, "the level again");
+        enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        Assert.Equal(enemy.MaxHealth, enemy.Health);
+        Assert.True(Battle.IsBattleRunning);
+
+        Battle.InvalidBattle();
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the invalid notice");
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+        Assert.False(Battle.IsBattleSuccess);
+    }
+
+    // J33 line-ups on the prepare panel, and the arena challenge fought to its end.
+    [Fact]
+    public void ArenaChallengeShowsTheLineUpsFightsAndMovesTheRanks()
+    {
+        LogInToMain();
+        // The arena's unlock comes with the arena's own issue, the main scene's palette with the
+        // main screen's.
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Arena, true);
+        new GameObject("ColorConfig").AddComponent<ColorConfig>();
+        // The arena state came at game start; the panel shows it from its second opening on (the
+        // arena's own issue answers the request it sends on entering).
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ArenaPanel));
+        GameRun.Frames(20);
+        ArenaPanel arena = Object.FindObjectOfType<ArenaPanel>();
+        arena.GetComponent<OpenClosePanel>().ClosePanel();
+        GameRun.Frames(20);
+        Assert.True(UIManager.Instance.OpenPanel(PanelType.ArenaPanel));
+        GameRun.Until(() => arena.oppents[0].opponentName.text == "Rival", "the opponents");
+        // The first slot holds the opponent just above; its head button selects it.
+        arena.oppents[0].SelectOpponent();
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.MulitipleBattlePanel), "the prepare panel");
+        MulitipleBattlePanel prepare = Object.FindObjectOfType<MulitipleBattlePanel>();
+        Assert.Contains("Rival", GameRun.Run("dump " + Path(prepare.enemyGroupShow.transform)));
+        Assert.Contains("Tester", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
+
+        Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
+        GameRun.Until(() => Battle.IsBattleRunning, "the arena fight");
+        Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
+        Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
+        Assert.Equal(1002, LevelManager.Instance.GetActorList(Camp.Enemy)[0].Id);
+        // The arena's time limit counts down on the battle screen.
+        GameRun.Frames(30);
+        Assert.Matches("countDownLabel  label: \"8[89]\"", GameRun.Run("dump " + BATTLE_UI + "FightStatisticsPanel"));
+        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"), "the damage panel", 6000);
+        Assert.True(Battle.IsBattleSuccess);
+        GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == 7, "the new rank");
+        Assert.Equal(4, Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.LeftCount);
+
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+    }
+
+    private static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+
+    [Fact]
+    public void DestinyWinShowsTheWinnersThenTheRewardsThenTheButtons()
+    {
+        LogInToMain();
+        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.StartFight(1));
+        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DestinyWinController/buttonAreaPanel"), "the destiny result", 6000);
+        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.IsBattleSuccess);
+        string result = GameRun.Run("dump " + BATTLE_UI + "DestinyWinController");
+        Assert.Contains("avatarLabel  label: \"Swordsman\"", result);
+        Assert.Contains("rewardLabel  label: \"" + LanUtil.GetLanStr(100101) + " x5\"", result);
+        Assert.DoesNotContain("btnRetry", result);
+        Assert.False(GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"));
+
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "DestinyWinController/buttonAreaPanel/btnConfirm"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+    }
+
+    [Fact]
+    public void FightWhoseTimeRunsOutIsLostAndShowsTheLoseScreen()
+    {
+        LogInToMain();
+        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.StartFight(1));
+        GameRun.Until(() => Battle.IsBattleRunning, "the destiny fight");
+        LevelManager.Instance.ActorPause(true);
+        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DestinyWinController/buttonAreaPanel"), "the destiny result", 2000);
+        Assert.False(Battle.IsBattleSuccess);
+        Assert.All(LevelManager.Instance.GetActorList(Camp.Player), a => Assert.True(a.IsAlive));
+        string result = GameRun.Run("dump " + BATTLE_UI + "DestinyWinController");
+        Assert.Contains("losePanel\n    avatarLabel  label: \"Archer\"", result);
+        Assert.Contains("btnRetry", result);
+        Assert.Empty(Singleton<GameManager>.Instance.DestinyMgr.RewardItems);
+
+        // Fighting again loads the level anew.
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "DestinyWinController/buttonAreaPanel/btnRetry"));
+        GameRun.Until(() => Battle.IsBattleRunning && LevelManager.Instance.GetActorList(Camp.Enemy).Count == 1, "the fight again");
+    }
+
+    /// <summary>The hurt path: a dash dodges, invincibility and an intact defence take nothing,
+    /// a broken defence lets the hit through, less the mitigation.</summary>
+    [Fact]
+    public void HurtPathDodgesBlocksAndMitigates()
+    {
+        StartFirstLevel("hurt");
+        LevelManager.Instance.ActorPause(true);
+        ActorAttackState attacker = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack;
+        ActorBasicState target = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        float health = target.Health;
+
+        target.BaseState = ActorBaseState.Dash;
+        target.OnHurt(attacker, 100, false);
+        target.BaseState = ActorBaseState.Defend;
+        target.OnHurt(attacker, 100, false);
+        target.IsInvincible = true;
+        target.IsDefenceBroken = true;
+        target.OnHurt(attacker, 100, false);
+        Assert.Equal(health, target.Health);
+
+        target.IsInvincible = false;
+        target.Attack.Attributes.finalMitigationPct = 0.25f;
+        target.OnHurt(attacker, 100, true);
+        Assert.Equal(health - 75, target.Health);
+        Assert.True(target.IsCritHurt);
+        Assert.Same(target.Attack, attacker.Sufferer);
+        Assert.Same(attacker, target.Attack.Attacker);
+    }
+
+    [Fact]
+    public void FirstLevelIsFoughtToItsEndAndLeadsBackToMain()
+    {
+        StartFirstLevel("rookie");
+        Assert.Equal("Level101", LevelManager.Instance.CurLevel);
+        Assert.Single(LevelManager.Instance.GetActorList(Camp.Player));
+        ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
+        Assert.Equal(1002, enemy.Id);
+
+        // Both fighters cast their skills, one cast per cooldown, and their bars follow.
+        GameRun.Until(() => enemy.Health < enemy.MaxHealth, "a hit");
+        SkillInstance skill = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack.SkillList[0];
+        Assert.Equal(SkillState.Cooling, skill.SkillState);
+        Assert.Matches("hpBar  value: 0\\.\\d+", GameRun.Run("dump " + BATTLE_UI + "HUDRoot"));
+        Assert.True(BattleStatisticsManager.Instance.MaxComboHitCount > 0);
+
+        GameRun.Until(() => !Battle.IsBattleRunning, "the end of the fight");
+        Assert.False(enemy.IsAlive);
+        Assert.True(Battle.IsBattleSuccess);
+        GameRun.Until(() => Singleton<GameManager>.Instance.Mission.IsCompleteFirstLevel(), "the first level recorded");
+        Assert.Equal(1, BattleStatisticsManager.Instance.KillCount);
+        string panel = GameRun.Run("dump " + BATTLE_UI + "DamageStatisticsPanel");
+        Assert.True(GameObject.Find(BATTLE_UI + "DamageStatisticsPanel/playerWin").activeSelf);
+        // The winner came out badly hurt, the loser down; each dealt all its side's damage.
+        Assert.Matches("playerList0\n    labelName  label: \"Swordsman\"\n    labelDamage  label: \"\\d+ \\(100%\\)\"", panel);
+        Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2557) + "\"", panel);
+        Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2558) + "\"", panel);
+
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+    }
+}
