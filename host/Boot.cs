@@ -33,6 +33,9 @@ public static partial class Boot
             serverUrl += "/";
         }
         HttpLogMgr.url = serverUrl + "log";
+        // The project's script order: a panel's OpenClosePanel starts (and hides a closed panel)
+        // after the panel's own script has started and subscribed to its open event.
+        Engine.ExecutionOrder[typeof(OpenClosePanel)] = 100;
         // The first scene is open when its objects wake.
         SceneManager.LoadScene(FIRST_SCENE);
         Engine.RunFrame();
@@ -68,10 +71,11 @@ public static partial class Boot
             ui.mainUIRoot = uiRoot.GetComponent<UIRoot>();
             ui.panelPrefabConfigList = PanelPrefabConfigs();
             ui.mainPreloadPanelList = new List<PanelType>();
-            ui.mainOtherPanelList = new List<PanelType>();
+            ui.mainOtherPanelList = _mainOtherPanels;
         });
         CreateLockMsgPanel(uiRoot.transform);
         Create<AlertMgr>();
+        Create<ColorConfig>();
         Create<AtlasUnloaderManager>();
         Create<ActorResourceManager>();
         Create<EffectManager>();
@@ -145,8 +149,15 @@ public static partial class Boot
     }
 
     /// <summary>The panels that UIManager makes from prefabs: their scripts carry OpenClosePanel.</summary>
+    /// <summary>
+    /// Panels loaded on entering the main level, as the main scene's UIManager lists them, so that
+    /// their scripts have started before they first open.
+    /// </summary>
+    private static List<PanelType> _mainOtherPanels;
+
     private static List<UIManager.PanelPrefabConfig> PanelPrefabConfigs()
     {
+        _mainOtherPanels = new List<PanelType>();
         List<UIManager.PanelPrefabConfig> list = new List<UIManager.PanelPrefabConfig>();
         list.Add(PanelConfig(PanelType.AlertMessage, "AlertMessage", UIGroupType.GlobalShared));
         list.Add(PanelConfig(PanelType.OtherPlayerInfoPanel, "OtherPlayerInfo", UIGroupType.Main));

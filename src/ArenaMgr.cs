@@ -39,12 +39,14 @@ public class ArenaMgr : GameSystem
     public event Callback OnWinTimesChangedEvent;
     public event Callback OnArenaRewardEvent;
     public event Callback OnAddTimesDiscountChangedEvent;
+    public event Callback OnDefendLogChangedEvent;
 
     private ArenaInfo _selfArenaInfo;
     private List<ArenaOpponentInfo> _curOpponentList = new List<ArenaOpponentInfo>();
     private List<int> _fightingCharacterList = new List<int>();
     private FighterGroup _opponetFightGroup = new FighterGroup(FighterGroupType.Enemy);
     private List<ItemInfo> _arenaReward = new List<ItemInfo>();
+    private List<ArenaDefendInfo> _defendLogList = new List<ArenaDefendInfo>();
     private float _fightCDEndTime;
     private float _fightCD;
     private float _settleEndTime;
@@ -60,6 +62,8 @@ public class ArenaMgr : GameSystem
         protocol.OnResArenaInfoMessage += ResArenaInfo;
         protocol.OnResArenaOpponentListMessage += ResArenaOpponentList;
         protocol.OnResArenaRewardMessage += ResArenaReward;
+        protocol.OnResArenaDefendLogMessage += ResArenaDefendLog;
+        Singleton<GameManager>.Instance.MainPlayer.OnPlayerAttributeChangedEvent += OnPlayerAttributeChanged;
 
         CampMgr campMgr = Singleton<GameManager>.Instance.CampMgr;
         campMgr.OnActivitiesChangeEvent += OnActivitiesChange;
@@ -74,6 +78,7 @@ public class ArenaMgr : GameSystem
         _curOpponentList.Clear();
         _fightingCharacterList.Clear();
         _arenaReward.Clear();
+        _defendLogList.Clear();
         _fightCDEndTime = 0;
         _fightCD = 0;
         _settleEndTime = 0;
@@ -82,9 +87,32 @@ public class ArenaMgr : GameSystem
         _buyTimes = 0;
     }
 
+    public override void OnStart(bool isInit)
+    {
+        UpdateSystemUnlockState();
+    }
+
     public override void OnLogout()
     {
         CancelTimer();
+    }
+
+    /// <summary>
+    /// The arena opens at ArenaSetting.Level.
+    /// </summary>
+    private void UpdateSystemUnlockState()
+    {
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        bool isUnlock = gameMgr.MainPlayer.PlayerInfo.PlayerLevel >= ArenaSetting.Level;
+        gameMgr.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Arena, isUnlock);
+    }
+
+    private void OnPlayerAttributeChanged(PlayerAttributeType type, int changeValue)
+    {
+        if (type == PlayerAttributeType.Level)
+        {
+            UpdateSystemUnlockState();
+        }
     }
 
     public override void Destroy()
@@ -96,10 +124,12 @@ public class ArenaMgr : GameSystem
             protocol.OnResArenaInfoMessage -= ResArenaInfo;
             protocol.OnResArenaOpponentListMessage -= ResArenaOpponentList;
             protocol.OnResArenaRewardMessage -= ResArenaReward;
+            protocol.OnResArenaDefendLogMessage -= ResArenaDefendLog;
         }
         GameManager gameMgr = Singleton<GameManager>.Instance;
         if (gameMgr != null)
         {
+            gameMgr.MainPlayer.OnPlayerAttributeChangedEvent -= OnPlayerAttributeChanged;
             gameMgr.CampMgr.OnActivitiesChangeEvent -= OnActivitiesChange;
             gameMgr.CampMgr.OnActivityChangeEvent -= OnActivityChange;
         }
@@ -141,6 +171,14 @@ public class ArenaMgr : GameSystem
     public List<ItemInfo> ArenaReward
     {
         get { return _arenaReward; }
+    }
+
+    /// <summary>
+    /// The last defences against other players, newest first.
+    /// </summary>
+    public List<ArenaDefendInfo> DefendLogList
+    {
+        get { return _defendLogList; }
     }
 
     /// <summary>
@@ -223,6 +261,11 @@ public class ArenaMgr : GameSystem
     public void ExitArena()
     {
         CancelTimer();
+    }
+
+    public void ReqDefendLog()
+    {
+        Singleton<UnityNetWork>.Instance.SendMessage(new ReqArenaDefendLogMessage());
     }
 
     public void RefreshOpponentList()
@@ -324,6 +367,9 @@ public class ArenaMgr : GameSystem
     #region Tick
     private void Tick()
     {
+        // Nothing to count before the arena state arrives.
+        if (_selfArenaInfo == null)
+            return;
         UpdateLeftTime();
 
         if (OnArenaCdUpdateEvent != null)
@@ -425,6 +471,15 @@ public class ArenaMgr : GameSystem
             OnWinTimesChangedEvent();
         if (OnArenaRewardEvent != null)
             OnArenaRewardEvent();
+    }
+
+    private void ResArenaDefendLog(Message msg)
+    {
+        ResArenaDefendLogMessage message = msg as ResArenaDefendLogMessage;
+        _defendLogList.Clear();
+        _defendLogList.AddRange(message.DefendList);
+        if (OnDefendLogChangedEvent != null)
+            OnDefendLogChangedEvent();
     }
     #endregion
 }

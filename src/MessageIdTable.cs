@@ -122,6 +122,9 @@ public static class MessageIdTable
         { "ResVipPrivilegeMessage", 2134 },
         { "ResWarriorsOpponentMessage", 2135 },
         { "ResWarriorsSuperStarMessage", 2136 },
+        // archive, arena defence log, events, gang instance, achievements
+        { "ReqArenaDefendLogMessage", 2601 },
+        { "ResArenaDefendLogMessage", 2602 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

@@ -14,6 +14,7 @@ public class Protocol
     public event Callback<Message> OnResArchiveInfoChangeMessage;
     public event Callback<Message> OnResArchiveInfoMessage;
     public event Callback<Message> OnResArchiveInfosMessage;
+    public event Callback<Message> OnResArenaDefendLogMessage;
     public event Callback<Message> OnResArenaInfoMessage;
     public event Callback<Message> OnResArenaOpponentListMessage;
     public event Callback<Message> OnResArenaRewardMessage;

@@ -2,6 +2,7 @@
 // messages, coroutines, Invoke and deferred Destroy, one fixed time step a frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -34,6 +35,12 @@ namespace UnityEngine
         internal static bool CreatingAsset;
         private static readonly List<GameObject> _objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
+
+        /// <summary>
+        /// The project's Script Execution Order: scripts of a listed type start after (a higher
+        /// value) or before (lower) the others of the frame; unlisted ones are 0.
+        /// </summary>
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
         private static readonly List<PendingDestroy> _destroyQueue = new List<PendingDestroy>();
         private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
         internal static readonly List<Action> EndOfFrame = new List<Action>();
@@ -42,6 +49,16 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
 
         /// <summary>Runs frames until n have passed or the game quits.</summary>
+        private static IEnumerable<MonoBehaviour> InExecutionOrder(MonoBehaviour[] list)
+        {
+            if (ExecutionOrder.Count == 0)
+            {
+                return list;
+            }
+            int order;
+            return list.OrderBy(mb => ExecutionOrder.TryGetValue(mb.GetType(), out order) ? order : 0);
+        }
+
         public static void RunFrames(int n)
         {
             for (int i = 0; i < n && !QuitRequested; ++i)
@@ -58,7 +75,7 @@ namespace UnityEngine
                 PendingSceneLoad = null;
             }
             MonoBehaviour[] list = _behaviours.ToArray();
-            foreach (MonoBehaviour mb in list)
+            foreach (MonoBehaviour mb in InExecutionOrder(list))
             {
                 if (mb._awoken && !mb._started && mb.isActiveAndEnabled && !mb._destroyed)
                 {

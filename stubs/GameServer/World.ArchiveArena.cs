@@ -1,0 +1,219 @@
+// Stand-in game server: the archive, arena, event, gift-code, gang-instance and achievement
+// requests, each answered from the player's state here (seeded from GameServerSeed.json).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    /// <summary>The arena's rules the server keeps (the client reads the same from ArenaSetting).</summary>
+    public class SeedArenaRules
+    {
+        public int fightCount = 5;
+        public int fightNowCost = 20;
+        public int[] addTimesCost = new int[] { 50 };
+        public int cdTime = 600;
+        public int awardCondition = 10;
+        public List<ItemInfo> award = new List<ItemInfo>();
+    }
+
+    public partial class Seed
+    {
+        public SeedArenaRules arena = new SeedArenaRules();
+    }
+
+    public partial class SeedPlayer
+    {
+        public ArenaInfo arenaInfo = new ArenaInfo();
+        public int arenaWinTimes;
+        /// <summary>The other players of the arena the opponents are picked from.</summary>
+        public List<ArenaOpponentInfo> arenaPlayers = new List<ArenaOpponentInfo>();
+        public List<ArenaDefendInfo> arenaDefendLog = new List<ArenaDefendInfo>();
+    }
+
+    public partial class Player
+    {
+        public ArenaInfo Arena;
+        public int ArenaWinTimes;
+        public int ArenaBuyTimes;
+        public DateTime ArenaCdEnd;
+        /// <summary>Where the next three opponents start in the arena's players.</summary>
+        public int ArenaOpponentIndex;
+    }
+
+    public partial class World
+    {
+        partial void AddArchiveArenaHandlers()
+        {
+            On<ReqArenaInfoMessage>(ReqArenaInfo);
+            On<ReqRefreshArenaOpponentMessage>(ReqRefreshArenaOpponent);
+            On<ReqClearArenaCdMessage>(ReqClearArenaCd);
+            On<ReqBuyArenaFightCountMessage>(ReqBuyArenaFightCount);
+            On<ReqArenaDefendLogMessage>(ReqArenaDefendLog);
+        }
+
+        #region arena
+
+        private ArenaInfo GetArena(Player player)
+        {
+            if (player.Arena == null)
+            {
+                ArenaInfo seed = player.Seed.arenaInfo;
+                player.Arena = new ArenaInfo();
+                player.Arena.Rank = seed.Rank > 0 ? seed.Rank : 1000;
+                player.Arena.BestRank = seed.BestRank > 0 ? seed.BestRank : player.Arena.Rank;
+                player.Arena.LeftCount = seed.Rank > 0 ? seed.LeftCount : _seed.arena.fightCount;
+                player.ArenaWinTimes = player.Seed.arenaWinTimes;
+            }
+            return player.Arena;
+        }
+
+        private void ReqArenaInfo(Session session, ReqArenaInfoMessage req)
+        {
+            SendArenaInfo(session);
+            SendArenaOpponents(session);
+        }
+
+        private void ReqRefreshArenaOpponent(Session session, ReqRefreshArenaOpponentMessage req)
+        {
+            session.Player.ArenaOpponentIndex += 3;
+            SendArenaOpponents(session);
+        }
+
+        /// <summary>Ends the cooldown for FightNowCost soul; refused without a cooldown or the soul.</summary>
+        private void ReqClearArenaCd(Session session, ReqClearArenaCdMessage req)
+        {
+            Player player = session.Player;
+            if (player.ArenaCdEnd > DateTime.UtcNow && player.Soul >= _seed.arena.fightNowCost)
+            {
+                player.ArenaCdEnd = DateTime.UtcNow;
+                SpendSoul(player, _seed.arena.fightNowCost);
+            }
+            SendArenaInfo(session);
+        }
+
+        /// <summary>One more fight, at the price for the fights already bought today.</summary>
+        private void ReqBuyArenaFightCount(Session session, ReqBuyArenaFightCountMessage req)
+        {
+            Player player = session.Player;
+            int[] costs = _seed.arena.addTimesCost;
+            int cost = costs[Math.Min(player.ArenaBuyTimes, costs.Length - 1)];
+            if (player.Soul >= cost)
+            {
+                GetArena(player).LeftCount++;
+                player.ArenaBuyTimes++;
+                SpendSoul(player, cost);
+            }
+            SendArenaInfo(session);
+        }
+
+        private void ReqArenaDefendLog(Session session, ReqArenaDefendLogMessage req)
+        {
+            ResArenaDefendLogMessage res = new ResArenaDefendLogMessage();
+            res.DefendList = new List<ArenaDefendInfo>(session.Player.Seed.arenaDefendLog);
+            session.Send(res);
+        }
+
+        /// <summary>
+        /// The end of an arena fight against the opponent (the battle's result request calls it):
+        /// a fight is used and the cooldown starts; a win takes the opponent's rank if it is better,
+        /// and each AwardCondition wins pays the treasure.
+        /// </summary>
+        public void ArenaFightResult(Player player, long opponentId, bool win)
+        {
+            lock (this)
+            {
+                ArenaInfo arena = GetArena(player);
+                arena.LeftCount = Math.Max(0, arena.LeftCount - 1);
+                player.ArenaCdEnd = DateTime.UtcNow.AddSeconds(_seed.arena.cdTime);
+                ArenaOpponentInfo opponent = player.Seed.arenaPlayers.Find(delegate(ArenaOpponentInfo o) { return o.PlayerId == opponentId; });
+                if (win && opponent != null && opponent.Rank < arena.Rank)
+                {
+                    int rank = opponent.Rank;
+                    opponent.Rank = arena.Rank;
+                    arena.Rank = rank;
+                    arena.BestRank = Math.Min(arena.BestRank, rank);
+                }
+                Session session = FindSession(player);
+                if (win && ++player.ArenaWinTimes % _seed.arena.awardCondition == 0 && session != null)
+                {
+                    ResArenaRewardMessage reward = new ResArenaRewardMessage();
+                    reward.RewardList = new List<ItemInfo>(_seed.arena.award);
+                    reward.TotalWinTimes = player.ArenaWinTimes;
+                    session.Send(reward);
+                }
+                if (session != null)
+                {
+                    SendArenaInfo(session);
+                }
+            }
+        }
+
+        private void SendArenaInfo(Session session)
+        {
+            Player player = session.Player;
+            ResArenaInfoMessage res = new ResArenaInfoMessage();
+            res.SelfInfo = GetArena(player);
+            res.FightCD = (float)Math.Max(0, (player.ArenaCdEnd - DateTime.UtcNow).TotalSeconds);
+            // The ranking is settled each day at midnight (UTC).
+            res.SettleLeftTime = (float)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+            res.TotalWinTimes = player.ArenaWinTimes;
+            res.BuyTimes = player.ArenaBuyTimes;
+            res.FightCharacterList = new List<int>();
+            for (int i = 0; i < player.Characters.Count && i < 3; i++)
+            {
+                res.FightCharacterList.Add(player.Characters[i].charId);
+            }
+            session.Send(res);
+        }
+
+        /// <summary>Three of the arena's players ranked above the player (or all the nearest), in turn.</summary>
+        private void SendArenaOpponents(Session session)
+        {
+            Player player = session.Player;
+            int rank = GetArena(player).Rank;
+            List<ArenaOpponentInfo> above = player.Seed.arenaPlayers.FindAll(delegate(ArenaOpponentInfo o) { return o.Rank < rank; });
+            if (above.Count < 3)
+            {
+                above = new List<ArenaOpponentInfo>(player.Seed.arenaPlayers);
+            }
+            above.Sort(delegate(ArenaOpponentInfo a, ArenaOpponentInfo b) { return a.Rank.CompareTo(b.Rank); });
+            ResArenaOpponentListMessage res = new ResArenaOpponentListMessage();
+            res.OpponentList = new List<ArenaOpponentInfo>();
+            for (int i = 0; i < 3 && i < above.Count; i++)
+            {
+                res.OpponentList.Add(above[(player.ArenaOpponentIndex + i) % above.Count]);
+            }
+            session.Send(res);
+        }
+
+        #endregion
+
+        /// <summary>Sets the player's soul and tells the client.</summary>
+        public void SetSoul(Player player, int soul)
+        {
+            lock (this)
+            {
+                player.Soul = soul;
+                SendAttribute(player, PlayerAttributeType.Soul, soul);
+            }
+        }
+
+        private void SpendSoul(Player player, int soul)
+        {
+            player.Soul -= soul;
+            SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
+        }
+
+        private Session FindSession(Player player)
+        {
+            foreach (Account account in _accounts.Values)
+            {
+                if (account.Session != null && account.Session.Player == player)
+                {
+                    return account.Session;
+                }
+            }
+            return null;
+        }
+    }
+}

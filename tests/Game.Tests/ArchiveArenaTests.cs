@@ -1,0 +1,119 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J51-J57: archive, arena, events, gift code, event menu, guild instance, achievements.
+public class ArchiveArenaTests : IDisposable
+{
+    private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
+    private const string PANELS = "UI Root/UI Root Main(Clone)";
+    private const string ALERT = "UI Root/UI Root Shared(Clone)/AlertMessage(Clone)";
+
+    public void Dispose()
+    {
+        Boot.Stop();
+    }
+
+    /// <summary>Logs in; the main screen is up and the panels that load with it are in.</summary>
+    private static GameServer.Player EnterMainScreen(string panel)
+    {
+        GameRun.Boot();
+        GameRun.LoginAs("tester", "123456");
+        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && GameObject.Find(PANELS) != null
+            && GameObject.Find(PANELS).transform.Find(panel) != null, "the main screen");
+        GameRun.Frames(2);
+        return Boot.Server.World.FindAccount("tester").FindPlayer(37);
+    }
+
+    private static string Label(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
+
+    /// <summary>Waits for the alert with this text and answers it (a simple tip closes itself).</summary>
+    private static void Answer(string text, string button = null)
+    {
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage)
+            && GameRun.Run("dump " + ALERT).Contains("\"" + text + "\""), text);
+        if (button != null)
+        {
+            Assert.Null(GameRun.Run("click " + ALERT + "/" + button));
+            GameRun.Frames(2);
+        }
+    }
+
+    [Fact]
+    public void ArenaShowsRankAndOpponentsChallengesAndBuysWithSoul()
+    {
+        GameServer.Player player = EnterMainScreen("ArenaPanel(Clone)");
+        string arena = PANELS + "/ArenaPanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + GRID + "Arena"));
+        GameRun.Until(() => Label(arena + "oppents0/opponentName") == "Akira", "the opponents");
+        Assert.Equal("Rank: 50", Label(arena + "selfRank"));
+        Assert.Equal("Best rank: 40", Label(arena + "selfBestRank"));
+        Assert.Equal("Fights: 5/5", Label(arena + "chanceOfAll"));
+        Assert.Equal("Chiyo", Label(arena + "oppents2/opponentName"));
+
+        Assert.Null(GameRun.Run("click " + arena + "changeButton"));
+        GameRun.Until(() => Label(arena + "oppents0/opponentName") == "Daiki", "other opponents");
+
+        // The fight's result: a win over Daiki (rank 45) takes his rank and starts the cooldown.
+        Boot.Server.World.ArenaFightResult(player, 300004, true);
+        GameRun.Until(() => Label(arena + "selfRank") == "Rank: 45", "the new rank");
+        Assert.Equal("Fights: 4/5", Label(arena + "chanceOfAll"));
+        Assert.True(GameObject.Find(arena + "cdShow") != null);
+        Assert.Null(GameRun.Run("click " + arena + "oppents1"));
+        Answer("Fights cool down for 10 minutes.");
+
+        Assert.Null(GameRun.Run("click " + arena + "cleanCdButton"));
+        Answer("Pay 20 soul to end the cooldown?", "btnItemYesChoice");
+        GameRun.Until(() => GameObject.Find(arena + "cdShow") == null, "the cooldown cleared");
+        Assert.Equal(280, player.Soul);
+
+        // No fights left: buying one costs 50 soul, then 100, which the player no longer has.
+        player.Arena.LeftCount = 0;
+        Assert.Null(GameRun.Run("click " + arena + "closeButton"));
+        Assert.Null(GameRun.Run("click " + GRID + "Arena"));
+        GameRun.Until(() => Label(arena + "chanceOfAll") == "Fights: 0/5", "no fights left");
+        Assert.Null(GameRun.Run("click " + arena + "cleanCdButton"));
+        Answer("Pay 50 soul for one more fight?", "btnItemYesChoice");
+        GameRun.Until(() => Label(arena + "chanceOfAll") == "Fights: 1/5", "a fight bought");
+        Assert.Equal(230, player.Soul);
+        player.Arena.LeftCount = 0;
+        Boot.Server.World.SetSoul(player, 90);
+        Boot.Server.World.ArenaFightResult(player, 300001, false);
+        GameRun.Until(() => GameManager.Instance.MainPlayer.PlayerInfo.Soul == 90, "the soul spent");
+        Assert.Null(GameRun.Run("click " + arena + "cleanCdButton"));
+        Answer("Pay 100 soul for one more fight?", "btnItemYesChoice");
+        Answer("Not enough soul. Top up?", "btnItemNoChoice");
+        Assert.Equal(0, player.Arena.LeftCount);
+
+        // The treasure opens at 10 wins; 8 so far.
+        Assert.Equal("8/10", Label(arena + "treasureRatioLabel"));
+        Assert.Null(GameRun.Run("click " + arena + "treasureBtn"));
+        Answer("2 more wins open the treasure.");
+
+        // The defence log, newest first.
+        Assert.Null(GameRun.Run("click " + arena + "recordButton"));
+        string log = PANELS + "/ArenaRecordPanel(Clone)/grid/";
+        GameRun.Until(() => GameObject.Find(log + "item1") != null, "the defence log");
+        Assert.Equal("Defended", Label(log + "item0/bSuccesLabel"));
+        Assert.Equal("Attacker: Emi", Label(log + "item0/opponentName"));
+        Assert.Equal("Lost", Label(log + "item1/bSuccesLabel"));
+        Assert.Equal("Rank fell to 50", Label(log + "item1/rankChangeLabel"));
+        Assert.Equal("3 hours ago", Label(log + "item1/timeLabel"));
+
+        // A challenge makes the opponent's team the enemy of the battle prepare (the prepare
+        // panel and the fight are the battle's part).
+        player.Arena.LeftCount = 2;
+        player.ArenaCdEnd = DateTime.MinValue;
+        Assert.Null(GameRun.Run("click " + arena + "closeButton"));
+        Assert.Null(GameRun.Run("click " + GRID + "Arena"));
+        GameRun.Until(() => Label(arena + "chanceOfAll") == "Fights: 2/5", "fights again");
+        Assert.Null(GameRun.Run("click " + arena + "oppents0"));
+        FighterGroup enemy = GameManager.Instance.ArenaMgr.OpponetFightGroup;
+        Assert.Equal(2, enemy.FighterList.Count);
+        Assert.Equal(1001, enemy.FighterList[0].Id);
+    }
+}
