@@ -11,6 +11,10 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.ArenaRecordPanel, "ArenaRecordPanel", UIGroupType.Main));
         _mainOtherPanels.Add(PanelType.ArenaPanel);
         _mainOtherPanels.Add(PanelType.ArenaRecordPanel);
+        list.Add(PanelConfig(PanelType.ArchiveSystemPanel, "ArchivePanel", UIGroupType.Main));
+        _mainOtherPanels.Add(PanelType.ArchiveSystemPanel);
+        PrefabButtons("ArchivePanel", WireArchivePanel);
+        Resources.PrefabContents["ArchivePanel"] = ArchivePrefab;
         PrefabButtons("ArenaPanel", delegate(GameObject go)
         {
             ArenaPanel panel = go.GetComponent<ArenaPanel>();
@@ -26,8 +30,64 @@ public static partial class Boot
         });
     }
 
+    /// <summary>The archive's six category toggles act as one radio group.</summary>
+    private const int ARCHIVE_TAB_GROUP = 13;
+
+    /// <summary>
+    /// What the archive prefab holds beyond its scripts' blank fields: a red dot for each of the
+    /// six categories, the first row of each wrap list (the list copies it as it needs more), a
+    /// texture on the portrait, and the full-portrait viewer as one object with its OpenClosePanel.
+    /// </summary>
+    private static void ArchivePrefab(GameObject go)
+    {
+        ArchivePanel panel = go.GetComponent<ArchivePanel>();
+        ArchiveDefaultPanel defaultPanel = panel.archiveDefaultPanel;
+        GameObject[] dots = new GameObject[6];
+        for (int i = 0; i < dots.Length; i++)
+        {
+            dots[i] = i < panel.newArchiveList.Length ? panel.newArchiveList[i] : PrefabChild(panel.transform, "newArchiveList" + i);
+        }
+        panel.newArchiveList = dots;
+        PrefabChild(panel.subTab.wrapArchiveList.transform, "ArchiveSubTabItem").name = "item";
+        GameObject row = PrefabChild(defaultPanel.wrapArchiveList.transform, "ArchiveItem");
+        row.name = "item";
+        row.GetComponent<ArchiveItem>().archiveDefaultPanel = defaultPanel;
+        defaultPanel.activityImg.gameObject.AddComponent<UITexture>();
+        defaultPanel.singleArchivePanelOpenClose = defaultPanel.singleArchivePanel.gameObject.AddComponent<OpenClosePanel>();
+    }
+
+    /// <summary>A prefab's child: a blank object carrying the game's script of that name, if any.</summary>
+    private static GameObject PrefabChild(Transform parent, string name)
+    {
+        GameObject go = Resources.Placeholder(name);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    private static void WireArchivePanel(GameObject go)
+    {
+        ArchivePanel panel = go.GetComponent<ArchivePanel>();
+        foreach (UIToggle toggle in new UIToggle[] { panel.forceToggle, panel.skillToggle, panel.contorlToggle,
+            panel.poleToggle, panel.monsterToggle, panel.otherToggle })
+        {
+            toggle.group = ARCHIVE_TAB_GROUP;
+        }
+        // The head strip and the portrait side are parts of the panel, shown with it.
+        SubPanel(panel.subTab.gameObject);
+        SubPanel(panel.archiveDefaultPanel.gameObject);
+    }
+
+    /// <summary>A part of a panel that carries its own OpenClosePanel, open with the panel.</summary>
+    private static void SubPanel(GameObject go)
+    {
+        OpenClosePanel openClose = go.GetComponent<OpenClosePanel>();
+        openClose.panelGroup = PanelGroup.Popup;
+        openClose.Open(true);
+    }
+
     static partial void AddArchiveArenaSystems(List<SystemItem> systems)
     {
+        systems.Add(MainScreenSystem(SystemType.Archive, PanelType.ArchiveSystemPanel));
         systems.Add(MainScreenSystem(SystemType.Arena, PanelType.ArenaPanel));
         systems.Add(MainScreenSystem(SystemType.Camp, PanelType.EventMenuPanel));
     }

@@ -32,6 +32,9 @@ public static partial class Boot
         GameObject root = new GameObject("UI Root (Main)");
         root.SetActive(false);
         root.AddComponent<UIRoot>();
+        GameObject camera = Child(root.transform, "Camera");
+        camera.tag = "UICamera";
+        camera.AddComponent<Camera>();
         GameObject panel = Child(root.transform, "MainPanel");
         OpenClosePanel openClose = panel.AddComponent<OpenClosePanel>();
         // The main screen lies under the systems' panels and does not count for the top panel.

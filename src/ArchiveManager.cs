@@ -447,7 +447,7 @@ public class ArchiveMgr : GameSystem
         }
 
         ArchiveStatus state = (ArchiveStatus)info.ArchiveState;
-        if (state == ArchiveStatus.NotReach)
+        if (state == ArchiveStatus.NotActivate)
         {
             return ActiveResult.NotActive;
         }

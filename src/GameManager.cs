@@ -29,6 +29,7 @@ public class GameManager : Singleton<GameManager>
     private MillionLuckMgr _millionLuckMgr;
     private TitleMgr _titleMgr;
     private ArenaMgr _arenaMgr;
+    private ArchiveMgr _archiveMgr;
     private TopArenaMgr _topArenaMgr;
     private ButterflyMgr _butterflyMgr;
     private WarriorsMgr _warriorsMgr;
@@ -219,6 +220,14 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _arenaMgr;
+        }
+    }
+
+    public ArchiveMgr ArchiveMgr
+    {
+        get
+        {
+            return _archiveMgr;
         }
     }
 
@@ -481,6 +490,7 @@ public class GameManager : Singleton<GameManager>
         _millionLuckMgr = AddSystem(new MillionLuckMgr());
         _titleMgr = AddSystem(new TitleMgr());
         _arenaMgr = AddSystem(new ArenaMgr());
+        _archiveMgr = AddSystem(new ArchiveMgr());
         _topArenaMgr = AddSystem(new TopArenaMgr());
         _butterflyMgr = AddSystem(new ButterflyMgr());
         _warriorsMgr = AddSystem(new WarriorsMgr());

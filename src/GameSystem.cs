@@ -23,4 +23,12 @@ public class GameSystem
     public virtual void Destroy()
     {
     }
+
+    public virtual void Unit()
+    {
+    }
+
+    public virtual void Save()
+    {
+    }
 }

@@ -125,6 +125,12 @@ public static class MessageIdTable
         // archive, arena defence log, events, gang instance, achievements
         { "ReqArenaDefendLogMessage", 2601 },
         { "ResArenaDefendLogMessage", 2602 },
+        { "ReqArchiveChangeMessage", 2603 },
+        { "ReqOneKeyActivateArchiveMessage", 2604 },
+        { "ResArchiveInfosMessage", 2605 },
+        { "ResArchiveInfoMessage", 2606 },
+        { "ResArchiveChangeResultMessage", 2607 },
+        { "ResOneKeyActivateArchiveMessage", 2608 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

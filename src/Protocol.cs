@@ -103,6 +103,7 @@ public class Protocol
     /// </summary>
     private static readonly Dictionary<string, string> _eventNames = new Dictionary<string, string>
     {
+        { "ResArchiveChangeResultMessage", "OnResArchiveInfoChangeMessage" },
         { "ResBuyTitleMessage", "OnResBuyTitleInfoMessage" },
         { "ResChangeTitleStateMessage", "OnResTitleStateMessage" },
         { "ResSpecialTitleListMessage", "OnResFestivalTitleInfosMessage" }

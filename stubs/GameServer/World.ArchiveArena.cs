@@ -28,6 +28,7 @@ namespace GameServer
         /// <summary>The other players of the arena the opponents are picked from.</summary>
         public List<ArenaOpponentInfo> arenaPlayers = new List<ArenaOpponentInfo>();
         public List<ArenaDefendInfo> arenaDefendLog = new List<ArenaDefendInfo>();
+        public List<ArchiveInfo> archives = new List<ArchiveInfo>();
     }
 
     public partial class Player
@@ -49,7 +50,53 @@ namespace GameServer
             On<ReqClearArenaCdMessage>(ReqClearArenaCd);
             On<ReqBuyArenaFightCountMessage>(ReqBuyArenaFightCount);
             On<ReqArenaDefendLogMessage>(ReqArenaDefendLog);
+            On<ReqArchiveChangeMessage>(ReqArchiveChange);
+            On<ReqOneKeyActivateArchiveMessage>(ReqOneKeyActivateArchive);
         }
+
+        partial void SendArchiveArenaPushes(Session session)
+        {
+            ResArchiveInfosMessage archives = new ResArchiveInfosMessage();
+            archives.ArchiveInfoList = session.Player.Seed.archives;
+            session.Send(archives);
+        }
+
+        #region archive
+
+        /// <summary>Activates an entry that can be; any other is refused (Result 1).</summary>
+        private void ReqArchiveChange(Session session, ReqArchiveChangeMessage req)
+        {
+            ResArchiveChangeResultMessage res = new ResArchiveChangeResultMessage();
+            res.ArchiveId = req.ArchiveId;
+            res.Result = 1;
+            ArchiveInfo info = session.Player.Seed.archives.Find(delegate(ArchiveInfo a) { return a.ArchiveId == req.ArchiveId; });
+            if (info != null && info.ArchiveState == (int)ArchiveStatus.CanActivate)
+            {
+                info.ArchiveState = (int)ArchiveStatus.Active;
+                res.Result = 0;
+            }
+            res.State = info == null ? 0 : info.ArchiveState;
+            session.Send(res);
+        }
+
+        /// <summary>Activates every entry that can be; refused (Result 1) when there is none.</summary>
+        private void ReqOneKeyActivateArchive(Session session, ReqOneKeyActivateArchiveMessage req)
+        {
+            ResOneKeyActivateArchiveMessage res = new ResOneKeyActivateArchiveMessage();
+            res.ArchiveInfoList = new List<ArchiveInfo>();
+            foreach (ArchiveInfo info in session.Player.Seed.archives)
+            {
+                if (info.ArchiveState == (int)ArchiveStatus.CanActivate)
+                {
+                    info.ArchiveState = (int)ArchiveStatus.Active;
+                    res.ArchiveInfoList.Add(info);
+                }
+            }
+            res.Result = res.ArchiveInfoList.Count > 0 ? 0 : 1;
+            session.Send(res);
+        }
+
+        #endregion
 
         #region arena
 

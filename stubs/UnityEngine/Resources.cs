@@ -29,6 +29,12 @@ namespace UnityEngine
         /// </summary>
         public static readonly Dictionary<string, Type[]> PrefabComponents = new Dictionary<string, Type[]>();
 
+        /// <summary>
+        /// What a placeholder prefab holds beyond its blank fields (rows, children, components of
+        /// its children), by prefab name: the host's word for the missing prefab, made with it.
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> PrefabContents = new Dictionary<string, Action<GameObject>>();
+
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
         public static Object Load(string path)
@@ -181,6 +187,11 @@ namespace UnityEngine
                     {
                         Fill(c, 0);
                     }
+                }
+                Action<GameObject> contents;
+                if (PrefabContents.TryGetValue(name, out contents))
+                {
+                    contents(go);
                 }
                 return go;
             }

@@ -116,4 +116,45 @@ public class ArchiveArenaTests : IDisposable
         Assert.Equal(2, enemy.FighterList.Count);
         Assert.Equal(1001, enemy.FighterList[0].Id);
     }
+
+    [Fact]
+    public void ArchiveActivatesAnEntryThenTheRestAndShowsThePortrait()
+    {
+        GameServer.Player player = EnterMainScreen("ArchivePanel(Clone)");
+        string archive = PANELS + "/ArchivePanel(Clone)/";
+        string entry = archive + "archiveDefaultPanel/";
+        Assert.Null(GameRun.Run("click " + GRID + "Archive"));
+        // The Force tab: two heads; the first one's entries, its second entry shown.
+        GameRun.Until(() => Label(entry + "archiveNameLable") == "Dusk Blade", "the archive entry");
+        Assert.NotNull(GameObject.Find(archive + "subTab/wrapArchiveList/item/select/hightLight"));
+        Assert.Equal(2, GameObject.Find(archive + "subTab/wrapArchiveList").transform.childCount);
+        Assert.Equal("[00ff00]Player level 10[-]", Label(entry + "activeCondition"));
+        Assert.Equal("Activate", Label(entry + "labstatus"));
+        Assert.NotNull(GameObject.Find(archive + "newArchiveList0"));
+
+        Assert.Null(GameRun.Run("click " + entry + "statusButton"));
+        GameRun.Until(() => Label(entry + "labstatus") == "View", "the entry activated");
+        Assert.Equal((int)ArchiveStatus.Active, player.Seed.archives.Find(a => a.ArchiveId == 5002).ArchiveState);
+        Assert.Equal((int)ArchiveStatus.CanActivate, player.Seed.archives.Find(a => a.ArchiveId == 5001).ArchiveState);
+
+        Assert.Null(GameRun.Run("click " + entry + "oneKeyActive"));
+        GameRun.Until(() => GameObject.Find(archive + "newArchiveList0") == null, "the rest activated");
+        Assert.Equal((int)ArchiveStatus.Active, player.Seed.archives.Find(a => a.ArchiveId == 5001).ArchiveState);
+        Assert.Equal((int)ArchiveStatus.NotActivate, player.Seed.archives.Find(a => a.ArchiveId == 5003).ArchiveState);
+
+        // An active entry's button opens the full portrait.
+        Assert.Null(GameRun.Run("click " + entry + "statusButton"));
+        GameRun.Until(() => GameRun.IsOpened(entry + "singleArchivePanel"), "the portrait");
+        Assert.Null(GameRun.Run("click " + entry + "singleArchivePanel/backButton"));
+        GameRun.Until(() => GameObject.Find(entry + "singleArchivePanel") == null, "the portrait closed");
+
+        // Another head, then another tab.
+        // (the list names its rows alike: the second one is clicked as the host's click does)
+        GameObject.Find(archive + "subTab/wrapArchiveList").transform.GetChild(1).Find("select").gameObject.SendMessage("OnClick");
+        GameRun.Until(() => Label(entry + "archiveNameLable") == "Night Bow", "the second head");
+        Assert.Equal("Not yet", Label(entry + "labstatus"));
+        Assert.Null(GameRun.Run("click " + archive + "skillToggle"));
+        GameRun.Until(() => Label(entry + "archiveNameLable") == "Spark Staff", "the skill tab");
+        Assert.Equal("View", Label(entry + "labstatus"));
+    }
 }
