@@ -15,6 +15,8 @@ public static partial class Boot
         _mainOtherPanels.Add(PanelType.ArchiveSystemPanel);
         PrefabButtons("ArchivePanel", WireArchivePanel);
         Resources.PrefabContents["ArchivePanel"] = ArchivePrefab;
+        list.Add(PanelConfig(PanelType.ActivityCDKeyPanel, "ActivityCDKeyPanel", UIGroupType.Main));
+        list.Add(PanelConfig(PanelType.ActivityOverPanel, "ActivityOverPanel", UIGroupType.Main));
         PrefabButtons("ArenaPanel", delegate(GameObject go)
         {
             ArenaPanel panel = go.GetComponent<ArenaPanel>();

@@ -10,6 +10,10 @@ public class CampMgr : GameSystem
     public event Callback<CampType> OnActivityChangeEvent;
     public event Callback OnActivityRewardItemsEvent;
     public event Callback<CampVo> SingleCampVoChangedEvent;
+    /// <summary>
+    /// The result of a gift-code exchange: 0 success, else why it was refused.
+    /// </summary>
+    public event Callback<int> OnExchangeCodeRewardEvent;
 
     private List<MainCamp> _mainCampList = new List<MainCamp>();
     private List<ItemInfo> _rewardItems = new List<ItemInfo>();
@@ -21,6 +25,7 @@ public class CampMgr : GameSystem
         protocol.OnResCampInfosMessage += ResCampInfos;
         protocol.OnResCampInfoMessage += ResCampInfo;
         protocol.OnResCampRewardMessage += ResCampReward;
+        protocol.OnResExchangeCodeRewardMessage += ResExchangeCodeReward;
     }
 
     public override void OnLogin(bool isInit)
@@ -41,7 +46,18 @@ public class CampMgr : GameSystem
             protocol.OnResCampInfosMessage -= ResCampInfos;
             protocol.OnResCampInfoMessage -= ResCampInfo;
             protocol.OnResCampRewardMessage -= ResCampReward;
+            protocol.OnResExchangeCodeRewardMessage -= ResExchangeCodeReward;
         }
+    }
+
+    /// <summary>
+    /// Exchanges a gift code for its reward; answered with ResExchangeCodeRewardMessage.
+    /// </summary>
+    public void ReqExchangeCodeReward(string code)
+    {
+        ReqExchangeCodeRewardMessage message = new ReqExchangeCodeRewardMessage();
+        message.Code = code;
+        Singleton<UnityNetWork>.Instance.SendMessage(message);
     }
 
     /// <summary>
@@ -140,6 +156,13 @@ public class CampMgr : GameSystem
     }
 
     #region Net
+    private void ResExchangeCodeReward(Message msg)
+    {
+        ResExchangeCodeRewardMessage message = msg as ResExchangeCodeRewardMessage;
+        if (OnExchangeCodeRewardEvent != null)
+            OnExchangeCodeRewardEvent(message.Result);
+    }
+
     private void ResCampInfos(Message msg)
     {
         ResCampInfosMessage message = msg as ResCampInfosMessage;

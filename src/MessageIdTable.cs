@@ -131,6 +131,8 @@ public static class MessageIdTable
         { "ResArchiveInfoMessage", 2606 },
         { "ResArchiveChangeResultMessage", 2607 },
         { "ResOneKeyActivateArchiveMessage", 2608 },
+        { "ReqExchangeCodeRewardMessage", 2609 },
+        { "ResExchangeCodeRewardMessage", 2610 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

@@ -2,6 +2,8 @@ public enum PanelType
 {
     None,
     AchievePanel,
+    ActivityCDKeyPanel,
+    ActivityOverPanel,
     AlertMessage,
     Announcement,
     ArchiveSystemPanel,

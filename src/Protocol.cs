@@ -38,6 +38,7 @@ public class Protocol
     public event Callback<Message> OnResCreatePlayerResultMessage;
     public event Callback<Message> OnResEndExploreFightMessage;
     public event Callback<Message> OnResEventEeffectTipsInfoMessage;
+    public event Callback<Message> OnResExchangeCodeRewardMessage;
     public event Callback<Message> OnResExchangeInfoMessage;
     public event Callback<Message> OnResExploreBaseInfoMessage;
     public event Callback<Message> OnResExploreChangeActorMessage;

@@ -16,9 +16,17 @@ namespace GameServer
         public List<ItemInfo> award = new List<ItemInfo>();
     }
 
+    /// <summary>A gift code and the soul it gives, once a player.</summary>
+    public class SeedGiftCode
+    {
+        public string code;
+        public int soul;
+    }
+
     public partial class Seed
     {
         public SeedArenaRules arena = new SeedArenaRules();
+        public List<SeedGiftCode> giftCodes = new List<SeedGiftCode>();
     }
 
     public partial class SeedPlayer
@@ -39,6 +47,7 @@ namespace GameServer
         public DateTime ArenaCdEnd;
         /// <summary>Where the next three opponents start in the arena's players.</summary>
         public int ArenaOpponentIndex;
+        public List<string> UsedGiftCodes = new List<string>();
     }
 
     public partial class World
@@ -52,6 +61,7 @@ namespace GameServer
             On<ReqArenaDefendLogMessage>(ReqArenaDefendLog);
             On<ReqArchiveChangeMessage>(ReqArchiveChange);
             On<ReqOneKeyActivateArchiveMessage>(ReqOneKeyActivateArchive);
+            On<ReqExchangeCodeRewardMessage>(ReqExchangeCodeReward);
         }
 
         partial void SendArchiveArenaPushes(Session session)
@@ -93,6 +103,33 @@ namespace GameServer
                 }
             }
             res.Result = res.ArchiveInfoList.Count > 0 ? 0 : 1;
+            session.Send(res);
+        }
+
+        #endregion
+
+        #region gift code
+
+        /// <summary>A seeded code gives its soul once a player (1: no such code, 2: used already).</summary>
+        private void ReqExchangeCodeReward(Session session, ReqExchangeCodeRewardMessage req)
+        {
+            Player player = session.Player;
+            SeedGiftCode gift = _seed.giftCodes.Find(delegate(SeedGiftCode g) { return g.code == req.Code; });
+            ResExchangeCodeRewardMessage res = new ResExchangeCodeRewardMessage();
+            if (gift == null)
+            {
+                res.Result = 1;
+            }
+            else if (player.UsedGiftCodes.Contains(gift.code))
+            {
+                res.Result = 2;
+            }
+            else
+            {
+                player.UsedGiftCodes.Add(gift.code);
+                player.Soul += gift.soul;
+                SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
+            }
             session.Send(res);
         }
 

@@ -12,6 +12,9 @@ public class UIInput : MonoBehaviour
 
     private string _value = string.Empty;
 
+    /// <summary>Whether the input has the keyboard focus.</summary>
+    public bool isSelected { get; set; }
+
     public string value
     {
         get { return _value; }

@@ -157,4 +157,38 @@ public class ArchiveArenaTests : IDisposable
         GameRun.Until(() => Label(entry + "archiveNameLable") == "Spark Staff", "the skill tab");
         Assert.Equal("View", Label(entry + "labstatus"));
     }
+
+    [Fact]
+    public void GiftCodeGivesItsRewardOnceAndRefusesOthers()
+    {
+        GameServer.Player player = EnterMainScreen("ArenaPanel(Clone)");
+        string panel = PANELS + "/ActivityCDKeyPanel(Clone)/";
+        // No main-screen entrance opens it in the game's code: opened as a button would.
+        UIManager.Instance.OpenPanel(PanelType.ActivityCDKeyPanel);
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "/ActivityCDKeyPanel(Clone)"), "the gift-code panel");
+
+        Assert.Null(GameRun.Run("click " + panel + "okBtn"));
+        GameRun.Frames(20);
+        Assert.False(UIManager.Instance.IsPanelOpend(PanelType.AlertMessage));
+
+        Assert.Null(GameRun.Run("input \"" + panel + "cdKeyLab\" WELCOME2026"));
+        Assert.Null(GameRun.Run("click " + panel + "okBtn"));
+        Answer("Code accepted. Enjoy your reward!", "btnItemYesChoice");
+        Assert.Equal(350, player.Soul);
+        Assert.Null(GameRun.Run("click " + panel + "okBtn"));
+        Answer("You have already used this code.", "btnItemYesChoice");
+        Assert.Null(GameRun.Run("input \"" + panel + "cdKeyLab\" NOSUCHCODE"));
+        Assert.Null(GameRun.Run("click " + panel + "okBtn"));
+        Answer("There is no such code.", "btnItemYesChoice");
+        Assert.Equal(350, player.Soul);
+        Assert.Null(GameRun.Run("click " + panel + "cancelBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(PANELS + "/ActivityCDKeyPanel(Clone)"), "the panel closed");
+
+        UIManager.Instance.OpenPanel(PanelType.ActivityOverPanel);
+        string over = PANELS + "/ActivityOverPanel(Clone)";
+        GameRun.Until(() => GameRun.IsOpened(over), "the event-over notice");
+        Assert.Equal("This event has ended.", Label(over + "/overNoticeLab"));
+        Assert.Null(GameRun.Run("click " + over + "/closeBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(over), "the notice closed");
+    }
 }
