@@ -15,6 +15,7 @@ public static partial class Boot
         _mainOtherPanels.Add(PanelType.ArchiveSystemPanel);
         PrefabButtons("ArchivePanel", WireArchivePanel);
         Resources.PrefabContents["ArchivePanel"] = ArchivePrefab;
+        Resources.PrefabContents["EventMenuPanel"] = EventMenuPrefab;
         list.Add(PanelConfig(PanelType.ActivityCDKeyPanel, "ActivityCDKeyPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ActivityOverPanel, "ActivityOverPanel", UIGroupType.Main));
         PrefabButtons("ArenaPanel", delegate(GameObject go)
@@ -56,6 +57,15 @@ public static partial class Boot
         row.GetComponent<ArchiveItem>().archiveDefaultPanel = defaultPanel;
         defaultPanel.activityImg.gameObject.AddComponent<UITexture>();
         defaultPanel.singleArchivePanelOpenClose = defaultPanel.singleArchivePanel.gameObject.AddComponent<OpenClosePanel>();
+    }
+
+    /// <summary>The event menu's rows, each set to its system.</summary>
+    private static void EventMenuPrefab(GameObject go)
+    {
+        List<EventMenuItem> rows = go.GetComponent<EventMenuPanel>().menuList;
+        rows[0].systemType = SystemType.Arena;
+        rows[1].systemType = SystemType.Discovery;
+        rows[2].systemType = SystemType.Destiny;
     }
 
     /// <summary>A prefab's child: a blank object carrying the game's script of that name, if any.</summary>

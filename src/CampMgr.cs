@@ -37,6 +37,14 @@ public class CampMgr : GameSystem
         _showCharacters.Clear();
     }
 
+    /// <summary>
+    /// The events have no open level: their menu is open from the game start.
+    /// </summary>
+    public override void OnStart(bool isInit)
+    {
+        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Camp, true);
+    }
+
     public override void Destroy()
     {
         UnityNetWork unity = Singleton<UnityNetWork>.Instance;

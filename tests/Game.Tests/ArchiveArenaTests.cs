@@ -191,4 +191,26 @@ public class ArchiveArenaTests : IDisposable
         Assert.Null(GameRun.Run("click " + over + "/closeBtn"));
         GameRun.Until(() => !GameRun.IsOpened(over), "the notice closed");
     }
+
+    [Fact]
+    public void EventMenuGreysRowsByOpenLevelAndOpensUnlockedSystems()
+    {
+        EnterMainScreen("ArenaPanel(Clone)");
+        string menu = PANELS + "/EventMenuPanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + GRID + "Camp"));
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "/EventMenuPanel(Clone)"), "the event menu");
+        // Arena (level 10) and Destiny (12) are open to level 12; Discovery (20) is greyed.
+        Assert.Null(GameObject.Find(menu + "menuList0/labLevelLimit"));
+        Assert.Equal("Opens at Lv.20", Label(menu + "menuList1/labLevelLimit"));
+        Assert.NotNull(GameObject.Find(menu + "menuList1/levelLimit"));
+        Assert.Null(GameObject.Find(menu + "menuList2/labLevelLimit"));
+
+        Assert.Null(GameRun.Run("click " + menu + "menuList1/btn"));
+        Answer("Discovery opens at level 20.");
+        // Destiny's level is met but no manager has opened it.
+        Assert.Null(GameRun.Run("click " + menu + "menuList2/btn"));
+        Answer("Destiny opens at level 12.");
+        Assert.Null(GameRun.Run("click " + menu + "menuList0/btn"));
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "/ArenaPanel(Clone)"), "the arena from the menu");
+    }
 }
