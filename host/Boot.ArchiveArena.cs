@@ -16,6 +16,18 @@ public static partial class Boot
         PrefabButtons("ArchivePanel", WireArchivePanel);
         Resources.PrefabContents["ArchivePanel"] = ArchivePrefab;
         Resources.PrefabContents["EventMenuPanel"] = EventMenuPrefab;
+        list.Add(PanelConfig(PanelType.AchievePanel, "AchievePanel", UIGroupType.Main));
+        // Each row's buttons claim or jump (AchievementItem.OnGetReward), as the row prefab sets.
+        Resources.PrefabContents["AchievePanel"] = delegate(GameObject go)
+        {
+            go.GetComponent<AchievePanel>().itemPrefab.gameObject.AddComponent<InspectorButtons>().key = "AchievementItem";
+        };
+        InspectorButtons.Wiring["AchievementItem"] = delegate(GameObject go)
+        {
+            AchievementItem row = go.GetComponent<AchievementItem>();
+            Button(row.goBtn.gameObject, row.OnGetReward);
+            Button(row.receiveBtn.gameObject, row.OnGetReward);
+        };
         list.Add(PanelConfig(PanelType.ActivityCDKeyPanel, "ActivityCDKeyPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ActivityOverPanel, "ActivityOverPanel", UIGroupType.Main));
         PrefabButtons("ArenaPanel", delegate(GameObject go)
@@ -100,6 +112,7 @@ public static partial class Boot
     static partial void AddArchiveArenaSystems(List<SystemItem> systems)
     {
         systems.Add(MainScreenSystem(SystemType.Archive, PanelType.ArchiveSystemPanel));
+        systems.Add(MainScreenSystem(SystemType.Achievement, PanelType.AchievePanel));
         systems.Add(MainScreenSystem(SystemType.Arena, PanelType.ArenaPanel));
         systems.Add(MainScreenSystem(SystemType.Camp, PanelType.EventMenuPanel));
     }
@@ -129,10 +142,13 @@ public static partial class Boot
     {
         public static readonly Dictionary<string, Action<GameObject>> Wiring = new Dictionary<string, Action<GameObject>>();
 
+        /// <summary>The wiring's key for a part of a prefab; a prefab's root goes by its name.</summary>
+        public string key;
+
         void Start()
         {
             Action<GameObject> wire;
-            if (Wiring.TryGetValue(name.Replace("(Clone)", string.Empty), out wire))
+            if (Wiring.TryGetValue(string.IsNullOrEmpty(key) ? name.Replace("(Clone)", string.Empty) : key, out wire))
             {
                 wire(gameObject);
             }

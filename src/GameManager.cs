@@ -30,6 +30,7 @@ public class GameManager : Singleton<GameManager>
     private TitleMgr _titleMgr;
     private ArenaMgr _arenaMgr;
     private ArchiveMgr _archiveMgr;
+    private AchievementMgr _achievementMgr;
     private TopArenaMgr _topArenaMgr;
     private ButterflyMgr _butterflyMgr;
     private WarriorsMgr _warriorsMgr;
@@ -228,6 +229,14 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _archiveMgr;
+        }
+    }
+
+    public AchievementMgr AchievementMgr
+    {
+        get
+        {
+            return _achievementMgr;
         }
     }
 
@@ -491,6 +500,7 @@ public class GameManager : Singleton<GameManager>
         _titleMgr = AddSystem(new TitleMgr());
         _arenaMgr = AddSystem(new ArenaMgr());
         _archiveMgr = AddSystem(new ArchiveMgr());
+        _achievementMgr = AddSystem(new AchievementMgr());
         _topArenaMgr = AddSystem(new TopArenaMgr());
         _butterflyMgr = AddSystem(new ButterflyMgr());
         _warriorsMgr = AddSystem(new WarriorsMgr());

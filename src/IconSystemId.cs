@@ -5,4 +5,5 @@ public enum IconSystemId
 {
     Item = 1,
     Shop = 2,
+    Achievement = 3,
 }

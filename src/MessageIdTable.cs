@@ -133,6 +133,9 @@ public static class MessageIdTable
         { "ResOneKeyActivateArchiveMessage", 2608 },
         { "ReqExchangeCodeRewardMessage", 2609 },
         { "ResExchangeCodeRewardMessage", 2610 },
+        { "ReqAchievementRewardMessage", 2611 },
+        { "ResAchievementInfosMessage", 2612 },
+        { "ResAchievementInfoMessage", 2613 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

@@ -11,6 +11,8 @@ public class Protocol
     // The events are raised through their fields in Dispatch, which the compiler does not see.
 #pragma warning disable 0067
     public event Callback<Message> OnResAddRelationshipMessage;
+    public event Callback<Message> OnResAchievementInfoMessage;
+    public event Callback<Message> OnResAchievementInfosMessage;
     public event Callback<Message> OnResArchiveInfoChangeMessage;
     public event Callback<Message> OnResArchiveInfoMessage;
     public event Callback<Message> OnResArchiveInfosMessage;

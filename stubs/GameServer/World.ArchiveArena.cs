@@ -37,6 +37,7 @@ namespace GameServer
         public List<ArenaOpponentInfo> arenaPlayers = new List<ArenaOpponentInfo>();
         public List<ArenaDefendInfo> arenaDefendLog = new List<ArenaDefendInfo>();
         public List<ArchiveInfo> archives = new List<ArchiveInfo>();
+        public List<AchievementInfo> achievements = new List<AchievementInfo>();
     }
 
     public partial class Player
@@ -62,6 +63,7 @@ namespace GameServer
             On<ReqArchiveChangeMessage>(ReqArchiveChange);
             On<ReqOneKeyActivateArchiveMessage>(ReqOneKeyActivateArchive);
             On<ReqExchangeCodeRewardMessage>(ReqExchangeCodeReward);
+            On<ReqAchievementRewardMessage>(ReqAchievementReward);
         }
 
         partial void SendArchiveArenaPushes(Session session)
@@ -69,6 +71,26 @@ namespace GameServer
             ResArchiveInfosMessage archives = new ResArchiveInfosMessage();
             archives.ArchiveInfoList = session.Player.Seed.archives;
             session.Send(archives);
+            ResAchievementInfosMessage achievements = new ResAchievementInfosMessage();
+            achievements.AchievementList = session.Player.Seed.achievements;
+            session.Send(achievements);
+        }
+
+        /// <summary>A finished achievement's reward is claimed once; any other claim changes nothing.</summary>
+        private void ReqAchievementReward(Session session, ReqAchievementRewardMessage req)
+        {
+            AchievementInfo info = session.Player.Seed.achievements.Find(delegate(AchievementInfo a) { return a.Id == req.Id; });
+            if (info == null)
+            {
+                return;
+            }
+            if (info.Status == (int)CondtionRewardMissionStatus.Finished)
+            {
+                info.Status = (int)CondtionRewardMissionStatus.Rewarded;
+            }
+            ResAchievementInfoMessage res = new ResAchievementInfoMessage();
+            res.Info = info;
+            session.Send(res);
         }
 
         #region archive

@@ -213,4 +213,27 @@ public class ArchiveArenaTests : IDisposable
         Assert.Null(GameRun.Run("click " + menu + "menuList0/btn"));
         GameRun.Until(() => GameRun.IsOpened(PANELS + "/ArenaPanel(Clone)"), "the arena from the menu");
     }
+
+    [Fact]
+    public void AchievementRowShowsProgressClaimsAndJumps()
+    {
+        GameServer.Player player = EnterMainScreen("ArenaPanel(Clone)");
+        string rows = PANELS + "/AchievePanel(Clone)/grid/";
+        Assert.Null(GameRun.Run("click " + GRID + "Achievement"));
+        GameRun.Until(() => Label(rows + "item1/progressLabel") == "3/10", "the achievements");
+        GameRun.Frames(2);
+        Assert.Equal("Five Wins", Label(rows + "item0/achievementName"));
+        Assert.Equal("5/5", Label(rows + "item0/progressLabel"));
+        Assert.Null(GameObject.Find(rows + "item0/goBtn"));
+
+        Assert.Null(GameRun.Run("click " + rows + "item0/receiveBtn"));
+        GameRun.Until(() => GameObject.Find(rows + "item0/receivedSpr") != null, "the reward claimed");
+        Assert.Null(GameObject.Find(rows + "item0/receiveBtn"));
+        Assert.Equal((int)CondtionRewardMissionStatus.Rewarded, player.Seed.achievements[0].Status);
+
+        // An unfinished one jumps to its system.
+        Assert.Null(GameObject.Find(rows + "item1/receiveBtn"));
+        Assert.Null(GameRun.Run("click " + rows + "item1/goBtn"));
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "/ArenaPanel(Clone)"), "the arena");
+    }
 }
