@@ -16,6 +16,16 @@ public static partial class Boot
         PrefabButtons("ArchivePanel", WireArchivePanel);
         Resources.PrefabContents["ArchivePanel"] = ArchivePrefab;
         Resources.PrefabContents["EventMenuPanel"] = EventMenuPrefab;
+        list.Add(PanelConfig(PanelType.GangActivityPreparePanel, "GangActivityPreparePanel", UIGroupType.Main));
+        PrefabButtons("GangActivityPreparePanel", delegate(GameObject go)
+        {
+            GangActivityPreparePanel panel = go.GetComponent<GangActivityPreparePanel>();
+            Button(panel.enterActivityBtn.gameObject, delegate
+            {
+                GangActivityMgr gangActivityMgr = GameManager.Instance.GangActivityMgr;
+                gangActivityMgr.ReqStartActivity(gangActivityMgr.CurActivityId);
+            });
+        });
         list.Add(PanelConfig(PanelType.AchievePanel, "AchievePanel", UIGroupType.Main));
         // Each row's buttons claim or jump (AchievementItem.OnGetReward), as the row prefab sets.
         Resources.PrefabContents["AchievePanel"] = delegate(GameObject go)

@@ -31,6 +31,7 @@ public class GameManager : Singleton<GameManager>
     private ArenaMgr _arenaMgr;
     private ArchiveMgr _archiveMgr;
     private AchievementMgr _achievementMgr;
+    private GangActivityMgr _gangActivityMgr;
     private TopArenaMgr _topArenaMgr;
     private ButterflyMgr _butterflyMgr;
     private WarriorsMgr _warriorsMgr;
@@ -237,6 +238,14 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _achievementMgr;
+        }
+    }
+
+    public GangActivityMgr GangActivityMgr
+    {
+        get
+        {
+            return _gangActivityMgr;
         }
     }
 
@@ -501,6 +510,7 @@ public class GameManager : Singleton<GameManager>
         _arenaMgr = AddSystem(new ArenaMgr());
         _archiveMgr = AddSystem(new ArchiveMgr());
         _achievementMgr = AddSystem(new AchievementMgr());
+        _gangActivityMgr = AddSystem(new GangActivityMgr());
         _topArenaMgr = AddSystem(new TopArenaMgr());
         _butterflyMgr = AddSystem(new ButterflyMgr());
         _warriorsMgr = AddSystem(new WarriorsMgr());

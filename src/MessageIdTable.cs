@@ -136,6 +136,9 @@ public static class MessageIdTable
         { "ReqAchievementRewardMessage", 2611 },
         { "ResAchievementInfosMessage", 2612 },
         { "ResAchievementInfoMessage", 2613 },
+        { "ReqStartGangActivityMessage", 2614 },
+        { "ResGangActivityInfosMessage", 2615 },
+        { "ResStartGangActivityMessage", 2616 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

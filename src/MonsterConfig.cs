@@ -9,6 +9,8 @@ public class MonsterConfig
     private int _resourceId;
     [SerializeField]
     private int _name;
+    [SerializeField]
+    private int _hp;
 
     public int Id
     {
@@ -23,5 +25,10 @@ public class MonsterConfig
     public int Name
     {
         get { return _name; }
+    }
+
+    public int Hp
+    {
+        get { return _hp; }
     }
 }

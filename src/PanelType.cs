@@ -31,6 +31,7 @@ public enum PanelType
     ExplorePreparePanel,
     FestivePanel,
     FightQuitPanel,
+    GangActivityPreparePanel,
     GangBattleFightingPanel,
     GirlItemTipPanel,
     InputMaskPanel,

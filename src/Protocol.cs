@@ -42,6 +42,8 @@ public class Protocol
     public event Callback<Message> OnResEventEeffectTipsInfoMessage;
     public event Callback<Message> OnResExchangeCodeRewardMessage;
     public event Callback<Message> OnResExchangeInfoMessage;
+    public event Callback<Message> OnResGangActivityInfosMessage;
+    public event Callback<Message> OnResStartGangActivityMessage;
     public event Callback<Message> OnResExploreBaseInfoMessage;
     public event Callback<Message> OnResExploreChangeActorMessage;
     public event Callback<Message> OnResExplorePlayerInfoMessage;

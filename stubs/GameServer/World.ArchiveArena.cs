@@ -23,9 +23,17 @@ namespace GameServer
         public int soul;
     }
 
+    /// <summary>The gang instances' rules: tries a day and the seconds between two tries.</summary>
+    public class SeedGangRules
+    {
+        public int dayTimes = 3;
+        public int activityCd = 1800;
+    }
+
     public partial class Seed
     {
         public SeedArenaRules arena = new SeedArenaRules();
+        public SeedGangRules gang = new SeedGangRules();
         public List<SeedGiftCode> giftCodes = new List<SeedGiftCode>();
     }
 
@@ -38,6 +46,9 @@ namespace GameServer
         public List<ArenaDefendInfo> arenaDefendLog = new List<ArenaDefendInfo>();
         public List<ArchiveInfo> archives = new List<ArchiveInfo>();
         public List<AchievementInfo> achievements = new List<AchievementInfo>();
+        /// <summary>The gang's running instances and the one it is on.</summary>
+        public List<ActivityInfo> gangActivities = new List<ActivityInfo>();
+        public int gangActivityId;
     }
 
     public partial class Player
@@ -49,6 +60,7 @@ namespace GameServer
         /// <summary>Where the next three opponents start in the arena's players.</summary>
         public int ArenaOpponentIndex;
         public List<string> UsedGiftCodes = new List<string>();
+        public DateTime GangCdEnd;
     }
 
     public partial class World
@@ -64,6 +76,7 @@ namespace GameServer
             On<ReqOneKeyActivateArchiveMessage>(ReqOneKeyActivateArchive);
             On<ReqExchangeCodeRewardMessage>(ReqExchangeCodeReward);
             On<ReqAchievementRewardMessage>(ReqAchievementReward);
+            On<ReqStartGangActivityMessage>(ReqStartGangActivity);
         }
 
         partial void SendArchiveArenaPushes(Session session)
@@ -74,6 +87,50 @@ namespace GameServer
             ResAchievementInfosMessage achievements = new ResAchievementInfosMessage();
             achievements.AchievementList = session.Player.Seed.achievements;
             session.Send(achievements);
+            ResGangActivityInfosMessage gang = new ResGangActivityInfosMessage();
+            gang.CurActivityId = session.Player.Seed.gangActivityId;
+            gang.ActivityList = session.Player.Seed.gangActivities;
+            session.Send(gang);
+        }
+
+        /// <summary>
+        /// A try of a gang instance: refused when the boss is down, the day's tries are used or the
+        /// cooldown runs; else a try is used and the cooldown starts.
+        /// </summary>
+        private void ReqStartGangActivity(Session session, ReqStartGangActivityMessage req)
+        {
+            Player player = session.Player;
+            ActivityInfo info = player.Seed.gangActivities.Find(delegate(ActivityInfo a) { return a.Id == req.ActivityId; });
+            if (info == null)
+            {
+                return;
+            }
+            float cd = (float)Math.Max(0, (player.GangCdEnd - DateTime.UtcNow).TotalSeconds);
+            StartGangActivityResult result = StartGangActivityResult.Success;
+            if (info.Info.Hp <= 0)
+            {
+                result = StartGangActivityResult.ActivityAlreadyFinished;
+            }
+            else if (info.SelfInfo.Times >= _seed.gang.dayTimes)
+            {
+                result = StartGangActivityResult.NotEnoughChanllengeChance;
+            }
+            else if (cd > 0)
+            {
+                result = StartGangActivityResult.ActivityInCD;
+            }
+            else
+            {
+                info.SelfInfo.Times++;
+                player.GangCdEnd = DateTime.UtcNow.AddSeconds(_seed.gang.activityCd);
+                cd = _seed.gang.activityCd;
+            }
+            info.ActivityCD = cd;
+            ResStartGangActivityMessage res = new ResStartGangActivityMessage();
+            res.Result = (int)result;
+            res.Info = info;
+            res.PlayerName = string.Empty;
+            session.Send(res);
         }
 
         /// <summary>A finished achievement's reward is claimed once; any other claim changes nothing.</summary>

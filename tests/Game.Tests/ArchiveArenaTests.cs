@@ -236,4 +236,28 @@ public class ArchiveArenaTests : IDisposable
         Assert.Null(GameRun.Run("click " + rows + "item1/goBtn"));
         GameRun.Until(() => GameRun.IsOpened(PANELS + "/ArenaPanel(Clone)"), "the arena");
     }
+
+    [Fact]
+    public void GangInstancePreparationShowsTheBossAndStartsATry()
+    {
+        GameServer.Player player = EnterMainScreen("ArenaPanel(Clone)");
+        string panel = PANELS + "/GangActivityPreparePanel(Clone)/";
+        // The gang screen that opens it is not in the build: opened as its button would.
+        UIManager.Instance.OpenPanel(PanelType.GangActivityPreparePanel);
+        GameRun.Until(() => Label(panel + "instanceNameLabel") == "Moon Shrine", "the gang instance");
+        Assert.Equal("Tries: 2/3", Label(panel + "remainChallengeTimesLabel"));
+        Assert.Equal(0.4f, GameObject.Find(panel + "progressBarSprite").GetComponent<UISprite>().fillAmount, 3);
+        Assert.Equal("Kill reward: 200", Label(panel + "extraKillBossRewardLabel"));
+        Assert.StartsWith("Closes in ", Label(panel + "closeCDLabel"));
+        Assert.True(GameObject.Find(panel + "enterActivityBtn").GetComponent<UIButton>().isEnabled);
+
+        GameRun.Frames(2);
+        Assert.Null(GameRun.Run("click " + panel + "enterActivityBtn"));
+        Answer("The fight begins!");
+        Assert.Equal("Tries: 1/3", Label(panel + "remainChallengeTimesLabel"));
+        Assert.Equal(2, player.Seed.gangActivities[0].SelfInfo.Times);
+        // The cooldown holds the next try back.
+        Assert.False(GameObject.Find(panel + "enterActivityBtn").GetComponent<UIButton>().isEnabled);
+        Assert.Equal("00:30:00", Label(panel + "activityCDLabel"));
+    }
 }
