@@ -121,6 +121,24 @@ public static partial class Boot
 
     static partial void AddArchiveArenaSystems(List<SystemItem> systems)
     {
+        // The main level's arena showcase: three spots for each of the three opponents.
+        GameObject go = new GameObject("ArenaScene");
+        go.SetActive(false);
+        ArenaScene arenaScene = go.AddComponent<ArenaScene>();
+        arenaScene.sceneType = ArenaScene.SceneType.Arena;
+        arenaScene.arenaLocation = new List<ArenaScene.ArenaLocation>();
+        for (int i = 0; i < 3; i++)
+        {
+            ArenaScene.ArenaLocation team = new ArenaScene.ArenaLocation();
+            team.location = new ArenaScene.LocationInfo[3];
+            for (int j = 0; j < team.location.Length; j++)
+            {
+                team.location[j].location = Child(go.transform, "location" + i + j).transform;
+                team.location[j].location.position = new Vector3(i * 3f, 0f, j * 2f);
+            }
+            arenaScene.arenaLocation.Add(team);
+        }
+        go.SetActive(true);
         systems.Add(MainScreenSystem(SystemType.Archive, PanelType.ArchiveSystemPanel));
         systems.Add(MainScreenSystem(SystemType.Achievement, PanelType.AchievePanel));
         systems.Add(MainScreenSystem(SystemType.Arena, PanelType.ArenaPanel));
