@@ -153,6 +153,11 @@ public class ArchiveArenaTests : IDisposable
         GameObject.Find(archive + "subTab/wrapArchiveList").transform.GetChild(1).Find("select").gameObject.SendMessage("OnClick");
         GameRun.Until(() => Label(entry + "archiveNameLable") == "Night Bow", "the second head");
         Assert.Equal("Not yet", Label(entry + "labstatus"));
+        // An entry whose condition is not met is not asked for.
+        Assert.Null(GameRun.Run("click " + entry + "statusButton"));
+        GameRun.Frames(20);
+        Assert.Equal(ActiveResult.NotActive, GameManager.Instance.ArchiveMgr.ReqChangeArchiveState(5003));
+        Assert.Equal((int)ArchiveStatus.NotActivate, player.Seed.archives.Find(a => a.ArchiveId == 5003).ArchiveState);
         Assert.Null(GameRun.Run("click " + archive + "skillToggle"));
         GameRun.Until(() => Label(entry + "archiveNameLable") == "Spark Staff", "the skill tab");
         Assert.Equal("View", Label(entry + "labstatus"));
