@@ -56,6 +56,9 @@ public static partial class Boot
         hud.bubblePrefab = (GameObject)Resources.Load("MainSceneBubble");
         Child(root.transform, "GlobalDynamicRoot").AddComponent<GlobalDynamicRoot>().titleItem =
             ((GameObject)Resources.Load("PlayerTitlePanel")).GetComponent<PlayerTitlePanel>();
+        GameObject camera = Child(root.transform, "Camera");
+        camera.tag = "UICamera";
+        camera.AddComponent<Camera>();
         GameObject panel = Child(root.transform, "MainPanel");
         OpenClosePanel openClose = panel.AddComponent<OpenClosePanel>();
         // The main screen lies under the systems' panels and does not count for the top panel.

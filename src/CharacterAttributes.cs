@@ -18,7 +18,7 @@ public class CharacterAttributes : CharacterAttributesMin
     private const int TYPE_DEF_PCT = 104;
 
     // Text ids of an attribute's line: its value and gain ("{0} +{1}"), or its value alone.
-    private const int NAME_ID2_START = 4000;
+    private const int NAME_ID2_START = 4410;
     private const int NAME_ID3_START = 4400;
 
     public float hpPct;

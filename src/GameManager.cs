@@ -31,6 +31,9 @@ public class GameManager : Singleton<GameManager>
     private MillionLuckMgr _millionLuckMgr;
     private TitleMgr _titleMgr;
     private ArenaMgr _arenaMgr;
+    private ArchiveMgr _archiveMgr;
+    private AchievementMgr _achievementMgr;
+    private GangActivityMgr _gangActivityMgr;
     private TopArenaMgr _topArenaMgr;
     private ButterflyMgr _butterflyMgr;
     private WarriorsMgr _warriorsMgr;
@@ -248,6 +251,30 @@ public class GameManager : Singleton<GameManager>
         get
         {
             return _arenaMgr;
+        }
+    }
+
+    public ArchiveMgr ArchiveMgr
+    {
+        get
+        {
+            return _archiveMgr;
+        }
+    }
+
+    public AchievementMgr AchievementMgr
+    {
+        get
+        {
+            return _achievementMgr;
+        }
+    }
+
+    public GangActivityMgr GangActivityMgr
+    {
+        get
+        {
+            return _gangActivityMgr;
         }
     }
 
@@ -607,6 +634,9 @@ public class GameManager : Singleton<GameManager>
         _millionLuckMgr = AddSystem(new MillionLuckMgr());
         _titleMgr = AddSystem(new TitleMgr());
         _arenaMgr = AddSystem(new ArenaMgr());
+        _archiveMgr = AddSystem(new ArchiveMgr());
+        _achievementMgr = AddSystem(new AchievementMgr());
+        _gangActivityMgr = AddSystem(new GangActivityMgr());
         _topArenaMgr = AddSystem(new TopArenaMgr());
         _butterflyMgr = AddSystem(new ButterflyMgr());
         _warriorsMgr = AddSystem(new WarriorsMgr());

@@ -5,5 +5,6 @@ public enum IconSystemId
 {
     Item = 1,
     Shop = 2,
+    Achievement = 3,
     Restrain = 4,
 }

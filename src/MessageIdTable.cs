@@ -164,6 +164,23 @@ public static class MessageIdTable
         { "ReqArenaFightResultMessage", 3202 },
         { "ReqLevelResultMessage", 3203 },
         { "ResArenaFightMessage", 3211 },
+        // archive, arena defence log, events, gang instance, achievements
+        { "ReqArenaDefendLogMessage", 2601 },
+        { "ResArenaDefendLogMessage", 2602 },
+        { "ReqArchiveChangeMessage", 2603 },
+        { "ReqOneKeyActivateArchiveMessage", 2604 },
+        { "ResArchiveInfosMessage", 2605 },
+        { "ResArchiveInfoMessage", 2606 },
+        { "ResArchiveChangeResultMessage", 2607 },
+        { "ResOneKeyActivateArchiveMessage", 2608 },
+        { "ReqExchangeCodeRewardMessage", 2609 },
+        { "ResExchangeCodeRewardMessage", 2610 },
+        { "ReqAchievementRewardMessage", 2611 },
+        { "ResAchievementInfosMessage", 2612 },
+        { "ResAchievementInfoMessage", 2613 },
+        { "ReqStartGangActivityMessage", 2614 },
+        { "ResGangActivityInfosMessage", 2615 },
+        { "ResStartGangActivityMessage", 2616 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

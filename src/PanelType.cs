@@ -2,6 +2,8 @@ public enum PanelType
 {
     None,
     AchievePanel,
+    ActivityCDKeyPanel,
+    ActivityOverPanel,
     AlertMessage,
     Announcement,
     ArchiveSystemPanel,
@@ -30,6 +32,7 @@ public enum PanelType
     ExplorePreparePanel,
     FestivePanel,
     FightQuitPanel,
+    GangActivityPreparePanel,
     GangBattleFightingPanel,
     GirlItemTipPanel,
     GirlPanel,

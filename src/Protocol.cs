@@ -11,10 +11,13 @@ public class Protocol
     // The events are raised through their fields in Dispatch, which the compiler does not see.
 #pragma warning disable 0067
     public event Callback<Message> OnResAddRelationshipMessage;
+    public event Callback<Message> OnResAchievementInfoMessage;
+    public event Callback<Message> OnResAchievementInfosMessage;
     public event Callback<Message> OnResArchiveInfoChangeMessage;
     public event Callback<Message> OnResArchiveInfoMessage;
     public event Callback<Message> OnResArchiveInfosMessage;
     public event Callback<Message> OnResArenaFightMessage;
+    public event Callback<Message> OnResArenaDefendLogMessage;
     public event Callback<Message> OnResArenaInfoMessage;
     public event Callback<Message> OnResArenaOpponentListMessage;
     public event Callback<Message> OnResArenaRewardMessage;
@@ -43,7 +46,10 @@ public class Protocol
     public event Callback<Message> OnResEscortPlayerMessage;
     public event Callback<Message> OnResEscortRobMessage;
     public event Callback<Message> OnResEventEeffectTipsInfoMessage;
+    public event Callback<Message> OnResExchangeCodeRewardMessage;
     public event Callback<Message> OnResExchangeInfoMessage;
+    public event Callback<Message> OnResGangActivityInfosMessage;
+    public event Callback<Message> OnResStartGangActivityMessage;
     public event Callback<Message> OnResExploreBaseInfoMessage;
     public event Callback<Message> OnResExploreChangeActorMessage;
     public event Callback<Message> OnResExplorePlayerInfoMessage;
@@ -113,6 +119,7 @@ public class Protocol
     /// </summary>
     private static readonly Dictionary<string, string> _eventNames = new Dictionary<string, string>
     {
+        { "ResArchiveChangeResultMessage", "OnResArchiveInfoChangeMessage" },
         { "ResBuyTitleMessage", "OnResBuyTitleInfoMessage" },
         { "ResChangeTitleStateMessage", "OnResTitleStateMessage" },
         { "ResSpecialTitleListMessage", "OnResFestivalTitleInfosMessage" }

@@ -169,37 +169,30 @@ public class BattleTests : System.IDisposable
     public void ArenaChallengeShowsTheLineUpsFightsAndMovesTheRanks()
     {
         LogInToMain();
-        // The arena's unlock comes with the arena's own issue, the main scene's palette with the
-        // main screen's.
-        Singleton<GameManager>.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Arena, true);
-        new GameObject("ColorConfig").AddComponent<ColorConfig>();
-        // The arena state came at game start; the panel shows it from its second opening on (the
-        // arena's own issue answers the request it sends on entering).
-        Assert.True(UIManager.Instance.OpenPanel(PanelType.ArenaPanel));
-        GameRun.Frames(20);
-        ArenaPanel arena = Object.FindObjectOfType<ArenaPanel>();
-        arena.GetComponent<OpenClosePanel>().ClosePanel();
-        GameRun.Frames(20);
-        Assert.True(UIManager.Instance.OpenPanel(PanelType.ArenaPanel));
-        GameRun.Until(() => arena.oppents[0].opponentName.text == "Rival", "the opponents");
-        // The first slot holds the opponent just above; its head button selects it.
-        arena.oppents[0].SelectOpponent();
+        Assert.Null(GameRun.Run("click " + Boot.MAIN_SCREEN + "/SystemGrid/Arena"));
+        ArenaPanel arena = null;
+        GameRun.Until(() => (arena = Object.FindObjectOfType<ArenaPanel>()) != null
+            && arena.oppents.Exists(o => o.opponentName.text == "Chiyo"), "the opponents");
+        ArenaOpponentInfo chiyo = Boot.Server.World.FindAccount("tester").FindPlayer(37).Seed.arenaPlayers.Find(o => o.PlayerName == "Chiyo");
+        int chiyoRank = chiyo.Rank;
+        // The opponent's head button selects it.
+        arena.oppents.Find(o => o.opponentName.text == "Chiyo").SelectOpponent();
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.MulitipleBattlePanel), "the prepare panel");
         MulitipleBattlePanel prepare = Object.FindObjectOfType<MulitipleBattlePanel>();
-        Assert.Contains("Rival", GameRun.Run("dump " + Path(prepare.enemyGroupShow.transform)));
+        Assert.Contains("Chiyo", GameRun.Run("dump " + Path(prepare.enemyGroupShow.transform)));
         Assert.Contains("Tester", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
 
         Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
         GameRun.Until(() => Battle.IsBattleRunning, "the arena fight");
         Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
         Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
-        Assert.Equal(1002, LevelManager.Instance.GetActorList(Camp.Enemy)[0].Id);
+        Assert.Equal(chiyo.OppoCharacterInfos.Count, LevelManager.Instance.GetActorList(Camp.Enemy).Count);
         // The arena's time limit counts down on the battle screen.
         GameRun.Frames(30);
         Assert.Matches("countDownLabel  label: \"8[89]\"", GameRun.Run("dump " + BATTLE_UI + "FightStatisticsPanel"));
         GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"), "the damage panel", 6000);
         Assert.True(Battle.IsBattleSuccess);
-        GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == 7, "the new rank");
+        GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == chiyoRank, "the new rank");
         Assert.Equal(4, Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.LeftCount);
 
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
