@@ -121,7 +121,7 @@ public class ExploreTests : IDisposable
         const string PREPARE = MAIN + "ExplorePreparePanel(Clone)/";
         Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/gameStartBtn"));
         AnswerYes();
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map");
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 1, "the map");
 
         // Level 1 is a fight: the prepare panel asks for it and the server lets it start.
         Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
