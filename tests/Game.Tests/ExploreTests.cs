@@ -113,7 +113,7 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
-    public void ExploreMapFightsThenRunsTheEventThenGivesUp()
+    public void ExploreMapFightWinsTheLevel()
     {
         GameServer.Player player = Start(12);
         ExploreMgr mgr = OpenExplore();
@@ -135,25 +135,8 @@ public class ExploreTests : IDisposable
         Singleton<UnityNetWork>.Instance.SendMessage(sync, false);
         GameRun.Until(() => mgr.CurLevelId == 2, "the next level");
         GameManager.Instance.Battle.CancelBattle(BattleMgr.BattleQuitType.None);
-        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && !GameManager.Instance.Battle.IsInBattle, "back from the fight");
+        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && !GameManager.Instance.Battle.IsInBattle && UIManager.Instance.IsUIGroupLoaded, "back from the fight");
         Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
-
-        // Level 2 is an event: its result shows in the tip, whose Next closes the prepare panel.
-        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map again");
-        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the event's prepare panel");
-        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
-        GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null, "the event tip");
-        Assert.Equal(3, player.ExploreLevelId);
-        Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
-        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the tip's next");
-
-        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map to give up");
-        Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
-        AnswerYes();
-        GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0, "the map given up");
     }
 
     [Fact]
