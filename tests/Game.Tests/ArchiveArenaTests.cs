@@ -83,7 +83,8 @@ public class ArchiveArenaTests : IDisposable
         player.Arena.LeftCount = 0;
         Boot.Server.World.SetSoul(player, 90);
         Boot.Server.World.ArenaFightResult(player, 300001, false);
-        GameRun.Until(() => GameManager.Instance.MainPlayer.PlayerInfo.Soul == 90, "the soul spent");
+        GameRun.Until(() => GameManager.Instance.MainPlayer.PlayerInfo.Soul == 90
+            && Label(arena + "chanceOfAll") == "Fights: 0/5", "the soul spent and no fights left");
         Assert.Null(GameRun.Run("click " + arena + "cleanCdButton"));
         Answer("Pay 100 soul for one more fight?", "btnItemYesChoice");
         Answer("Not enough soul. Recharge now?", "btnItemNoChoice");
