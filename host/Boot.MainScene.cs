@@ -1,6 +1,8 @@
 // The main scene's objects, made each time the main level loads, as Unity loads them with the
-// scene: the main-scene managers and the main screen, a panel whose system grid holds one
-// SystemButton per system (each area adds its systems in its own Boot.<Area>.cs).
+// scene: the main-scene managers (with the actors' places and art), the HUD root of the actors'
+// name plates, and the main screen, a panel whose system grid holds one SystemButton per system
+// (each area adds its systems in its own Boot.<Area>.cs), with the chat preview and the
+// limit-time challenge countdown.
 using System.Collections.Generic;
 using UnityEngine;
 

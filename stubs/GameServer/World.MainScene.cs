@@ -14,6 +14,9 @@ namespace GameServer
     {
         /// <summary>The player's running limit-time challenges (id, seconds left at game start).</summary>
         public List<LimitTimeChallengeInfo> limitTimeChallenges = new List<LimitTimeChallengeInfo>();
+        /// <summary>The title the player wears in the others' main scene (0: none), and its level.</summary>
+        public int titleId;
+        public int titleLevel;
     }
 
     public partial class World
@@ -93,6 +96,8 @@ namespace GameServer
                 info.PlayerName = player.Name;
                 info.PlayerLevel = player.Level;
                 info.VipLevel = player.VipLevel;
+                info.TitleId = player.Seed.titleId;
+                info.TitleLevel = player.Seed.titleLevel;
                 info.OfflineTime = account.Session != null && account.Session.Player == player ? -1 : 0;
                 List<CharacterSyncInfo> characters = new List<CharacterSyncInfo>();
                 foreach (SeedCharacter seedCharacter in player.Characters)

@@ -42,6 +42,7 @@ public class MainSceneTests : IDisposable
         LogInToMainScene();
         GameRun.Until(() => GameRun.Run("dump " + HUD).Contains("\"Lv.18 Rival\""), "the seeded player's plate");
         Assert.Contains("\"Lv.12 Tester\"", GameRun.Run("dump " + HUD));
+        Assert.Contains("playerLabTitle  label: \"Novice\"", GameRun.Run("dump " + HUD));
         Assert.Equal(ControllMode.Gesture, LevelManager.Instance.PlayerController.ControllMode);
 
         using (TcpClient other = new TcpClient("127.0.0.1", Boot.Server.TcpPort))
