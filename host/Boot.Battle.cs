@@ -57,6 +57,7 @@ public static partial class Boot
         // The result screens of the systems that have their own.
         Instance<DestinyWinController>("DestinyWinController", uiRoot.transform);
         Instance<ExploreWinController>("ExploreWinController", uiRoot.transform);
+        Instance<EscortWinController>("EscortWinController", uiRoot.transform);
         GameObject finish = new GameObject("LevelFinishManager");
         finish.SetActive(false);
         LevelFinishManager finishMgr = finish.AddComponent<LevelFinishManager>();

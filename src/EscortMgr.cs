@@ -48,7 +48,7 @@ public class EscortMgr : GameSystem
     private List<EscortPlayer> _cargoDetailInfo = new List<EscortPlayer>();
     private List<int> _soulResonanceIds = new List<int>();
     private List<int> _team = new List<int>();
-    private List<ItemInfo> _robReward = new List<ItemInfo>();
+    private List<RewardItem> _robReward = new List<RewardItem>();
     private bool _isBattleSuccess;
     private bool _isInBattle;
     private TimerEvent _timer;
@@ -94,7 +94,7 @@ public class EscortMgr : GameSystem
         get { return _isBattleSuccess; }
     }
 
-    public List<ItemInfo> RobReward
+    public List<RewardItem> RobReward
     {
         get { return _robReward; }
     }
@@ -329,7 +329,10 @@ public class EscortMgr : GameSystem
             return;
         }
         _robReward.Clear();
-        _robReward.AddRange(rs.Reward);
+        foreach (ItemInfo item in rs.Reward)
+        {
+            _robReward.Add(new RewardItem() { itemId = item.ItemId, itemCount = item.ItemCount });
+        }
         _isInBattle = GameManager.Instance.Battle.StartBattle(BattleSystemType.Escort, rs.LevelId, _team, 0);
     }
 

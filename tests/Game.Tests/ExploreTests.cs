@@ -215,7 +215,7 @@ public class ExploreTests : IDisposable
         Assert.Equal(EscortMgr.RobCargo.Success, mgr.ReqCragoDetail(300001));
         GameRun.Until(() => GameManager.Instance.Battle.IsInBattle, "the rob's fight");
         Assert.Equal(1, player.Escort.RobTimes);
-        Assert.Equal(2001, mgr.RobReward[0].ItemId);
+        Assert.Equal(2001, mgr.RobReward[0].itemId);
     }
 
     [Fact]
