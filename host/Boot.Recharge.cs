@@ -89,6 +89,8 @@ public static partial class Boot
     {
         systems.Add(MainScreenSystem(SystemType.Shop, PanelType.ShopPanel));
         systems.Add(MainScreenSystem(SystemType.Recharge, PanelType.ReChargeSoulPanel));
+        // The timed VIP offers' entrance: they are sold in the top-up store.
+        systems.Add(MainScreenSystem(SystemType.VipRechargeCommodity, PanelType.ReChargeSoulPanel));
         systems.Add(MainScreenSystem(SystemType.Lottery, PanelType.LotteryPanel));
         systems.Add(MainScreenSystem(SystemType.RechargeRank, PanelType.RechargeRankPanel));
         systems.Add(MainScreenSystem(SystemType.ChrageActivve, PanelType.RechargeBigGiftPanel));

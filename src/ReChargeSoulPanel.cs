@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The top-up store: the player's soul, one row per commodity on sell (a click buys it, with soul
-/// or through the platform pay), and the soul bingo of the "perfect recharge" event.
+/// or through the platform pay; a timed VIP offer only while it runs, with its countdown), and the soul bingo of the "perfect recharge" event.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
 public class ReChargeSoulPanel : MonoBehaviour
@@ -31,6 +31,7 @@ public class ReChargeSoulPanel : MonoBehaviour
         gameMgr.RechargeMgr.OnCommidityOnSellListUpdateEvent += UpdatePanel;
         gameMgr.RechargeMgr.BingoCountChangedEvent += UpdatePanel;
         gameMgr.RechargeMgr.CommodityBaseRewardRatioChangedEvent += UpdatePanel;
+        gameMgr.RechargeMgr.TickEvent += UpdatePanel;
         gameMgr.MainPlayer.OnPlayerAttributeChangedEvent += OnPlayerAttributeChanged;
     }
 
@@ -43,6 +44,7 @@ public class ReChargeSoulPanel : MonoBehaviour
             gameMgr.RechargeMgr.OnCommidityOnSellListUpdateEvent -= UpdatePanel;
             gameMgr.RechargeMgr.BingoCountChangedEvent -= UpdatePanel;
             gameMgr.RechargeMgr.CommodityBaseRewardRatioChangedEvent -= UpdatePanel;
+            gameMgr.RechargeMgr.TickEvent -= UpdatePanel;
             gameMgr.MainPlayer.OnPlayerAttributeChangedEvent -= OnPlayerAttributeChanged;
         }
     }
@@ -61,24 +63,48 @@ public class ReChargeSoulPanel : MonoBehaviour
         RechargeMgr rechargeMgr = Singleton<GameManager>.Instance.RechargeMgr;
         soulLabel.text = Singleton<GameManager>.Instance.MainPlayer.PlayerInfo.Soul.ToString();
         List<RechargeBaseInfo> list = rechargeMgr.OnSellCommidityList;
+        int count = 0;
         for (int i = 0; i < list.Count; i++)
         {
             RechargeBaseInfo info = list[i];
-            UILabel label = GetCommodityLabel(i);
+            string leftTime = string.Empty;
+            if (rechargeMgr.IsVipRecommendCommodity(info))
+            {
+                VipRechargeBaseInfo offer = GetVipOffer(info.CommodityId);
+                if (offer == null)
+                {
+                    continue;
+                }
+                leftTime = " " + offer.OverTimeLeft.TimeToString4();
+            }
+            UILabel label = GetCommodityLabel(count++);
             label.name = info.CommodityId.ToString();
             NormalCommodity commodity = rechargeMgr.GetNormalCommodity(info.CommodityId);
             int bought = commodity == null ? 0 : commodity.PurchasedTimes;
             float ratio = commodity == null ? 1f : commodity.BaseRewardRatio;
-            label.text = string.Format("{0} {1} {2}/{3} x{4}", info.CommodityId, RechargeMgr.GetPriceCount(info.CommodityPrice),
-                bought, info.Count, ratio);
+            label.text = string.Format("{0} {1} {2}/{3} x{4}{5}", info.CommodityId, RechargeMgr.GetPriceCount(info.CommodityPrice),
+                bought, info.Count, ratio, leftTime);
         }
-        for (int i = list.Count; i < _commodityList.Count; i++)
+        for (int i = count; i < _commodityList.Count; i++)
         {
             _commodityList[i].gameObject.SetActive(false);
         }
         commodityGrid.Reposition();
         bingoBtn.gameObject.SetActive(rechargeMgr.IsBaseRewardRatioActivityOpen);
         bingoLabel.text = string.Format("x{0} {1}/{2}", rechargeMgr.CurBaseRewardRatio, rechargeMgr.LeftBingoCount, rechargeMgr.MaxBingoCount);
+    }
+
+    private VipRechargeBaseInfo GetVipOffer(int commodityId)
+    {
+        List<VipRechargeBaseInfo> offers = Singleton<GameManager>.Instance.RechargeMgr.OnSellVipRecommend;
+        for (int i = 0; i < offers.Count; i++)
+        {
+            if (offers[i].CommodityId == commodityId)
+            {
+                return offers[i];
+            }
+        }
+        return null;
     }
 
     private UILabel GetCommodityLabel(int index)

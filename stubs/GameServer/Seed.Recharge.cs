@@ -23,8 +23,8 @@ namespace GameServer
         public List<ShopBaseInfo> shopItems = new List<ShopBaseInfo>();
         public List<SeedShop> shops = new List<SeedShop>();
         public SeedExchange exchange = new SeedExchange();
-        /// <summary>The reward of each day of the month, day 1 first.</summary>
-        public List<ItemInfo> signRewards = new List<ItemInfo>();
+        /// <summary>The reward of each day of the month, day 1 first, as SignInConfig holds it.</summary>
+        public List<SignRewardItem> signRewards = new List<SignRewardItem>();
     }
 
     public partial class SeedPlayer

@@ -735,7 +735,11 @@ namespace GameServer
             }
             player.SignedToday = true;
             player.SignedDays++;
-            ItemInfo reward = _seed.signRewards[player.SignedDays - 1];
+            SignRewardItem day = _seed.signRewards[player.SignedDays - 1];
+            ItemInfo reward = new ItemInfo();
+            reward.ItemId = day.itemId;
+            // The day's VIP level, reached, multiplies the reward.
+            reward.ItemCount = day.vipLv != 0 && player.VipLevel >= day.vipLv ? day.itemCount * day.multiply : day.itemCount;
             List<int> changed = new List<int>();
             GiveItems(player, new List<ItemInfo> { reward }, changed);
             SendItems(session, changed);

@@ -110,15 +110,15 @@ public class RechargeTests : IDisposable
     public void J60_TimedVipOffersCountDownAndExpire()
     {
         Start();
-        RechargeMgr recharge = Game.RechargeMgr;
-        GameRun.Until(() => recharge.OnSellVipRecommend.Count == 2, "the VIP offers");
-        Assert.True(Game.SystemUnLockMgr.IsSystemUnlock(SystemType.VipRechargeCommodity));
-        GameRun.Frames(25);
-        float left = recharge.OnSellVipRecommend[1].OverTimeLeft;
-        Assert.InRange(left, 0.1f, 2.9f);
-        GameRun.Until(() => recharge.OnSellVipRecommend.Count == 1, "the short offer to expire");
-        Assert.Equal(201, recharge.OnSellVipRecommend[0].CommodityId);
-        Assert.True(recharge.OnSellVipRecommend[0].OverTimeLeft > 3000f);
+        GameRun.Until(() => GameObject.Find(GRID + "VipRechargeCommodity") != null, "the VIP offers' button");
+        Open<ReChargeSoulPanel>("VipRechargeCommodity", "ReChargeSoulPanel");
+        const string ROWS = "ReChargeSoulPanel(Clone)/commodityGrid/";
+        GameRun.Until(() => Text(ROWS + "202").EndsWith(" 00:00:02"), "the short offer's countdown");
+        Assert.EndsWith(" 00:59:59", Text(ROWS + "201"));
+        GameRun.Until(() => !Shown(ROWS + "202"), "the short offer to expire");
+        Assert.StartsWith("201 100 0/1 x1 00:59:5", Text(ROWS + "201"));
+        Assert.Equal(new[] { 201 }, Game.RechargeMgr.OnSellVipRecommend.ConvertAll(o => o.CommodityId));
+        Assert.NotNull(GameObject.Find(GRID + "VipRechargeCommodity"));
     }
 
     [Fact]
@@ -308,6 +308,9 @@ public class RechargeTests : IDisposable
         GameRun.Until(() => Shown("SignPanel(Clone)/dayGrid/2/imgSigned"), "today marked");
         Assert.False(Shown("SignPanel(Clone)/dayGrid/2/imgNextSign"));
         Assert.Equal(2, _player.SignedDays);
-        Assert.Equal(1, _player.Items[2002]);
+        // Day 2's reward is doubled from VIP 1, the tester's level.
+        Assert.Equal("VIP1", Text("SignPanel(Clone)/dayGrid/2/labVipLv"));
+        Assert.False(Shown("SignPanel(Clone)/dayGrid/1/vipTagObj"));
+        Assert.Equal(2, _player.Items[2002]);
     }
 }
