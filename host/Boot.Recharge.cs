@@ -10,6 +10,8 @@ public static partial class Boot
         {
             ShopPanel shop = go.GetComponent<ShopPanel>();
             shop.shopType = ShopType.PuyuanShop;
+            // The slot template is the grid's first slot.
+            shop.templateShopItem.transform.SetParent(shop.shopItemGrid.transform, false);
             EventDelegate.Add(Button(go, "refreshBtn").onClick, shop.ForceRefreshShop);
         };
         // The buttons and bars the prefabs wire in the inspector.
@@ -45,6 +47,13 @@ public static partial class Boot
             RechargeBigGiftPanel bigGift = go.GetComponent<RechargeBigGiftPanel>();
             UnityEngine.Resources.Placeholder("CampMainTabItem").transform.SetParent(bigGift.mainTab.gridTab.transform, false);
             UnityEngine.Resources.Placeholder("CampSubTabItem").transform.SetParent(bigGift.subTab.gridTab.transform, false);
+        };
+        // A day's VIP labels sit in its VIP tag.
+        UnityEngine.Resources.PrefabBuilders["SignPanel"] = go =>
+        {
+            SignDayItem day = go.GetComponent<SignPanel>().dayTemplate;
+            day.labVipLv.transform.SetParent(day.vipTagObj.transform, false);
+            day.labVipRewardMultiply.transform.SetParent(day.vipTagObj.transform, false);
         };
         UnityEngine.Resources.PrefabBuilders["VipGiftPanel"] = go =>
         {

@@ -250,7 +250,7 @@ public class RechargeTests : IDisposable
     public void J67_ShopGridRefreshesAndBuys()
     {
         Start();
-        ShopPanel shop = Open<ShopPanel>("Shop", "ShopPanel");
+        Open<ShopPanel>("Shop", "ShopPanel");
         GameRun.Until(() => Game.Shop.FindShopInfo(ShopType.PuyuanShop) != null, "the shop");
         ShopInfo info = Game.Shop.FindShopInfo(ShopType.PuyuanShop);
         Assert.Equal(2, info.ItemList.Count);
@@ -271,7 +271,7 @@ public class RechargeTests : IDisposable
 
         Boot.Server.World.SetSoul(_player, 300);
         ShopItemInfo slot = info.ItemList[0];
-        shop.BuyItem(slot);
+        Click("ShopPanel(Clone)/shopItemGrid/0/buyBtn");
         GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyItemPanel(Clone)"), "the buy panel");
         Click("BuyItemPanel(Clone)/buyBtn");
         GameRun.Until(() => info.GetItemByIndex(slot.Index).IsSellOut, "the slot sold out");
@@ -282,7 +282,11 @@ public class RechargeTests : IDisposable
     public void J68_GoldExchangeUntilNoneAreLeft()
     {
         Start();
-        Assert.True(Singleton<AlertMgr>.Instance.OpenExchangePanel(ExchangeType.ExchangeGold));
+        Open<LotteryPanel>("Lottery", "LotteryPanel");
+        // Ten gold draws cost more gold than the tester has: the notice offers the exchange.
+        Click("LotteryPanel(Clone)/btnGoldTen");
+        GameRun.Until(() => Singleton<UIManager>.Instance.IsPanelOpend(PanelType.AlertMessage), "the gold notice");
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
         GameRun.Until(() => GameRun.IsOpened(PANELS + "ExchangePanel(Clone)"), "the exchange");
         Assert.Equal("2 exchanges left today", Text("ExchangePanel(Clone)/labChanceCount"));
         Click("ExchangePanel(Clone)/btnExchange");
@@ -309,7 +313,7 @@ public class RechargeTests : IDisposable
         Assert.False(Shown("SignPanel(Clone)/dayGrid/2/imgNextSign"));
         Assert.Equal(2, _player.SignedDays);
         // Day 2's reward is doubled from VIP 1, the tester's level.
-        Assert.Equal("VIP1", Text("SignPanel(Clone)/dayGrid/2/labVipLv"));
+        Assert.Equal("VIP1", Text("SignPanel(Clone)/dayGrid/2/vipTagObj/labVipLv"));
         Assert.False(Shown("SignPanel(Clone)/dayGrid/1/vipTagObj"));
         Assert.Equal(2, _player.Items[2002]);
     }
