@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The top-up store: the player's soul, one row per commodity on sell (a click buys it, with soul
-/// or through the platform pay; a timed VIP offer only while it runs, with its countdown), and the soul bingo of the "perfect recharge" event.
+/// or through the platform pay; a timed VIP offer only while it runs, with its countdown), and the
+/// soul bingo of the "perfect recharge" event.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
 public class ReChargeSoulPanel : MonoBehaviour
