@@ -48,18 +48,13 @@ public class CampMainTabItem : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A CampVoExtend is an entry of CampSpecialMgr's events, any other of CampMgr's.
+    /// </summary>
     public void Init(CampVo campVo, int index)
     {
         _mainGroup = campVo.MainGroup;
-        _isExtend = false;
-        labName.text = campVo.Name;
-        UpdateRewardStatus();
-    }
-
-    public void Init(CampVoExtend campVo, int index)
-    {
-        _mainGroup = campVo.MainGroup;
-        _isExtend = true;
+        _isExtend = campVo is CampVoExtend;
         labName.text = campVo.Name;
         UpdateRewardStatus();
     }

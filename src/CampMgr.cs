@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Events ("camps") of CampType. Each event is a MainCamp whose group is its CampType value. The
 /// full list replaces every event; a single entry update adds or replaces one entry.
 /// </summary>
-public class CampMgr : GameSystem
+public class CampMgr : TypedCampMgr<MainCamp, CampVo>
 {
     public event Callback OnActivitiesChangeEvent;
     public event Callback<CampType> OnActivityChangeEvent;
@@ -15,7 +15,6 @@ public class CampMgr : GameSystem
     /// </summary>
     public event Callback<int> OnExchangeCodeRewardEvent;
 
-    private List<MainCamp> _mainCampList = new List<MainCamp>();
     private List<ItemInfo> _rewardItems = new List<ItemInfo>();
     private List<SoulPieceInfo> _showCharacters = new List<SoulPieceInfo>();
 
@@ -30,9 +29,9 @@ public class CampMgr : GameSystem
 
     public override void OnLogin(bool isInit)
     {
+        base.OnLogin(isInit);
         if (isInit == false)
             return;
-        _mainCampList.Clear();
         _rewardItems.Clear();
         _showCharacters.Clear();
     }
@@ -69,14 +68,6 @@ public class CampMgr : GameSystem
     }
 
     /// <summary>
-    /// Ordered by group.
-    /// </summary>
-    public List<MainCamp> MainCampList
-    {
-        get { return _mainCampList; }
-    }
-
-    /// <summary>
     /// The items of the last reward, of CampMgr's or CampSpecialMgr's events.
     /// </summary>
     public List<ItemInfo> RewardItems
@@ -97,36 +88,7 @@ public class CampMgr : GameSystem
     /// </summary>
     public MainCamp GetMainCampByType(CampType type)
     {
-        for (int i = 0; i < _mainCampList.Count; i++)
-        {
-            if (_mainCampList[i].group == (int)type)
-                return _mainCampList[i];
-        }
-        return null;
-    }
-
-    public bool CanGetReward(MainCamp mainCamp)
-    {
-        return mainCamp != null && mainCamp.CanGetReward();
-    }
-
-    /// <summary>
-    /// The first event of the entrance with a reward to take, else its first event, else 0.
-    /// </summary>
-    public int GetDefaultMainGroupExtend(CampEntranceType entranceType)
-    {
-        int defaultGroup = 0;
-        for (int i = 0; i < _mainCampList.Count; i++)
-        {
-            MainCamp mainCamp = _mainCampList[i];
-            if (mainCamp.entranceType != entranceType)
-                continue;
-            if (mainCamp.CanGetReward())
-                return mainCamp.group;
-            if (defaultGroup == 0)
-                defaultGroup = mainCamp.group;
-        }
-        return defaultGroup;
+        return GetMainCamp((int)type);
     }
 
     /// <summary>
@@ -150,17 +112,22 @@ public class CampMgr : GameSystem
         return -1;
     }
 
-    private MainCamp AddCampVo(CampVo campVo)
+    /// <summary>
+    /// Claims the entry's reward (or makes its exchange); the server answers with the reward and
+    /// the changed entry.
+    /// </summary>
+    public void ReqGetReward(int id, int mainGroup, int subGroup)
     {
-        MainCamp mainCamp = GetMainCampByType((CampType)campVo.MainGroup);
-        if (mainCamp == null)
-        {
-            mainCamp = new MainCamp(campVo.MainGroup, campVo.EntranceType);
-            _mainCampList.Add(mainCamp);
-            _mainCampList.Sort(BaseMainCamp.SortByGroup);
-        }
-        mainCamp.SetCampVo(campVo);
-        return mainCamp;
+        ReqCampRewardMessage req = new ReqCampRewardMessage();
+        req.Id = id;
+        req.MainGroup = mainGroup;
+        req.SubGroup = subGroup;
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
+    }
+
+    protected override MainCamp NewMainCamp(int group, CampEntranceType entranceType)
+    {
+        return new MainCamp(group, entranceType);
     }
 
     #region Net
@@ -175,7 +142,7 @@ public class CampMgr : GameSystem
     {
         ResCampInfosMessage message = msg as ResCampInfosMessage;
         List<CampVo> list = message.CampVoList;
-        _mainCampList.Clear();
+        MainCampList.Clear();
         for (int i = 0; i < list.Count; i++)
         {
             AddCampVo(list[i]);

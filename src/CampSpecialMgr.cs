@@ -4,14 +4,18 @@ using System.Collections.Generic;
 /// Events ("camps") of CampTypeExtend. Each event is a MainCampExtend whose group is its
 /// CampTypeExtend value. Rewards are kept by CampMgr, which reads the same reward message.
 /// </summary>
-public class CampSpecialMgr : GameSystem
+public class CampSpecialMgr : TypedCampMgr<MainCampExtend, CampVoExtend>
 {
     public event Callback OnActivitiesChangeEvent;
     public event Callback OnActivityRewardItemsEvent;
     public event Callback<CampVoExtend> SingleCampVoChangedEvent;
     public event Callback<CampTypeExtend> OnDeleteActivityEvent;
+    /// <summary>
+    /// Raised each second, for the events' countdowns.
+    /// </summary>
+    public event Callback TickEvent;
 
-    private List<MainCampExtend> _mainCampList = new List<MainCampExtend>();
+    private TimerEvent _tickTimer;
 
     public override void Init()
     {
@@ -21,11 +25,10 @@ public class CampSpecialMgr : GameSystem
         protocol.OnResCampRewardMessage += ResCampReward;
     }
 
-    public override void OnLogin(bool isInit)
+    public override void OnStart(bool isInit)
     {
-        if (isInit == false)
-            return;
-        _mainCampList.Clear();
+        if (_tickTimer == null)
+            _tickTimer = Singleton<TimerEventMgr>.Instance.Add(1f, Tick, 0, 1f, TimeType.Unscaled);
     }
 
     public override void Destroy()
@@ -38,14 +41,17 @@ public class CampSpecialMgr : GameSystem
             protocol.OnResCampExtendInfoMessage -= ResCampExtendInfo;
             protocol.OnResCampRewardMessage -= ResCampReward;
         }
+        if (_tickTimer != null)
+        {
+            _tickTimer.Cancel();
+            _tickTimer = null;
+        }
     }
 
-    /// <summary>
-    /// Ordered by group.
-    /// </summary>
-    public List<MainCampExtend> MainCampList
+    private void Tick()
     {
-        get { return _mainCampList; }
+        if (TickEvent != null)
+            TickEvent();
     }
 
     /// <summary>
@@ -53,36 +59,7 @@ public class CampSpecialMgr : GameSystem
     /// </summary>
     public MainCampExtend GetMainCampByType(CampTypeExtend type)
     {
-        for (int i = 0; i < _mainCampList.Count; i++)
-        {
-            if (_mainCampList[i].group == (int)type)
-                return _mainCampList[i];
-        }
-        return null;
-    }
-
-    public bool CanGetReward(MainCampExtend mainCamp)
-    {
-        return mainCamp != null && mainCamp.CanGetReward();
-    }
-
-    /// <summary>
-    /// The first event of the entrance with a reward to take, else its first event, else 0.
-    /// </summary>
-    public int GetDefaultMainGroupExtend(CampEntranceType entranceType)
-    {
-        int defaultGroup = 0;
-        for (int i = 0; i < _mainCampList.Count; i++)
-        {
-            MainCampExtend mainCamp = _mainCampList[i];
-            if (mainCamp.entranceType != entranceType)
-                continue;
-            if (mainCamp.CanGetReward())
-                return mainCamp.group;
-            if (defaultGroup == 0)
-                defaultGroup = mainCamp.group;
-        }
-        return defaultGroup;
+        return GetMainCamp((int)type);
     }
 
     /// <summary>
@@ -90,27 +67,24 @@ public class CampSpecialMgr : GameSystem
     /// </summary>
     public Dictionary<int, List<CampVoExtend>> GetInfoDicByEntranceType(CampEntranceType entranceType)
     {
-        for (int i = 0; i < _mainCampList.Count; i++)
-        {
-            if (_mainCampList[i].entranceType == entranceType)
-                return _mainCampList[i].campDic;
-        }
-        return null;
-    }
-
-    public CampVoExtend GetCampVo(int id, int mainGroup, int subGroup)
-    {
-        MainCampExtend mainCamp = GetMainCampByType((CampTypeExtend)mainGroup);
-        List<CampVoExtend> list = mainCamp == null ? null : mainCamp.GetCampVoList(subGroup);
-        return list == null ? null : list.Find(delegate(CampVoExtend vo) { return vo.Id == id; });
+        MainCampExtend mainCamp = FindMainCampByEntranceType(entranceType);
+        return mainCamp == null ? null : mainCamp.campDic;
     }
 
     /// <summary>
-    /// The reward item that would not fit in the bag, or null. The client knows no bag limit, so
-    /// every reward fits.
+    /// The entry of any running event with the id, or null.
     /// </summary>
-    public static ItemInfo GetFullItemAfterReward(List<CampBaseReward> rewardList)
+    public CampVoExtend GetCampVo(int id)
     {
+        for (int i = 0; i < MainCampList.Count; i++)
+        {
+            foreach (var item in MainCampList[i].campDic)
+            {
+                CampVoExtend campVo = item.Value.Find(delegate(CampVoExtend vo) { return vo.Id == id; });
+                if (campVo != null)
+                    return campVo;
+            }
+        }
         return null;
     }
 
@@ -125,16 +99,14 @@ public class CampSpecialMgr : GameSystem
         Singleton<UnityNetWork>.Instance.SendMessage(req);
     }
 
-    private void AddCampVo(CampVoExtend campVo)
+    protected override MainCampExtend NewMainCamp(int group, CampEntranceType entranceType)
     {
-        MainCampExtend mainCamp = GetMainCampByType((CampTypeExtend)campVo.MainGroup);
-        if (mainCamp == null)
-        {
-            mainCamp = new MainCampExtend(campVo.MainGroup, campVo.EntranceType);
-            _mainCampList.Add(mainCamp);
-            _mainCampList.Sort(BaseMainCamp.SortByGroup);
-        }
-        mainCamp.SetCampVo(campVo);
+        return new MainCampExtend(group, entranceType);
+    }
+
+    private void AddExtendCampVo(CampVoExtend campVo)
+    {
+        AddCampVo(campVo).SetLeftTime(campVo.LeftTime);
     }
 
     #region Net
@@ -142,11 +114,11 @@ public class CampSpecialMgr : GameSystem
     {
         ResCampExtendInfosMessage message = msg as ResCampExtendInfosMessage;
         List<CampVoExtend> list = message.CampVoList;
-        List<MainCampExtend> oldList = new List<MainCampExtend>(_mainCampList);
-        _mainCampList.Clear();
+        List<MainCampExtend> oldList = new List<MainCampExtend>(MainCampList);
+        MainCampList.Clear();
         for (int i = 0; i < list.Count; i++)
         {
-            AddCampVo(list[i]);
+            AddExtendCampVo(list[i]);
         }
         // An event missing from the full list has ended.
         for (int i = 0; i < oldList.Count; i++)
@@ -161,7 +133,7 @@ public class CampSpecialMgr : GameSystem
     private void ResCampExtendInfo(Message msg)
     {
         ResCampExtendInfoMessage message = msg as ResCampExtendInfoMessage;
-        AddCampVo(message.CampVo);
+        AddExtendCampVo(message.CampVo);
         if (SingleCampVoChangedEvent != null)
             SingleCampVoChangedEvent(message.CampVo);
     }

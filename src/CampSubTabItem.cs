@@ -60,22 +60,15 @@ public class CampSubTabItem : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A CampVoExtend is an entry of CampSpecialMgr's events, any other of CampMgr's.
+    /// </summary>
     public void Init(CampVo campVo)
     {
         _mainGroup = campVo.MainGroup;
         _subGroup = campVo.SubGroup;
         _panelType = campVo.SubPanelType;
-        _isExtend = false;
-        labName.text = campVo.Name;
-        UpdateRewardStatus();
-    }
-
-    public void Init(CampVoExtend campVo)
-    {
-        _mainGroup = campVo.MainGroup;
-        _subGroup = campVo.SubGroup;
-        _panelType = campVo.SubPanelType;
-        _isExtend = true;
+        _isExtend = campVo is CampVoExtend;
         labName.text = campVo.Name;
         UpdateRewardStatus();
     }

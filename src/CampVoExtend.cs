@@ -1,26 +1,9 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// One entry of an extended event, run by CampSpecialMgr. MainGroup is the event's CampTypeExtend
-/// value; entries of one MainGroup are split into sub tabs by SubGroup, each shown by a sub panel
-/// of SubPanelType.
+/// value.
 /// </summary>
-public class CampVoExtend
+public class CampVoExtend : CampVo
 {
-    public int Id { get; set; }
-
-    public int MainGroup { get; set; }
-
-    public int SubGroup { get; set; }
-
-    public string Name { get; set; }
-
-    public CampEntranceType EntranceType { get; set; }
-
-    public CampSubPanelType SubPanelType { get; set; }
-
-    public CampRewardState RewardState { get; set; }
-
     /// <summary>
     /// The same state under the name the consecutive top-up list reads.
     /// </summary>
@@ -39,34 +22,37 @@ public class CampVoExtend
         get { return SubPanelType; }
     }
 
-    public string Describe { get; set; }
-
     /// <summary>
     /// The sort key of the entry in its list.
     /// </summary>
     public string Condition { get; set; }
 
     /// <summary>
-    /// Knife skin id shown with the entry, or empty.
+    /// Icon sprite of an exchange row.
+    /// </summary>
+    public string Ext1 { get; set; }
+
+    /// <summary>
+    /// Knife skin id shown with the entry, or empty; the character id of a character reward.
     /// </summary>
     public string Ext3 { get; set; }
 
     /// <summary>
-    /// Title id shown with the entry, or empty.
+    /// Title id shown with the entry, or empty; the character's stage of a character reward.
     /// </summary>
     public string Ext4 { get; set; }
+
+    /// <summary>
+    /// Top-up made towards the entry, in price units (100 = 1).
+    /// </summary>
+    public int Numerator { get; set; }
+
+    public int TotalRewardTimes { get; set; }
+
+    public int RewardedTimes { get; set; }
 
     /// <summary>
     /// Seconds until the event ends; -1 for no end.
     /// </summary>
     public float LeftTime { get; set; }
-
-    public List<TextTargetSystem> TargetSystem { get; set; }
-
-    public List<CampBaseReward> RewardItemList { get; set; }
-
-    public List<CampBaseReward> GetRewardItemList()
-    {
-        return RewardItemList;
-    }
 }

@@ -1,12 +1,12 @@
+using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// An event of CampSpecialMgr; group is its CampTypeExtend value. campDic holds the entries by sub
-/// group.
+/// An event of CampSpecialMgr; group is its CampTypeExtend value.
 /// </summary>
-public class MainCampExtend : BaseMainCamp
+public class MainCampExtend : TypedMainCamp<CampVoExtend>
 {
-    public Dictionary<int, List<CampVoExtend>> campDic = new Dictionary<int, List<CampVoExtend>>();
+    private float _overTime = -1;
 
     public MainCampExtend(int group, CampEntranceType entranceType)
         : base(MainCampType.Extend, group, entranceType)
@@ -14,65 +14,23 @@ public class MainCampExtend : BaseMainCamp
     }
 
     /// <summary>
-    /// Adds the entry, or replaces the one with the same Id, in its sub group and, for the first
-    /// entry of a sub group, in the sub tabs.
+    /// Seconds until the event ends; 0 for an event with no end.
     /// </summary>
-    public void SetCampVo(CampVoExtend campVo)
+    public float OverTimeLeft
     {
-        List<CampVoExtend> list;
-        if (!campDic.TryGetValue(campVo.SubGroup, out list))
-        {
-            list = new List<CampVoExtend>();
-            campDic.Add(campVo.SubGroup, list);
-            SubTabInfoExtendList.Add(campVo);
-            SubTabInfoExtendList.Sort(SortBySubGroup);
-        }
-        int index = list.FindIndex(delegate(CampVoExtend vo) { return vo.Id == campVo.Id; });
-        if (index != -1)
-            list[index] = campVo;
-        else
-            list.Add(campVo);
-
-        index = SubTabInfoExtendList.FindIndex(delegate(CampVoExtend vo) { return vo.Id == campVo.Id; });
-        if (index != -1)
-            SubTabInfoExtendList[index] = campVo;
+        get { return _overTime < 0 ? 0 : Mathf.Max(0f, _overTime - Singleton<TimeManager>.Instance.SystemTime); }
     }
 
-    public List<CampVoExtend> GetCampVoList(int subGroup)
+    /// <summary>
+    /// The event's seconds left (-1 for no end), as its entries bring it.
+    /// </summary>
+    public void SetLeftTime(float leftTime)
     {
-        List<CampVoExtend> list;
-        campDic.TryGetValue(subGroup, out list);
-        return list;
+        _overTime = leftTime < 0 ? -1 : leftTime + Singleton<TimeManager>.Instance.SystemTime;
     }
 
-    public bool CanGetReward()
+    protected override List<CampVoExtend> SubTabs
     {
-        foreach (var item in campDic)
-        {
-            if (CanGetReward(item.Value))
-                return true;
-        }
-        return false;
-    }
-
-    public bool CanGetReward(int subGroup)
-    {
-        List<CampVoExtend> list = GetCampVoList(subGroup);
-        return list != null && CanGetReward(list);
-    }
-
-    private static bool CanGetReward(List<CampVoExtend> list)
-    {
-        for (int i = 0; i < list.Count; i++)
-        {
-            if (list[i].RewardState == CampRewardState.Reached)
-                return true;
-        }
-        return false;
-    }
-
-    private static int SortBySubGroup(CampVoExtend a, CampVoExtend b)
-    {
-        return a.SubGroup.CompareTo(b.SubGroup);
+        get { return SubTabInfoExtendList; }
     }
 }

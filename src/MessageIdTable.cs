@@ -181,6 +181,7 @@ public static class MessageIdTable
         { "ReqStartGangActivityMessage", 2614 },
         { "ResGangActivityInfosMessage", 2615 },
         { "ResStartGangActivityMessage", 2616 },
+        { "ReqCampRewardMessage", 2617 },
     };
 
     private static readonly Dictionary<int, string> _names = BuildNames();

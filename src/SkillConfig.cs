@@ -6,6 +6,8 @@ public class SkillConfig
     [SerializeField]
     private int _id;
     [SerializeField]
+    private int _name;
+    [SerializeField]
     private int _slot;
     [SerializeField]
     private float _powerFactor;
@@ -23,6 +25,22 @@ public class SkillConfig
     public int Id
     {
         get { return _id; }
+    }
+
+    /// <summary>
+    /// The skill's id, as the skill preview names it.
+    /// </summary>
+    public int SkillId
+    {
+        get { return _id; }
+    }
+
+    /// <summary>
+    /// Text id of the skill's name.
+    /// </summary>
+    public int Name
+    {
+        get { return _name; }
     }
 
     public int Slot
