@@ -39,12 +39,22 @@ public static partial class Boot
         {
             go.GetComponent<NewChrageDayPanel>().templateRewardItem.rewardedEffect.effect = "RewardedEffect";
         };
-        // The tab strips hold one tab each, the template of the others.
+        // The tab strips hold one tab each, the template of the others; the sub panels are the
+        // event panels of the kinds its events show, each with its row.
         UnityEngine.Resources.PrefabBuilders["RechargeBigGiftPanel"] = go =>
         {
             RechargeBigGiftPanel bigGift = go.GetComponent<RechargeBigGiftPanel>();
             UnityEngine.Resources.Placeholder("CampMainTabItem").transform.SetParent(bigGift.mainTab.gridTab.transform, false);
             UnityEngine.Resources.Placeholder("CampSubTabItem").transform.SetParent(bigGift.subTab.gridTab.transform, false);
+            foreach (CampBasePanel blank in bigGift.campSubPanelList)
+            {
+                UnityEngine.Object.DestroyImmediate(blank.gameObject);
+            }
+            CampExchangePanel exchange = CampSubPanel<CampExchangePanel>(go);
+            exchange.campVoItem = CampRow<CampExchangeVoItem>(exchange.campVoItem);
+            CampCharViewRewardPanel charView = CampSubPanel<CampCharViewRewardPanel>(go);
+            charView.campVoItem = CampRow<CampCharViewRewardVoItem>(charView.campVoItem);
+            bigGift.campSubPanelList = new CampBasePanel[] { CampSubPanel<CampAnnouncementPanel>(go), exchange, charView };
         };
         UnityEngine.Resources.PrefabBuilders["VipGiftPanel"] = go =>
         {
@@ -66,6 +76,24 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.RewardPanel, "RewardPanel", UIGroupType.Main));
         // The mask that holds input while a lottery or reward effect plays.
         list.Add(PanelConfig(PanelType.InputMaskPanel, "InputMaskPanel", UIGroupType.Main));
+    }
+
+    /// <summary>An event sub panel of a prefab: a part with its own OpenClosePanel, shown over the panel.</summary>
+    private static T CampSubPanel<T>(UnityEngine.GameObject parent) where T : CampBasePanel
+    {
+        UnityEngine.Resources.PrefabComponents[typeof(T).Name] = new System.Type[] { typeof(OpenClosePanel) };
+        UnityEngine.GameObject go = UnityEngine.Resources.Placeholder(typeof(T).Name);
+        go.transform.SetParent(parent.transform, false);
+        go.GetComponent<OpenClosePanel>().panelGroup = PanelGroup.Popup;
+        return go.GetComponent<T>();
+    }
+
+    /// <summary>The row of the kind a sub panel shows, in place of the blank base row.</summary>
+    private static T CampRow<T>(CampBaseItem blank) where T : CampBaseItem
+    {
+        UnityEngine.GameObject go = blank.gameObject;
+        UnityEngine.Object.DestroyImmediate(blank);
+        return (T)UnityEngine.Resources.Carry(go, typeof(T));
     }
 
     /// <summary>The object at the path under the root, made with its parents where missing.</summary>

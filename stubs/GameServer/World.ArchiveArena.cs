@@ -77,6 +77,7 @@ namespace GameServer
             On<ReqExchangeCodeRewardMessage>(ReqExchangeCodeReward);
             On<ReqAchievementRewardMessage>(ReqAchievementReward);
             On<ReqStartGangActivityMessage>(ReqStartGangActivity);
+            On<ReqCampRewardMessage>(ReqCampReward);
         }
 
         partial void SendArchiveArenaPushes(Session session)
@@ -190,6 +191,12 @@ namespace GameServer
         #region gift code
 
         /// <summary>A seeded code gives its soul once a player (1: no such code, 2: used already).</summary>
+        /// <summary>An event entry of CampMgr's: claimed or exchanged as CampSpecialMgr's are.</summary>
+        private void ReqCampReward(Session session, ReqCampRewardMessage req)
+        {
+            PayCamp(session, _seed.camps.Find(c => c.Id == req.Id && c.MainGroup == req.MainGroup && c.SubGroup == req.SubGroup));
+        }
+
         private void ReqExchangeCodeReward(Session session, ReqExchangeCodeRewardMessage req)
         {
             Player player = session.Player;

@@ -36,6 +36,8 @@ namespace GameServer
         public int SignedDays = -1;
         public bool SignedToday;
         public Dictionary<int, int> CampStates;
+        /// <summary>How many times the player took each event entry.</summary>
+        public Dictionary<int, int> CampTimes = new Dictionary<int, int>();
         /// <summary>The day the daily counts belong to.</summary>
         public DateTime Day;
     }
@@ -76,7 +78,7 @@ namespace GameServer
             SendPrivileges(session, player);
 
             ResCampInfosMessage camps = new ResCampInfosMessage();
-            camps.CampVoList = new List<CampVo>(_seed.camps);
+            camps.CampVoList = _seed.camps.ConvertAll(c => PlayerCampVo(player, c));
             session.Send(camps);
             SendCampExtends(session, player);
 
@@ -752,30 +754,65 @@ namespace GameServer
             session.Send(res);
         }
 
-        /// <summary>Claims a reached entry of a CampSpecialMgr event: pays its reward and marks it claimed.</summary>
         private void ReqCampExchange(Session session, ReqCampExchangeMessage req)
         {
+            PayCamp(session, _seed.campExtends.Find(c => c.Id == req.Id));
+        }
+
+        /// <summary>
+        /// Claims a reached event entry, or makes its exchange: takes its cost from the player's
+        /// items, pays its reward and counts it. LeftRewardTimes is how many times it may
+        /// be taken (0 once, negative without end); the last time marks it claimed.
+        /// </summary>
+        private void PayCamp(Session session, CampVo vo)
+        {
             Player player = session.Player;
-            CampVoExtend vo = _seed.campExtends.Find(c => c.Id == req.Id);
             if (vo == null || CampState(player, vo) != CampRewardState.Reached)
             {
                 return;
             }
-            player.CampStates[vo.Id] = (int)CampRewardState.Rewarded;
+            List<CampBaseReward> cost = vo.NeedItemList ?? new List<CampBaseReward>();
+            foreach (CampBaseReward item in cost)
+            {
+                if (ItemCount(player, item.ItemInfo.ItemId) < item.ItemInfo.ItemCount)
+                {
+                    return;
+                }
+            }
             List<int> changed = new List<int>();
+            foreach (CampBaseReward item in cost)
+            {
+                AddItem(player, item.ItemInfo.ItemId, -item.ItemInfo.ItemCount);
+                changed.Add(item.ItemInfo.ItemId);
+            }
+            int times = CampTimes(player, vo) + 1;
+            player.CampTimes[vo.Id] = times;
+            if (vo.LeftRewardTimes >= 0 && times >= vo.LeftRewardTimes)
+            {
+                player.CampStates[vo.Id] = (int)CampRewardState.Rewarded;
+            }
             ResCampRewardMessage reward = new ResCampRewardMessage();
             reward.RewardList = new List<ItemInfo>();
             reward.ShowCharacterList = new List<SoulPieceInfo>();
-            reward.IsExtend = true;
+            reward.IsExtend = vo is CampVoExtend;
             foreach (CampBaseReward item in vo.RewardItemList)
             {
                 reward.RewardList.Add(item.ItemInfo);
                 GiveItems(player, new List<ItemInfo> { item.ItemInfo }, changed);
             }
             SendItems(session, changed);
-            ResCampExtendInfoMessage info = new ResCampExtendInfoMessage();
-            info.CampVo = PlayerCampVo(player, vo);
-            session.Send(info);
+            if (reward.IsExtend)
+            {
+                ResCampExtendInfoMessage info = new ResCampExtendInfoMessage();
+                info.CampVo = PlayerCampVo(player, (CampVoExtend)vo);
+                session.Send(info);
+            }
+            else
+            {
+                ResCampInfoMessage info = new ResCampInfoMessage();
+                info.CampVo = PlayerCampVo(player, vo);
+                session.Send(info);
+            }
             session.Send(reward);
         }
 
@@ -790,17 +827,28 @@ namespace GameServer
             session.Send(res);
         }
 
-        private static CampRewardState CampState(Player player, CampVoExtend vo)
+        private static CampRewardState CampState(Player player, CampVo vo)
         {
             int state;
             return player.CampStates.TryGetValue(vo.Id, out state) ? (CampRewardState)state : vo.RewardState;
         }
 
-        /// <summary>The seeded entry with this player's state.</summary>
-        private static CampVoExtend PlayerCampVo(Player player, CampVoExtend vo)
+        private static int CampTimes(Player player, CampVo vo)
         {
-            CampVoExtend copy = (CampVoExtend)Newtonsoft.Json.JsonConvert.DeserializeObject(Newtonsoft.Json.JsonConvert.SerializeObject(vo), typeof(CampVoExtend));
+            int times;
+            player.CampTimes.TryGetValue(vo.Id, out times);
+            return times;
+        }
+
+        /// <summary>The seeded entry with this player's state and times left.</summary>
+        private static T PlayerCampVo<T>(Player player, T vo) where T : CampVo
+        {
+            T copy = (T)Newtonsoft.Json.JsonConvert.DeserializeObject(Newtonsoft.Json.JsonConvert.SerializeObject(vo), typeof(T));
             copy.RewardState = CampState(player, vo);
+            if (vo.LeftRewardTimes > 0)
+            {
+                copy.LeftRewardTimes = Math.Max(0, vo.LeftRewardTimes - CampTimes(player, vo));
+            }
             return copy;
         }
 

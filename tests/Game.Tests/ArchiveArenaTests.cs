@@ -54,6 +54,9 @@ public class ArchiveArenaTests : IDisposable
         Assert.Equal("Best rank: 40", Label(arena + "selfBestRank"));
         Assert.Equal("Fights: 5/5", Label(arena + "chanceOfAll"));
         Assert.Equal("Chiyo", Label(arena + "oppents2/opponentName"));
+        // J45: the main level's arena scene stands the opponents' characters at its spots.
+        Vector3 spot = GameObject.Find("ArenaScene/location10").transform.position;
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<ActorAttachPoint>(), a => a.gameObject.activeInHierarchy && a.transform.position == spot);
 
         Assert.Null(GameRun.Run("click " + arena + "changeButton"));
         GameRun.Until(() => Label(arena + "oppents0/opponentName") == "Daiki", "other opponents");
@@ -162,6 +165,34 @@ public class ArchiveArenaTests : IDisposable
         Assert.Null(GameRun.Run("click " + archive + "skillToggle"));
         GameRun.Until(() => Label(entry + "archiveNameLable") == "Spark Staff", "the skill tab");
         Assert.Equal("View", Label(entry + "labstatus"));
+    }
+
+    // J53: the event sub panels in the big-gift panel's tabs: an announcement, an exchange (its
+    // cost taken, its times counted) and a character reward claimed.
+    [Fact]
+    public void EventPanelsShowTheAnnouncementMakeAnExchangeAndClaimACharacterReward()
+    {
+        GameServer.Player player = EnterMainScreen("ArenaPanel(Clone)");
+        string gift = PANELS + "/RechargeBigGiftPanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + GRID + "ChrageActivve"));
+        GameRun.Until(() => Label(gift + "CampAnnouncementPanel/labelDes") == "Trade tickets for heroes this week.", "the announcement");
+        Assert.Equal("Time: Permanent", Label(gift + "CampAnnouncementPanel/labelTime"));
+
+        Assert.Null(GameRun.Run("click " + gift + "subTab/gridTab/CampSubTabItem(Clone)/btn"));
+        string row = gift + "CampExchangePanel/campVoItem/";
+        GameRun.Until(() => Label(row + "labelTimesLeft") == "Left: 2", "the exchange row");
+        Assert.Null(GameRun.Run("click " + row + "btnExchange"));
+        GameRun.Until(() => Label(row + "labelTimesLeft") == "Left: 1", "the exchange made");
+        Assert.Equal(7, player.Items[5201]);
+        Assert.Equal(1, player.Items[2002]);
+
+        Assert.Null(GameRun.Run("click " + gift + "mainTab/gridTab/CampMainTabItem(Clone)/btn"));
+        string reward = gift + "CampCharViewRewardPanel/campVoItem/";
+        GameRun.Until(() => Label(reward + "labelRewardState") == "Claim", "the character reward");
+        Assert.Equal("Swordsman", Label(reward + "charImg/labName"));
+        Assert.Equal("Slash", Label(reward + "labSkillNames0"));
+        Assert.Null(GameRun.Run("click " + reward + "btnGetReward"));
+        GameRun.Until(() => Label(reward + "labelRewardState") == "Claimed", "the claim");
     }
 
     [Fact]

@@ -194,11 +194,15 @@ public class RechargeTests : IDisposable
     {
         Start();
         Open<RechargeBigGiftPanel>("ChrageActivve", "RechargeBigGiftPanel");
-        Assert.Equal("Big gift", Text("RechargeBigGiftPanel(Clone)/mainTab/gridTab/CampMainTabItem/labName"));
-        // The claim of the entry, as its reward row sends it.
+        const string TAB = "RechargeBigGiftPanel(Clone)/mainTab/gridTab/CampMainTabItem(Clone)/";
+        Assert.Equal("Big gift", Text(TAB + "labName"));
         MainCampExtend camp = Game.CampSpecialMgr.GetMainCampByType(CampTypeExtend.RechargeLimit);
         Assert.True(Game.CampSpecialMgr.CanGetReward(camp));
-        Game.CampSpecialMgr.ReqExchange(9101);
+        // The campaign's tab shows its reward row, whose button claims it.
+        Click(TAB + "btn");
+        const string ROW = "RechargeBigGiftPanel(Clone)/CampCharViewRewardPanel/campVoItem/";
+        GameRun.Until(() => Shown(ROW + "btnGetReward") && Text(ROW + "labelRewardState") == "Claim", "the reward row");
+        Click(ROW + "btnGetReward");
         GameRun.Until(() => !Game.CampSpecialMgr.CanGetReward(camp), "the claim");
         Assert.Equal(CampRewardState.Rewarded, camp.GetCampVoList(1)[0].RewardState);
         GameRun.Until(() => Game.ItemMgr.GetItemCount((int)TicketType.Special) == 3, "the reward");
