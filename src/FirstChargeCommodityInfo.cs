@@ -4,6 +4,4 @@
 public class FirstChargeCommodityInfo
 {
     public int CommodityId { get; set; }
-
-    public int BuyTime { get; set; }
 }

@@ -14,16 +14,6 @@ public class GameVersion1
         _build = build;
     }
 
-    public int Major
-    {
-        get { return _major; }
-    }
-
-    public int Minor
-    {
-        get { return _minor; }
-    }
-
     public int Build
     {
         get { return _build; }

@@ -21,16 +21,6 @@ public class GangBattleMgr : GameSystem
         get { return _soulResonanceIds; }
     }
 
-    public void UpdateOpponentInfos(List<ArenaOpponentInfo> opponentInfos)
-    {
-        _opponentInfos.Clear();
-        _opponentInfos.AddRange(opponentInfos);
-        if (OpponentListChangedEvent != null)
-        {
-            OpponentListChangedEvent();
-        }
-    }
-
     public override void OnLogout()
     {
         _opponentInfos.Clear();

@@ -54,39 +54,6 @@ public class GlobalBuffManager : GameSystem
         _globalAttributesExtras.Clear();
     }
 
-    /// <summary>
-    /// Adds, removes or updates a buff. Listeners always get the instance kept here, so a buff
-    /// removed later is the same object they were given when it was added.
-    /// </summary>
-    public void UpdateBuff(BuffInfo buff, GlobalBuffUpdateType type, bool isTimeLimited)
-    {
-        if (buff.CharacterId != 0)
-        {
-            BuffInfo kept = UpdateList(_characterBuffList, buff, type);
-            if (kept != null && OnBuffChangedEvent != null)
-            {
-                OnBuffChangedEvent(kept, type);
-            }
-            return;
-        }
-
-        if (isTimeLimited)
-        {
-            UpdateList(_temporaryBuffList, buff, type);
-            SumAttributes(_temporaryBuffList, _temporaryGlobalBuffAttributes);
-        }
-        else
-        {
-            UpdateList(_globalBuffList, buff, type);
-            SumAttributes(_globalBuffList, _globalBuffAttributes);
-        }
-
-        if (OnGlobalBuffChangedEvent != null)
-        {
-            OnGlobalBuffChangedEvent(type, isTimeLimited);
-        }
-    }
-
     // Returns the kept instance, or null when there is nothing to remove or update.
     private BuffInfo UpdateList(List<BuffInfo> list, BuffInfo buff, GlobalBuffUpdateType type)
     {

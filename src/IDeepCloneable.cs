@@ -1,4 +1,3 @@
 public interface IDeepCloneable<T>
 {
-    T DeepClone();
 }

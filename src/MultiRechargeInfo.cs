@@ -4,6 +4,4 @@
 public class MultiRechargeInfo
 {
     public int CommodityId { get; set; }
-
-    public int BuyTime { get; set; }
 }

@@ -38,11 +38,6 @@ public class SelectCharacter
         get { return _charId; }
     }
 
-    public int ResourceId
-    {
-        get { return _resourceId; }
-    }
-
     public bool IsUnlock
     {
         get { return _isUnlock; }

@@ -13,7 +13,6 @@ public class ShopMgr : GameSystem
 
     private bool _isOpenFication;
 
-    private bool _isPuyuanShopInfoChanged;
 
     private TimerEvent _refreshTimer;
 
@@ -55,17 +54,6 @@ public class ShopMgr : GameSystem
         }
     }
 
-    /// <summary>
-    /// 普通商店有未查看的新商品
-    /// </summary>
-    public bool IsPuyuanShopInfoChanged
-    {
-        get
-        {
-            return _isPuyuanShopInfoChanged;
-        }
-    }
-
     public override void Init()
     {
         ClearTimer();
@@ -85,7 +73,6 @@ public class ShopMgr : GameSystem
         _shopInfoDic.Clear();
         _baseInfoDic.Clear();
         _isOpenFication = false;
-        _isPuyuanShopInfoChanged = false;
     }
 
     public override void Destroy()
@@ -139,7 +126,6 @@ public class ShopMgr : GameSystem
 
     public void ClearPuyuanShopInfoChangedFlag()
     {
-        _isPuyuanShopInfoChanged = false;
     }
 
     public void ReqShopInfo(ShopType type)
@@ -297,10 +283,6 @@ public class ShopMgr : GameSystem
         shopInfo.Level = resShopInfoMessage.Level;
         shopInfo.IsFreeRefresh = resShopInfoMessage.IsFreeRefresh;
         shopInfo.IsEnableSoulRefresh = resShopInfoMessage.IsEnableSoulRefresh;
-        if (type == ShopType.PuyuanShop)
-        {
-            _isPuyuanShopInfoChanged = true;
-        }
         if (OnShopInfoChangedEvent != null)
         {
             OnShopInfoChangedEvent(type);

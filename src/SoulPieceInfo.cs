@@ -4,5 +4,4 @@
 public class SoulPieceInfo
 {
     public int CharacterId { get; set; }
-    public int PieceCount { get; set; }
 }

@@ -87,16 +87,6 @@ public class SoulResonanceMgr : GameSystem
         return info;
     }
 
-    public void SetSelectSoulResonanceList(List<int> idList)
-    {
-        _selectSoulResonanceList.Clear();
-        _selectSoulResonanceList.AddRange(idList);
-        if (OnSelectedSoulResonanceChangedEvent != null)
-        {
-            OnSelectedSoulResonanceChangedEvent();
-        }
-    }
-
     /// <summary>
     /// Whether a battle system takes soul resonances along, as its system config says.
     /// </summary>

@@ -28,16 +28,6 @@ public class SoulSkeletonMgr : GameSystem
         _attributes.Clear();
     }
 
-    public void SetStage(int stage, CharacterAttributesMin attributes)
-    {
-        _curStage = stage;
-        _attributes.Set(attributes);
-        if (AttributesChangedEvent != null)
-        {
-            AttributesChangedEvent();
-        }
-    }
-
     /// <summary>
     /// Skills of the skeleton form are the ones in the skeleton skill table.
     /// </summary>
