@@ -5,7 +5,7 @@ using UnityEngine.Scripting;
 /// Damage over time from the caster every interval: a per-level amount (abs), or for Relative a
 /// per-level fraction of the target's maximum health, capped at max.
 /// </summary>
-public class DOTBuff : Buff
+public class DOTBuff : IntervalBuff<DOTBuff.Values>
 {
     public class Values
     {
@@ -22,62 +22,18 @@ public class DOTBuff : Buff
         public float max;
     }
 
-    private Values[] _values;
-    private ValueChangeType _changeType;
-    private float _interval;
-
     public DOTBuff()
     {
     }
 
     public DOTBuff(int id, float[] duration, int descId, int fxId, int flag, Values[] values, ValueChangeType changeType, float interval)
-        : base(id, duration, descId, fxId, flag)
+        : base(id, duration, descId, fxId, flag, values, changeType, interval)
     {
-        _values = values;
-        _changeType = changeType;
-        _interval = interval;
-        UpdateInterval = interval;
-    }
-
-    public Values[] Value
-    {
-        get { return _values; }
-        set { _values = value; }
-    }
-
-    public ValueChangeType ChangeType
-    {
-        get { return _changeType; }
-        set { _changeType = value; }
-    }
-
-    public float Interval
-    {
-        get { return _interval; }
-        set
-        {
-            _interval = value;
-            UpdateInterval = value;
-        }
-    }
-
-    public void Init(int id, float[] duration, int descId, int fxId, int flag, Values[] values, ValueChangeType changeType, float interval)
-    {
-        Init(id, duration, descId, fxId, flag);
-        _values = values;
-        _changeType = changeType;
-        Interval = interval;
     }
 
     public override Buff DeepClone()
     {
         return new DOTBuff(Id, Duration, DescId, FxId, Flag, _values, _changeType, _interval);
-    }
-
-    public override void DeepClone(Buff buff)
-    {
-        DOTBuff buf = buff as DOTBuff;
-        buf.Init(Id, Duration, DescId, FxId, Flag, _values, _changeType, _interval);
     }
 
     protected override void OnTick(float delta)

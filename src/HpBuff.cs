@@ -5,7 +5,7 @@ using UnityEngine.Scripting;
 /// Changes the target's health every interval: a per-level amount, or a per-level fraction of its
 /// maximum health for Relative. Losses are damage over time from the caster; gains are healing.
 /// </summary>
-public class HpBuff : Buff
+public class HpBuff : IntervalBuff<HpBuff.Values>
 {
     public class Values
     {
@@ -32,62 +32,18 @@ public class HpBuff : Buff
         public float maxValue;
     }
 
-    private Values[] _values;
-    private ValueChangeType _changeType;
-    private float _interval;
-
     public HpBuff()
     {
     }
 
     public HpBuff(int id, float[] duration, int descId, int fxId, int flag, Values[] values, ValueChangeType changeType, float interval)
-        : base(id, duration, descId, fxId, flag)
+        : base(id, duration, descId, fxId, flag, values, changeType, interval)
     {
-        _values = values;
-        _changeType = changeType;
-        _interval = interval;
-        UpdateInterval = interval;
-    }
-
-    public Values[] Value
-    {
-        get { return _values; }
-        set { _values = value; }
-    }
-
-    public ValueChangeType ChangeType
-    {
-        get { return _changeType; }
-        set { _changeType = value; }
-    }
-
-    public float Interval
-    {
-        get { return _interval; }
-        set
-        {
-            _interval = value;
-            UpdateInterval = value;
-        }
-    }
-
-    public void Init(int id, float[] duration, int descId, int fxId, int flag, Values[] values, ValueChangeType changeType, float interval)
-    {
-        Init(id, duration, descId, fxId, flag);
-        _values = values;
-        _changeType = changeType;
-        Interval = interval;
     }
 
     public override Buff DeepClone()
     {
         return new HpBuff(Id, Duration, DescId, FxId, Flag, _values, _changeType, _interval);
-    }
-
-    public override void DeepClone(Buff buff)
-    {
-        HpBuff buf = buff as HpBuff;
-        buf.Init(Id, Duration, DescId, FxId, Flag, _values, _changeType, _interval);
     }
 
     protected override void OnTick(float delta)
