@@ -73,6 +73,7 @@ public static partial class Boot
             go.AddComponent<UIButton>();
             go.AddComponent<SystemButton>().systemType = system.systemType;
         }
+        CreateCharacterInfotip(grid.systemGrid.transform.Find(SystemType.Character.ToString()));
         uiManager.chatPreviewPanel = CreateChatPreview(panel.transform);
         GameObject notice = Child(panel.transform, "LimitTimeChallengeNotice");
         notice.SetActive(false);
@@ -104,6 +105,20 @@ public static partial class Boot
         label.AddComponent<UILabelEmoji>();
         go.SetActive(true);
         return openClose;
+    }
+
+    /// <summary>
+    /// The red dot of the character button: lit while any character can be unlocked, upgraded or
+    /// trained.
+    /// </summary>
+    private static void CreateCharacterInfotip(Transform button)
+    {
+        GameObject go = Child(button, "Infotip");
+        CharacterInfotip infotip = go.AddComponent<CharacterInfotip>();
+        infotip.characterExtraType = CharacterInfotip.CharacterCombinationType.Any;
+        infotip.characterType = (CharacterInfotip.CharacterInfoType)((1 << 11) - 1);
+        infotip.tipRoot = Child(go.transform, "tipRoot");
+        infotip.icon = infotip.tipRoot.AddComponent<UISprite>();
     }
 
     /// <summary>
@@ -150,6 +165,7 @@ public static partial class Boot
     {
         // The chat preview's click opens this system's panel.
         systems.Add(MainScreenSystem(SystemType.Chat, PanelType.ChatPanel));
+        systems.Add(MainScreenSystem(SystemType.Character, PanelType.CharacterPanel));
     }
 
     static partial void AddUpdateSystems(List<SystemItem> systems);

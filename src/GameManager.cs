@@ -62,6 +62,8 @@ public class GameManager : Singleton<GameManager>
     private SkillMgr _skillMgr;
     private GlobalBuffManager _buffMgr;
     private StaticBloodMgr _staticBloodMgr;
+    private ExceedGrowthMgr _exceedGrowthMgr;
+    private SpecialTrainingMgr _specialTrainingMgr;
     private ErrorMgr _errorMgr;
     private EquipmentMgr _equipment;
     private TipsMgr _tipsMgr;
@@ -510,6 +512,22 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
+    public ExceedGrowthMgr ExceedGrowthMgr
+    {
+        get
+        {
+            return _exceedGrowthMgr;
+        }
+    }
+
+    public SpecialTrainingMgr SpecialTrainingMgr
+    {
+        get
+        {
+            return _specialTrainingMgr;
+        }
+    }
+
     public ErrorMgr ErrorMgr
     {
         get
@@ -667,6 +685,8 @@ public class GameManager : Singleton<GameManager>
         _skillMgr = AddSystem(new SkillMgr());
         _buffMgr = AddSystem(new GlobalBuffManager());
         _staticBloodMgr = AddSystem(new StaticBloodMgr());
+        _exceedGrowthMgr = AddSystem(new ExceedGrowthMgr());
+        _specialTrainingMgr = AddSystem(new SpecialTrainingMgr());
         _errorMgr = AddSystem(new ErrorMgr());
         _equipment = AddSystem(new EquipmentMgr());
         _tipsMgr = AddSystem(new TipsMgr());

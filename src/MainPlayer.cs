@@ -15,12 +15,19 @@ public class MainPlayer : GameSystem
     public event Callback<Character, int> OnCharacterAttributeChangedEvent;
     public event Callback<int> OnCharacterPieceCountChangedEvent;
     public event Callback<int> OnFightAbilityChangedEvent;
+    public event Callback<int> OnCurCharacterChangedEvent;
+    public event Callback<List<int>> OnCanUnlockCharactersChangedEvent;
+    public event Callback<List<int>> OnCanStageUpCharacterChangedEvent;
+    public event Callback OnNewFriendShipChangeEvent;
 
     private PlayerBaseInfo _playerInfo = new PlayerBaseInfo();
     private List<Character> _characterList = new List<Character>();
     private Dictionary<int, Character> _characterDic = new Dictionary<int, Character>();
     // piece item id -> character id
     private Dictionary<int, int> _pieceCharacterDic = new Dictionary<int, int>();
+    private List<int> _canUnlockCharacterList = new List<int>();
+    private List<int> _canStageUpCharacterList = new List<int>();
+    private List<int> _newFriendShipList = new List<int>();
 
     public PlayerBaseInfo PlayerInfo
     {
@@ -38,6 +45,24 @@ public class MainPlayer : GameSystem
     public int CurCharacter
     {
         get { return _playerInfo.CurCharacterId; }
+    }
+
+    /// <summary>
+    /// The locked characters whose pieces are all collected.
+    /// </summary>
+    public List<int> CanUnlockCharacterList
+    {
+        get { return _canUnlockCharacterList; }
+    }
+
+    public List<int> CanStageUpCharacterList
+    {
+        get { return _canStageUpCharacterList; }
+    }
+
+    public List<int> NewFriendShipList
+    {
+        get { return _newFriendShipList; }
     }
 
     /// <summary>
@@ -93,10 +118,12 @@ public class MainPlayer : GameSystem
 
     /// <summary>
     /// The game start ends the first batch of attribute changes: what the other systems sent
-    /// before it (such as the owned titles) is not counted in the next change.
+    /// before it (such as the owned titles) is not counted in the next change. The characters
+    /// have no level gate: they are open once the game starts.
     /// </summary>
     public override void OnStart(bool isInit)
     {
+        GameManager.Instance.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Character, true);
         UpdateCharactersAttributesDelta();
     }
 
@@ -159,6 +186,41 @@ public class MainPlayer : GameSystem
         character.BengYuId = hogyokuPowerId;
     }
 
+    public bool IsCharacterCanUnlock(int charId)
+    {
+        return _canUnlockCharacterList.Contains(charId);
+    }
+
+    public bool IsCharacterCanStageUp(int charId)
+    {
+        return _canStageUpCharacterList.Contains(charId);
+    }
+
+    public bool IsCharacterHasNewFriendShip(int charId)
+    {
+        return _newFriendShipList.Contains(charId);
+    }
+
+    public bool IsOtherCharacterCanUnlock(int curCharId)
+    {
+        return IsOtherInList(_canUnlockCharacterList, curCharId);
+    }
+
+    public bool IsOtherCharacterCanStageUp(int curCharId)
+    {
+        return IsOtherInList(_canStageUpCharacterList, curCharId);
+    }
+
+    public bool IsOtherCharHasNewFriendShip(int curCharId)
+    {
+        return IsOtherInList(_newFriendShipList, curCharId);
+    }
+
+    private static bool IsOtherInList(List<int> list, int curCharId)
+    {
+        return list.Count > 1 || list.Count == 1 && list[0] != curCharId;
+    }
+
     /// <summary>
     /// 碎片收集进度: pieces owned over pieces needed, so 1 or more means enough to unlock.
     /// </summary>
@@ -175,10 +237,15 @@ public class MainPlayer : GameSystem
     private void ResPlayerBaseInfo(Message msg)
     {
         ResPlayerBaseInfoMessage res = msg as ResPlayerBaseInfoMessage;
+        int oldCharacterId = _playerInfo.CurCharacterId;
         _playerInfo = res.PlayerInfo;
         if (OnPlayerInfoReceivedEvent != null)
         {
             OnPlayerInfoReceivedEvent();
+        }
+        if (oldCharacterId != _playerInfo.CurCharacterId && OnCurCharacterChangedEvent != null)
+        {
+            OnCurCharacterChangedEvent(_playerInfo.CurCharacterId);
         }
     }
 
@@ -261,6 +328,7 @@ public class MainPlayer : GameSystem
         {
             OnCharacterListReceivedEvent();
         }
+        UpdateCanUnlockCharacterList();
         UpdateCharactersAttributesDelta();
     }
 
@@ -290,6 +358,7 @@ public class MainPlayer : GameSystem
         {
             OnCharacterInfoChangedEvent(character, type);
         }
+        UpdateCanUnlockCharacterList();
         UpdateCharactersAttributesDelta();
     }
 
@@ -303,6 +372,29 @@ public class MainPlayer : GameSystem
         if (OnCharacterPieceCountChangedEvent != null)
         {
             OnCharacterPieceCountChangedEvent(charId);
+        }
+        UpdateCanUnlockCharacterList();
+    }
+
+    private void UpdateCanUnlockCharacterList()
+    {
+        List<int> list = new List<int>();
+        for (int i = 0; i < _characterList.Count; i++)
+        {
+            int charId = _characterList[i].CharId;
+            if (!_characterList[i].IsUnlocked && GetCollectedPiecesPercent(charId) >= 1)
+            {
+                list.Add(charId);
+            }
+        }
+        if (list.Count == _canUnlockCharacterList.Count && list.TrueForAll(_canUnlockCharacterList.Contains))
+        {
+            return;
+        }
+        _canUnlockCharacterList = list;
+        if (OnCanUnlockCharactersChangedEvent != null)
+        {
+            OnCanUnlockCharactersChangedEvent(_canUnlockCharacterList);
         }
     }
 

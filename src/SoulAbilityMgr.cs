@@ -1,8 +1,43 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// 魂能: the soul abilities of the player's characters.
 /// </summary>
 public class SoulAbilityMgr : GameSystem
 {
+    public event Callback OnCanUpgradeStateChangedEvent;
+
+    private List<int> _canUpgradeSoulAbilityList = new List<int>();
+    private List<int> _canUpgradeGlobalSoulAbilityList = new List<int>();
+
+    /// <summary>
+    /// The characters one of whose abilities can be upgraded now.
+    /// </summary>
+    public List<int> CanUpgradeSoulAbilityList
+    {
+        get { return _canUpgradeSoulAbilityList; }
+    }
+
+    public bool IsSoulAbilityOpen
+    {
+        get { return GameManager.Instance.SystemUnLockMgr.IsSystemUnlock(SystemType.SoulAbility); }
+    }
+
+    public bool IsCharacterHasCanUpgradeSoulAbility(int charId)
+    {
+        return _canUpgradeSoulAbilityList.Contains(charId);
+    }
+
+    public bool IsCharacterHasCanUpgradeGlobalSoulAbility(int charId)
+    {
+        return _canUpgradeGlobalSoulAbilityList.Contains(charId);
+    }
+
+    public bool IsOtherCharacterCanUpgradeSoulAbility(int curCharId)
+    {
+        return _canUpgradeSoulAbilityList.Count > 1 || _canUpgradeSoulAbilityList.Count == 1 && _canUpgradeSoulAbilityList[0] != curCharId;
+    }
+
     /// <summary>
     /// The support ability of the character's config; null for an unknown character.
     /// </summary>

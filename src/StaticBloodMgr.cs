@@ -17,6 +17,22 @@ public class StaticBloodMgr : GameSystem
     /// Change kind and the id of the character that wears the static blood.
     /// </summary>
     public event Callback<ChangeType, int> InfoChangedEvent;
+    public event Callback OnCanStaticBloodCharacterListChangedEvent;
+
+    private List<int> _canStaticBloodCharacters = new List<int>();
+
+    /// <summary>
+    /// The characters whose static blood can be upgraded now.
+    /// </summary>
+    public List<int> CanStaticBloodCharacters
+    {
+        get { return _canStaticBloodCharacters; }
+    }
+
+    public bool IsSystemOpend
+    {
+        get { return GameManager.Instance.SystemUnLockMgr.IsSystemUnlock(SystemType.StaticBlood); }
+    }
 
     public override void OnLogin(bool isInit)
     {
@@ -25,6 +41,16 @@ public class StaticBloodMgr : GameSystem
             return;
         }
         _energyDict.Clear();
+    }
+
+    public bool IsCanUpgradeStaticBlood(int charId)
+    {
+        return _canStaticBloodCharacters.Contains(charId);
+    }
+
+    public bool IsOtherCharacterCanStaticBlood(int curCharId)
+    {
+        return _canStaticBloodCharacters.Count > 1 || _canStaticBloodCharacters.Count == 1 && _canStaticBloodCharacters[0] != curCharId;
     }
 
     public int GetTotalEnergy(int staticBloodId)

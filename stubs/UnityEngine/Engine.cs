@@ -342,15 +342,20 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object, for a fresh start in the same process.</summary>
+        /// <summary>
+        /// Destroys every object, for a fresh start in the same process: as at quit, every object is
+        /// disabled before any is destroyed.
+        /// </summary>
         public static void Reset()
         {
-            foreach (GameObject go in SceneObjects())
+            List<GameObject> roots = SceneObjects().FindAll(go => go.transform.parent == null);
+            foreach (GameObject go in roots)
             {
-                if (go.transform.parent == null)
-                {
-                    go.DestroyNow();
-                }
+                go.SetActive(false);
+            }
+            foreach (GameObject go in roots)
+            {
+                go.DestroyNow();
             }
             _destroyQueue.Clear();
             EndOfFrame.Clear();

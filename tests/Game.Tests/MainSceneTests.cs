@@ -3,7 +3,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// J70, J82, J83 and the way into every system: the main screen after login.
+// J70, J81, J82, J83 and the way into every system: the main screen after login.
 public class MainSceneTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -14,10 +14,10 @@ public class MainSceneTests : IDisposable
         Boot.Stop();
     }
 
-    private static void LogInToMainScene()
+    private static void LogInToMainScene(string account = "tester")
     {
         GameRun.Boot();
-        GameRun.LoginAs("tester", "123456");
+        GameRun.LoginAs(account, "123456");
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null, "the main screen");
         GameRun.Until(() => GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main UI group");
     }
@@ -75,6 +75,24 @@ public class MainSceneTests : IDisposable
         const string PANEL = "UI Root/UI Root Main(Clone)/OtherPlayerInfo(Clone)";
         GameRun.Until(() => GameRun.IsOpened(PANEL), "the player's details");
         Assert.Contains("labName  label: \"Rival\"", GameRun.Run("dump " + PANEL));
+    }
+
+    [Fact]
+    public void CharactersRedDotShowsWhileALockedCharactersPiecesAreAllCollected()
+    {
+        LogInToMainScene("rival");
+        GameRun.Until(() => GameObject.Find(GRID + "Character/Infotip") != null, "the character button");
+        GameObject dot = GameObject.Find(GRID + "Character/Infotip").transform.Find("tipRoot").gameObject;
+        Assert.False(dot.activeSelf);
+
+        GameServer.Session session = Boot.Server.World.FindAccount("rival").Session;
+        ResItemInfoMessage res = new ResItemInfoMessage();
+        res.ItemList = new System.Collections.Generic.List<ItemInfo> { new ItemInfo { ItemId = 2001, ItemCount = 10 } };
+        session.Send(res);
+        GameRun.Until(() => dot.activeSelf, "the red dot");
+        res.ItemList[0].ItemCount = 9;
+        session.Send(res);
+        GameRun.Until(() => !dot.activeSelf, "no red dot");
     }
 
     [Fact]
