@@ -32,6 +32,12 @@ public static partial class Boot
         GameObject hudRoot = new GameObject("HUDRoot");
         hudRoot.transform.SetParent(uiRoot.transform, false);
         hudRoot.AddComponent<HUDRoot>();
+        // The title badges over the fighters.
+        GameObject dynamicRoot = new GameObject("GlobalDynamicRoot");
+        dynamicRoot.SetActive(false);
+        dynamicRoot.transform.SetParent(uiRoot.transform, false);
+        dynamicRoot.AddComponent<GlobalDynamicRoot>().titleItem = Resources.Load<GameObject>("PlayerTitlePanel").GetComponent<PlayerTitlePanel>();
+        dynamicRoot.SetActive(true);
         new GameObject("BattleStatisticsManager").AddComponent<BattleStatisticsManager>();
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";

@@ -122,8 +122,8 @@ public static partial class Boot
     }
 
     /// <summary>
-    /// The characters' art: each character's scene model (a placeholder carrying the actor's parts,
-    /// its binder set to the character) by resource id and stage.
+    /// The characters' art: each character's portrait sprite and scene model (a placeholder carrying
+    /// the actor's parts, its binder set to the character) by resource id and stage.
     /// </summary>
     private static void CreateCharacterResources(Transform scene)
     {
@@ -135,6 +135,7 @@ public static partial class Boot
             resource.id = character.ResourceId;
             resource.prefab = "Hero" + character.ResourceId;
             resource.simplePrefab = "Hero" + character.ResourceId + "Simple";
+            resource.portrait = "Portrait" + character.ResourceId;
             config.characterConfigs.Add(resource);
             Resources.PrefabComponents[resource.simplePrefab] = new System.Type[]
             {

@@ -114,6 +114,13 @@ public class SpawnManager : Singleton<SpawnManager>
         actor.ActorName = LanUtil.GetLanStr(config.Name);
         actor.Stage = info.StageLevel;
         actor.GrowthLevel = info.GrowthLevel;
+        if (camp == Camp.Player)
+        {
+            // The player's fighters wear the player's title.
+            TitleMgr titleMgr = Singleton<GameManager>.Instance.TitleMgr;
+            actor.TitleId = titleMgr.CurWearedTitleId;
+            actor.TitleLevel = titleMgr.CurWearedTitleLevel;
+        }
         actor.MaxHealth = attributes.hp;
         actor.Health = attributes.hp;
         actor.MaxMana = attributes.mp > 0 ? attributes.mp : maxMana;

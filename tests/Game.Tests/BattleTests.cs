@@ -181,11 +181,16 @@ public class BattleTests : System.IDisposable
         MulitipleBattlePanel prepare = Object.FindObjectOfType<MulitipleBattlePanel>();
         Assert.Contains("Chiyo", GameRun.Run("dump " + Path(prepare.enemyGroupShow.transform)));
         Assert.Contains("Tester", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
+        // J84: each fighter's portrait from the characters' art.
+        Assert.Contains("portrait  sprite: Portrait1002", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
 
         Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
         GameRun.Until(() => Battle.IsBattleRunning, "the arena fight");
         Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
         Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
+        // J14: the worn title's badge over each of the player's fighters.
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(GameRun.Run("dump " + BATTLE_UI + "GlobalDynamicRoot"), "playerLabTitle  label: \"Novice\"").Count);
+        Assert.Same(LevelManager.Instance.GetActorList(Camp.Player)[0].transform, GameObject.Find(BATTLE_UI + "GlobalDynamicRoot").GetComponentInChildren<PlayerTitlePanel>().followTarget.Target);
         Assert.Equal(chiyo.OppoCharacterInfos.Count, LevelManager.Instance.GetActorList(Camp.Enemy).Count);
         // The arena's time limit counts down on the battle screen.
         GameRun.Frames(30);
