@@ -29,6 +29,12 @@ public static partial class Boot
         scene.SetActive(false);
         CreateCharacterResources(scene.transform);
         scene.AddComponent<ActorAttachEffectConfig>();
+        // The pets' scene models by texture id (the stand-in's pets all use texture 1): each
+        // follows its owner.
+        ActorSpecialConfig pigs = Child(scene.transform, "PigConfig").AddComponent<ActorSpecialConfig>();
+        pigs.type = ActorSpecialConfig.ResourceType.pig;
+        pigs.configList = new ActorSpecialConfig.Config[] { new ActorSpecialConfig.Config(1, "Pig1") };
+        Resources.PrefabComponents["Pig1"] = new System.Type[] { typeof(ActorOrienter), typeof(ActorFollow) };
         // The palette: white, with the stage colours (from index 36) going green, blue, purple, orange.
         Color[] colors = new Color[71];
         for (int i = 0; i < colors.Length; ++i)
@@ -139,7 +145,7 @@ public static partial class Boot
             config.characterConfigs.Add(resource);
             Resources.PrefabComponents[resource.simplePrefab] = new System.Type[]
             {
-                typeof(ActorBasicStateLite), typeof(ActorAttachPoint), typeof(ActorController), typeof(PlayerCommand), typeof(PlayerBinder)
+                typeof(ActorBasicStateLite), typeof(ActorAttachPoint), typeof(ActorOrienter), typeof(ActorController), typeof(PlayerCommand), typeof(PlayerBinder)
             };
             GameObject model = (GameObject)Resources.Load(resource.simplePrefab);
             model.GetComponent<ActorAttachPoint>().baseTransform = model.transform;

@@ -161,5 +161,16 @@ public class MainSceneTests : IDisposable
         PlayerHeadPanel plate = GameObject.Find(HUD + "/PlayerHeadPanel(Clone)").GetComponent<PlayerHeadPanel>();
         Assert.Same(actor, plate.followTarget.Target);
         Assert.Equal(actor.position + new Vector3(0f, 2f, 0f), plate.followTarget.transform.position);
+
+        // The pet, once its system is open and shown, follows the actor.
+        Boot.Server.World.SetLevel(Boot.Server.World.FindAccount("tester").FindPlayer(37), 20);
+        GameRun.Until(() => GameObject.Find(GRID + "Pet") != null, "the pet button");
+        Assert.Null(GameRun.Run("click " + GRID + "Pet"));
+        ActorFollow pet = null;
+        GameRun.Until(() => (pet = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ActorFollow>(), f => !f.IsPreview)) != null, "the actor's pet");
+        Assert.Equal(0f, pet.transform.position.x);
+        actor.position = new Vector3(3f, 0f, 0f);
+        GameRun.Frames(30);
+        Assert.Equal(3f, pet.transform.position.x);
     }
 }
