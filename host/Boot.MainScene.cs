@@ -28,12 +28,20 @@ public static partial class Boot
         GameObject scene = new GameObject("MainScene");
         scene.SetActive(false);
         CreateCharacterResources(scene.transform);
-        scene.AddComponent<ActorAttachEffectConfig>();
-        // The pets' scene models by texture id (the stand-in's pets all use texture 1): each
-        // follows its owner.
+        // The knives' and pets' scene models by resource id (the stand-in's pets all use texture 1),
+        // each following its owner, and the knife's effect by its texture.
+        ActorAttachEffectConfig.Config knifeFx = new ActorAttachEffectConfig.Config();
+        knifeFx.texture = 1;
+        knifeFx.fxPrefab = "KnifeFx1";
+        scene.AddComponent<ActorAttachEffectConfig>().configList.Add(knifeFx);
+        ActorSpecialConfig knives = Child(scene.transform, "KnifeConfig").AddComponent<ActorSpecialConfig>();
+        knives.type = ActorSpecialConfig.ResourceType.Knife;
+        knives.configList = new ActorSpecialConfig.Config[] { new ActorSpecialConfig.Config(1, "Knife1") };
         ActorSpecialConfig pigs = Child(scene.transform, "PigConfig").AddComponent<ActorSpecialConfig>();
         pigs.type = ActorSpecialConfig.ResourceType.pig;
         pigs.configList = new ActorSpecialConfig.Config[] { new ActorSpecialConfig.Config(1, "Pig1") };
+        Resources.PrefabComponents["Knife1"] = new System.Type[] { typeof(ActorOrienter) };
+        Resources.PrefabBuilders["Knife1"] = go => Resources.Carry(go, typeof(ActorFollow));
         Resources.PrefabComponents["Pig1"] = new System.Type[] { typeof(ActorOrienter), typeof(ActorFollow) };
         // The palette: white, with the stage colours (from index 36) going green, blue, purple, orange.
         Color[] colors = new Color[71];

@@ -17,6 +17,8 @@ namespace GameServer
         /// <summary>The title the player wears in the others' main scene (0: none), and its level.</summary>
         public int titleId;
         public int titleLevel;
+        /// <summary>The knife the player shows there (skin * 10000 + knife stage; 0: none).</summary>
+        public int knifeId;
     }
 
     public partial class World
@@ -98,6 +100,7 @@ namespace GameServer
                 info.VipLevel = player.VipLevel;
                 info.TitleId = player.Seed.titleId;
                 info.TitleLevel = player.Seed.titleLevel;
+                info.KnifeId = player.Seed.knifeId;
                 info.OfflineTime = account.Session != null && account.Session.Player == player ? -1 : 0;
                 List<CharacterSyncInfo> characters = new List<CharacterSyncInfo>();
                 foreach (SeedCharacter seedCharacter in player.Characters)

@@ -344,11 +344,12 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys every object, for a fresh start in the same process: as at quit, every object is
-        /// disabled before any is destroyed.
+        /// disabled before any is destroyed, and the scene's objects go before the persistent ones.
         /// </summary>
         public static void Reset()
         {
-            List<GameObject> roots = SceneObjects().FindAll(go => go.transform.parent == null);
+            List<GameObject> roots = SceneObjects().FindAll(go => go.transform.parent == null && !go._dontDestroyOnLoad);
+            roots.AddRange(SceneObjects().FindAll(go => go.transform.parent == null && go._dontDestroyOnLoad));
             foreach (GameObject go in roots)
             {
                 go.SetActive(false);

@@ -162,12 +162,20 @@ public class MainSceneTests : IDisposable
         Assert.Same(actor, plate.followTarget.Target);
         Assert.Equal(actor.position + new Vector3(0f, 2f, 0f), plate.followTarget.transform.position);
 
+        // Rival's knife follows his actor.
+        ActorFollow knife = null;
+        GameRun.Until(() => (knife = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ActorFollow>(), f => f.type == ActorFollowType.Knife)) != null, "Rival's knife");
+        Transform rival = GameObject.Find("Hero1002Simple(Clone)").transform;
+        rival.position += new Vector3(1f, 0f, 0f);
+        GameRun.Frames(30);
+        Assert.Equal(rival.position, knife.transform.position);
+
         // The pet, once its system is open and shown, follows the actor.
         Boot.Server.World.SetLevel(Boot.Server.World.FindAccount("tester").FindPlayer(37), 20);
         GameRun.Until(() => GameObject.Find(GRID + "Pet") != null, "the pet button");
         Assert.Null(GameRun.Run("click " + GRID + "Pet"));
         ActorFollow pet = null;
-        GameRun.Until(() => (pet = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ActorFollow>(), f => !f.IsPreview)) != null, "the actor's pet");
+        GameRun.Until(() => (pet = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ActorFollow>(), f => f.type == ActorFollowType.Pig && !f.IsPreview)) != null, "the actor's pet");
         Assert.Equal(0f, pet.transform.position.x);
         actor.position = new Vector3(3f, 0f, 0f);
         GameRun.Frames(30);
