@@ -3,7 +3,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// J70, J81, J82, J83 and the way into every system: the main screen after login.
+// J34, J70, J81, J82, J83 and the way into every system: the main screen after login.
 public class MainSceneTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -149,7 +149,7 @@ public class MainSceneTests : IDisposable
     }
 
     [Fact]
-    public void PlayersActorIsBuiltAtItsPlaceWithItsPlateFollowingIt()
+    public void ActorsAreBuiltAtTheirPlacesWithPlatesKnivesAndPetsFollowingThem()
     {
         LogInToMainScene();
         GameRun.Until(() => LevelManager.Instance.PlayerController != null, "the player's actor");
