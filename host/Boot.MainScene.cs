@@ -28,7 +28,21 @@ public static partial class Boot
         GameObject scene = new GameObject("MainScene");
         scene.SetActive(false);
         CreateCharacterResources(scene.transform);
-        scene.AddComponent<ActorAttachEffectConfig>();
+        // The knives' and pets' scene models by resource id (the stand-in's pets all use texture 1),
+        // each following its owner, and the knife's effect by its texture.
+        ActorAttachEffectConfig.Config knifeFx = new ActorAttachEffectConfig.Config();
+        knifeFx.texture = 1;
+        knifeFx.fxPrefab = "KnifeFx1";
+        scene.AddComponent<ActorAttachEffectConfig>().configList.Add(knifeFx);
+        ActorSpecialConfig knives = Child(scene.transform, "KnifeConfig").AddComponent<ActorSpecialConfig>();
+        knives.type = ActorSpecialConfig.ResourceType.Knife;
+        knives.configList = new ActorSpecialConfig.Config[] { new ActorSpecialConfig.Config(1, "Knife1") };
+        ActorSpecialConfig pigs = Child(scene.transform, "PigConfig").AddComponent<ActorSpecialConfig>();
+        pigs.type = ActorSpecialConfig.ResourceType.pig;
+        pigs.configList = new ActorSpecialConfig.Config[] { new ActorSpecialConfig.Config(1, "Pig1") };
+        Resources.PrefabComponents["Knife1"] = new System.Type[] { typeof(ActorOrienter) };
+        Resources.PrefabBuilders["Knife1"] = go => Resources.Carry(go, typeof(ActorFollow));
+        Resources.PrefabComponents["Pig1"] = new System.Type[] { typeof(ActorOrienter), typeof(ActorFollow) };
         // The palette: white, with the stage colours (from index 36) going green, blue, purple, orange.
         Color[] colors = new Color[71];
         for (int i = 0; i < colors.Length; ++i)
@@ -73,6 +87,7 @@ public static partial class Boot
             go.AddComponent<UIButton>();
             go.AddComponent<SystemButton>().systemType = system.systemType;
         }
+        CreateCharacterInfotip(grid.systemGrid.transform.Find(SystemType.Character.ToString()));
         uiManager.chatPreviewPanel = CreateChatPreview(panel.transform);
         GameObject notice = Child(panel.transform, "LimitTimeChallengeNotice");
         notice.SetActive(false);
@@ -107,8 +122,22 @@ public static partial class Boot
     }
 
     /// <summary>
-    /// The characters' art: each character's scene model (a placeholder carrying the actor's parts,
-    /// its binder set to the character) by resource id and stage.
+    /// The red dot of the character button: lit while any character can be unlocked, upgraded or
+    /// trained.
+    /// </summary>
+    private static void CreateCharacterInfotip(Transform button)
+    {
+        GameObject go = Child(button, "Infotip");
+        CharacterInfotip infotip = go.AddComponent<CharacterInfotip>();
+        infotip.characterExtraType = CharacterInfotip.CharacterCombinationType.Any;
+        infotip.characterType = (CharacterInfotip.CharacterInfoType)((1 << 11) - 1);
+        infotip.tipRoot = Child(go.transform, "tipRoot");
+        infotip.icon = infotip.tipRoot.AddComponent<UISprite>();
+    }
+
+    /// <summary>
+    /// The characters' art: each character's portrait sprite and scene model (a placeholder carrying
+    /// the actor's parts, its binder set to the character) by resource id and stage.
     /// </summary>
     private static void CreateCharacterResources(Transform scene)
     {
@@ -120,10 +149,11 @@ public static partial class Boot
             resource.id = character.ResourceId;
             resource.prefab = "Hero" + character.ResourceId;
             resource.simplePrefab = "Hero" + character.ResourceId + "Simple";
+            resource.portrait = "Portrait" + character.ResourceId;
             config.characterConfigs.Add(resource);
             Resources.PrefabComponents[resource.simplePrefab] = new System.Type[]
             {
-                typeof(ActorBasicStateLite), typeof(ActorAttachPoint), typeof(ActorController), typeof(PlayerCommand), typeof(PlayerBinder)
+                typeof(ActorBasicStateLite), typeof(ActorAttachPoint), typeof(ActorOrienter), typeof(ActorController), typeof(PlayerCommand), typeof(PlayerBinder)
             };
             GameObject model = (GameObject)Resources.Load(resource.simplePrefab);
             model.GetComponent<ActorAttachPoint>().baseTransform = model.transform;
@@ -150,6 +180,7 @@ public static partial class Boot
     {
         // The chat preview's click opens this system's panel.
         systems.Add(MainScreenSystem(SystemType.Chat, PanelType.ChatPanel));
+        systems.Add(MainScreenSystem(SystemType.Character, PanelType.CharacterPanel));
     }
 
     static partial void AddUpdateSystems(List<SystemItem> systems);

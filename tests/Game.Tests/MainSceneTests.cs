@@ -3,7 +3,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// J70, J82, J83 and the way into every system: the main screen after login.
+// J34, J70, J81, J82, J83 and the way into every system: the main screen after login.
 public class MainSceneTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -14,10 +14,10 @@ public class MainSceneTests : IDisposable
         Boot.Stop();
     }
 
-    private static void LogInToMainScene()
+    private static void LogInToMainScene(string account = "tester")
     {
         GameRun.Boot();
-        GameRun.LoginAs("tester", "123456");
+        GameRun.LoginAs(account, "123456");
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null, "the main screen");
         GameRun.Until(() => GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main UI group");
     }
@@ -78,6 +78,24 @@ public class MainSceneTests : IDisposable
     }
 
     [Fact]
+    public void CharactersRedDotShowsWhileALockedCharactersPiecesAreAllCollected()
+    {
+        LogInToMainScene("rival");
+        GameRun.Until(() => GameObject.Find(GRID + "Character/Infotip") != null, "the character button");
+        GameObject dot = GameObject.Find(GRID + "Character/Infotip").transform.Find("tipRoot").gameObject;
+        Assert.False(dot.activeSelf);
+
+        GameServer.Session session = Boot.Server.World.FindAccount("rival").Session;
+        ResItemInfoMessage res = new ResItemInfoMessage();
+        res.ItemList = new System.Collections.Generic.List<ItemInfo> { new ItemInfo { ItemId = 2001, ItemCount = 10 } };
+        session.Send(res);
+        GameRun.Until(() => dot.activeSelf, "the red dot");
+        res.ItemList[0].ItemCount = 9;
+        session.Send(res);
+        GameRun.Until(() => !dot.activeSelf, "no red dot");
+    }
+
+    [Fact]
     public void ItemTipsDropLinkOpensItsSystem()
     {
         LogInToMainScene();
@@ -131,7 +149,7 @@ public class MainSceneTests : IDisposable
     }
 
     [Fact]
-    public void PlayersActorIsBuiltAtItsPlaceWithItsPlateFollowingIt()
+    public void ActorsAreBuiltAtTheirPlacesWithPlatesKnivesAndPetsFollowingThem()
     {
         LogInToMainScene();
         GameRun.Until(() => LevelManager.Instance.PlayerController != null, "the player's actor");
@@ -143,5 +161,24 @@ public class MainSceneTests : IDisposable
         PlayerHeadPanel plate = GameObject.Find(HUD + "/PlayerHeadPanel(Clone)").GetComponent<PlayerHeadPanel>();
         Assert.Same(actor, plate.followTarget.Target);
         Assert.Equal(actor.position + new Vector3(0f, 2f, 0f), plate.followTarget.transform.position);
+
+        // Rival's knife follows his actor.
+        ActorFollow knife = null;
+        GameRun.Until(() => (knife = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ActorFollow>(), f => f.type == ActorFollowType.Knife)) != null, "Rival's knife");
+        Transform rival = GameObject.Find("Hero1002Simple(Clone)").transform;
+        rival.position += new Vector3(1f, 0f, 0f);
+        GameRun.Frames(30);
+        Assert.Equal(rival.position, knife.transform.position);
+
+        // The pet, once its system is open and shown, follows the actor.
+        Boot.Server.World.SetLevel(Boot.Server.World.FindAccount("tester").FindPlayer(37), 20);
+        GameRun.Until(() => GameObject.Find(GRID + "Pet") != null, "the pet button");
+        Assert.Null(GameRun.Run("click " + GRID + "Pet"));
+        ActorFollow pet = null;
+        GameRun.Until(() => (pet = System.Array.Find(UnityEngine.Object.FindObjectsOfType<ActorFollow>(), f => f.type == ActorFollowType.Pig && !f.IsPreview)) != null, "the actor's pet");
+        Assert.Equal(0f, pet.transform.position.x);
+        actor.position = new Vector3(3f, 0f, 0f);
+        GameRun.Frames(30);
+        Assert.Equal(3f, pet.transform.position.x);
     }
 }
