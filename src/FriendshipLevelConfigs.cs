@@ -8,19 +8,6 @@ public class FriendshipLevelConfigs : ISerializationCallbackReceiver
     [SerializeField]
     private List<FriendshipLevelConfig> _configList;
 
-    public FriendshipLevelConfig GetConfigById(int id)
-    {
-        FriendshipLevelConfig config = null;
-        _configs.TryGetValue(id, out config);
-
-        if (Global.DEBUG && config == null)
-        {
-            Debug.LogWarning("Failed to find FriendshipLevelConfig config for: " + id);
-        }
-
-        return config;
-    }
-
     public FriendshipLevelConfig FindConfigById(int id)
     {
         FriendshipLevelConfig config = null;

@@ -54,68 +54,6 @@ public class GlobalBuffManager : GameSystem
         _globalAttributesExtras.Clear();
     }
 
-    // Returns the kept instance, or null when there is nothing to remove or update.
-    private BuffInfo UpdateList(List<BuffInfo> list, BuffInfo buff, GlobalBuffUpdateType type)
-    {
-        int index = -1;
-        for (int i = 0; i < list.Count; ++i)
-        {
-            if (list[i].Id == buff.Id && list[i].CharacterId == buff.CharacterId)
-            {
-                index = i;
-                break;
-            }
-        }
-
-        if (type == GlobalBuffUpdateType.Remove)
-        {
-            if (index < 0)
-            {
-                return null;
-            }
-            BuffInfo removed = list[index];
-            list.RemoveAt(index);
-            return removed;
-        }
-
-        if (index < 0)
-        {
-            if (type == GlobalBuffUpdateType.Update)
-            {
-                return null;
-            }
-            list.Add(buff);
-            return buff;
-        }
-
-        BuffInfo kept = list[index];
-        kept.Level = buff.Level;
-        kept.Enhance = buff.Enhance;
-        return kept;
-    }
-
-    private void SumAttributes(List<BuffInfo> list, CharacterAttributes attributes)
-    {
-        SystemBuffConfigs configs = ConfigManager.Instance.SystemBuff;
-        attributes.Clear();
-        for (int i = 0; i < list.Count; ++i)
-        {
-            BuffInfo buff = list[i];
-            SystemBuffConfig config = configs.GetConfigById(buff.Id);
-            if (config == null)
-            {
-                continue;
-            }
-            // Enhance is in ten-thousandths on top of 1.
-            float enhanceRatio = 1 + buff.Enhance * 0.0001f;
-            AttributeTypeValueEx[] values = config.Attributes;
-            for (int j = 0; j < values.Length; ++j)
-            {
-                attributes.Add(values[j], buff.Level, enhanceRatio);
-            }
-        }
-    }
-
     public string BuffAttributesToString(List<BuffInfo> buffList)
     {
         StringBuilder sb = new StringBuilder();

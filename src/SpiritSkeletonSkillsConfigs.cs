@@ -8,19 +8,6 @@ public class SpiritSkeletonSkillsConfigs : ISerializationCallbackReceiver
     [SerializeField]
     private List<SpiritSkeletonSkillsConfig> _configList;
 
-    public SpiritSkeletonSkillsConfig GetConfigById(int id)
-    {
-        SpiritSkeletonSkillsConfig config = null;
-        _configs.TryGetValue(id, out config);
-
-        if (Global.DEBUG && config == null)
-        {
-            Debug.LogWarning("Failed to find SpiritSkeletonSkillsConfig config for: " + id);
-        }
-
-        return config;
-    }
-
     public SpiritSkeletonSkillsConfig FindConfigById(int id)
     {
         SpiritSkeletonSkillsConfig config = null;

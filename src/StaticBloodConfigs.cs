@@ -8,19 +8,6 @@ public class StaticBloodConfigs : ISerializationCallbackReceiver
     [SerializeField]
     private List<StaticBloodConfig> _configList;
 
-    public StaticBloodConfig GetConfigById(int id)
-    {
-        StaticBloodConfig config = null;
-        _configs.TryGetValue(id, out config);
-
-        if (Global.DEBUG && config == null)
-        {
-            Debug.LogWarning("Failed to find StaticBloodConfig config for: " + id);
-        }
-
-        return config;
-    }
-
     public StaticBloodConfig FindConfigById(int id)
     {
         StaticBloodConfig config = null;

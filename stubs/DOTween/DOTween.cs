@@ -226,12 +226,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            t.delay = delay;
-            return t;
-        }
-
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onUpdate = action;

@@ -42,11 +42,6 @@ namespace GameServer
             get { return _world; }
         }
 
-        public int HttpPort
-        {
-            get { return _httpPort; }
-        }
-
         public int TcpPort
         {
             get { return _tcpPort; }

@@ -7,12 +7,6 @@ public class UIPanel : MonoBehaviour
 
     public int depth { get; set; }
 
-    public float alpha
-    {
-        get { return _alpha; }
-        set { _alpha = Mathf.Clamp01(value); }
-    }
-
     public Vector4 baseClipRegion { get; set; }
 
     public Vector2 clipOffset { get; set; }

@@ -26,12 +26,6 @@ public abstract class UITweener : MonoBehaviour
     private float _factor;
     private float _direction = 1f;
 
-    public float tweenFactor
-    {
-        get { return _factor; }
-        set { _factor = Mathf.Clamp01(value); }
-    }
-
     private float amountPerDelta
     {
         get { return (duration > 0f ? 1f / duration : 1000f) * _direction; }
@@ -101,16 +95,6 @@ public abstract class UITweener : MonoBehaviour
         _direction = forward ? 1f : -1f;
         enabled = true;
         Update();
-    }
-
-    public void PlayForward()
-    {
-        Play(true);
-    }
-
-    public void PlayReverse()
-    {
-        Play(false);
     }
 
     public void ResetToBeginning()

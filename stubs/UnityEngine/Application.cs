@@ -19,21 +19,12 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-        public static event LogCallback logMessageReceived;
-
         /// <summary>Folder that holds persistentDataPath and temporaryCachePath; the host sets it.</summary>
         public static string DataRoot = Path.Combine(Path.GetTempPath(), "game-data");
 
         public static string persistentDataPath
         {
             get { return Folder("persistent"); }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return Folder("cache"); }
         }
 
         public static string streamingAssetsPath
@@ -54,11 +45,6 @@ namespace UnityEngine
                 return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
                     ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
             }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
         }
 
         private static string Folder(string name)
@@ -93,11 +79,6 @@ namespace UnityEngine
             else
             {
                 Console.WriteLine("[" + type + "] " + text);
-            }
-            LogCallback handler = logMessageReceived;
-            if (handler != null)
-            {
-                handler(text, string.Empty, type);
             }
         }
     }

@@ -30,12 +30,6 @@ namespace UnityEngine
             set { _gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
-
         public bool CompareTag(string value)
         {
             return _gameObject.CompareTag(value);
@@ -46,11 +40,6 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return _gameObject.GetComponents<T>();
@@ -59,11 +48,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return _gameObject.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return _gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -79,11 +63,6 @@ namespace UnityEngine
         public void GetComponentsInChildren<T>(List<T> results)
         {
             _gameObject.GetComponentsInChildren<T>(results);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return _gameObject.GetComponentInParent<T>();
         }
 
         internal override void DestroyNow()
@@ -157,17 +136,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in _coroutines.ToArray())
-            {
-                if (co.Routine == routine)
-                {
-                    co.Stop();
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in _coroutines.ToArray())
@@ -179,31 +147,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             _invokes.Add(new Engine.Invocation(methodName, Time.time + time, -1f));
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            _invokes.Add(new Engine.Invocation(methodName, Time.time + time, repeatRate));
-        }
-
-        public void CancelInvoke()
-        {
-            _invokes.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            _invokes.RemoveAll(i => i.Method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return _invokes.Exists(i => i.Method == methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

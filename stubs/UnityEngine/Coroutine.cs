@@ -88,11 +88,6 @@ namespace UnityEngine
             Routine = routine;
         }
 
-        internal bool Done
-        {
-            get { return _done; }
-        }
-
         internal void Stop()
         {
             _done = true;

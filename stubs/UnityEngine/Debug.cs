@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug: prints to the console and raises Application.logMessageReceived.
+// Stand-in for UnityEngine.Debug: prints to the console.
 using System;
 
 namespace UnityEngine

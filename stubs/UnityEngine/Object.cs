@@ -33,11 +33,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID()
-        {
-            return _instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";

@@ -19,11 +19,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 pos = position;
@@ -74,11 +69,6 @@ namespace UnityEngine
             return new List<Transform>(Children).GetEnumerator();
         }
 
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? 0 : _parent.Children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (_parent != null)
@@ -86,16 +76,6 @@ namespace UnityEngine
                 _parent.Children.Remove(this);
                 _parent.Children.Insert(Mathf.Clamp(index, 0, _parent.Children.Count), this);
             }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         public Transform Find(string path)
@@ -121,18 +101,6 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public Vector3 position
         {
             get { return _parent == null ? localPosition : _parent.TransformPoint(localPosition); }
@@ -148,18 +116,6 @@ namespace UnityEngine
         public Vector3 lossyScale
         {
             get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 TransformPoint(Vector3 p)
