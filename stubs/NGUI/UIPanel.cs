@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    private float _alpha = 1f;
 
     public int depth { get; set; }
 

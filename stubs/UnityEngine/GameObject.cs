@@ -226,22 +226,6 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t.parent)
-            {
-                if (t.gameObject.activeInHierarchy)
-                {
-                    T c = t.gameObject.GetComponent<T>();
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-            }
-            return default(T);
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.SceneObjects())

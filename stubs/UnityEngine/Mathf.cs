@@ -21,7 +21,6 @@ namespace UnityEngine
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
-        public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
     }

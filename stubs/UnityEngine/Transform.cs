@@ -69,15 +69,6 @@ namespace UnityEngine
             return new List<Transform>(Children).GetEnumerator();
         }
 
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent != null)
-            {
-                _parent.Children.Remove(this);
-                _parent.Children.Insert(Mathf.Clamp(index, 0, _parent.Children.Count), this);
-            }
-        }
-
         public Transform Find(string path)
         {
             Transform current = this;

@@ -81,8 +81,6 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-
         /// <summary>Rotates z, then x, then y, as Unity does.</summary>
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -100,24 +98,6 @@ namespace UnityEngine
         }
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double sinX = 2 * (w * x - y * z);
-                double ex = Math.Abs(sinX) >= 1 ? Math.Sign(sinX) * Math.PI / 2 : Math.Asin(sinX);
-                double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-                double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-                return new Vector3(Deg(ex), Deg(ey), Deg(ez));
-            }
-        }
-
-        private static float Deg(double rad)
-        {
-            double d = rad * 180.0 / Math.PI;
-            return (float)(d < 0 ? d + 360 : d);
-        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
