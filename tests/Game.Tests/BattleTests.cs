@@ -36,6 +36,8 @@ public class BattleTests : System.IDisposable
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && LevelManager.Instance.IsBattleStart == false && Battle.CurBattleSystemType == BattleSystemType.None && GameRun.Login.State == LoginState.GameStart
             && UIManager.Instance.IsUIGroupLoaded, "the main level");
+        // The panels start (and hook their opening) on the frame after they are made.
+        GameRun.Frames(2);
         // The skill templates load in the background after the game starts, as a player reaches a fight later.
         GameRun.Until(() => SceneSkillManager.Instance.AsyncTaskId == 0 && SceneBuffManager.Instance.AsyncTaskId == 0
             && PassiveSkillManager.Instance.AsyncTaskId == 0 && BuffManager.Instance.AsyncTaskId == 0, "the skill templates");
