@@ -79,6 +79,38 @@ public static partial class Boot
         systems.Add(MainScreenSystem(SystemType.Escort, PanelType.EscortPanel));
         systems.Add(MainScreenSystem(SystemType.Girls, PanelType.GirlPanel));
         systems.Add(MainScreenSystem(SystemType.Equip, PanelType.EquipmentPanel));
+        CreateEscortScene();
+    }
+
+    /// <summary>
+    /// The main level's escort road: a lane for each road line, and each character's cart (a
+    /// placeholder carrying EscorItem) in the escort's actor config.
+    /// </summary>
+    private static void CreateEscortScene()
+    {
+        GameObject go = new GameObject("EscortScene");
+        go.SetActive(false);
+        EscortScene escortScene = go.AddComponent<EscortScene>();
+        escortScene.totalDistance = 20f;
+        escortScene.location = new List<ArenaScene.LocationInfo>();
+        for (int i = 0; i < EscortMgr.ROAD_LINE_COUNT; ++i)
+        {
+            ArenaScene.LocationInfo lane = new ArenaScene.LocationInfo();
+            lane.location = Child(go.transform, "lane" + i).transform;
+            lane.location.position = new Vector3(-10f, 0f, i * 2f);
+            escortScene.location.Add(lane);
+        }
+        ActorSpecialConfig carts = go.AddComponent<ActorSpecialConfig>();
+        carts.type = ActorSpecialConfig.ResourceType.Escor;
+        List<ActorSpecialConfig.Config> configs = new List<ActorSpecialConfig.Config>();
+        foreach (CharacterConfig character in Singleton<ConfigManager>.Instance.Character.CharacterList)
+        {
+            string prefab = "Escor" + character.Id;
+            Resources.PrefabComponents[prefab] = new System.Type[] { typeof(EscorItem) };
+            configs.Add(new ActorSpecialConfig.Config(character.Id, prefab));
+        }
+        carts.configList = configs.ToArray();
+        go.SetActive(true);
     }
 
     /// <summary>A widget's reference to the panel that holds it, in place of its blank stand-in.</summary>

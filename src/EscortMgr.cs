@@ -51,6 +51,7 @@ public class EscortMgr : GameSystem
     private List<RewardItem> _robReward = new List<RewardItem>();
     private bool _isBattleSuccess;
     private bool _isInBattle;
+    private long _robPlayerId;
     private TimerEvent _timer;
 
     public event Callback InitEvent;
@@ -258,7 +259,8 @@ public class EscortMgr : GameSystem
     }
 
     /// <summary>
-    /// Robs the cart: the server answers with the opponent, then the fight starts.
+    /// Robs the cart: the server answers with the cart's team, then the fight starts; its end goes
+    /// back to the server.
     /// </summary>
     public RobCargo ReqCragoDetail(long playerId)
     {
@@ -333,7 +335,23 @@ public class EscortMgr : GameSystem
         {
             _robReward.Add(new RewardItem() { itemId = item.ItemId, itemCount = item.ItemCount });
         }
-        _isInBattle = GameManager.Instance.Battle.StartBattle(BattleSystemType.Escort, rs.LevelId, _team, 0);
+        _robPlayerId = rs.PlayerId;
+        GameManager gameMgr = GameManager.Instance;
+        FighterGroup enemyGroup = new FighterGroup(FighterGroupType.Enemy);
+        foreach (CharacterInfos info in rs.Opponents)
+        {
+            FighterMin fighter = new FighterMin();
+            fighter.Set(info.CharId, info.StageLevel, info.GrowthLevel, 0, 0, 0);
+            enemyGroup.FighterList.Add(fighter);
+        }
+        gameMgr.BattlePrepareMgr.ResetPrepareBattle(BattleSystemType.Escort, _team, enemyGroup);
+        BattleMgr battleMgr = gameMgr.Battle;
+        battleMgr.EnemyList.AddRange(rs.Opponents);
+        _isInBattle = battleMgr.StartBattle(BattleSystemType.Escort, rs.LevelId, _team, 0);
+        if (!_isInBattle)
+        {
+            battleMgr.EnemyList.Clear();
+        }
     }
 
     private void OnBattleFinished(bool isSuccess)
@@ -344,6 +362,10 @@ public class EscortMgr : GameSystem
         }
         _isInBattle = false;
         _isBattleSuccess = isSuccess;
+        ReqEscortRobResultMessage msg = new ReqEscortRobResultMessage();
+        msg.PlayerId = _robPlayerId;
+        msg.IsWin = isSuccess;
+        Singleton<UnityNetWork>.Instance.SendMessage(msg);
         if (EscortBattleFinishedEvent != null)
         {
             EscortBattleFinishedEvent(isSuccess);

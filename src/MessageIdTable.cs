@@ -107,6 +107,7 @@ public static class MessageIdTable
         { "ResEscortRobMessage", 3110 },
         { "ResSoulResonanceListMessage", 3111 },
         { "ReqStartDiscoveryMessage", 3010 },
+        { "ReqEscortRobResultMessage", 3011 },
         { "ResDiscoveryInfoMessage", 3112 },
         // player, level records, arena, camp, shop, exchange, vip
         { "ReqAddRelationshipMessage", 2100 },

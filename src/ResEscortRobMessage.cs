@@ -9,6 +9,6 @@ public class ResEscortRobMessage : Message
     public int Result { get; set; }
     public long PlayerId { get; set; }
     public int LevelId { get; set; }
-    public List<int> Opponents { get; set; }
+    public List<CharacterInfos> Opponents { get; set; }
     public List<ItemInfo> Reward { get; set; }
 }

@@ -53,6 +53,9 @@ namespace GameServer
         public EscortDetailInfo Escort;
         public EscortPlayerInfo EscortCart;
         public List<int> EscortTeam = new List<int>();
+        /// <summary>The cart being robbed, and the carts the player has robbed.</summary>
+        public long EscortRobbing;
+        public List<long> EscortRobbed = new List<long>();
 
         public const int EXPLORE_DAILY_TIMES = 2;
         public const int EXPLORE_SEASON_TIME = 3600;
@@ -117,6 +120,7 @@ namespace GameServer
             On<ReqEscortRefreshStarMessage>(ReqEscortRefreshStar);
             On<ReqEscortStartMessage>(ReqEscortStart);
             On<ReqEscortRobMessage>(ReqEscortRob);
+            On<ReqEscortRobResultMessage>(ReqEscortRobResult);
             On<ReqFeedPetMessage>(ReqFeedPet);
             On<ReqUesSkillMessage>(ReqUesSkill);
             On<ReqExploreChangeActorMessage>(ReqExploreChangeActor);
@@ -762,20 +766,55 @@ namespace GameServer
             EscortPlayerInfo cart = EscortCarts().Find(c => c.PlayerID == req.PlayerId);
             ResEscortRobMessage res = new ResEscortRobMessage();
             res.PlayerId = req.PlayerId;
-            res.Opponents = new List<int>();
+            res.Opponents = new List<CharacterInfos>();
             res.Reward = new List<ItemInfo>();
-            bool ok = cart != null && cart.PlayerID != player.PlayerId && player.Escort.RobTimes > 0 && OwnsAll(player, req.Characters);
+            bool ok = cart != null && cart.PlayerID != player.PlayerId && player.Escort.RobTimes > 0 && OwnsAll(player, req.Characters)
+                && !player.EscortRobbed.Contains(cart.PlayerID);
             if (ok)
             {
                 --player.Escort.RobTimes;
+                player.EscortRobbing = cart.PlayerID;
                 res.LevelId = ESCORT_ROB_LEVEL;
                 SeedEscortCart seed = _seed.escortCarts.Find(c => c.playerId == cart.PlayerID);
-                res.Opponents.AddRange(seed != null ? seed.team : new List<int> { cart.CharacterId });
-                int[] cargo = System.Array.Find(ESCORT_CARGOES, c => c[0] == cart.System);
-                res.Reward.Add(NewItem(cargo[1], cargo[2] / 5));
+                foreach (int charId in seed != null ? seed.team : new List<int> { cart.CharacterId })
+                {
+                    CharacterInfos info = new CharacterInfos();
+                    info.CharId = charId;
+                    info.IsUnlock = true;
+                    info.StageLevel = 1;
+                    info.SkillInfos = CharacterSkills(charId);
+                    res.Opponents.Add(info);
+                }
+                res.Reward.Add(RobReward(cart));
             }
             res.Result = ok ? 0 : 1;
             session.Send(res);
+        }
+
+        /// <summary>A fifth of the cart's cargo.</summary>
+        private static ItemInfo RobReward(EscortPlayerInfo cart)
+        {
+            int[] cargo = System.Array.Find(ESCORT_CARGOES, c => c[0] == cart.System);
+            return NewItem(cargo[1], cargo[2] / 5);
+        }
+
+        /// <summary>The rob's fight is over: a win takes the reward, and the cart is robbed.</summary>
+        private void ReqEscortRobResult(Session session, ReqEscortRobResultMessage req)
+        {
+            Player player = session.Player;
+            EscortPlayerInfo cart = EscortCarts().Find(c => c.PlayerID == req.PlayerId);
+            if (cart == null || player.EscortRobbing != req.PlayerId)
+            {
+                return;
+            }
+            player.EscortRobbing = 0;
+            if (req.IsWin)
+            {
+                ItemInfo reward = RobReward(cart);
+                AddItem(player, reward.ItemId, reward.ItemCount);
+                player.EscortRobbed.Add(cart.PlayerID);
+                SendItems(session, new List<int> { reward.ItemId });
+            }
         }
 
         #endregion

@@ -174,7 +174,7 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
-    public void EscortRefreshesStarsPicksCargoAndResonancesGoesAndRobs()
+    public void EscortRefreshesStarsPicksCargoAndResonancesAndGoes()
     {
         GameServer.Player player = Start(28);
         Open("Escort", "EscortPanel");
@@ -210,12 +210,36 @@ public class ExploreTests : IDisposable
         Assert.Equal((int)SystemType.Shop, player.EscortCart.System);
         Assert.Equal(new List<int> { 1001 }, player.EscortTeam);
         Assert.Equal(2, mgr.CargoDetailInfo.Count);
+    }
 
-        // A rob of the rival's cart is answered with its team and starts the fight.
-        Assert.Equal(EscortMgr.RobCargo.Success, mgr.ReqCragoDetail(300001));
-        GameRun.Until(() => GameManager.Instance.Battle.IsInBattle, "the rob's fight");
-        Assert.Equal(1, player.Escort.RobTimes);
-        Assert.Equal(2001, mgr.RobReward[0].itemId);
+    /// <summary>J45: the carts on the main level's road while the escort panel is open; a click on
+    /// the rival's cart robs it through a fight, its result screen and the way back.</summary>
+    [Fact]
+    public void EscortCartsRunOnTheRoadAndARobIsFoughtForItsReward()
+    {
+        GameServer.Player player = Start(28);
+        Open("Escort", "EscortPanel");
+        const string CART = "Escor1002(Clone)";
+        GameRun.Until(() => GameObject.Find(CART) != null, "the rival's cart");
+        // 120 s of its 600 s trip gone: a fifth of the 20 units from its lane's start.
+        Assert.InRange(GameObject.Find(CART).transform.position.x, -6f, -5.9f);
+        int pieces = GameManager.Instance.ItemMgr.GetItemCount(2001);
+
+        Assert.Null(GameRun.Run("click " + MAIN + "EscortPanel(Clone)/btnEscort"));
+        Assert.Null(GameRun.Run("click " + MAIN + "EscortPanel(Clone)/showTweenPanel/escortCargoItemList1/btnSelect"));
+        Pick(1001, 1002, 1003);
+        GameRun.Until(() => GameObject.Find(CART) != null, "the cart again");
+        Assert.Null(GameRun.Run("click " + CART));
+        // The fight is against the cart's team (the rival's two characters).
+        GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning && LevelManager.Instance.GetActorList(Camp.Enemy).Count == 2, "the rob's fight");
+        const string RESULT = "UI Root (Battle)/EscortWinController/";
+        GameRun.Until(() => GameRun.IsOpened(RESULT + "buttonAreaPanel"), "the rob's result", 6000);
+        Assert.True(GameManager.Instance.EscortMgr.IsBattleSuccess);
+        Assert.Contains("rewardLabel  label: \"" + LanUtil.GetLanStr(100101) + " x20\"", GameRun.Run("dump " + RESULT + "rewardItemPanel"));
+        GameRun.Until(() => player.EscortRobbed.Contains(300001) && GameManager.Instance.ItemMgr.GetItemCount(2001) == pieces + 20, "the reward");
+
+        Assert.Null(GameRun.Run("click " + RESULT + "buttonAreaPanel/btnConfirm"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !GameManager.Instance.Battle.IsInBattle, "the main level");
     }
 
     [Fact]
