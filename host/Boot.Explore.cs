@@ -1,5 +1,6 @@
 // The explore area's panels and main-screen systems.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Boot
@@ -80,6 +81,42 @@ public static partial class Boot
         systems.Add(MainScreenSystem(SystemType.Girls, PanelType.GirlPanel));
         systems.Add(MainScreenSystem(SystemType.Equip, PanelType.EquipmentPanel));
         CreateEscortScene();
+        CreateSpaScene();
+    }
+
+    /// <summary>
+    /// The main level's hot spring: the fog's tweens, three bathing places (a character's portrait
+    /// and its face) and the faces' resource group.
+    /// </summary>
+    private static void CreateSpaScene()
+    {
+        GameObject go = new GameObject("SpaScene");
+        go.SetActive(false);
+        SpaScene spa = go.AddComponent<SpaScene>();
+        spa.hideFogTween = Child(go.transform, "hideFogTween").AddComponent<UIPlayTween>();
+        spa.showFogTween = Child(go.transform, "showFogTween").AddComponent<UIPlayTween>();
+        spa.roleList = new List<SpaScene.SpringCharacter>();
+        for (int i = 0; i < 3; ++i)
+        {
+            SpaScene.SpringCharacter place = new SpaScene.SpringCharacter();
+            place.springRole = Instance<PortraitController>("PortraitController", go.transform);
+            place.springRole.name = "springRole" + i;
+            place.springRoleFace = Instance<PortraitController>("PortraitController", go.transform);
+            place.springRoleFace.name = "springRoleFace" + i;
+            spa.roleList.Add(place);
+        }
+        ResourceConfig faces = go.AddComponent<ResourceConfig>();
+        typeof(ResourceConfig).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(faces, ResourceConfig.ResourceType.HotSpringFace);
+        faces.configList = new List<ResourceConfig.Resource>();
+        foreach (string face in new[] { "smile", "blush" })
+        {
+            ResourceConfig.Resource resource = new ResourceConfig.Resource();
+            resource.id = faces.configList.Count + 1;
+            resource.iconSprite = "face_" + face;
+            faces.configList.Add(resource);
+        }
+        go.SetActive(true);
     }
 
     /// <summary>

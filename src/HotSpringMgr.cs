@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The hot spring: the characters the player has met there.
@@ -51,6 +52,46 @@ public class HotSpringMgr : GameSystem
         get
         {
             return _metCharacterList;
+        }
+    }
+
+    public override void Init()
+    {
+        Singleton<UnityNetWork>.Instance.Protocol.OnResHotSpringInfoMessage += ResHotSpringInfo;
+        Singleton<LevelManager>.Instance.LevelStartEvent += ShowSpa;
+    }
+
+    public override void Destroy()
+    {
+        UnityNetWork network = Singleton<UnityNetWork>.Instance;
+        if (network != null)
+        {
+            network.Protocol.OnResHotSpringInfoMessage -= ResHotSpringInfo;
+        }
+        LevelManager levelMgr = Singleton<LevelManager>.Instance;
+        if (levelMgr != null)
+        {
+            levelMgr.LevelStartEvent -= ShowSpa;
+        }
+    }
+
+    private void ResHotSpringInfo(Message message)
+    {
+        ResHotSpringInfoMessage rs = message as ResHotSpringInfoMessage;
+        _metCharacterList = rs.MetCharacterList;
+        _hasSpringBuff = rs.HasSpringBuff;
+        ShowSpa();
+    }
+
+    /// <summary>
+    /// The main level's hot spring: the fog lifts on the met characters while the player bathes.
+    /// </summary>
+    private void ShowSpa()
+    {
+        SpaScene spa = Object.FindObjectOfType<SpaScene>();
+        if (spa != null)
+        {
+            spa.Play(_hasSpringBuff);
         }
     }
 

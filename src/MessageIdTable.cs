@@ -109,6 +109,7 @@ public static class MessageIdTable
         { "ReqStartDiscoveryMessage", 3010 },
         { "ReqEscortRobResultMessage", 3011 },
         { "ResDiscoveryInfoMessage", 3112 },
+        { "ResHotSpringInfoMessage", 3113 },
         // player, level records, arena, camp, shop, exchange, vip
         { "ReqAddRelationshipMessage", 2100 },
         { "ReqArenaInfoMessage", 2101 },

@@ -64,6 +64,7 @@ public class Protocol
     public event Callback<Message> OnResGirlInfoMessage;
     public event Callback<Message> OnResGirlSingleInfoMessage;
     public event Callback<Message> OnResGuestLoginMessage;
+    public event Callback<Message> OnResHotSpringInfoMessage;
     public event Callback<Message> OnResIsOpenRealBossMessage;
     public event Callback<Message> OnResItemInfoMessage;
     public event Callback<Message> OnResLevelRecordMessage;

@@ -26,6 +26,9 @@ namespace GameServer
     {
         public List<int> soulResonances = new List<int>();
         public int petLevel = 1;
+        /// <summary>The hot spring: the characters met there, and whether the player bathes.</summary>
+        public List<int> springMet = new List<int>();
+        public bool springBuff;
     }
 
     public partial class Player
@@ -150,6 +153,11 @@ namespace GameServer
             SendEscort(session);
 
             SendDiscovery(session);
+
+            ResHotSpringInfoMessage spring = new ResHotSpringInfoMessage();
+            spring.MetCharacterList = new List<int>(player.Seed.springMet);
+            spring.HasSpringBuff = player.Seed.springBuff;
+            session.Send(spring);
 
             ResGirlInfoMessage girls = new ResGirlInfoMessage();
             girls.Infos = new List<GirlInfo>(player.Girls.Values);

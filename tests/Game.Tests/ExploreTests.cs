@@ -213,7 +213,7 @@ public class ExploreTests : IDisposable
     }
 
     /// <summary>J45: the carts on the main level's road while the escort panel is open; a click on
-    /// the rival's cart robs it through a fight, its result screen and the way back.</summary>
+    /// the rival's cart robs it through a fight, its result screen and the way back; the hot spring.</summary>
     [Fact]
     public void EscortCartsRunOnTheRoadAndARobIsFoughtForItsReward()
     {
@@ -240,6 +240,9 @@ public class ExploreTests : IDisposable
 
         Assert.Null(GameRun.Run("click " + RESULT + "buttonAreaPanel/btnConfirm"));
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && !GameManager.Instance.Battle.IsInBattle, "the main level");
+        // The main level's hot spring shows the two characters met there while the tester bathes.
+        GameRun.Until(() => GameObject.Find("SpaScene/springRole1") != null && GameObject.Find("SpaScene/springRole2") == null, "the hot spring");
+        Assert.StartsWith("face_", GameObject.Find("SpaScene/springRoleFace0/portrait").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
