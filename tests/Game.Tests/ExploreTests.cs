@@ -243,6 +243,12 @@ public class ExploreTests : IDisposable
         // The main level's hot spring shows the two characters met there while the tester bathes.
         GameRun.Until(() => GameObject.Find("SpaScene/springRole1") != null && GameObject.Find("SpaScene/springRole2") == null, "the hot spring");
         Assert.StartsWith("face_", GameObject.Find("SpaScene/springRoleFace0/portrait").GetComponent<UISprite>().spriteName);
+
+        // A cart robbed once is not robbed again.
+        Assert.Equal(EscortMgr.RobCargo.Success, GameManager.Instance.EscortMgr.ReqCragoDetail(300001));
+        GameRun.Frames(40);
+        Assert.False(GameManager.Instance.Battle.IsInBattle);
+        Assert.Equal(1, player.Escort.RobTimes);
     }
 
     [Fact]
