@@ -1,4 +1,4 @@
-// The explore area's panels and main-screen systems.
+// The explore area's panels and main-screen systems, and the main level's escort road and hot spring.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
