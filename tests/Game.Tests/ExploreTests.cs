@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The explore area's jobs from the main screen: explore lobby and map (J71, J72), pets (J74),
-// training (J76), reactor (J46).
+// training (J76), reactor (J46), escort (J78) and its carts, rob and the hot spring (J45).
 public class ExploreTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
