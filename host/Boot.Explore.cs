@@ -1,5 +1,6 @@
-// The explore area's panels and main-screen systems.
+// The explore area's panels and main-screen systems, and the main level's escort road and hot spring.
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Boot
@@ -79,6 +80,74 @@ public static partial class Boot
         systems.Add(MainScreenSystem(SystemType.Escort, PanelType.EscortPanel));
         systems.Add(MainScreenSystem(SystemType.Girls, PanelType.GirlPanel));
         systems.Add(MainScreenSystem(SystemType.Equip, PanelType.EquipmentPanel));
+        CreateEscortScene();
+        CreateSpaScene();
+    }
+
+    /// <summary>
+    /// The main level's hot spring: the fog's tweens, three bathing places (a character's portrait
+    /// and its face) and the faces' resource group.
+    /// </summary>
+    private static void CreateSpaScene()
+    {
+        GameObject go = new GameObject("SpaScene");
+        go.SetActive(false);
+        SpaScene spa = go.AddComponent<SpaScene>();
+        spa.hideFogTween = Child(go.transform, "hideFogTween").AddComponent<UIPlayTween>();
+        spa.showFogTween = Child(go.transform, "showFogTween").AddComponent<UIPlayTween>();
+        spa.roleList = new List<SpaScene.SpringCharacter>();
+        for (int i = 0; i < 3; ++i)
+        {
+            SpaScene.SpringCharacter place = new SpaScene.SpringCharacter();
+            place.springRole = Instance<PortraitController>("PortraitController", go.transform);
+            place.springRole.name = "springRole" + i;
+            place.springRoleFace = Instance<PortraitController>("PortraitController", go.transform);
+            place.springRoleFace.name = "springRoleFace" + i;
+            spa.roleList.Add(place);
+        }
+        ResourceConfig faces = go.AddComponent<ResourceConfig>();
+        typeof(ResourceConfig).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(faces, ResourceConfig.ResourceType.HotSpringFace);
+        faces.configList = new List<ResourceConfig.Resource>();
+        foreach (string face in new[] { "smile", "blush" })
+        {
+            ResourceConfig.Resource resource = new ResourceConfig.Resource();
+            resource.id = faces.configList.Count + 1;
+            resource.iconSprite = "face_" + face;
+            faces.configList.Add(resource);
+        }
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// The main level's escort road: a lane for each road line, and each character's cart (a
+    /// placeholder carrying EscorItem) in the escort's actor config.
+    /// </summary>
+    private static void CreateEscortScene()
+    {
+        GameObject go = new GameObject("EscortScene");
+        go.SetActive(false);
+        EscortScene escortScene = go.AddComponent<EscortScene>();
+        escortScene.totalDistance = 20f;
+        escortScene.location = new List<ArenaScene.LocationInfo>();
+        for (int i = 0; i < EscortMgr.ROAD_LINE_COUNT; ++i)
+        {
+            ArenaScene.LocationInfo lane = new ArenaScene.LocationInfo();
+            lane.location = Child(go.transform, "lane" + i).transform;
+            lane.location.position = new Vector3(-10f, 0f, i * 2f);
+            escortScene.location.Add(lane);
+        }
+        ActorSpecialConfig carts = go.AddComponent<ActorSpecialConfig>();
+        carts.type = ActorSpecialConfig.ResourceType.Escor;
+        List<ActorSpecialConfig.Config> configs = new List<ActorSpecialConfig.Config>();
+        foreach (CharacterConfig character in Singleton<ConfigManager>.Instance.Character.CharacterList)
+        {
+            string prefab = "Escor" + character.Id;
+            Resources.PrefabComponents[prefab] = new System.Type[] { typeof(EscorItem) };
+            configs.Add(new ActorSpecialConfig.Config(character.Id, prefab));
+        }
+        carts.configList = configs.ToArray();
+        go.SetActive(true);
     }
 
     /// <summary>A widget's reference to the panel that holds it, in place of its blank stand-in.</summary>

@@ -107,7 +107,9 @@ public static class MessageIdTable
         { "ResEscortRobMessage", 3110 },
         { "ResSoulResonanceListMessage", 3111 },
         { "ReqStartDiscoveryMessage", 3010 },
+        { "ReqEscortRobResultMessage", 3011 },
         { "ResDiscoveryInfoMessage", 3112 },
+        { "ResHotSpringInfoMessage", 3113 },
         // player, level records, arena, camp, shop, exchange, vip
         { "ReqAddRelationshipMessage", 2100 },
         { "ReqArenaInfoMessage", 2101 },
