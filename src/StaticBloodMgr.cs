@@ -60,15 +60,6 @@ public class StaticBloodMgr : GameSystem
         return energy;
     }
 
-    public void UpdateEnergy(int charId, int staticBloodId, int energy)
-    {
-        _energyDict[staticBloodId] = energy;
-        if (InfoChangedEvent != null)
-        {
-            InfoChangedEvent(ChangeType.Energy, charId);
-        }
-    }
-
     /// <summary>
     /// 0 for no static blood (id 0) or an unknown id.
     /// </summary>
