@@ -130,6 +130,7 @@ public static partial class Boot
         // The channel connector chosen by the last boot goes with it, as a new run of the player
         // starts with fresh statics.
         typeof(PlatformUtil).GetField("_sdkConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        MainSceneUIManager.SetCurSystem(SystemType.None);
         if (Server != null)
         {
             Server.Stop();

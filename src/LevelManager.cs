@@ -12,6 +12,10 @@ public class LevelManager : Singleton<LevelManager>
 {
     public string mainLevel = "Main";
     public string loginLevel = "Login";
+    /// <summary>
+    /// The last fighter's death plays for this long (seconds) before the level ends.
+    /// </summary>
+    public float dyingTime = 1.5f;
 
     private string _curLevel = string.Empty;
     private int _levelStartPauseCount;
@@ -327,8 +331,14 @@ public class LevelManager : Singleton<LevelManager>
         }
         if (FindOneLiveActor(camp) == null)
         {
-            FinishLevel(camp != Camp.Player);
+            StartCoroutine(FinishLevelAfterDying(camp != Camp.Player));
         }
+    }
+
+    private IEnumerator FinishLevelAfterDying(bool isWin)
+    {
+        yield return new WaitForSeconds(dyingTime);
+        FinishLevel(isWin);
     }
 
     /// <summary>

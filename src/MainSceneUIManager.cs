@@ -19,6 +19,7 @@ public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
     {
         base.Awake();
         Singleton<GameManager>.Instance.ChatMgr.OnPreviewChatEvent += OnPreviewChat;
+        Singleton<GameManager>.Instance.Battle.OnBattleEndEvent += OnBattleEnd;
     }
 
     protected override void OnDestroy()
@@ -28,6 +29,20 @@ public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
         if (gameMgr != null)
         {
             gameMgr.ChatMgr.OnPreviewChatEvent -= OnPreviewChat;
+            gameMgr.Battle.OnBattleEndEvent -= OnBattleEnd;
+        }
+    }
+
+    /// <summary>
+    /// Back in the main level from a fight, the system the player was last in opens again, told
+    /// by its open parameter 1 that the player returns from a fight.
+    /// </summary>
+    private void OnBattleEnd()
+    {
+        SystemItem item = GetSystemInfo(_curSystem);
+        if (_curSystem != SystemType.None && item.systemType == _curSystem)
+        {
+            Singleton<UIManager>.Instance.OpenPanel(item.panelType, false, 1);
         }
     }
 

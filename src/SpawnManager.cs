@@ -58,6 +58,19 @@ public class SpawnManager : Singleton<SpawnManager>
             }
         }
 
+        if (battleMgr.CurBattleSystemType == BattleSystemType.Explore && battleMgr.EnemyList.Count == 0)
+        {
+            // The explore map's bosses of the level, as the server sent them.
+            List<CharcaterLeftHpBean> bossList = Singleton<GameManager>.Instance.ExploreMgr.BossList;
+            for (int i = 0; i < bossList.Count; ++i)
+            {
+                CharacterInfos boss = new CharacterInfos();
+                boss.CharId = bossList[i].CharacterId;
+                boss.StageLevel = bossList[i].Stage;
+                boss.GrowthLevel = bossList[i].GrowthLevel;
+                battleMgr.EnemyList.Add(boss);
+            }
+        }
         List<CharacterInfos> enemies = battleMgr.EnemyList.Count > 0 ? battleMgr.EnemyList : enemyList;
         if (enemies == enemyList)
         {

@@ -39,6 +39,8 @@ namespace GameServer
         public int ExploreLessTime = EXPLORE_SEASON_TIME;
         public int ExploreSkipTimes;
         public bool ExploreLastLevelFinish;
+        /// <summary>An explore fight started and not yet ended by its hp syncs.</summary>
+        public bool ExploreFighting;
         public List<int> ExploreTeam = new List<int>();
         public List<int> ExploredLevels = new List<int>();
         public Dictionary<int, int> HogyokuPower = new Dictionary<int, int>();
@@ -79,6 +81,8 @@ namespace GameServer
         // the event of each event level.
         private static readonly Dictionary<int, int> EXPLORE_NEXT_LEVEL = new Dictionary<int, int> { { 1, 2 }, { 2, 3 }, { 3, 0 } };
         private static readonly Dictionary<int, int> EXPLORE_LEVEL_EVENT = new Dictionary<int, int> { { 2, 1 } };
+        // The bosses of each fight level (the level's MonsterID): character ids at stage 1.
+        private static readonly Dictionary<int, int[]> EXPLORE_LEVEL_BOSSES = new Dictionary<int, int[]> { { 1, new[] { 1001, 1002, 1003 } } };
         private const int EXPLORE_SKIP_TIMES = 1;
         // The training table: the items each step takes, by the character's training id.
         // The reactor's recipes: the item made -> its material and how many one takes (as the
@@ -354,6 +358,21 @@ namespace GameServer
             res.ExperLevelList = new List<LevelEventInfo>();
             res.BuffLevelList = new List<int>();
             res.BossList = new List<CharcaterLeftHpBean>();
+            int[] bosses;
+            if (EXPLORE_LEVEL_BOSSES.TryGetValue(player.ExploreLevelId, out bosses) && !player.ExploredLevels.Contains(player.ExploreLevelId))
+            {
+                foreach (int charId in bosses)
+                {
+                    CharcaterLeftHpBean boss = new CharcaterLeftHpBean();
+                    boss.CharacterId = charId;
+                    boss.Stage = 1;
+                    boss.GrowthLevel = 1;
+                    boss.LeftHp = 100;
+                    boss.MaxHp = 100;
+                    boss.PassiveSkills = new List<FightSkillInfo>();
+                    res.BossList.Add(boss);
+                }
+            }
             res.BossName = string.Empty;
             session.Send(res);
         }
@@ -421,6 +440,7 @@ namespace GameServer
             Player player = session.Player;
             bool ok = player.ExploreLevelId != 0 && req.FightLevelId == player.ExploreLevelId
                 && player.ExploreTeam.Count > 0 && req.CharacterIds.TrueForAll(id => player.ExploreTeam.Contains(id));
+            player.ExploreFighting = ok;
             ResStartExploreFightMessage res = new ResStartExploreFightMessage();
             res.Result = ok ? 0 : 1;
             session.Send(res);
@@ -440,17 +460,18 @@ namespace GameServer
 
         /// <summary>
         /// The fight's hp, sent while it runs: all bosses down wins the level, all of the team
-        /// down loses it (and the map).
+        /// down loses it (and the map); the syncs after that end are not the next level's.
         /// </summary>
         private void ReqSyncExploreHp(Session session, ReqSyncExploreHpMessage req)
         {
             Player player = session.Player;
             bool won = req.BossList.TrueForAll(hp => hp.LeftHp <= 0);
             bool lost = req.PlayerList.TrueForAll(hp => hp.LeftHp <= 0);
-            if (!won && !lost)
+            if (!player.ExploreFighting || !won && !lost)
             {
                 return;
             }
+            player.ExploreFighting = false;
             ResEndExploreFightMessage res = new ResEndExploreFightMessage();
             res.Result = won ? 0 : 1;
             session.Send(res);

@@ -113,7 +113,7 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
-    public void ExploreMapFightWinsTheLevel()
+    public void ExploreMapFightLeadsBackToTheMapThenTheEventThenGivesUp()
     {
         GameServer.Player player = Start(12);
         ExploreMgr mgr = OpenExplore();
@@ -128,15 +128,29 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the prepare panel");
         Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
         GameRun.Until(() => mgr.IsInBattle, "the explore fight");
-        // The fight's hp sync with every boss down wins the level (the battle's part sends it).
-        ReqSyncExploreHpMessage sync = new ReqSyncExploreHpMessage();
-        sync.PlayerList = new List<SyncHp> { new SyncHp { CharId = 1001, LeftHp = 50 } };
-        sync.BossList = new List<SyncHp> { new SyncHp { CharId = 1, LeftHp = 0 } };
-        Singleton<UnityNetWork>.Instance.SendMessage(sync, false);
-        GameRun.Until(() => mgr.CurLevelId == 2, "the next level");
-        GameManager.Instance.Battle.CancelBattle(BattleMgr.BattleQuitType.None);
-        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && !GameManager.Instance.Battle.IsInBattle && UIManager.Instance.IsUIGroupLoaded, "back from the fight");
+        // The fight against the level's three bosses: its hp syncs tell the server the bosses are
+        // down, and the explore result screen leads back to the map.
+        const string WIN = "UI Root (Battle)/ExploreWinController/";
+        GameRun.Until(() => GameRun.IsOpened(WIN + "buttonAreaPanel"), "the explore result", 6000);
+        Assert.True(mgr.IsBattleSuccess);
         Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
+        Assert.Null(GameRun.Run("click " + WIN + "buttonAreaPanel/btnConfirm"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 2, "the map again");
+
+        // Level 2 is an event: its result shows in the tip, whose Next closes the prepare panel.
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the event's prepare panel");
+        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null && player.ExploreLevelId == 3, "the event tip");
+        Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the tip's next");
+
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map to give up");
+        Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
+        AnswerYes();
+        GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0 && GameRun.IsOpened(MAIN + "ExplorePanel(Clone)"), "the map given up");
     }
 
     [Fact]
