@@ -150,7 +150,16 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map to give up");
         Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
         AnswerYes();
-        GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0 && GameRun.IsOpened(MAIN + "ExplorePanel(Clone)"), "the map given up");
+        GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0 && GameRun.IsOpened(MAIN + "ExplorePanel(Clone)")
+            && !UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the map given up");
+
+        // On the map's preview, the season runs out (the stand-in's time comes with a bought
+        // challenge): the map closes.
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/previewBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map's preview");
+        player.ExploreLessTime = 2;
+        Assert.Equal(ExploreMgr.ExploreExchangeResult.Success, mgr.ReqBuyChallengeTimes());
+        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.LessTime == 0, "the season's end");
     }
 
     [Fact]
