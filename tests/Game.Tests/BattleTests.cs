@@ -6,6 +6,7 @@ using Xunit;
 public class BattleTests : System.IDisposable
 {
     private const string BATTLE_UI = "UI Root (Battle)/";
+    private const string QUIT = "UI Root/UI Root Battle(Clone)/FightQuitPanel(Clone)";
 
     public void Dispose()
     {
@@ -190,6 +191,13 @@ public class BattleTests : System.IDisposable
         // The arena's time limit counts down on the battle screen.
         GameRun.Frames(30);
         Assert.Matches("countDownLabel  label: \"8[89]\"", GameRun.Run("dump " + BATTLE_UI + "FightStatisticsPanel"));
+        // J43: the arena can't pause; its pause button offers to go on or to leave, and going on
+        // keeps the fight running.
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "FightPauseController/btnPause"));
+        GameRun.Until(() => GameRun.IsOpened(QUIT), "the quit panel");
+        Assert.False(LevelManager.Instance.IsScenePaused);
+        Assert.Null(GameRun.Run("click " + QUIT + "/btnContinue"));
+        Assert.False(GameRun.IsOpened(QUIT));
         GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"), "the damage panel", 6000);
         Assert.True(Battle.IsBattleSuccess);
         GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == chiyoRank, "the new rank");
@@ -197,6 +205,27 @@ public class BattleTests : System.IDisposable
 
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+
+        // The next challenge is left through the pause button's quit: back to the main level,
+        // the arena open again.
+        GameRun.Until(() => (arena = Object.FindObjectOfType<ArenaPanel>()) != null
+            && Singleton<GameManager>.Instance.ArenaMgr.FightCD > 0, "the arena again");
+        // The cooldown is cleared for soul, as the arena's fight-now question does.
+        Assert.True(Singleton<GameManager>.Instance.ArenaMgr.ClearCDTime());
+        ArenaOpponent next = null;
+        GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.FightCD == 0
+            && (next = arena.oppents.Find(o => o.opponentName.text.Length > 0)) != null, "the cooldown cleared");
+        next.SelectOpponent();
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.MulitipleBattlePanel), "the prepare panel again");
+        Assert.Null(GameRun.Run("click " + Path(Object.FindObjectOfType<MulitipleBattlePanel>().btnStart.transform)));
+        GameRun.Until(() => Battle.IsBattleRunning, "the next fight");
+        Assert.Null(GameRun.Run("click " + BATTLE_UI + "FightPauseController/btnPause"));
+        GameRun.Until(() => GameRun.IsOpened(QUIT), "the quit panel again");
+        Assert.Null(GameRun.Run("click " + QUIT + "/btnExit"));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the quit question");
+        Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle && UIManager.Instance.IsPanelOpend(PanelType.ArenaPanel), "the main level again");
+        Assert.False(Battle.IsBattleSuccess);
     }
 
     private static string Path(Transform t)

@@ -127,7 +127,11 @@ public class ExploreTests : IDisposable
         Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the prepare panel");
         Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
-        GameRun.Until(() => mgr.IsInBattle, "the explore fight");
+        GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the explore fight");
+        // J43: an explore fight neither pauses nor quits; its pause button only says so.
+        Assert.Null(GameRun.Run("click UI Root (Battle)/FightPauseController/btnPause"));
+        AnswerYes();
+        Assert.False(LevelManager.Instance.IsScenePaused);
         // The fight against the level's three bosses: its hp syncs tell the server the bosses are
         // down, and the explore result screen leads back to the map.
         const string WIN = "UI Root (Battle)/ExploreWinController/";
