@@ -157,6 +157,18 @@ public class BattleMgr : GameSystem
         _timeLimit = timeLimit;
         _playerPetSkillList.Clear();
         _enemyPetSkillList.Clear();
+        // The player's pet fights beside the line-up with the skills it wears.
+        List<SkilBoxInfo> skillBoxes = Singleton<GameManager>.Instance.PetMgr.SkiiBoxInfoList;
+        for (int i = 0; i < skillBoxes.Count; ++i)
+        {
+            if (skillBoxes[i].IsEquipment == 1)
+            {
+                FightSkillInfo petSkill = new FightSkillInfo();
+                petSkill.SkillId = skillBoxes[i].SkillId;
+                petSkill.SkillLevel = skillBoxes[i].SkillLevel;
+                _playerPetSkillList.Add(petSkill);
+            }
+        }
         _globalAttributes.Clear();
         _isInBattle = true;
         _isBattleRunning = false;

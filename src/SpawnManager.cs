@@ -103,7 +103,39 @@ public class SpawnManager : Singleton<SpawnManager>
             }
             Spawn(Camp.Enemy, info, attributes, skills, enemyPosition + new Vector3(spacing * i, 0, 0));
         }
+        if (battleMgr.PlayerPetSkillList.Count > 0)
+        {
+            Singleton<LevelManager>.Instance.LevelStartEvent += SpawnPet;
+        }
         Singleton<LevelManager>.Instance.LevelStartResume();
+    }
+
+    protected override void OnDestroy()
+    {
+        LevelManager levelMgr = Singleton<LevelManager>.Instance;
+        if (levelMgr != null)
+        {
+            levelMgr.LevelStartEvent -= SpawnPet;
+        }
+        base.OnDestroy();
+    }
+
+    /// <summary>
+    /// The player's pet follows the first fighter once the fight has started, its skills working
+    /// for the fighter's side.
+    /// </summary>
+    private void SpawnPet()
+    {
+        Singleton<LevelManager>.Instance.LevelStartEvent -= SpawnPet;
+        ActorBasicState owner = Singleton<LevelManager>.Instance.MainPlayer;
+        GameObject pet = new GameObject("Pet");
+        pet.SetActive(false);
+        pet.AddComponent<ActorOrienter>();
+        pet.AddComponent<PetInitializer>();
+        ActorFollow follow = pet.AddComponent<ActorFollow>();
+        follow.type = ActorFollowType.Pig;
+        pet.SetActive(true);
+        follow.SetActor(owner, owner.GetComponent<ActorAttachPoint>());
     }
 
     private void Spawn(Camp camp, CharacterInfos info, CharacterAttributesMin attributes, List<Skill> skills, Vector3 position)
@@ -114,6 +146,7 @@ public class SpawnManager : Singleton<SpawnManager>
         go.tag = camp == Camp.Player ? "Player" : "Enemy";
         go.transform.position = position;
         go.AddComponent<ActorAttachPoint>().baseTransform = go.transform;
+        go.AddComponent<ActorOrienter>();
         ActorBasicState actor = go.AddComponent<ActorBasicState>();
         ActorAttackState attack = go.AddComponent<ActorAttackState>();
         go.AddComponent<HpBarBinder>().hpBarPrefab = hpBarPrefab;

@@ -63,6 +63,18 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => player.PetEquippedSkills.Contains(1)
             && GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
         Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
+
+        // J74: in a fight the pet follows the first fighter and its worn skill works for it: the
+        // skill's buff (unbeatable) comes on its timer.
+        GameRun.Until(() => PassiveSkillManager.Instance.AsyncTaskId == 0 && BuffManager.Instance.AsyncTaskId == 0, "the skill templates");
+        MissionMgr mission = GameManager.Instance.Mission;
+        mission.PrepareLevel(101, LevelDifficulty.Normal);
+        Assert.Equal(StartLevelResult.Success, mission.StartLevel());
+        GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the fight");
+        PetInitializer pet = UnityEngine.Object.FindObjectOfType<PetInitializer>();
+        Assert.Equal(1, pet.PassiveSkillList[0].Id);
+        Assert.True(pet.PassiveSkillList[0].IsEnabled);
+        GameRun.Until(() => LevelManager.Instance.MainPlayer.Attack.FindBuff(1) != null, "the pet skill's buff");
     }
 
     /// <summary>Picks the characters in the character picker that the panel opened.</summary>
