@@ -58,6 +58,19 @@ public class SpawnManager : Singleton<SpawnManager>
             }
         }
 
+        if (battleMgr.CurBattleSystemType == BattleSystemType.Explore && battleMgr.EnemyList.Count == 0)
+        {
+            // The explore map's bosses of the level, as the server sent them.
+            List<CharcaterLeftHpBean> bossList = Singleton<GameManager>.Instance.ExploreMgr.BossList;
+            for (int i = 0; i < bossList.Count; ++i)
+            {
+                CharacterInfos boss = new CharacterInfos();
+                boss.CharId = bossList[i].CharacterId;
+                boss.StageLevel = bossList[i].Stage;
+                boss.GrowthLevel = bossList[i].GrowthLevel;
+                battleMgr.EnemyList.Add(boss);
+            }
+        }
         List<CharacterInfos> enemies = battleMgr.EnemyList.Count > 0 ? battleMgr.EnemyList : enemyList;
         if (enemies == enemyList)
         {
@@ -90,7 +103,39 @@ public class SpawnManager : Singleton<SpawnManager>
             }
             Spawn(Camp.Enemy, info, attributes, skills, enemyPosition + new Vector3(spacing * i, 0, 0));
         }
+        if (battleMgr.PlayerPetSkillList.Count > 0)
+        {
+            Singleton<LevelManager>.Instance.LevelStartEvent += SpawnPet;
+        }
         Singleton<LevelManager>.Instance.LevelStartResume();
+    }
+
+    protected override void OnDestroy()
+    {
+        LevelManager levelMgr = Singleton<LevelManager>.Instance;
+        if (levelMgr != null)
+        {
+            levelMgr.LevelStartEvent -= SpawnPet;
+        }
+        base.OnDestroy();
+    }
+
+    /// <summary>
+    /// The player's pet follows the first fighter once the fight has started, its skills working
+    /// for the fighter's side.
+    /// </summary>
+    private void SpawnPet()
+    {
+        Singleton<LevelManager>.Instance.LevelStartEvent -= SpawnPet;
+        ActorBasicState owner = Singleton<LevelManager>.Instance.MainPlayer;
+        GameObject pet = new GameObject("Pet");
+        pet.SetActive(false);
+        pet.AddComponent<ActorOrienter>();
+        pet.AddComponent<PetInitializer>();
+        ActorFollow follow = pet.AddComponent<ActorFollow>();
+        follow.type = ActorFollowType.Pig;
+        pet.SetActive(true);
+        follow.SetActor(owner, owner.GetComponent<ActorAttachPoint>());
     }
 
     private void Spawn(Camp camp, CharacterInfos info, CharacterAttributesMin attributes, List<Skill> skills, Vector3 position)
@@ -101,6 +146,7 @@ public class SpawnManager : Singleton<SpawnManager>
         go.tag = camp == Camp.Player ? "Player" : "Enemy";
         go.transform.position = position;
         go.AddComponent<ActorAttachPoint>().baseTransform = go.transform;
+        go.AddComponent<ActorOrienter>();
         ActorBasicState actor = go.AddComponent<ActorBasicState>();
         ActorAttackState attack = go.AddComponent<ActorAttackState>();
         go.AddComponent<HpBarBinder>().hpBarPrefab = hpBarPrefab;

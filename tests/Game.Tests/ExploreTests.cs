@@ -63,6 +63,18 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => player.PetEquippedSkills.Contains(1)
             && GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
         Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
+
+        // J74: in a fight the pet follows the first fighter and its worn skill works for it: the
+        // skill's buff (unbeatable) comes on its timer.
+        GameRun.Until(() => PassiveSkillManager.Instance.AsyncTaskId == 0 && BuffManager.Instance.AsyncTaskId == 0, "the skill templates");
+        MissionMgr mission = GameManager.Instance.Mission;
+        mission.PrepareLevel(101, LevelDifficulty.Normal);
+        Assert.Equal(StartLevelResult.Success, mission.StartLevel());
+        GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the fight");
+        PetInitializer pet = UnityEngine.Object.FindObjectOfType<PetInitializer>();
+        Assert.Equal(1, pet.PassiveSkillList[0].Id);
+        Assert.True(pet.PassiveSkillList[0].IsEnabled);
+        GameRun.Until(() => LevelManager.Instance.MainPlayer.Attack.FindBuff(1) != null, "the pet skill's buff");
     }
 
     /// <summary>Picks the characters in the character picker that the panel opened.</summary>
@@ -113,7 +125,7 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
-    public void ExploreMapFightWinsTheLevel()
+    public void ExploreMapFightLeadsBackToTheMapThenTheEventThenGivesUp()
     {
         GameServer.Player player = Start(12);
         ExploreMgr mgr = OpenExplore();
@@ -127,16 +139,43 @@ public class ExploreTests : IDisposable
         Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the prepare panel");
         Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
-        GameRun.Until(() => mgr.IsInBattle, "the explore fight");
-        // The fight's hp sync with every boss down wins the level (the battle's part sends it).
-        ReqSyncExploreHpMessage sync = new ReqSyncExploreHpMessage();
-        sync.PlayerList = new List<SyncHp> { new SyncHp { CharId = 1001, LeftHp = 50 } };
-        sync.BossList = new List<SyncHp> { new SyncHp { CharId = 1, LeftHp = 0 } };
-        Singleton<UnityNetWork>.Instance.SendMessage(sync, false);
-        GameRun.Until(() => mgr.CurLevelId == 2, "the next level");
-        GameManager.Instance.Battle.CancelBattle(BattleMgr.BattleQuitType.None);
-        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && !GameManager.Instance.Battle.IsInBattle && UIManager.Instance.IsUIGroupLoaded, "back from the fight");
+        GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the explore fight");
+        // J43: an explore fight neither pauses nor quits; its pause button only says so.
+        Assert.Null(GameRun.Run("click UI Root (Battle)/FightPauseController/btnPause"));
+        AnswerYes();
+        Assert.False(LevelManager.Instance.IsScenePaused);
+        // The fight against the level's three bosses: its hp syncs tell the server the bosses are
+        // down, and the explore result screen leads back to the map.
+        const string WIN = "UI Root (Battle)/ExploreWinController/";
+        GameRun.Until(() => GameRun.IsOpened(WIN + "buttonAreaPanel"), "the explore result", 6000);
+        Assert.True(mgr.IsBattleSuccess);
         Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
+        Assert.Null(GameRun.Run("click " + WIN + "buttonAreaPanel/btnConfirm"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 2, "the map again");
+
+        // Level 2 is an event: its result shows in the tip, whose Next closes the prepare panel.
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the event's prepare panel");
+        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null && player.ExploreLevelId == 3, "the event tip");
+        Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the tip's next");
+
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map to give up");
+        Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
+        AnswerYes();
+        GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0 && GameRun.IsOpened(MAIN + "ExplorePanel(Clone)")
+            && !UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the map given up");
+
+        // On the map's preview, the season runs out (the stand-in's time comes with a bought
+        // challenge): the map closes.
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/previewBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map's preview");
+        player.ExploreLessTime = 2;
+        Assert.Equal(ExploreMgr.ExploreExchangeResult.Success, mgr.ReqBuyChallengeTimes());
+        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.LessTime == 0, "the season's end");
     }
 
     [Fact]
