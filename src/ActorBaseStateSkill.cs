@@ -18,9 +18,6 @@ public class ActorBaseStateSkill : PassiveSkill
         _isRemoveOnExit = isRemoveOnExit;
     }
 
-    public ActorBaseState BaseState { get { return _baseState; } set { _baseState = value; } }
-    public bool IsRemoveOnExit { get { return _isRemoveOnExit; } set { _isRemoveOnExit = value; } }
-
     public override PassiveSkill DeepClone()
     {
         return (PassiveSkill)MemberwiseClone();

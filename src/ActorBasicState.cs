@@ -274,23 +274,6 @@ public class ActorBasicState : ActorState
         }
     }
 
-    public ActorOnHurtState OnHurtState
-    {
-        get { return _onHurtState; }
-        set
-        {
-            if (_onHurtState == value)
-            {
-                return;
-            }
-            _onHurtState = value;
-            if (OnHurtStateChangedEvent != null)
-            {
-                OnHurtStateChangedEvent(_onHurtState);
-            }
-        }
-    }
-
     public CharacterMiscType MiscType
     {
         get { return _miscType; }

@@ -15,8 +15,6 @@ public class ActorMiscStateSkill : PassiveSkill
         _miscState = miscState;
     }
 
-    public ActorMiscState MiscState { get { return _miscState; } set { _miscState = value; } }
-
     public override PassiveSkill DeepClone()
     {
         return (PassiveSkill)MemberwiseClone();

@@ -15,8 +15,6 @@ public class ActorOnHurtStateSkill : PassiveSkill
         _onHurtState = onHurtState;
     }
 
-    public ActorOnHurtState OnHurtState { get { return _onHurtState; } set { _onHurtState = value; } }
-
     public override PassiveSkill DeepClone()
     {
         return (PassiveSkill)MemberwiseClone();

@@ -15,8 +15,6 @@ public class ActorPreBaseStateSkill : PassiveSkill
         _baseState = baseState;
     }
 
-    public ActorBaseState BaseState { get { return _baseState; } set { _baseState = value; } }
-
     public override PassiveSkill DeepClone()
     {
         return (PassiveSkill)MemberwiseClone();

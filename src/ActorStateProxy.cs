@@ -9,14 +9,6 @@ public class ActorStateProxy
     private bool _isHurtRecoverHpEnabled;
     private bool _isNegativeBuffImmune;
 
-    /// <summary>
-    /// Factor on the actor's animation and move speed.
-    /// </summary>
-    public float SpeedScale
-    {
-        get { return _speedUp * _slowDown; }
-    }
-
     public void SetSpeedUp(float value)
     {
         _speedUp = value;

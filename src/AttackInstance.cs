@@ -10,21 +10,6 @@ public class AttackInstance
     private AttackBlock _attackBlock;
     private List<AttackSubInstance> _subInstanceList = new List<AttackSubInstance>();
 
-    public AttackHandler AttackHandler
-    {
-        get { return _attackHandler; }
-    }
-
-    public AttackBlock AttackBlock
-    {
-        get { return _attackBlock; }
-    }
-
-    public List<AttackSubInstance> SubInstanceList
-    {
-        get { return _subInstanceList; }
-    }
-
     public void Init(AttackHandler attackHandler, AttackBlock attackBlock)
     {
         _attackHandler = attackHandler;

@@ -13,11 +13,6 @@ public class AttackSubInstance
         get { return _sufferer; }
     }
 
-    public BaseAttackState SuffererAttackState
-    {
-        get { return _suffererAttackState; }
-    }
-
     public void Init(Transform sufferer, BaseAttackState suffererAttackState)
     {
         _sufferer = sufferer;

@@ -35,8 +35,6 @@ public class AttributeBuffSkill : PassiveSkill
     }
 
     public AttributeType Type { get { return _attributeType; } set { _attributeType = value; } }
-    public AttributeBoundary[] Boundaries { get { return _boundaries; } set { _boundaries = value; } }
-    public bool IsRemoveOnLeave { get { return _isRemoveOnLeave; } set { _isRemoveOnLeave = value; } }
 
     public override PassiveSkill DeepClone()
     {

@@ -23,18 +23,6 @@ public class AttributeChangeBuffEx : OverlayValueBuff
         _changeType = changeType;
     }
 
-    public Type AttributeType
-    {
-        get { return _attributeType; }
-        set { _attributeType = value; }
-    }
-
-    public ValueChangeType ChangeType
-    {
-        get { return _changeType; }
-        set { _changeType = value; }
-    }
-
     public void Init(int id, float[] duration, int descId, int fxId, int flag, BuffValue[] values, Type attributeType, ValueChangeType changeType)
     {
         Init(id, duration, descId, fxId, flag, values);

@@ -31,12 +31,6 @@ public class BasisManaRecoverBuff : Buff
         set { _value = value; }
     }
 
-    public bool IsRelative
-    {
-        get { return _isRelative; }
-        set { _isRelative = value; }
-    }
-
     public float Interval
     {
         get { return _interval; }
@@ -45,12 +39,6 @@ public class BasisManaRecoverBuff : Buff
             _interval = value;
             UpdateInterval = value;
         }
-    }
-
-    public float MaxRatio
-    {
-        get { return _maxRatio; }
-        set { _maxRatio = value; }
     }
 
     public void Init(int id, float[] duration, int descId, int fxId, int flag, float[] value, bool isRelative, float interval, float maxRatio)

@@ -49,11 +49,6 @@ public class BattleMgr : GameSystem
         get { return _curBattleSystemType; }
     }
 
-    public int LevelId
-    {
-        get { return _levelId; }
-    }
-
     /// <summary>
     /// The result of the last finished fight.
     /// </summary>

@@ -28,11 +28,6 @@ public class FighterGroup
         get { return _fighterList; }
     }
 
-    public List<SoulResonanceInfo> SoulResonanceList
-    {
-        get { return _soulResonanceList; }
-    }
-
     public int GroupLevel
     {
         get { return _groupLevel; }

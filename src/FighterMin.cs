@@ -30,19 +30,6 @@ public class FighterMin
         get { return _fightPower; }
     }
 
-    /// <summary>
-    /// Assist soul ability effect for the player's fighters, first passive skill for explore bosses.
-    /// </summary>
-    public int SoulEffectId
-    {
-        get { return _soulEffectId; }
-    }
-
-    public int SoulLevel
-    {
-        get { return _soulLevel; }
-    }
-
     public void Set(int id, int stage, int growthLevel, float fightPower, int soulEffectId, int soulLevel)
     {
         _id = id;

@@ -29,12 +29,6 @@ public class HitBuffSkill : PassiveSkill
         _baseState = baseState;
     }
 
-    public float[] TriggerChance { get { return _triggerChance; } set { _triggerChance = value; } }
-    public AttackType AttackType { get { return _attackType; } set { _attackType = value; } }
-    public int SkillSlot { get { return _skillSlot; } set { _skillSlot = value; } }
-    public ActorSpecialState.State SpecialState { get { return _specialState; } set { _specialState = value; } }
-    public ActorBaseState BaseState { get { return _baseState; } set { _baseState = value; } }
-
     public override PassiveSkill DeepClone()
     {
         return (PassiveSkill)MemberwiseClone();

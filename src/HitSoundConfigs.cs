@@ -8,19 +8,6 @@ public class HitSoundConfigs : ISerializationCallbackReceiver
     [SerializeField]
     private List<HitSoundConfig> _configList;
 
-    public HitSoundConfig GetConfigById(int id)
-    {
-        HitSoundConfig config = null;
-        _configs.TryGetValue(id, out config);
-
-        if (Global.DEBUG && config == null)
-        {
-            Debug.LogWarning("Failed to find HitSoundConfig config for: " + id);
-        }
-
-        return config;
-    }
-
     /// <summary>
     /// The sound of a hit by that weapon, that strong, on that armour; empty when none is set.
     /// </summary>

@@ -26,11 +26,6 @@ public class HurtBuffSkill : PassiveSkill
         _baseState = baseState;
     }
 
-    public float[] TriggerChance { get { return _triggerChance; } set { _triggerChance = value; } }
-    public AttackType AttackType { get { return _attackType; } set { _attackType = value; } }
-    public ActorSpecialState.State SpecialState { get { return _specialState; } set { _specialState = value; } }
-    public ActorBaseState BaseState { get { return _baseState; } set { _baseState = value; } }
-
     public override PassiveSkill DeepClone()
     {
         return (PassiveSkill)MemberwiseClone();

@@ -8,19 +8,6 @@ public class LevelDifficultyConfigs : ISerializationCallbackReceiver
     [SerializeField]
     private List<LevelDifficultyConfig> _configList;
 
-    public LevelDifficultyConfig GetConfigById(int id)
-    {
-        LevelDifficultyConfig config = null;
-        _configs.TryGetValue(id, out config);
-
-        if (Global.DEBUG && config == null)
-        {
-            Debug.LogWarning("Failed to find LevelDifficultyConfig config for: " + id);
-        }
-
-        return config;
-    }
-
     /// <summary>
     /// The difficulty of a difficulty id (level id * 10 + difficulty).
     /// </summary>
