@@ -40,7 +40,6 @@ public class ActorBasicState : ActorState
     private float _finalMitigationSoulPressHurtPct = 1;
 
     private ActorBaseState _baseState;
-    private ActorOnHurtState _onHurtState;
     private CharacterMiscType _miscType;
     private FormType _formType;
     private ActorStateProxy _actorStateProxy = new ActorStateProxy();
