@@ -37,6 +37,13 @@ public static partial class Boot
                 }
             }
         };
+        UnityEngine.Resources.PrefabBuilders["LotteryPanel"] = go =>
+        {
+            LotteryPanel lottery = go.GetComponent<LotteryPanel>();
+            lottery.soulEffect.effect = "LotterySoulEffect";
+            lottery.soulTenEffect.effect = "LotterySoulTenEffect";
+            lottery.specialEffect.effect = "LotterySpecialEffect";
+        };
         UnityEngine.Resources.PrefabBuilders["NewChrageDayPanel"] = go =>
         {
             go.GetComponent<NewChrageDayPanel>().templateRewardItem.rewardedEffect.effect = "RewardedEffect";

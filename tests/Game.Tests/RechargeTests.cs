@@ -22,9 +22,9 @@ public class RechargeTests : IDisposable
     }
 
     /// <summary>Boots, logs the tester in and waits for the main screen and the server's pushes.</summary>
-    private void Start()
+    private void Start(bool subPackBuild = false)
     {
-        GameRun.Boot();
+        Boot.Start(null, null, null, subPackBuild);
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => GameObject.Find(GRID + "Sign") != null && GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main screen");
         _player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
@@ -145,7 +145,8 @@ public class RechargeTests : IDisposable
     [Fact]
     public void J62_GoldSoulAndSpecialDrawsWithFreeDrawDiscountAndDailyLimit()
     {
-        Start();
+        // The panel's soul and special draws wait for the sub-package build's full resource update.
+        Start(true);
         Open<LotteryPanel>("Lottery", "LotteryPanel");
         LotteryMgr lottery = Game.Lottery;
         Click("LotteryPanel(Clone)/btnGold");
@@ -158,12 +159,13 @@ public class RechargeTests : IDisposable
 
         // Ten gold draws cost 9000 at 80% by the discount event.
         Assert.Equal(7200, lottery.GetCostInfo(LotteryType.TenGold).cost);
-        Assert.Equal(StartLotteryResult.Free, lottery.StartLottery(LotteryType.Soul));
+        GameRun.Until(() => GameSubPackManager.Instance.AllResourceUpdateSuccessed, "the resource update");
+        Click("LotteryPanel(Clone)/btnSoul");
         GameRun.Until(() => _player.SoulDraws == 1, "the free soul draw");
         GameRun.Until(() => lottery.NextSoulCD > 0f, "the soul cooldown");
         Assert.Equal(StartLotteryResult.NotSoul, lottery.CanStartLottery(LotteryType.Soul));
 
-        Assert.Equal(StartLotteryResult.Success, lottery.StartLottery(LotteryType.Special));
+        Click("LotteryPanel(Clone)/btnSpecial");
         GameRun.Until(() => lottery.CanStartLottery(LotteryType.Special) == StartLotteryResult.TodayTimesLimit, "the daily limit");
         Assert.Equal(10, Game.ItemMgr.GetItemCount(2003));
         Assert.Equal(1, Game.ItemMgr.GetItemCount((int)TicketType.Special));
