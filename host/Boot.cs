@@ -131,6 +131,8 @@ public static partial class Boot
         // starts with fresh statics.
         typeof(PlatformUtil).GetField("_sdkConnector", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         MainSceneUIManager.SetCurSystem(SystemType.None);
+        AppConst.isMini = false;
+        AppConst.allResourceUpdateSuccessed = false;
         if (Server != null)
         {
             Server.Stop();

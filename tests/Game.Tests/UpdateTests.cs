@@ -16,9 +16,6 @@ public class UpdateTests : IDisposable
     {
         Sdk.SDKManager.UserName = "player";
         Boot.Stop();
-        // A launch's statics outlive it in this process: the next boot is not a sub-package build.
-        AppConst.isMini = false;
-        AppConst.allResourceUpdateSuccessed = false;
     }
 
     /// <summary>An update server folder whose version has the given resources: path and text each.</summary>
