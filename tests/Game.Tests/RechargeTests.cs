@@ -124,8 +124,13 @@ public class RechargeTests : IDisposable
     [Fact]
     public void J61_BuyTicketsForTheAmountAndNotWithoutSoul()
     {
-        Start();
-        ItemIconInfo.ShowTipsPanel(ItemTipsType.BuyTips, (int)TicketType.Normal);
+        // Past the free soul draw, the lottery's soul button offers tickets to buy.
+        Start(true);
+        Open<LotteryPanel>("Lottery", "LotteryPanel");
+        GameRun.Until(() => GameSubPackManager.Instance.AllResourceUpdateSuccessed, "the resource update");
+        Click("LotteryPanel(Clone)/btnSoul");
+        GameRun.Until(() => Game.Lottery.NextSoulCD > 0f, "the free soul draw");
+        Click("LotteryPanel(Clone)/btnSoul");
         GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyTipsPanel(Clone)"), "the buy tips");
         Click("BuyTipsPanel(Clone)/plusBtn");
         Assert.Equal("200", Text("BuyTipsPanel(Clone)/moneyCountLabel"));
