@@ -302,7 +302,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyComponent(Component c, bool wasActive)
+        /// <summary>detach false leaves the component on its object until the caller detaches it, so
+        /// that a whole object's components all get OnDestroy while their siblings are still there.</summary>
+        internal static void DestroyComponent(Component c, bool wasActive, bool detach = true)
         {
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
@@ -318,8 +320,11 @@ namespace UnityEngine
                 mb.StopAllCoroutines();
                 _behaviours.Remove(mb);
             }
-            c._destroyed = true;
-            c.gameObject.Components.Remove(c);
+            if (detach)
+            {
+                c._destroyed = true;
+                c.gameObject.Components.Remove(c);
+            }
         }
 
         internal static void QueueDestroy(Object obj, float t)

@@ -297,9 +297,15 @@ namespace UnityEngine
                 child.gameObject.DestroyNow();
             }
             bool wasActive = activeInHierarchy;
-            foreach (Component c in new List<Component>(Components))
+            List<Component> components = new List<Component>(Components);
+            foreach (Component c in components)
             {
-                Engine.DestroyComponent(c, wasActive);
+                Engine.DestroyComponent(c, wasActive, false);
+            }
+            foreach (Component c in components)
+            {
+                c._destroyed = true;
+                Components.Remove(c);
             }
             _destroyed = true;
             _transform.SetParentInternal(null);
