@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Vector2/3/4, Quaternion, Color and Rect: the real arithmetic.
+// Stand-in for UnityEngine.Vector2/3/4, Quaternion and Color: the real arithmetic.
 using System;
 
 namespace UnityEngine
@@ -133,15 +133,5 @@ namespace UnityEngine
         public static Color cyan { get { return new Color(0, 1, 1); } }
 
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
-    }
-
-    public struct Rect
-    {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 }
