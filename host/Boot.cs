@@ -19,8 +19,9 @@ public static partial class Boot
 
     /// <summary>Boots the game. serverUrl: a running stand-in's base URL, or null to start one here;
     /// updateFolder: the folder that one's update server serves (null for its own); subPackBuild: the
-    /// sub-package build, whose first scene updates through GameSubPackManager.</summary>
-    public static void Start(string serverUrl = null, string dataRoot = null, string updateFolder = null, bool subPackBuild = false)
+    /// sub-package build (the game's own start), whose first scene updates through GameSubPackManager;
+    /// false for the plain build, which updates through LhslGameUpdate.</summary>
+    public static void Start(string serverUrl = null, string dataRoot = null, string updateFolder = null, bool subPackBuild = true)
     {
         Stop();
         Application.DataRoot = dataRoot ?? Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
@@ -133,6 +134,7 @@ public static partial class Boot
         MainSceneUIManager.SetCurSystem(SystemType.None);
         AppConst.isMini = false;
         AppConst.allResourceUpdateSuccessed = false;
+        Global.isEnableAtlasUnloader = false;
         if (Server != null)
         {
             Server.Stop();

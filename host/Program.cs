@@ -4,8 +4,8 @@
 //   input PATH TEXT    type TEXT into the UIInput at PATH (a PATH with spaces goes in "quotes")
 //   dump [PATH]        print the active UI objects with their label texts and sprite names
 //   quit
-// Arguments: [--server URL] [--data DIR] [--update DIR] [--subpack] [--log] (--update: the folder the
-// in-process update server serves; --subpack: the sub-package build; --log turns on the game's own log lines, Global.LOG)
+// Arguments: [--server URL] [--data DIR] [--update DIR] [--plain] [--log] (--update: the folder the
+// in-process update server serves; --plain: the plain build, LhslGameUpdate in place of the sub-package build's GameSubPackManager; --log turns on the game's own log lines, Global.LOG)
 using System;
 using System.Text;
 using UnityEngine;
@@ -17,7 +17,7 @@ public static class Program
         string serverUrl = null;
         string dataRoot = null;
         string updateFolder = null;
-        bool subPackBuild = false;
+        bool subPackBuild = true;
         for (int i = 0; i < args.Length; ++i)
         {
             if (args[i] == "--server" && i + 1 < args.Length)
@@ -32,9 +32,9 @@ public static class Program
             {
                 updateFolder = args[++i];
             }
-            else if (args[i] == "--subpack")
+            else if (args[i] == "--plain")
             {
-                subPackBuild = true;
+                subPackBuild = false;
             }
             else if (args[i] == "--log")
             {

@@ -57,6 +57,7 @@ public class AssetTests : IDisposable
     {
         GameRun.Boot();
         AtlasUnloaderManager atlasMgr = AtlasUnloaderManager.Instance;
+        Global.isEnableAtlasUnloader = false;
         Assert.False(atlasMgr.Acquire("MainUI"));
 
         Global.isEnableAtlasUnloader = true;

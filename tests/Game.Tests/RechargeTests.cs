@@ -22,9 +22,9 @@ public class RechargeTests : IDisposable
     }
 
     /// <summary>Boots, logs the tester in and waits for the main screen and the server's pushes.</summary>
-    private void Start(bool subPackBuild = false)
+    private void Start()
     {
-        Boot.Start(null, null, null, subPackBuild);
+        Boot.Start();
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => GameObject.Find(GRID + "Sign") != null && GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main screen");
         _player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
@@ -125,7 +125,7 @@ public class RechargeTests : IDisposable
     public void J61_BuyTicketsForTheAmountAndNotWithoutSoul()
     {
         // Past the free soul draw, the lottery's soul button offers tickets to buy.
-        Start(true);
+        Start();
         Open<LotteryPanel>("Lottery", "LotteryPanel");
         GameRun.Until(() => GameSubPackManager.Instance.AllResourceUpdateSuccessed, "the resource update");
         Click("LotteryPanel(Clone)/btnSoul");
@@ -151,7 +151,7 @@ public class RechargeTests : IDisposable
     public void J62_GoldSoulAndSpecialDrawsWithFreeDrawDiscountAndDailyLimit()
     {
         // The panel's soul and special draws wait for the sub-package build's full resource update.
-        Start(true);
+        Start();
         Open<LotteryPanel>("Lottery", "LotteryPanel");
         LotteryMgr lottery = Game.Lottery;
         Click("LotteryPanel(Clone)/btnGold");

@@ -62,7 +62,7 @@ public class UpdateTests : IDisposable
         string folder = UpdateFolder("2", "Package0/Config/News.txt", "news");
         File.WriteAllText(Path.Combine(folder, "resources_2.txt"),
             ListLine("Package0/Config/News.txt", "news") + ListLine("Package1/Sound.bytes", "sound"));
-        global::Boot.Start(null, null, folder);
+        global::Boot.Start(null, null, folder, false);
 
         GameRun.Until(() => GameObject.Find(PANEL + "filesErrorObj") != null, "the file-error prompt");
         string panel = GameRun.Run("dump " + PANEL.TrimEnd('/'));
@@ -94,9 +94,9 @@ public class UpdateTests : IDisposable
         Assert.Null(GameObject.Find("UI Root (Login)"));
     }
 
-    private static void LogInToMainLevel(string updateFolder = null)
+    private static void LogInToMainLevel(string updateFolder = null, bool subPackBuild = true)
     {
-        global::Boot.Start(null, null, updateFolder);
+        global::Boot.Start(null, null, updateFolder, subPackBuild);
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && UIManager.Instance.IsUIGroupLoaded, "the main level");
     }
@@ -105,7 +105,7 @@ public class UpdateTests : IDisposable
     public void ResourcesPublishedWhilePlayingAreDownloadedThenTheRewardIsClaimed()
     {
         string folder = UpdateFolder("2", "Package0/a.txt", "a");
-        LogInToMainLevel(folder);
+        LogInToMainLevel(folder, false);
         string panel = "UI Root/UI Root Main(Clone)/ResourceUpdatePanel(Clone)/";
         AllResourceUpdateManager updateMgr = GameManager.Instance.AllResourceUpdateMgr;
         Assert.True(updateMgr.HasReward);
