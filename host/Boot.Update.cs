@@ -61,6 +61,11 @@ public static partial class Boot
         go.transform.SetParent(root.transform, false);
         go.GetComponent<OpenClosePanel>().openOnStart = true;
         GameUpdatePanel panel = go.GetComponent<GameUpdatePanel>();
+        // Each notice's widgets sit in the group the panel shows and hides.
+        Nest(panel.confirmObj, panel.confirmLab, panel.confirmBtn);
+        Nest(panel.progressObj, panel.progressSlider, panel.progressDesLab, panel.waitNoticeLab);
+        Nest(panel.noWifiObj, panel.updateSizeLab, panel.continueUpdateBtn, panel.openWifiBtn);
+        Nest(panel.filesErrorObj, panel.filesContentLab, panel.reUpdateBtn, panel.copyBtn);
         panel.versionTooOldNotice = "A new version is out: download it from the store.";
         panel.gameInitFailed = "The update could not start.";
         panel.gameServerVerionFailed = "The game version could not be checked.";
@@ -75,5 +80,13 @@ public static partial class Boot
         panel.restartGameNotice = "The update is done: restart the game.";
         panel.gameUpdateStateDes = new List<string> { "Preparing", "Checking the version", "Unpacking", "Checking the space", "Updating the app" };
         panel.resourceUpdateStateDes = new List<string> { "Preparing", "Checking the resources", "Downloading resources", "Up to date" };
+    }
+
+    private static void Nest(GameObject group, params Component[] widgets)
+    {
+        foreach (Component widget in widgets)
+        {
+            widget.transform.SetParent(group.transform, false);
+        }
     }
 }

@@ -1,11 +1,12 @@
+using System.Collections.Generic;
 using System.Text;
 using GameUpdate;
 using UnityEngine;
 
 /// <summary>
-/// The in-game resource update: the progress of the update AllResourceUpdateManager runs, a button
-/// that runs it (or continues it) as a forced update, and the reward for having all resources with
-/// its claim button.
+/// The in-game resource update: the progress of the update that runs it (the sub-package build's
+/// GameSubPackManager, else the game system AllResourceUpdateManager), a button that runs it (or
+/// continues it) as a forced update, and the reward for having all resources with its claim button.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
 public class ResourceUpdatePanel : MonoBehaviour
@@ -18,6 +19,15 @@ public class ResourceUpdatePanel : MonoBehaviour
 
     private OpenClosePanel _openClosePanel;
 
+    private static List<ItemInfo> RewardList
+    {
+        get
+        {
+            GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
+            return subPackMgr != null ? subPackMgr.RewardList : Singleton<GameManager>.Instance.AllResourceUpdateMgr.RewardList;
+        }
+    }
+
     private void Awake()
     {
         _openClosePanel = GetComponent<OpenClosePanel>();
@@ -25,24 +35,42 @@ public class ResourceUpdatePanel : MonoBehaviour
         EventDelegate.Add(updateBtn.onClick, OnUpdate);
         EventDelegate.Add(rewardBtn.onClick, OnReward);
 
-        AllResourceUpdateManager updateMgr = Singleton<GameManager>.Instance.AllResourceUpdateMgr;
-        updateMgr.OnRewardStateEvent += Refresh;
-        updateMgr.OnReceiveRewardEvent += Refresh;
-        Singleton<ResourceUpdateManager>.Instance.OnResourUpdateStateChangedEvent += OnResourUpdateStateChanged;
+        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
+        if (subPackMgr != null)
+        {
+            subPackMgr.OnRewardStateEvent += Refresh;
+            subPackMgr.OnReceiveRewardEvent += OnReceiveReward;
+        }
+        else
+        {
+            AllResourceUpdateManager updateMgr = Singleton<GameManager>.Instance.AllResourceUpdateMgr;
+            updateMgr.OnRewardStateEvent += Refresh;
+            updateMgr.OnReceiveRewardEvent += OnReceiveReward;
+        }
+        ResourceUpdateManager resourceUpdateMgr = Singleton<ResourceUpdateManager>.Instance;
+        resourceUpdateMgr.OnResourUpdateStateChangedEvent += OnResourUpdateStateChanged;
+        resourceUpdateMgr.OnResourceUpdateProgressEvent += OnResourceUpdateProgress;
     }
 
     private void OnDestroy()
     {
+        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
         GameManager gameMgr = Singleton<GameManager>.Instance;
-        if (gameMgr != null && gameMgr.AllResourceUpdateMgr != null)
+        if (subPackMgr != null)
+        {
+            subPackMgr.OnRewardStateEvent -= Refresh;
+            subPackMgr.OnReceiveRewardEvent -= OnReceiveReward;
+        }
+        else if (gameMgr != null && gameMgr.AllResourceUpdateMgr != null)
         {
             gameMgr.AllResourceUpdateMgr.OnRewardStateEvent -= Refresh;
-            gameMgr.AllResourceUpdateMgr.OnReceiveRewardEvent -= Refresh;
+            gameMgr.AllResourceUpdateMgr.OnReceiveRewardEvent -= OnReceiveReward;
         }
         ResourceUpdateManager resourceUpdateMgr = Singleton<ResourceUpdateManager>.Instance;
         if (resourceUpdateMgr != null)
         {
             resourceUpdateMgr.OnResourUpdateStateChangedEvent -= OnResourUpdateStateChanged;
+            resourceUpdateMgr.OnResourceUpdateProgressEvent -= OnResourceUpdateProgress;
         }
     }
 
@@ -56,20 +84,41 @@ public class ResourceUpdatePanel : MonoBehaviour
         Refresh();
     }
 
+    private void OnResourceUpdateProgress(long curDownloadByte, int curLoadingCount)
+    {
+        Refresh();
+    }
+
     private void Refresh()
     {
         ResourceUpdateManager resourceUpdateMgr = Singleton<ResourceUpdateManager>.Instance;
         progressLab.text = string.Format("{0}/{1}", resourceUpdateMgr.UpdateSuccessCount, resourceUpdateMgr.NeedUpdateCount);
         progressSlider.value = resourceUpdateMgr.NeedUpdateCount == 0 ? 1f : (float)resourceUpdateMgr.UpdateSuccessCount / resourceUpdateMgr.NeedUpdateCount;
 
+        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
         AllResourceUpdateManager updateMgr = Singleton<GameManager>.Instance.AllResourceUpdateMgr;
+        List<ItemInfo> rewardList = RewardList;
         StringBuilder sb = new StringBuilder();
-        for (int i = 0; i < updateMgr.RewardList.Count; ++i)
+        for (int i = 0; i < rewardList.Count; ++i)
         {
-            sb.AppendFormat("{0}x{1} ", updateMgr.RewardList[i].ItemId, updateMgr.RewardList[i].ItemCount);
+            sb.AppendFormat("{0}x{1} ", rewardList[i].ItemId, rewardList[i].ItemCount);
         }
         rewardLab.text = sb.ToString().Trim();
-        rewardBtn.gameObject.SetActive(updateMgr.HasReward && updateMgr.AllResourceUpdateSuccessed);
+        rewardBtn.gameObject.SetActive(subPackMgr != null ? subPackMgr.HasReward && subPackMgr.AllResourceUpdateSuccessed
+            : updateMgr.HasReward && updateMgr.AllResourceUpdateSuccessed);
+    }
+
+    /// <summary>
+    /// Shows the items received, as the game's other claims do.
+    /// </summary>
+    private void OnReceiveReward()
+    {
+        Refresh();
+        UIManager uiMgr = Singleton<UIManager>.Instance;
+        if (uiMgr.OpenPanel(PanelType.RewardPanel))
+        {
+            uiMgr.GetPanel(PanelType.RewardPanel).GetComponent<RewardPanel>().UpdateReward(RewardList);
+        }
     }
 
     /// <summary>
@@ -78,8 +127,18 @@ public class ResourceUpdatePanel : MonoBehaviour
     private void OnUpdate()
     {
         ResourceUpdateManager resourceUpdateMgr = Singleton<ResourceUpdateManager>.Instance;
+        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
         AllResourceUpdateManager updateMgr = Singleton<GameManager>.Instance.AllResourceUpdateMgr;
-        if (resourceUpdateMgr.UpdateState == ResourceUpdateState.Finished && resourceUpdateMgr.UpdateResult == ResourceUpdateResult.Success)
+        bool upToDate = resourceUpdateMgr.UpdateState == ResourceUpdateState.Finished && resourceUpdateMgr.UpdateResult == ResourceUpdateResult.Success;
+        if (subPackMgr != null && upToDate)
+        {
+            subPackMgr.ForceUpdate();
+        }
+        else if (subPackMgr != null)
+        {
+            subPackMgr.ContinueForceUpdate();
+        }
+        else if (upToDate)
         {
             updateMgr.ForceUpdate();
         }
@@ -91,6 +150,14 @@ public class ResourceUpdatePanel : MonoBehaviour
 
     private void OnReward()
     {
-        Singleton<GameManager>.Instance.AllResourceUpdateMgr.ReqReward();
+        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
+        if (subPackMgr != null)
+        {
+            subPackMgr.ReqReward();
+        }
+        else
+        {
+            Singleton<GameManager>.Instance.AllResourceUpdateMgr.ReqReward();
+        }
     }
 }

@@ -163,7 +163,6 @@ namespace GameUpdate
         {
             _fileErrorMsgList.Clear();
             _updateStartTime = Time.realtimeSinceStartup;
-            SetState(ResourceUpdateState.Updating);
             ResourceDownloadManager downloadMgr = Singleton<ResourceDownloadManager>.Instance;
             for (int i = 0; i < _needUpdateList.Count; ++i)
             {
@@ -173,6 +172,7 @@ namespace GameUpdate
                     downloadMgr.StartDownload(_needUpdateList[i].Path, DOWNLOAD_RETRY_COUNT, _resourceUrl, null);
                 }
             }
+            SetState(ResourceUpdateState.Updating);
         }
 
         private void Update()

@@ -1,4 +1,4 @@
-// Stand-in game server: the update area's requests (the resource update reward, cheat reports) and
+// Stand-in game server: the update area's requests (the resource update reward, paid once, and cheat reports) and
 // its push at game start (the reward's state).
 using System.Collections.Generic;
 
@@ -37,6 +37,12 @@ namespace GameServer
         {
             ResGetResourceUpdateRewardMessage res = new ResGetResourceUpdateRewardMessage();
             res.Result = session.Player.ResourceUpdateRewardClaimed ? 1 : 0;
+            if (res.Result == 0)
+            {
+                List<int> changed = new List<int>();
+                GiveItems(session.Player, _seed.resourceUpdateReward, changed);
+                SendItems(session, changed);
+            }
             session.Player.ResourceUpdateRewardClaimed = true;
             session.Send(res);
         }

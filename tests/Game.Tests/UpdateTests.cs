@@ -55,29 +55,32 @@ public class UpdateTests : IDisposable
         return string.Format("{0} 2 {1} {2:x8}\n", path, data.Length, crc);
     }
 
-    [Fact]
-    public void NewerVersionDownloadsRetriesAMissingFileThenStarts()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void NewerVersionDownloadsRetriesAMissingFileThenStarts(bool subPackBuild)
     {
-        // The server's list names two files, one of them missing from the server.
+        // The server's list names two files of the first package, one of them missing from the server.
         string folder = UpdateFolder("2", "Package0/Config/News.txt", "news");
         File.WriteAllText(Path.Combine(folder, "resources_2.txt"),
-            ListLine("Package0/Config/News.txt", "news") + ListLine("Package1/Sound.bytes", "sound"));
-        global::Boot.Start(null, null, folder, false);
+            ListLine("Package0/Config/News.txt", "news") + ListLine("Package0/Sound.bytes", "sound"));
+        global::Boot.Start(null, null, folder, subPackBuild);
 
         GameRun.Until(() => GameObject.Find(PANEL + "filesErrorObj") != null, "the file-error prompt");
         string panel = GameRun.Run("dump " + PANEL.TrimEnd('/'));
         Assert.Contains("stateLab  label: \"Downloading resources\"", panel);
         Assert.Contains("progressDesLab  label: \"0.00MB/0.00MB\"", panel);
-        Assert.Contains("Package1/Sound.bytes", GameRun.Run("dump " + PANEL + "filesContentLab"));
+        Assert.Contains("Package0/Sound.bytes", GameRun.Run("dump " + PANEL + "filesErrorObj/filesContentLab"));
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Package0/Config/News.txt")));
         Assert.False(GameRun.IsOpened("UI Root (Login)/LoginPanel"));
 
         // Its confirm button tries again once the file is there.
-        File.WriteAllText(Directory.CreateDirectory(Path.Combine(folder, "Package1")).FullName + "/Sound.bytes", "sound");
-        Assert.Null(GameRun.Run("click " + PANEL + "reUpdateBtn"));
+        File.WriteAllText(Path.Combine(folder, "Package0", "Sound.bytes"), "sound");
+        Assert.Null(GameRun.Run("click " + PANEL + "filesErrorObj/reUpdateBtn"));
         GameRun.Until(() => GameRun.IsOpened("UI Root (Login)/LoginPanel"), "the login screen");
-        Assert.Equal("sound", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package1/Sound.bytes")));
-        Assert.Equal("null", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Assembly-CSharp.dll.cfg")));
+        Assert.Equal("sound", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package0/Sound.bytes")));
+        // The plain build writes each dll's .cfg ("null" for one the list lacks); the sub-package build, only for a listed one.
+        Assert.Equal(!subPackBuild, File.Exists(Path.Combine(Application.persistentDataPath, "Assembly-CSharp.dll.cfg")));
     }
 
     [Fact]
@@ -86,51 +89,63 @@ public class UpdateTests : IDisposable
         string folder = UpdateFolder("1.0.0");
         File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":2,\"ResourceVersion\":\"1.0.0\",\"NewAppUrl\":\"market://details?id=game\"}");
         global::Boot.Start(null, null, folder);
-        GameRun.Until(() => GameObject.Find(PANEL + "confirmLab") != null
-            && GameObject.Find(PANEL + "confirmLab").GetComponent<UILabel>().text.StartsWith("A new version"), "the full-update notice");
-        Assert.Null(GameRun.Run("click " + PANEL + "confirmBtn"));
+        GameRun.Until(() => GameObject.Find(PANEL + "confirmObj/confirmLab") != null
+            && GameObject.Find(PANEL + "confirmObj/confirmLab").GetComponent<UILabel>().text.StartsWith("A new version"), "the full-update notice");
+        // The no-wifi notice's button, which would start the game, is hidden with its notice.
+        Assert.NotNull(GameRun.Run("click " + PANEL + "noWifiObj/openWifiBtn"));
+        Assert.Null(GameRun.Run("click " + PANEL + "confirmObj/confirmBtn"));
         Assert.Equal("market://details?id=game", Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
         GameRun.Frames(20);
         Assert.Null(GameObject.Find("UI Root (Login)"));
     }
 
-    private static void LogInToMainLevel(string updateFolder = null, bool subPackBuild = true)
+    private static void LogInToMainLevel()
     {
-        global::Boot.Start(null, null, updateFolder, subPackBuild);
+        global::Boot.Start();
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && UIManager.Instance.IsUIGroupLoaded, "the main level");
     }
 
     [Fact]
-    public void ResourcesPublishedWhilePlayingAreDownloadedThenTheRewardIsClaimed()
+    public void PackageThePlayerLevelNeedsIsForcedRetriedThenTheRewardIsPaid()
     {
-        string folder = UpdateFolder("2", "Package0/a.txt", "a");
-        LogInToMainLevel(folder, false);
+        // Level 25 needs Package1, which the launch of a new install leaves; Package2 lacks a file.
+        string folder = UpdateFolder("2", "Package0/a.txt", "a", "Package1/b.txt", "b");
+        File.WriteAllText(Path.Combine(folder, "resources_2.txt"), ListLine("Package0/a.txt", "a")
+            + ListLine("Package1/b.txt", "b") + ListLine("Package2/c.txt", "c"));
+        global::Boot.Start(null, null, folder);
+        GameServer.Player player = Boot.Server.World.FindAccount("tester").Players[0];
+        player.Level = 25;
+        int gold = player.Gold;
+        GameRun.LoginAs("tester", "123456");
         string panel = "UI Root/UI Root Main(Clone)/ResourceUpdatePanel(Clone)/";
-        AllResourceUpdateManager updateMgr = GameManager.Instance.AllResourceUpdateMgr;
-        Assert.True(updateMgr.HasReward);
-        Assert.False(updateMgr.AllResourceUpdateSuccessed);
-
-        // A newer version goes out while the player is in the game.
-        File.WriteAllText(Path.Combine(folder, "version.txt"), "{\"AppVersion\":1,\"ResourceVersion\":\"3\"}");
-        Directory.CreateDirectory(Path.Combine(folder, "Package2"));
-        File.WriteAllText(Path.Combine(folder, "Package2", "b.txt"), "b");
-        int restarts = Sdk.RestartUtil.RestartCount;
-        Assert.True(UIManager.Instance.OpenPanel(PanelType.ResourceUpdatePanel));
+        GameUpdate.ResourceUpdateManager resourceMgr = GameUpdate.ResourceUpdateManager.Instance;
+        GameRun.Until(() => resourceMgr.UpdateResult == GameUpdate.ResourceUpdateResult.UpdatingResourceFailed, "the forced update");
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.ResourceUpdatePanel), "the update panel");
-        Assert.Null(GameRun.Run("click " + panel + "updateBtn"));
+        Assert.Equal("b", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package1/b.txt")));
+        Assert.Contains("label: \"1/2\"", GameRun.Run("dump " + panel + "progressLab"));
+        Assert.False(GameSubPackManager.Instance.AllResourceUpdateSuccessed);
+        Assert.Null(GameObject.Find(panel + "rewardBtn"));
 
-        // Done: the new file is there and the game asks for a restart.
+        // Its update button tries again; with the file there, the game asks for a restart.
+        File.WriteAllText(Directory.CreateDirectory(Path.Combine(folder, "Package2")).FullName + "/c.txt", "c");
+        int restarts = Sdk.RestartUtil.RestartCount;
+        Assert.Null(GameRun.Run("click " + panel + "updateBtn"));
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the restart notice");
-        Assert.Equal("b", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package2/b.txt")));
-        Assert.Contains("label: \"1/1\"", GameRun.Run("dump " + panel.TrimEnd('/')));
+        Assert.Equal("c", File.ReadAllText(Path.Combine(Application.persistentDataPath, "Package2/c.txt")));
+        Assert.True(GameSubPackManager.Instance.AllResourceUpdateSuccessed);
+        Assert.Contains("label: \"1/1\"", GameRun.Run("dump " + panel + "progressLab"));
         Assert.Null(GameRun.Run("click UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/btnItemYesChoice"));
         GameRun.Until(() => Sdk.RestartUtil.RestartCount == restarts + 1, "the restart");
 
+        // The reward is paid once and shown.
         Assert.Contains("label: \"1x100\"", GameRun.Run("dump " + panel + "rewardLab"));
         Assert.Null(GameRun.Run("click " + panel + "rewardBtn"));
-        GameRun.Until(() => !updateMgr.HasReward, "the reward");
-        Assert.True(Boot.Server.World.FindAccount("tester").Players[0].ResourceUpdateRewardClaimed);
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.RewardPanel), "the reward shown");
+        Assert.Equal(gold + 100, player.Gold);
+        GameRun.Until(() => GameManager.Instance.MainPlayer.PlayerInfo.Gold == gold + 100, "the gold");
+        Assert.False(GameSubPackManager.Instance.HasReward);
+        Assert.Null(GameObject.Find(panel + "rewardBtn"));
     }
 
     [Fact]
