@@ -43,6 +43,8 @@ public static partial class Boot
             lottery.soulEffect.effect = "LotterySoulEffect";
             lottery.soulTenEffect.effect = "LotterySoulTenEffect";
             lottery.specialEffect.effect = "LotterySpecialEffect";
+            lottery.labGoldTenDiscount.transform.SetParent(lottery.goldTenDiscountObj.transform, false);
+            lottery.labSoulTenDiscount.transform.SetParent(lottery.soulTenDiscountObj.transform, false);
         };
         UnityEngine.Resources.PrefabBuilders["NewChrageDayPanel"] = go =>
         {

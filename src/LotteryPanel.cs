@@ -349,10 +349,8 @@ public class LotteryPanel : MonoBehaviour
 		{
 			goldTenDiscountObj.gameObject.SetActive(true);
 			goldTenPreferentialObj.gameObject.SetActive(false);
-			// Turns the value into a one-decimal-place figure: 8000 * 0.0001 * 10 = 8. This path
-			// passes the float unrounded, while UpdateTenGoldCost rounds it, so the two paths can
-			// format the same value differently.
-			labGoldTenDiscount.text = string.Format(LanUtil.GetLanStr(101005), lotteryMgr.GoldTenDiscountNum * 0.0001f * 10);
+			// Turns the value into tenths of the price, rounded as UpdateTenGoldCost does: 8000 * 0.0001 * 10 = 8.
+			labGoldTenDiscount.text = string.Format(LanUtil.GetLanStr(101005), MathUtil.RoundToInt(lotteryMgr.GoldTenDiscountNum * 0.0001f * 10));
 		}
 
 		if (lotteryMgr.SoulTenDiscountNum == 10000)
@@ -364,7 +362,7 @@ public class LotteryPanel : MonoBehaviour
 		{
 			soulTenDiscountObj.gameObject.SetActive(true);
 			soulTenPreferentialObj.gameObject.SetActive(false);
-			labSoulTenDiscount.text = string.Format(LanUtil.GetLanStr(101005), lotteryMgr.SoulTenDiscountNum * 0.0001f * 10);
+			labSoulTenDiscount.text = string.Format(LanUtil.GetLanStr(101005), MathUtil.RoundToInt(lotteryMgr.SoulTenDiscountNum * 0.0001f * 10));
 		}
 	}
 

@@ -164,11 +164,14 @@ public class RechargeTests : IDisposable
 
         // Ten gold draws cost 9000 at 80% by the discount event.
         Assert.Equal(7200, lottery.GetCostInfo(LotteryType.TenGold).cost);
+        Assert.Equal("8 off", Text("LotteryPanel(Clone)/goldTenDiscountObj/labGoldTenDiscount"));
         GameRun.Until(() => GameSubPackManager.Instance.AllResourceUpdateSuccessed, "the resource update");
         Click("LotteryPanel(Clone)/btnSoul");
         GameRun.Until(() => _player.SoulDraws == 1, "the free soul draw");
         GameRun.Until(() => lottery.NextSoulCD > 0f, "the soul cooldown");
         Assert.Equal(StartLotteryResult.NotSoul, lottery.CanStartLottery(LotteryType.Soul));
+        Click("LotteryPanel(Clone)/btnSoulTen");
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyTipsPanel(Clone)"), "the ticket offer");
 
         Click("LotteryPanel(Clone)/btnSpecial");
         GameRun.Until(() => lottery.CanStartLottery(LotteryType.Special) == StartLotteryResult.TodayTimesLimit, "the daily limit");
