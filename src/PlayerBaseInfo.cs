@@ -6,7 +6,7 @@ public class PlayerBaseInfo
     public int ServerId { get; set; }
     public long AccountId { get; set; }
     public long PlayerId { get; set; }
-    public string PlayerName { get; set; }
+    public string PlayerName { get; set; } = string.Empty;
     public int PlayerLevel { get; set; }
     public int Exp { get; set; }
     public int VipLevel { get; set; }
