@@ -25,7 +25,9 @@ public class MissionMgr : GameSystem
     public override void Init()
     {
         Singleton<UnityNetWork>.Instance.Protocol.OnResLevelRecordMessage += ResLevelRecordMessage;
-        Singleton<GameManager>.Instance.MainPlayer.OnPlayerInfoReceivedEvent += OnPlayerInfoReceived;
+        // The character list follows the player's info; the fighting character is taken once the
+        // characters it names have come, so its actor can be made.
+        Singleton<GameManager>.Instance.MainPlayer.OnCharacterListReceivedEvent += OnCharacterListReceived;
         Singleton<GameManager>.Instance.Battle.OnBattleFinishedEvent += OnBattleFinished;
     }
 
@@ -69,7 +71,7 @@ public class MissionMgr : GameSystem
         }
     }
 
-    private void OnPlayerInfoReceived()
+    private void OnCharacterListReceived()
     {
         int charId = Singleton<GameManager>.Instance.MainPlayer.PlayerInfo.CurCharacterId;
         if (charId != _fightingCharacter)

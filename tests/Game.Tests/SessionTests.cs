@@ -7,8 +7,8 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J20 channel-SDK account login, J23 net drop and reconnect, J24 server kick and logout,
-// J26 debug login, J31 GM reconnect.
+// J20 channel-SDK account login, J23 net drop and reconnect (rapid, and full to a restarted
+// server), J24 server kick and logout, J26 debug login, J31 GM reconnect.
 public class SessionTests : IDisposable
 {
     public void Dispose()
@@ -60,6 +60,35 @@ public class SessionTests : IDisposable
         GameRun.Until(() => GameRun.Login.State < LoginState.GameStart, "the drop");
         GameRun.Until(() => GameRun.Login.State == LoginState.GameStart, "the reconnect");
         Assert.Equal(2, LoginRequests());
+    }
+
+    [Fact]
+    public void ServerRestartedOnItsPortsGetsAFullLoginAndThePlayersActorBack()
+    {
+        GameServer.Server first = new GameServer.Server();
+        GameServer.Server second = new GameServer.Server();
+        first.Start();
+        try
+        {
+            Boot.Start(first.BaseUrl);
+            GameRun.LoginAs("tester", "123456");
+            GameRun.Until(() => GameRun.Run("dump UI Root (Main)/HUDRoot").Contains("\"Lv.12 Tester\""), "the player's plate");
+
+            first.Stop();
+            GameRun.Until(() => GameRun.Login.State < LoginState.GameStart, "the drop");
+            second.Start(new Uri(first.BaseUrl).Port, first.TcpPort);
+            GameRun.Until(() => GameRun.Login.State == LoginState.GameStart, "the login again");
+            Assert.False(GameRun.Login.IsRapidLogin);
+            // A despawned actor leaves the scene a second later.
+            GameRun.Frames(30);
+            Assert.Contains("\"Lv.12 Tester\"", GameRun.Run("dump UI Root (Main)/HUDRoot"));
+            Assert.NotNull(LevelManager.Instance.PlayerController);
+        }
+        finally
+        {
+            first.Stop();
+            second.Stop();
+        }
     }
 
     [Fact]
