@@ -55,11 +55,15 @@ public class ChatMgr : GameSystem
         _chatLines.Clear();
     }
 
-    /// <summary>Sends a line to the server's players; it shows when the server passes it on.</summary>
+    /// <summary>
+    /// Sends a line to the server's players, or to the whisper player alone when one is chosen; it
+    /// shows when the server passes it on.
+    /// </summary>
     public void SendChat(string content)
     {
         ReqChatMessage req = new ReqChatMessage();
         req.Content = content;
+        req.WhisperPlayerName = _whisperPlayerName;
         Singleton<UnityNetWork>.Instance.SendMessage(req);
     }
 

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The chat screen: the chat lines, an input with its send button, and a voice button. Held, the
-/// voice button listens and the voice slider shows the volume; the recognised text goes into the
-/// input.
+/// The chat screen: the chat lines, an input with its send button, a voice button and a close
+/// button. Held, the voice button listens and the voice slider shows the volume; the recognised
+/// text goes into the input. A whisper chosen for the screen ends when it closes.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
 public class ChatPanel : MonoBehaviour
@@ -11,6 +11,7 @@ public class ChatPanel : MonoBehaviour
     public UITextList chatTextList;
     public UIInput chatInput;
     public UIButton sendBtn;
+    public UIButton closeBtn;
     public GameObject voiceBtn;
     public VoiceSliderPanel voiceSliderPanel;
 
@@ -20,7 +21,9 @@ public class ChatPanel : MonoBehaviour
     {
         _openClosePanel = GetComponent<OpenClosePanel>();
         _openClosePanel.OnOpenStartEvent += OnOpenStart;
+        _openClosePanel.OnCloseStartEvent += OnCloseStart;
         EventDelegate.Add(sendBtn.onClick, OnSend);
+        EventDelegate.Add(closeBtn.onClick, OnClose);
         UIEventListener.Get(voiceBtn).onPress = OnVoicePress;
 
         Singleton<GameManager>.Instance.ChatMgr.OnChatChangedEvent += RefreshChat;
@@ -48,6 +51,16 @@ public class ChatPanel : MonoBehaviour
     {
         voiceSliderPanel.Hide();
         RefreshChat();
+    }
+
+    private void OnCloseStart()
+    {
+        Singleton<GameManager>.Instance.ChatMgr.SelectWhisperPlayer(string.Empty);
+    }
+
+    private void OnClose()
+    {
+        _openClosePanel.Close();
     }
 
     private void RefreshChat()

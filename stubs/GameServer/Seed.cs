@@ -66,6 +66,8 @@ namespace GameServer
         public int charId;
         public int stageLevel;
         public int growthLevel;
+        /// <summary>The character's fight power; other players see the sum of a player's.</summary>
+        public int fightPower;
         public List<EquipInfo> equips = new List<EquipInfo>();
     }
 }

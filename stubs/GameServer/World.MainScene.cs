@@ -1,5 +1,5 @@
 // Stand-in game server: the main scene's part of the state: the other players of the server shown
-// in each player's main scene, chat lines, and level-ups.
+// in each player's main scene, chat lines and whispers, friends and blacklists, and level-ups.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -21,23 +21,35 @@ namespace GameServer
         public int knifeId;
     }
 
+    public partial class Player
+    {
+        /// <summary>The player's friends and blacklist, by player id; a player is on one at a time.</summary>
+        public List<long> FriendsList = new List<long>();
+        public List<long> BlackList = new List<long>();
+    }
+
     public partial class World
     {
         partial void AddMainSceneHandlers()
         {
             On<ReqMainScenePlayersMessage>(ReqMainScenePlayers);
             On<ReqChatMessage>(ReqChat);
+            On<ReqAddRelationshipMessage>(ReqAddRelationship);
         }
 
         /// <summary>
-        /// The player's limit-time challenges; a player starting the game joins the main scene of
-        /// the others on the server.
+        /// The player's limit-time challenges, friends and blacklist; a player starting the game
+        /// joins the main scene of the others on the server.
         /// </summary>
         partial void SendMainScenePushes(Session session)
         {
             ResLimitTimeChallengeInfoMessage challenges = new ResLimitTimeChallengeInfoMessage();
             challenges.Challenges = session.Player.Seed.limitTimeChallenges;
             session.Send(challenges);
+            ResRelationshipListMessage relationships = new ResRelationshipListMessage();
+            relationships.FriendsList = new List<long>(session.Player.FriendsList);
+            relationships.BlackList = new List<long>(session.Player.BlackList);
+            session.Send(relationships);
             foreach (Session other in OnlineSessions(session.ServerId))
             {
                 if (other != session)
@@ -65,7 +77,10 @@ namespace GameServer
             }
         }
 
-        /// <summary>A chat line goes to every player online on the sender's server.</summary>
+        /// <summary>
+        /// A chat line goes to every player online on the sender's server; a whisper to the named
+        /// player alone (and back to the sender).
+        /// </summary>
         private void ReqChat(Session session, ReqChatMessage req)
         {
             if (session.Player == null || string.IsNullOrEmpty(req.Content))
@@ -77,8 +92,43 @@ namespace GameServer
             res.Content = req.Content;
             foreach (Session other in OnlineSessions(session.ServerId))
             {
-                other.Send(res);
+                if (string.IsNullOrEmpty(req.WhisperPlayerName) || other == session || other.Player.Name == req.WhisperPlayerName)
+                {
+                    other.Send(res);
+                }
             }
+        }
+
+        /// <summary>
+        /// Adds the player to the friends or the blacklist, taking him off the other; refused when
+        /// he is on it already or the list is full.
+        /// </summary>
+        private void ReqAddRelationship(Session session, ReqAddRelationshipMessage req)
+        {
+            if (session.Player == null)
+            {
+                return;
+            }
+            bool isBlack = req.Type == (int)RelationshipType.BlackList;
+            List<long> list = isBlack ? session.Player.BlackList : session.Player.FriendsList;
+            ResAddRelationshipMessage res = new ResAddRelationshipMessage();
+            res.Type = req.Type;
+            res.PlayerId = req.PlayerId;
+            if (list.Contains(req.PlayerId))
+            {
+                res.Result = (int)AddRelationshipResult.AlreadyExist;
+            }
+            else if (list.Count >= FriendMgr.MAX_RELATIONSHIP_COUNT)
+            {
+                res.Result = (int)AddRelationshipResult.ExceedMaxCount;
+            }
+            else
+            {
+                (isBlack ? session.Player.FriendsList : session.Player.BlackList).Remove(req.PlayerId);
+                list.Add(req.PlayerId);
+                res.Result = (int)AddRelationshipResult.Success;
+            }
+            session.Send(res);
         }
 
         /// <summary>The players of the session's server other than its own, online or not.</summary>
@@ -110,6 +160,7 @@ namespace GameServer
                     character.StageLevel = seedCharacter.stageLevel;
                     character.GrowthLevel = seedCharacter.growthLevel;
                     characters.Add(character);
+                    info.Fighting += seedCharacter.fightPower;
                 }
                 info.SetCharacterSyncInfo(characters);
                 res.Players.Add(info);

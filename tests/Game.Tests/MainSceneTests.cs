@@ -3,7 +3,8 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// J34, J70, J81, J82, J83 and the way into every system: the main screen after login.
+// J34, J70, J81, J82, J83 and the way into every system: the main screen after login; other
+// players' profiles (friends, blacklist) and whispers.
 public class MainSceneTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -45,36 +46,124 @@ public class MainSceneTests : IDisposable
         Assert.Contains("playerLabTitle  label: \"Novice\"", GameRun.Run("dump " + HUD));
         Assert.Equal(ControllMode.Gesture, LevelManager.Instance.PlayerController.ControllMode);
 
-        using (TcpClient other = new TcpClient("127.0.0.1", Boot.Server.TcpPort))
+        using (TcpClient other = LogInElsewhere("newcomer", "pw", "Newcomer"))
         {
-            ReqLoginMessage login = new ReqLoginMessage();
-            login.ServerId = 37;
-            login.Name = "newcomer";
-            login.Password = "pw";
-            login.GameVersion = "1.0.0";
-            SessionTests.Send(other.GetStream(), login);
-            ReqCreatePlayerMessage create = new ReqCreatePlayerMessage();
-            create.Name = "Newcomer";
-            SessionTests.Send(other.GetStream(), create);
             GameRun.Until(() => GameRun.Run("dump " + HUD).Contains("\"Lv.1 Newcomer\""), "the newcomer's plate");
 
-            ReqChatMessage chat = new ReqChatMessage();
-            chat.Content = "hello";
-            SessionTests.Send(other.GetStream(), chat);
+            SendChat(other, "hello");
             GameRun.Until(() => GameRun.Run("dump " + Boot.MAIN_SCREEN + "/ChatPreview").Contains("\"Newcomer: hello\""), "the chat preview");
         }
     }
 
+    /// <summary>Another player's client: logs in (and makes its player when named) over TCP.</summary>
+    private static TcpClient LogInElsewhere(string account, string password, string newPlayer = null)
+    {
+        TcpClient other = new TcpClient("127.0.0.1", Boot.Server.TcpPort);
+        other.ReceiveTimeout = 30000;
+        ReqLoginMessage login = new ReqLoginMessage();
+        login.ServerId = 37;
+        login.Name = account;
+        login.Password = password;
+        login.GameVersion = "1.0.0";
+        SessionTests.Send(other.GetStream(), login);
+        if (newPlayer != null)
+        {
+            ReqCreatePlayerMessage create = new ReqCreatePlayerMessage();
+            create.Name = newPlayer;
+            SessionTests.Send(other.GetStream(), create);
+        }
+        return other;
+    }
+
+    private static void SendChat(TcpClient other, string content)
+    {
+        ReqChatMessage chat = new ReqChatMessage();
+        chat.Content = content;
+        SessionTests.Send(other.GetStream(), chat);
+    }
+
+    /// <summary>The next chat line that client gets, as "name: content".</summary>
+    private static string NextChat(TcpClient other)
+    {
+        GameServer.Session reader = new GameServer.Session(other);
+        int id;
+        string json;
+        while (reader.ReadFrame(out id, out json))
+        {
+            if (id == MessageIdTable.GetId("ResChatMessage"))
+            {
+                ResChatMessage chat = Newtonsoft.Json.JsonConvert.DeserializeObject<ResChatMessage>(json);
+                return chat.PlayerName + ": " + chat.Content;
+            }
+        }
+        return null;
+    }
+
+    private const string PROFILE = "UI Root/UI Root Main(Clone)/OtherPlayerInfo(Clone)";
+
+    private static void OpenRivalsProfile()
+    {
+        GameRun.Until(() => GameObject.Find(HUD + "/PlayerHeadPanel(Clone)/checkBtn") != null, "the other player's plate");
+        Assert.Null(GameRun.Run("click " + HUD + "/PlayerHeadPanel(Clone)/checkBtn"));
+        GameRun.Until(() => GameRun.IsOpened(PROFILE), "the player's details");
+    }
+
     [Fact]
-    public void HeadPanelCheckOpensThePlayersDetails()
+    public void HeadPanelCheckShowsThePlayersDetailsAndBefriendsThenBlocksHim()
     {
         LogInToMainScene();
-        GameRun.Until(() => GameObject.Find(HUD + "/PlayerHeadPanel(Clone)/checkBtn") != null, "the other player's plate");
+        OpenRivalsProfile();
+        Assert.Contains("labName  label: \"Rival\"", GameRun.Run("dump " + PROFILE));
+        Assert.Contains("labFightCapacity  label: \"1250\"", GameRun.Run("dump " + PROFILE));
 
-        Assert.Null(GameRun.Run("click " + HUD + "/PlayerHeadPanel(Clone)/checkBtn"));
-        const string PANEL = "UI Root/UI Root Main(Clone)/OtherPlayerInfo(Clone)";
-        GameRun.Until(() => GameRun.IsOpened(PANEL), "the player's details");
-        Assert.Contains("labName  label: \"Rival\"", GameRun.Run("dump " + PANEL));
+        // Blocking a stranger asks first; "no" leaves him be.
+        const string ALERT = "UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/";
+        Assert.Null(GameRun.Run("click " + PROFILE + "/addBlackBtn"));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the block question");
+        Assert.Contains(string.Format(LanUtil.GetLanStr(5007), "Rival"), GameRun.Run("dump " + ALERT + "labItemNotice"));
+        Assert.Null(GameRun.Run("click " + ALERT + "btnItemNoChoice"));
+
+        FriendMgr friends = GameManager.Instance.FriendMgr;
+        GameServer.Player tester = Boot.Server.World.FindAccount("tester").FindPlayer(37);
+        long rivalId = Boot.Server.World.FindAccount("rival").FindPlayer(37).PlayerId;
+        Assert.Null(GameRun.Run("click " + PROFILE + "/addFriendBtn"));
+        GameRun.Until(() => friends.IsInRelationshipList(RelationshipType.FriendsList, rivalId), "the new friend");
+        Assert.Empty(tester.BlackList);
+
+        // Blocking a friend asks otherwise, and takes him off the friends.
+        GameRun.Until(() => !UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the question closed");
+        Assert.Null(GameRun.Run("click " + PROFILE + "/addBlackBtn"));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the block question");
+        Assert.Contains(LanUtil.GetLanStr(129367), GameRun.Run("dump " + ALERT + "labItemNotice"));
+        Assert.Null(GameRun.Run("click " + ALERT + "btnItemYesChoice"));
+        GameRun.Until(() => friends.IsInRelationshipList(RelationshipType.BlackList, rivalId), "the blocked player");
+        Assert.False(friends.IsInRelationshipList(RelationshipType.FriendsList, rivalId));
+        Assert.Equal(new[] { rivalId }, tester.BlackList);
+        Assert.Empty(tester.FriendsList);
+        Assert.True(GameObject.Find(PROFILE).GetComponent<OtherPlayerInfo>().blackObj.activeSelf);
+    }
+
+    [Fact]
+    public void WhisperFromTheProfileReachesThatPlayerAlone()
+    {
+        LogInToMainScene();
+        using (TcpClient rival = LogInElsewhere("rival", "123456"))
+        using (TcpClient newcomer = LogInElsewhere("newcomer", "pw", "Newcomer"))
+        {
+            long rivalId = Boot.Server.World.FindAccount("rival").FindPlayer(37).PlayerId;
+            GameRun.Until(() => GameManager.Instance.MainSceneMgr.GetOtherPlayerInfoById(rivalId).OfflineTime == -1, "Rival online");
+            OpenRivalsProfile();
+            Assert.Null(GameRun.Run("click " + PROFILE + "/chatBtn"));
+            const string CHAT = "UI Root/UI Root Main(Clone)/ChatPanel(Clone)";
+            GameRun.Until(() => GameRun.IsOpened(CHAT), "the chat screen");
+            Assert.Null(GameRun.Run("input \"" + CHAT + "/chatInput\" psst"));
+            Assert.Null(GameRun.Run("click " + CHAT + "/sendBtn"));
+
+            Assert.Equal("Tester: psst", NextChat(rival));
+            // The newcomer's next line is his own: the whisper never came to him.
+            SendChat(newcomer, "ping");
+            Assert.Equal("Newcomer: ping", NextChat(newcomer));
+        }
     }
 
     [Fact]
