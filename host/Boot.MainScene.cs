@@ -165,9 +165,10 @@ public static partial class Boot
     static partial void AddMainScenePanels(List<UIManager.PanelPrefabConfig> list)
     {
         list.Add(PanelConfig(PanelType.ItemTipPanel, "ItemTipsPanel", UIGroupType.Main));
-        // The character screen is not in the first commit: its placeholder only opens and closes,
-        // which CharacterInfotip reads.
+        // The character screen is not in the first commit: its placeholder only opens and closes
+        // (its close button), which CharacterInfotip reads.
         list.Add(PanelConfig(PanelType.CharacterPanel, "CharacterPanel", UIGroupType.Main));
+        PrefabButtons("CharacterPanel", go => Button(Child(go.transform, "closeBtn"), go.GetComponent<OpenClosePanel>().ClosePanel));
         // The other player's details (listed in Boot.cs): its character list holds one character
         // head, the template of the others.
         Resources.PrefabComponents["CharacterItemInfo"] = new System.Type[] { typeof(CharacterHeadIcon) };

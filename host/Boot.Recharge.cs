@@ -90,8 +90,9 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.VipGiftPanel, "VipGiftPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SignPanel, "SignPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.RewardPanel, "RewardPanel", UIGroupType.Main));
-        // The mask that holds input while a lottery or reward effect plays.
-        list.Add(PanelConfig(PanelType.InputMaskPanel, "InputMaskPanel", UIGroupType.Main));
+        // The mask that holds input while a lottery or reward effect plays, or the login screen
+        // waits to log in through the channel SDK.
+        list.Add(PanelConfig(PanelType.InputMaskPanel, "InputMaskPanel", UIGroupType.GlobalShared));
     }
 
     /// <summary>An event sub panel of a prefab: a part with its own OpenClosePanel, shown over the panel.</summary>

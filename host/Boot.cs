@@ -242,6 +242,9 @@ public static partial class Boot
         Wire(ref main.createCharacterPanel, create.GetComponent<OpenClosePanel>());
         Wire(ref login.loginMainPanel, main);
         Wire(ref create.loginPanelManager, main);
+        // The name input's limit, which its prefab sets (the game's data names none; the random
+        // names are up to 9 letters).
+        create.nameInput.characterLimit = 12;
         root.SetActive(true);
     }
 

@@ -3,10 +3,19 @@
 /// </summary>
 public class PlayerBaseInfo
 {
+    private string _playerName = string.Empty;
+
     public int ServerId { get; set; }
     public long AccountId { get; set; }
     public long PlayerId { get; set; }
-    public string PlayerName { get; set; }
+    /// <summary>
+    /// Empty, not null, until the server sends it, as a protocol string is.
+    /// </summary>
+    public string PlayerName
+    {
+        get { return _playerName; }
+        set { _playerName = value; }
+    }
     public int PlayerLevel { get; set; }
     public int Exp { get; set; }
     public int VipLevel { get; set; }
