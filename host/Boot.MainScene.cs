@@ -136,21 +136,33 @@ public static partial class Boot
     }
 
     /// <summary>
-    /// The characters' art: each character's portrait sprite and scene model (a placeholder carrying
+    /// The characters' art: each character's head and portrait sprites, its portrait texture (the
+    /// archive's pictures name it by its place in the list) and scene model (a placeholder carrying
     /// the actor's parts, its binder set to the character) by resource id and stage.
     /// </summary>
     private static void CreateCharacterResources(Transform scene)
     {
         CharacterResourceConfig config = Child(scene, "CharacterResourceConfig").AddComponent<CharacterResourceConfig>();
         config.characterConfigs = new List<CharacterResourceConfig.CharacterResource>();
+        CharacterPortraitConfigs portraits = Child(scene, "CharacterPortraitConfigs").AddComponent<CharacterPortraitConfigs>();
+        portraits.characterConfigs = new List<CharacterPortraitConfigs.CharacterPortraitConfig>();
+        portraits.portraitConfigs = new List<CharacterPortraitConfigs.PortraitConfig>();
         foreach (CharacterConfig character in Singleton<ConfigManager>.Instance.Character.CharacterList)
         {
             CharacterResourceConfig.CharacterResource resource = new CharacterResourceConfig.CharacterResource();
             resource.id = character.ResourceId;
             resource.prefab = "Hero" + character.ResourceId;
             resource.simplePrefab = "Hero" + character.ResourceId + "Simple";
+            resource.headPortrait = "Head" + character.ResourceId;
             resource.portrait = "Portrait" + character.ResourceId;
             config.characterConfigs.Add(resource);
+            CharacterPortraitConfigs.CharacterPortraitConfig portrait = new CharacterPortraitConfigs.CharacterPortraitConfig();
+            portrait.id = character.ResourceId;
+            portrait.index = portraits.portraitConfigs.Count;
+            portraits.characterConfigs.Add(portrait);
+            CharacterPortraitConfigs.PortraitConfig texture = new CharacterPortraitConfigs.PortraitConfig();
+            texture.portraitTextureName = resource.portrait;
+            portraits.portraitConfigs.Add(texture);
             Resources.PrefabComponents[resource.simplePrefab] = new System.Type[]
             {
                 typeof(ActorBasicStateLite), typeof(ActorAttachPoint), typeof(ActorOrienter), typeof(ActorController), typeof(PlayerCommand), typeof(PlayerBinder)

@@ -2,7 +2,7 @@
 //   frames N           run N frames
 //   click PATH         click the object at PATH (its UIButton/UIEventListener get "OnClick")
 //   input PATH TEXT    type TEXT into the UIInput at PATH (a PATH with spaces goes in "quotes")
-//   dump [PATH]        print the active UI objects with their label texts and sprite names
+//   dump [PATH]        print the active UI objects with their label texts, sprite and texture names
 //   quit
 // Arguments: [--server URL] [--data DIR] [--update DIR] [--plain] [--log] (--update: the folder the
 // in-process update server serves; --plain: the plain build, LhslGameUpdate in place of the sub-package build's GameSubPackManager; --log turns on the game's own log lines, Global.LOG)
@@ -153,6 +153,11 @@ public static class Program
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
         {
             sb.Append("  sprite: ").Append(sprite.spriteName);
+        }
+        UITexture texture = t.GetComponent<UITexture>();
+        if (texture != null && texture.mainTexture != null)
+        {
+            sb.Append("  texture: ").Append(texture.mainTexture.name);
         }
         UIInput input = t.GetComponent<UIInput>();
         if (input != null)

@@ -112,8 +112,10 @@ namespace UnityEngine
             }
             if (typeof(Texture).IsAssignableFrom(type))
             {
-                // A texture that has no file is a blank one (the missing art).
-                return new Texture2D(0, 0);
+                // A texture that has no file is a blank one (the missing art), named as its asset.
+                Texture2D texture = new Texture2D(0, 0);
+                texture.name = Path.GetFileName(path);
+                return texture;
             }
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
