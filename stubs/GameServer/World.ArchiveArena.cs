@@ -35,6 +35,8 @@ namespace GameServer
         public SeedArenaRules arena = new SeedArenaRules();
         public SeedGangRules gang = new SeedGangRules();
         public List<SeedGiftCode> giftCodes = new List<SeedGiftCode>();
+        /// <summary>The reward of each achievement, by id, as AchievementConfig holds it.</summary>
+        public Dictionary<int, ItemInfo> achievementRewards = new Dictionary<int, ItemInfo>();
     }
 
     public partial class SeedPlayer
@@ -59,12 +61,19 @@ namespace GameServer
         public DateTime ArenaCdEnd;
         /// <summary>Where the next three opponents start in the arena's players.</summary>
         public int ArenaOpponentIndex;
+        /// <summary>The treasure paid at the last award, told when the player is back in the arena.</summary>
+        public List<ItemInfo> ArenaReward;
         public List<string> UsedGiftCodes = new List<string>();
         public DateTime GangCdEnd;
+        /// <summary>When each gang instance closes, set from its seeded time left when first sent.</summary>
+        public Dictionary<int, DateTime> GangCloseEnd = new Dictionary<int, DateTime>();
     }
 
     public partial class World
     {
+        /// <summary>The item that is soul in a reward or a cost (the client's soul icon and soul exchanges go by it).</summary>
+        private const int SOUL_ITEM = 4;
+
         partial void AddArchiveArenaHandlers()
         {
             On<ReqArenaInfoMessage>(ReqArenaInfo);
@@ -91,7 +100,20 @@ namespace GameServer
             ResGangActivityInfosMessage gang = new ResGangActivityInfosMessage();
             gang.CurActivityId = session.Player.Seed.gangActivityId;
             gang.ActivityList = session.Player.Seed.gangActivities;
+            gang.ActivityList.ForEach(delegate(ActivityInfo a) { SetGangCloseLeftTime(session.Player, a); });
             session.Send(gang);
+        }
+
+        /// <summary>The seconds left until the instance closes, counted from its first sending.</summary>
+        private static void SetGangCloseLeftTime(Player player, ActivityInfo info)
+        {
+            DateTime end;
+            if (!player.GangCloseEnd.TryGetValue(info.Id, out end))
+            {
+                end = DateTime.UtcNow.AddSeconds(info.ActivityCloseLeftTime);
+                player.GangCloseEnd[info.Id] = end;
+            }
+            info.ActivityCloseLeftTime = (float)Math.Max(0, (end - DateTime.UtcNow).TotalSeconds);
         }
 
         /// <summary>
@@ -127,6 +149,7 @@ namespace GameServer
                 cd = _seed.gang.activityCd;
             }
             info.ActivityCD = cd;
+            SetGangCloseLeftTime(player, info);
             ResStartGangActivityMessage res = new ResStartGangActivityMessage();
             res.Result = (int)result;
             res.Info = info;
@@ -134,7 +157,7 @@ namespace GameServer
             session.Send(res);
         }
 
-        /// <summary>A finished achievement's reward is claimed once; any other claim changes nothing.</summary>
+        /// <summary>A finished achievement's reward is claimed (and paid) once; any other claim changes nothing.</summary>
         private void ReqAchievementReward(Session session, ReqAchievementRewardMessage req)
         {
             AchievementInfo info = session.Player.Seed.achievements.Find(delegate(AchievementInfo a) { return a.Id == req.Id; });
@@ -145,6 +168,11 @@ namespace GameServer
             if (info.Status == (int)CondtionRewardMissionStatus.Finished)
             {
                 info.Status = (int)CondtionRewardMissionStatus.Rewarded;
+                ItemInfo reward;
+                if (_seed.achievementRewards.TryGetValue(info.Id, out reward))
+                {
+                    PayReward(session.Player, new List<ItemInfo> { reward });
+                }
             }
             ResAchievementInfoMessage res = new ResAchievementInfoMessage();
             res.Info = info;
@@ -237,10 +265,19 @@ namespace GameServer
             return player.Arena;
         }
 
+        /// <summary>The arena's state and opponents, then the treasure paid since the player was last here.</summary>
         private void ReqArenaInfo(Session session, ReqArenaInfoMessage req)
         {
             SendArenaInfo(session);
             SendArenaOpponents(session);
+            if (session.Player.ArenaReward != null)
+            {
+                ResArenaRewardMessage reward = new ResArenaRewardMessage();
+                reward.RewardList = session.Player.ArenaReward;
+                reward.TotalWinTimes = session.Player.ArenaWinTimes;
+                session.Send(reward);
+                session.Player.ArenaReward = null;
+            }
         }
 
         private void ReqRefreshArenaOpponent(Session session, ReqRefreshArenaOpponentMessage req)
@@ -286,7 +323,8 @@ namespace GameServer
         /// <summary>
         /// The end of an arena fight against the opponent (the battle's result request calls it):
         /// a fight is used and the cooldown starts; a win takes the opponent's rank if it is better,
-        /// and each AwardCondition wins pays the treasure.
+        /// and each AwardCondition wins pays the treasure. The client shows the treasure in the arena
+        /// panel only, which the fight has closed: it is told when the player enters the arena again.
         /// </summary>
         public void ArenaFightResult(Player player, long opponentId, bool win)
         {
@@ -304,12 +342,10 @@ namespace GameServer
                     arena.BestRank = Math.Min(arena.BestRank, rank);
                 }
                 Session session = FindSession(player);
-                if (win && ++player.ArenaWinTimes % _seed.arena.awardCondition == 0 && session != null)
+                if (win && ++player.ArenaWinTimes % _seed.arena.awardCondition == 0)
                 {
-                    ResArenaRewardMessage reward = new ResArenaRewardMessage();
-                    reward.RewardList = new List<ItemInfo>(_seed.arena.award);
-                    reward.TotalWinTimes = player.ArenaWinTimes;
-                    session.Send(reward);
+                    PayReward(player, _seed.arena.award);
+                    player.ArenaReward = new List<ItemInfo>(_seed.arena.award);
                 }
                 if (session != null)
                 {
@@ -336,13 +372,13 @@ namespace GameServer
             session.Send(res);
         }
 
-        /// <summary>Three of the arena's players ranked above the player (or all the nearest), in turn.</summary>
+        /// <summary>Three of the arena's players ranked above the player (all of them at the top), in turn.</summary>
         private void SendArenaOpponents(Session session)
         {
             Player player = session.Player;
             int rank = GetArena(player).Rank;
             List<ArenaOpponentInfo> above = player.Seed.arenaPlayers.FindAll(delegate(ArenaOpponentInfo o) { return o.Rank < rank; });
-            if (above.Count < 3)
+            if (above.Count == 0)
             {
                 above = new List<ArenaOpponentInfo>(player.Seed.arenaPlayers);
             }
@@ -357,6 +393,29 @@ namespace GameServer
         }
 
         #endregion
+
+        /// <summary>Pays a reward's items (item 4 as soul, the rest as GiveItems does) and tells the player.</summary>
+        private void PayReward(Player player, List<ItemInfo> items)
+        {
+            List<int> changed = new List<int>();
+            foreach (ItemInfo item in items)
+            {
+                if (item.ItemId == SOUL_ITEM)
+                {
+                    player.Soul += item.ItemCount;
+                    SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
+                }
+                else
+                {
+                    GiveItems(player, new List<ItemInfo> { item }, changed);
+                }
+            }
+            Session session = FindSession(player);
+            if (session != null && changed.Count > 0)
+            {
+                SendItems(session, changed);
+            }
+        }
 
         private Session FindSession(Player player)
         {

@@ -765,7 +765,7 @@ namespace GameServer
 
         /// <summary>
         /// Claims a reached event entry, or makes its exchange: takes its cost from the player's
-        /// items, pays its reward and counts it. LeftRewardTimes is how many times it may
+        /// items (item 4 from the soul), pays its reward and counts it. LeftRewardTimes is how many times it may
         /// be taken (0 once, negative without end); the last time marks it claimed.
         /// </summary>
         private void PayCamp(Session session, CampVo vo)
@@ -778,7 +778,7 @@ namespace GameServer
             List<CampBaseReward> cost = vo.NeedItemList ?? new List<CampBaseReward>();
             foreach (CampBaseReward item in cost)
             {
-                if (ItemCount(player, item.ItemInfo.ItemId) < item.ItemInfo.ItemCount)
+                if ((item.ItemInfo.ItemId == SOUL_ITEM ? player.Soul : ItemCount(player, item.ItemInfo.ItemId)) < item.ItemInfo.ItemCount)
                 {
                     return;
                 }
@@ -786,6 +786,11 @@ namespace GameServer
             List<int> changed = new List<int>();
             foreach (CampBaseReward item in cost)
             {
+                if (item.ItemInfo.ItemId == SOUL_ITEM)
+                {
+                    SpendSoul(player, item.ItemInfo.ItemCount);
+                    continue;
+                }
                 AddItem(player, item.ItemInfo.ItemId, -item.ItemInfo.ItemCount);
                 changed.Add(item.ItemInfo.ItemId);
             }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,20 +11,35 @@ public class ArchiveArenaTests : IDisposable
     private const string PANELS = "UI Root/UI Root Main(Clone)";
     private const string ALERT = "UI Root/UI Root Shared(Clone)/AlertMessage(Clone)";
 
+    /// <summary>A stand-in of the test's own, when it needs another seed.</summary>
+    private GameServer.Server _server;
+
     public void Dispose()
     {
         Boot.Stop();
+        if (_server != null)
+        {
+            _server.Stop();
+        }
     }
 
-    /// <summary>Logs in; the main screen is up and the panels that load with it are in.</summary>
-    private static GameServer.Player EnterMainScreen(string panel)
+    /// <summary>Logs in (to the test's own stand-in, if it has one); the main screen is up and the
+    /// panels that load with it are in.</summary>
+    private GameServer.Player EnterMainScreen(string panel)
     {
-        GameRun.Boot();
+        if (_server == null)
+        {
+            GameRun.Boot();
+        }
+        else
+        {
+            Boot.Start(_server.BaseUrl);
+        }
         GameRun.LoginAs("tester", "123456");
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null && GameObject.Find(PANELS) != null
             && GameObject.Find(PANELS).transform.Find(panel) != null, "the main screen");
         GameRun.Frames(2);
-        return Boot.Server.World.FindAccount("tester").FindPlayer(37);
+        return (_server ?? Boot.Server).World.FindAccount("tester").FindPlayer(37);
     }
 
     private static string Label(string path)
@@ -121,6 +138,29 @@ public class ArchiveArenaTests : IDisposable
         Assert.Equal(1001, enemy.FighterList[0].Id);
     }
 
+    // The fight that wins the treasure closes the arena panel, where the treasure shows: it is paid
+    // at the win and shown when the arena opens again.
+    [Fact]
+    public void ArenaTreasureIsPaidAtTheWinAndShownInTheArenaAfterTheFight()
+    {
+        GameServer.Player player = EnterMainScreen("ArenaPanel(Clone)");
+        string arena = PANELS + "/ArenaPanel(Clone)/";
+        Assert.Null(GameRun.Run("click " + GRID + "Arena"));
+        GameRun.Until(() => Label(arena + "treasureRatioLabel") == "7/10", "the arena");
+        player.ArenaWinTimes = 9;
+        Assert.Null(GameRun.Run("click " + arena + "closeButton"));
+        Boot.Server.World.ArenaFightResult(player, 300003, true);
+        GameRun.Until(() => GameManager.Instance.MainPlayer.PlayerInfo.Soul == 400, "the treasure paid");
+        Assert.False(UIManager.Instance.IsPanelOpend(PanelType.RewardPanel));
+
+        Assert.Null(GameRun.Run("click " + GRID + "Arena"));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.RewardPanel), "the treasure shown");
+        Assert.Equal("10/10", Label(arena + "treasureRatioLabel"));
+        ItemInfo treasure = GameManager.Instance.ArenaMgr.ArenaReward[0];
+        Assert.Equal(4, treasure.ItemId);
+        Assert.Equal(100, treasure.ItemCount);
+    }
+
     [Fact]
     public void ArchiveActivatesAnEntryThenTheRestAndShowsThePortrait()
     {
@@ -195,6 +235,34 @@ public class ArchiveArenaTests : IDisposable
         GameRun.Until(() => Label(reward + "labelRewardState") == "Claimed", "the claim");
     }
 
+    // An exchange that costs soul (item 4) asks first, then the stand-in takes the soul.
+    [Fact]
+    public void SoulPricedExchangeAsksThenTakesTheSoul()
+    {
+        string seedFile = Path.Combine(AppContext.BaseDirectory, GameServer.Server.SEED_FILE);
+        JObject seed = JObject.Parse(File.ReadAllText(seedFile));
+        JToken cost = seed.SelectToken("camps[?(@.Id == 9302)].NeedItemList[0].ItemInfo");
+        cost["ItemId"] = 4;
+        cost["ItemCount"] = 50;
+        seedFile = Path.GetTempFileName();
+        File.WriteAllText(seedFile, seed.ToString());
+        _server = new GameServer.Server(seedFile);
+        _server.Start();
+        GameServer.Player player = EnterMainScreen("ArenaPanel(Clone)");
+
+        Assert.Null(GameRun.Run("click " + GRID + "ChrageActivve"));
+        string gift = PANELS + "/RechargeBigGiftPanel(Clone)/";
+        GameRun.Until(() => GameRun.IsOpened(gift + "CampAnnouncementPanel"), "the event panel");
+        Assert.Null(GameRun.Run("click " + gift + "subTab/gridTab/CampSubTabItem(Clone)/btn"));
+        string row = gift + "CampExchangePanel/campVoItem/";
+        GameRun.Until(() => Label(row + "labelTimesLeft") == "Left today: 2", "the exchange row");
+        Assert.Null(GameRun.Run("click " + row + "btnExchange"));
+        Answer("Spend 50 soul on this exchange?", "btnItemYesChoice");
+        GameRun.Until(() => Label(row + "labelTimesLeft") == "Left today: 1", "the exchange made");
+        Assert.Equal(250, player.Soul);
+        Assert.Equal(1, player.Items[2002]);
+    }
+
     [Fact]
     public void GiftCodeGivesItsRewardOnceAndRefusesOthers()
     {
@@ -267,6 +335,8 @@ public class ArchiveArenaTests : IDisposable
         GameRun.Until(() => GameObject.Find(rows + "item0/receivedSpr") != null, "the reward claimed");
         Assert.Null(GameObject.Find(rows + "item0/receiveBtn"));
         Assert.Equal((int)CondtionRewardMissionStatus.Rewarded, player.Seed.achievements[0].Status);
+        // Its reward, two of item 2001, is paid.
+        GameRun.Until(() => GameManager.Instance.ItemMgr.GetItemCount(2001) == 2, "the reward paid");
 
         // An unfinished one jumps to its system.
         Assert.Null(GameObject.Find(rows + "item1/receiveBtn"));
