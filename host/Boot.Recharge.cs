@@ -44,9 +44,12 @@ public static partial class Boot
             lottery.soulTenEffect.effect = "LotterySoulTenEffect";
             lottery.specialEffect.effect = "LotterySpecialEffect";
         };
+        // A day's title button carries the title it previews.
         UnityEngine.Resources.PrefabBuilders["NewChrageDayPanel"] = go =>
         {
-            go.GetComponent<NewChrageDayPanel>().templateRewardItem.rewardedEffect.effect = "RewardedEffect";
+            newContinueChargeDayItem day = go.GetComponent<NewChrageDayPanel>().templateRewardItem;
+            day.rewardedEffect.effect = "RewardedEffect";
+            day.titleBtn.gameObject.AddComponent<TitleItemInfo>();
         };
         // The tab strips hold one tab each, the template of the others; the sub panels are the
         // event panels of the kinds its events show, each with its row.

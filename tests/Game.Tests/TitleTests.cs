@@ -137,6 +137,21 @@ public class TitleTests : IDisposable
         Assert.Equal(0, _titles.GetTitleInfo(5).State);
     }
 
+    // J65's day rows: a day whose reward is a title (day 4, Lantern Night) previews it.
+    [Fact]
+    public void ConsecutiveDayTitleButtonPreviewsTheDaysTitle()
+    {
+        const string DAY = "UI Root/UI Root Main(Clone)/NewChrageDayPanel(Clone)/uiGrid/3/";
+        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN + "/SystemGrid/NewContinueChargeDay") != null, "the top-up days");
+        Assert.Null(GameRun.Run("click " + Boot.MAIN_SCREEN + "/SystemGrid/NewContinueChargeDay"));
+        GameRun.Until(() => GameObject.Find(DAY + "titleNameicon") != null
+            && GameObject.Find(DAY + "titleNameicon").GetComponent<UISprite>().spriteName == "title_4", "the title day");
+        Assert.Null(GameRun.Run("click " + DAY + "titleBtn"));
+        const string PREVIEW = "UI Root/UI Root Main(Clone)/PreviewTitlePanel(Clone)";
+        GameRun.Until(() => GameRun.IsOpened(PREVIEW), "the preview");
+        Assert.Equal("Lantern Night", GameObject.Find(PREVIEW + "/labTitle").GetComponent<UILabel>().text);
+    }
+
     // PlayerBinder, which puts the worn title over the actor, is not in the build yet: the panel
     // is given the worn title as the binder gives it.
     [Fact]
