@@ -40,6 +40,12 @@ public static partial class Boot
         };
         list.Add(PanelConfig(PanelType.ActivityCDKeyPanel, "ActivityCDKeyPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ActivityOverPanel, "ActivityOverPanel", UIGroupType.Main));
+        // The cooldown's time shows in the block that the panel hides without a cooldown.
+        Resources.PrefabBuilders["ArenaPanel"] = delegate(GameObject go)
+        {
+            ArenaPanel panel = go.GetComponent<ArenaPanel>();
+            panel.cdLabel.transform.SetParent(panel.cdShow.transform, false);
+        };
         PrefabButtons("ArenaPanel", delegate(GameObject go)
         {
             ArenaPanel panel = go.GetComponent<ArenaPanel>();
