@@ -36,6 +36,16 @@ public static partial class Boot
                     ChildAt(box, label).AddComponent<UILabel>();
                 }
             }
+            // The full list, over the panel: its rows (a hidden template row, copied for each
+            // ranked player) and close button.
+            rank.rankListOpenClose.panelGroup = PanelGroup.Popup;
+            RechargeRankListItem rankList = rank.rankListOpenClose.gameObject.AddComponent<RechargeRankListItem>();
+            rankList.rechargePanel = rank;
+            rankList.rankContent = Child(rankList.transform, "rankContent").AddComponent<UIWrapContent>();
+            UnityEngine.GameObject row = Child(rankList.rankContent.transform, "RechargeRankItem");
+            UnityEngine.Resources.Carry(row, typeof(RechargeRankItem));
+            row.SetActive(false);
+            EventDelegate.Add(Button(rankList.gameObject, "closeBtn").onClick, rank.rankListOpenClose.ClosePanel);
         };
         UnityEngine.Resources.PrefabBuilders["LotteryPanel"] = go =>
         {

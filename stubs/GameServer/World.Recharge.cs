@@ -511,9 +511,11 @@ namespace GameServer
             }
             int index = players.IndexOf(session.Player);
             bean.MyRank = index + 1;
-            // What the player needs to pass the one above (or to enter the rank).
+            // What the player needs to pass the one above (or to enter the rank), one unit more:
+            // top-up amounts are in hundredths, as the client reads them.
+            int unit = type == RechargeRankMgr.ContentType.RechargeOneDay || type == RechargeRankMgr.ContentType.RechargeAll ? 100 : 1;
             int mine = value(session.Player);
-            bean.ImproveMoney = index == 0 ? 0 : index > 0 ? value(players[index - 1]) - mine + 1 : 1;
+            bean.ImproveMoney = index == 0 ? 0 : index > 0 ? value(players[index - 1]) - mine + unit : unit;
             return bean;
         }
 

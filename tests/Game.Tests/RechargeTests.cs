@@ -183,11 +183,22 @@ public class RechargeTests : IDisposable
         Open<RechargeRankPanel>("RechargeRank", "RechargeRankPanel");
         RechargeRankMgr ranks = Game.RechargeRankMgr;
         GameRun.Until(() => ranks.GetRankInfoByType(RechargeRankMgr.RankType.Recharge).SumRank != null, "the rank list");
+        // Nobody topped up today: one more enters the rank.
+        Assert.Equal("Top up 1 to enter the rank", Text("RechargeRankPanel(Clone)/myRank"));
         Click("RechargeRankPanel(Clone)/allRankBtn");
-        // Rival topped up 30 and the tester 6: 24 more climbs a place.
-        Assert.Equal("Total rank 2, 24 more to climb", Text("RechargeRankPanel(Clone)/myRank"));
+        // Rival topped up 30 and the tester 6: 25 more climbs a place.
+        Assert.Equal("Total rank 2, 25 more to climb", Text("RechargeRankPanel(Clone)/myRank"));
         Assert.Equal("Rival", Text("RechargeRankPanel(Clone)/rewardList0/playerLabel"));
         Assert.Equal("Tester", Text("RechargeRankPanel(Clone)/rewardList1/playerLabel"));
+
+        // The full list: a row for each ranked player, a medal for the first three.
+        Click("RechargeRankPanel(Clone)/RankContentBtn");
+        const string LIST = "RechargeRankPanel(Clone)/rankListOpenClose/rankContent";
+        GameRun.Until(() => Shown(LIST), "the full list");
+        Assert.Equal(new[] { "1 Rival ico_ranking_No1", "2 Tester ico_ranking_No2" },
+            Array.ConvertAll(GameObject.Find(PANELS + LIST).GetComponentsInChildren<RechargeRankItem>(),
+                r => r.labelRank.text + " " + r.labelPlayerName.text + " " + r.TopIcon.spriteName));
+        Click("RechargeRankPanel(Clone)/rankListOpenClose/closeBtn");
 
         RechargeRankBean consume = ranks.GetRankInfoByType(RechargeRankMgr.RankType.Consume).SumRank;
         Assert.Equal(0, consume.MyRank);
