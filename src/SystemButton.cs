@@ -19,7 +19,8 @@ public class SystemButton : MonoBehaviour
 
     void Start()
     {
-        gameObject.SetActive(MainSceneUIManager.IsSystemUnlock(systemType, subType));
+        // Goes through the change of state, so that the grid closes up over a hidden button.
+        OnSystemUnlockStateChanged(systemType, MainSceneUIManager.IsSystemUnlock(systemType, subType), subType);
     }
 
     void OnDestroy()

@@ -324,6 +324,20 @@ public class RechargeTests : IDisposable
     }
 
     [Fact]
+    public void LockedSystemButtonsLeaveNoGapInTheMainScreenGrid()
+    {
+        Start();
+        // Pet, Discovery and Escort are locked at level 12: the others stand in consecutive cells.
+        Assert.Null(GameObject.Find(GRID + "Pet"));
+        UIGrid grid = GameObject.Find(GRID.TrimEnd('/')).GetComponent<UIGrid>();
+        System.Collections.Generic.List<Transform> buttons = grid.GetChildList();
+        for (int i = 0; i < buttons.Count; ++i)
+        {
+            Assert.Equal(grid.cellWidth * i, buttons[i].localPosition.x);
+        }
+    }
+
+    [Fact]
     public void J69_SignInTodayAndSeeItMarked()
     {
         Start();
