@@ -69,6 +69,8 @@ public class ReChargeSoulPanel : MonoBehaviour
         {
             RechargeBaseInfo info = list[i];
             string leftTime = string.Empty;
+            NormalCommodity commodity = null;
+            int bought = 0;
             if (rechargeMgr.IsVipRecommendCommodity(info))
             {
                 VipRechargeBaseInfo offer = GetVipOffer(info.CommodityId);
@@ -77,11 +79,15 @@ public class ReChargeSoulPanel : MonoBehaviour
                     continue;
                 }
                 leftTime = " " + offer.OverTimeLeft.TimeToString4();
+                bought = rechargeMgr.IsBuyVipGift(info.CommodityId) ? 1 : 0;
+            }
+            else
+            {
+                commodity = rechargeMgr.GetNormalCommodity(info.CommodityId);
+                bought = commodity == null ? 0 : commodity.PurchasedTimes;
             }
             UILabel label = GetCommodityLabel(count++);
             label.name = info.CommodityId.ToString();
-            NormalCommodity commodity = rechargeMgr.GetNormalCommodity(info.CommodityId);
-            int bought = commodity == null ? 0 : commodity.PurchasedTimes;
             float ratio = commodity == null ? 1f : commodity.BaseRewardRatio;
             label.text = string.Format("{0} {1} {2}/{3} x{4}{5}", info.CommodityId, RechargeMgr.GetPriceCount(info.CommodityPrice),
                 bought, info.Count, ratio, leftTime);
@@ -135,16 +141,38 @@ public class ReChargeSoulPanel : MonoBehaviour
         }
         else if (result != PurchaseFailedType.None)
         {
-            Singleton<AlertMgr>.Instance.OpenSimpleTips(result.ToString());
+            Singleton<AlertMgr>.Instance.OpenSimpleTips(LanUtil.GetLanStr(GetFailedTextId(result)));
+        }
+    }
+
+    /// <summary>
+    /// The text of a failed purchase: top-up closed or forbidden (AlertMgr's notice), the
+    /// purchase condition unmet, or the commodity not on sell (or expired).
+    /// </summary>
+    private static int GetFailedTextId(PurchaseFailedType result)
+    {
+        switch (result)
+        {
+            case PurchaseFailedType.RechargeNotOpen:
+            case PurchaseFailedType.ForbiddenRecharge:
+                return 2111;
+            case PurchaseFailedType.NotMeetPurchasePrecondition:
+                return 129491;
+            default:
+                return 129490;
         }
     }
 
     private void OnBingo()
     {
         RechargeSoulBingoResult result = Singleton<GameManager>.Instance.RechargeMgr.ReqRechargeSoulBingo();
-        if (result != RechargeSoulBingoResult.Success)
+        if (result == RechargeSoulBingoResult.SoulBingoTimesNotEnough)
         {
-            Singleton<AlertMgr>.Instance.OpenSimpleTips(result.ToString());
+            Singleton<AlertMgr>.Instance.OpenSimpleTips(LanUtil.GetLanStr(129492));
+        }
+        else if (result == RechargeSoulBingoResult.BaseRewardRatioActivityNotOpen)
+        {
+            Singleton<AlertMgr>.Instance.OpenSimpleTips(LanUtil.GetLanStr(129493));
         }
     }
 

@@ -53,6 +53,11 @@ public class RechargeTests : IDisposable
         return GameObject.Find(PANELS + path) != null;
     }
 
+    private static string Notice()
+    {
+        return GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text;
+    }
+
     [Fact]
     public void J58_CatalogBuysWithSoulAndPlatformPayStaysUnpaid()
     {
@@ -99,7 +104,11 @@ public class RechargeTests : IDisposable
         Assert.True(Game.RechargeMgr.CurBaseRewardRatio >= 1.5f);
         Assert.Equal(Game.RechargeMgr.MaxBaseRewardRatio, Game.RechargeMgr.GetNormalCommodity(101).BaseRewardRatio);
 
-        Assert.Equal(RechargeSoulBingoResult.SoulBingoTimesNotEnough, Game.RechargeMgr.ReqRechargeSoulBingo());
+        // The VIP times are used: the tip says so in the game's text, and nothing is sent.
+        Click("ReChargeSoulPanel(Clone)/bingoBtn");
+        GameRun.Until(() => Singleton<UIManager>.Instance.IsPanelOpend(PanelType.AlertMessage), "the tip");
+        Assert.Equal("No bingo left: a higher VIP level gives more", Notice());
+        Assert.Single(Boot.Server.Received.FindAll(m => m is ReqRechargeSoulBingoMessage));
         Click("ReChargeSoulPanel(Clone)/commodityGrid/101");
         // The base reward and, once, the extra of the bingo ratio.
         int expected = 5 + (int)Math.Round(5 * (Game.RechargeMgr.MaxBaseRewardRatio - 1));
@@ -119,6 +128,11 @@ public class RechargeTests : IDisposable
         Assert.StartsWith("201 100 0/1 x1 00:59:5", Text(ROWS + "201"));
         Assert.Equal(new[] { 201 }, Game.RechargeMgr.OnSellVipRecommend.ConvertAll(o => o.CommodityId));
         Assert.NotNull(GameObject.Find(GRID + "VipRechargeCommodity"));
+
+        // A bought offer counts as bought once of once.
+        Click(ROWS + "201");
+        GameRun.Until(() => Text(ROWS + "201").StartsWith("201 100 1/1"), "the offer bought");
+        Assert.Equal(200, _player.Soul);
     }
 
     [Fact]
@@ -321,6 +335,20 @@ public class RechargeTests : IDisposable
         Assert.Equal(ExchangeStatus.Success, Game.Exchange.ReqExchangeMsg(ExchangeType.ExchangePower));
         GameRun.Until(() => _player.EnergyExchanges == 1, "the energy exchange");
         Assert.Equal(60, _player.Health);
+    }
+
+    [Fact]
+    public void LockedSystemButtonsLeaveNoGapInTheMainScreenGrid()
+    {
+        Start();
+        // Pet, Discovery and Escort are locked at level 12: the others stand in consecutive cells.
+        Assert.Null(GameObject.Find(GRID + "Pet"));
+        UIGrid grid = GameObject.Find(GRID.TrimEnd('/')).GetComponent<UIGrid>();
+        System.Collections.Generic.List<Transform> buttons = grid.GetChildList();
+        for (int i = 0; i < buttons.Count; ++i)
+        {
+            Assert.Equal(grid.cellWidth * i, buttons[i].localPosition.x);
+        }
     }
 
     [Fact]
