@@ -14,6 +14,8 @@ public class BuyItemPanel : MonoBehaviour
 
     private OpenClosePanel _openClosePanel;
     private BuyItemInfo _buyItemInfo;
+    private int _priceType;
+    private int _price;
 
     void Awake()
     {
@@ -36,11 +38,29 @@ public class BuyItemPanel : MonoBehaviour
             price = MathUtil.RoundToInt(price * shopInfo.DiscountNum * 0.0001f);
         }
         priceLabel.text = price.ToString();
+        _priceType = baseInfo.PriceType;
+        _price = price;
     }
 
+    /// <summary>
+    /// Short of gold or soul, the notice offers the exchange or the top-up instead of buying; the
+    /// panel closes either way.
+    /// </summary>
     private void OnBuy()
     {
-        Singleton<GameManager>.Instance.Shop.ReqBuyShopItem(_buyItemInfo.ShopType, _buyItemInfo.Index);
+        PlayerBaseInfo playerInfo = Singleton<GameManager>.Instance.MainPlayer.PlayerInfo;
+        if (_priceType == (int)CurrencyType.Gold && playerInfo.Gold < _price)
+        {
+            Singleton<AlertMgr>.Instance.NoticeExchangeGold();
+        }
+        else if (_priceType == (int)CurrencyType.Soul && playerInfo.Soul < _price)
+        {
+            Singleton<AlertMgr>.Instance.NoticeRechargeSoul();
+        }
+        else
+        {
+            Singleton<GameManager>.Instance.Shop.ReqBuyShopItem(_buyItemInfo.ShopType, _buyItemInfo.Index);
+        }
         OnClose();
     }
 

@@ -58,6 +58,11 @@ public class RechargeTests : IDisposable
         return GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text;
     }
 
+    private static string Notice()
+    {
+        return GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text;
+    }
+
     [Fact]
     public void J58_CatalogBuysWithSoulAndPlatformPayStaysUnpaid()
     {
@@ -315,6 +320,33 @@ public class RechargeTests : IDisposable
     }
 
     [Fact]
+    public void ShopBuyShortOfGoldOffersTheExchangeAndSendsNothing()
+    {
+        Start();
+        // Past the free gold draw, five paid ones spend the tester's 5000 gold.
+        Assert.Equal(StartLotteryResult.Free, Game.Lottery.StartLottery(LotteryType.Gold));
+        GameRun.Until(() => Game.Lottery.NextGoldCD > 0f, "the free draw");
+        for (int gold = 4000; gold >= 0; gold -= 1000)
+        {
+            Assert.Equal(StartLotteryResult.Success, Game.Lottery.StartLottery(LotteryType.Gold));
+            GameRun.Until(() => Game.MainPlayer.PlayerInfo.Gold == gold, "a paid draw");
+        }
+        Open<ShopPanel>("Shop", "ShopPanel");
+        GameRun.Until(() => Game.Shop.FindShopInfo(ShopType.PuyuanShop) != null, "the shop");
+        ShopItemInfo slot = Game.Shop.FindShopInfo(ShopType.PuyuanShop).ItemList.Find(
+            i => Game.Shop.FindShopBaseInfo(i.ShopItemId).PriceType == (int)CurrencyType.Gold);
+
+        Click("ShopPanel(Clone)/shopItemGrid/" + slot.Index + "/buyBtn");
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyItemPanel(Clone)"), "the buy panel");
+        Click("BuyItemPanel(Clone)/buyBtn");
+        GameRun.Until(() => Singleton<UIManager>.Instance.IsPanelOpend(PanelType.AlertMessage), "the gold notice");
+        Assert.Equal("Not enough gold. Exchange soul for gold?", Notice());
+        GameRun.Frames(30);
+        Assert.DoesNotContain(Boot.Server.Received, m => m is ReqBuyShopItemMessage);
+        Assert.False(slot.IsSellOut);
+    }
+
+    [Fact]
     public void J68_GoldExchangeUntilNoneAreLeft()
     {
         Start();
@@ -335,6 +367,20 @@ public class RechargeTests : IDisposable
         Assert.Equal(ExchangeStatus.Success, Game.Exchange.ReqExchangeMsg(ExchangeType.ExchangePower));
         GameRun.Until(() => _player.EnergyExchanges == 1, "the energy exchange");
         Assert.Equal(60, _player.Health);
+    }
+
+    [Fact]
+    public void LockedSystemButtonsLeaveNoGapInTheMainScreenGrid()
+    {
+        Start();
+        // Pet, Discovery and Escort are locked at level 12: the others stand in consecutive cells.
+        Assert.Null(GameObject.Find(GRID + "Pet"));
+        UIGrid grid = GameObject.Find(GRID.TrimEnd('/')).GetComponent<UIGrid>();
+        System.Collections.Generic.List<Transform> buttons = grid.GetChildList();
+        for (int i = 0; i < buttons.Count; ++i)
+        {
+            Assert.Equal(grid.cellWidth * i, buttons[i].localPosition.x);
+        }
     }
 
     [Fact]
