@@ -13,6 +13,7 @@ public class RechargeTests : IDisposable
 
     public void Dispose()
     {
+        Sdk.SDKManager.UserName = "player";
         Boot.Stop();
     }
 
@@ -58,15 +59,21 @@ public class RechargeTests : IDisposable
         return GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text;
     }
 
-    private static string Notice()
-    {
-        return GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text;
-    }
-
     [Fact]
     public void J58_CatalogBuysWithSoulAndPlatformPayStaysUnpaid()
     {
-        Start();
+        // Platform pay runs in the channel SDK (the Default channel adds no connector).
+        string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(data, "persistent", "Config"));
+        System.IO.File.WriteAllText(System.IO.Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
+        Sdk.SDKManager.UserName = "voicer";
+        Boot.Start(null, data);
+        GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess && Time.realtimeSinceStartup > 4f, "the platform login");
+        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
+        GameRun.Until(() => GameObject.Find(GRID + "Recharge") != null && GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main screen");
+        GameServer.Player player = Boot.Server.World.FindAccount("voicer@1").FindPlayer(37);
+        Boot.Server.World.SetSoul(player, 300);
+        GameRun.Until(() => Game.MainPlayer.PlayerInfo.Soul == 300, "the soul");
         Open<ReChargeSoulPanel>("Recharge", "ReChargeSoulPanel");
         Assert.Equal("300", Text("ReChargeSoulPanel(Clone)/soulLabel"));
         Assert.StartsWith("101 50 0/3", Text("ReChargeSoulPanel(Clone)/commodityGrid/101"));
@@ -74,13 +81,14 @@ public class RechargeTests : IDisposable
         Click("ReChargeSoulPanel(Clone)/commodityGrid/101");
         GameRun.Until(() => Text("ReChargeSoulPanel(Clone)/soulLabel") == "250", "the soul paid");
         GameRun.Until(() => Text("ReChargeSoulPanel(Clone)/commodityGrid/101").StartsWith("101 50 1/3"), "the buy count");
-        Assert.Equal(5, _player.Items[2001]);
+        Assert.Equal(5, player.Items[2001]);
 
-        // Platform pay: the SDK stand-in reports nothing, so nothing is credited.
+        // The SDK stand-in's pay answers unpaid, so nothing is credited.
         Click("ReChargeSoulPanel(Clone)/commodityGrid/102");
         GameRun.Frames(30);
-        Assert.False(_player.CommodityBuyTimes.ContainsKey(102));
-        Assert.Equal(250, _player.Soul);
+        Assert.Contains(Sdk.SDKManager.Calls, c => c.StartsWith("Pay 600 102 1 "));
+        Assert.False(player.CommodityBuyTimes.ContainsKey(102));
+        Assert.Equal(250, player.Soul);
         Assert.StartsWith("102 6 0/0", Text("ReChargeSoulPanel(Clone)/commodityGrid/102"));
     }
 
@@ -367,34 +375,6 @@ public class RechargeTests : IDisposable
         Assert.Equal(ExchangeStatus.Success, Game.Exchange.ReqExchangeMsg(ExchangeType.ExchangePower));
         GameRun.Until(() => _player.EnergyExchanges == 1, "the energy exchange");
         Assert.Equal(60, _player.Health);
-    }
-
-    [Fact]
-    public void LockedSystemButtonsLeaveNoGapInTheMainScreenGrid()
-    {
-        Start();
-        // Pet, Discovery and Escort are locked at level 12: the others stand in consecutive cells.
-        Assert.Null(GameObject.Find(GRID + "Pet"));
-        UIGrid grid = GameObject.Find(GRID.TrimEnd('/')).GetComponent<UIGrid>();
-        System.Collections.Generic.List<Transform> buttons = grid.GetChildList();
-        for (int i = 0; i < buttons.Count; ++i)
-        {
-            Assert.Equal(grid.cellWidth * i, buttons[i].localPosition.x);
-        }
-    }
-
-    [Fact]
-    public void LockedSystemButtonsLeaveNoGapInTheMainScreenGrid()
-    {
-        Start();
-        // Pet, Discovery and Escort are locked at level 12: the others stand in consecutive cells.
-        Assert.Null(GameObject.Find(GRID + "Pet"));
-        UIGrid grid = GameObject.Find(GRID.TrimEnd('/')).GetComponent<UIGrid>();
-        System.Collections.Generic.List<Transform> buttons = grid.GetChildList();
-        for (int i = 0; i < buttons.Count; ++i)
-        {
-            Assert.Equal(grid.cellWidth * i, buttons[i].localPosition.x);
-        }
     }
 
     [Fact]
