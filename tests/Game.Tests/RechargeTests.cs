@@ -13,6 +13,7 @@ public class RechargeTests : IDisposable
 
     public void Dispose()
     {
+        Sdk.SDKManager.UserName = "player";
         Boot.Stop();
     }
 
@@ -53,10 +54,26 @@ public class RechargeTests : IDisposable
         return GameObject.Find(PANELS + path) != null;
     }
 
+    private static string Notice()
+    {
+        return GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text;
+    }
+
     [Fact]
     public void J58_CatalogBuysWithSoulAndPlatformPayStaysUnpaid()
     {
-        Start();
+        // Platform pay runs in the channel SDK (the Default channel adds no connector).
+        string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(data, "persistent", "Config"));
+        System.IO.File.WriteAllText(System.IO.Path.Combine(data, "persistent", "Config", "PlatformConfig.txt"), "SDK");
+        Sdk.SDKManager.UserName = "voicer";
+        Boot.Start(null, data);
+        GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess && Time.realtimeSinceStartup > 4f, "the platform login");
+        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
+        GameRun.Until(() => GameObject.Find(GRID + "Recharge") != null && GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main screen");
+        GameServer.Player player = Boot.Server.World.FindAccount("voicer@1").FindPlayer(37);
+        Boot.Server.World.SetSoul(player, 300);
+        GameRun.Until(() => Game.MainPlayer.PlayerInfo.Soul == 300, "the soul");
         Open<ReChargeSoulPanel>("Recharge", "ReChargeSoulPanel");
         Assert.Equal("300", Text("ReChargeSoulPanel(Clone)/soulLabel"));
         Assert.StartsWith("101 50 0/3", Text("ReChargeSoulPanel(Clone)/commodityGrid/101"));
@@ -64,13 +81,14 @@ public class RechargeTests : IDisposable
         Click("ReChargeSoulPanel(Clone)/commodityGrid/101");
         GameRun.Until(() => Text("ReChargeSoulPanel(Clone)/soulLabel") == "250", "the soul paid");
         GameRun.Until(() => Text("ReChargeSoulPanel(Clone)/commodityGrid/101").StartsWith("101 50 1/3"), "the buy count");
-        Assert.Equal(5, _player.Items[2001]);
+        Assert.Equal(5, player.Items[2001]);
 
-        // Platform pay: the SDK stand-in reports nothing, so nothing is credited.
+        // The SDK stand-in's pay answers unpaid, so nothing is credited.
         Click("ReChargeSoulPanel(Clone)/commodityGrid/102");
         GameRun.Frames(30);
-        Assert.False(_player.CommodityBuyTimes.ContainsKey(102));
-        Assert.Equal(250, _player.Soul);
+        Assert.Contains(Sdk.SDKManager.Calls, c => c.StartsWith("Pay 600 102 1 "));
+        Assert.False(player.CommodityBuyTimes.ContainsKey(102));
+        Assert.Equal(250, player.Soul);
         Assert.StartsWith("102 6 0/0", Text("ReChargeSoulPanel(Clone)/commodityGrid/102"));
     }
 
@@ -99,7 +117,11 @@ public class RechargeTests : IDisposable
         Assert.True(Game.RechargeMgr.CurBaseRewardRatio >= 1.5f);
         Assert.Equal(Game.RechargeMgr.MaxBaseRewardRatio, Game.RechargeMgr.GetNormalCommodity(101).BaseRewardRatio);
 
-        Assert.Equal(RechargeSoulBingoResult.SoulBingoTimesNotEnough, Game.RechargeMgr.ReqRechargeSoulBingo());
+        // The VIP times are used: the tip says so in the game's text, and nothing is sent.
+        Click("ReChargeSoulPanel(Clone)/bingoBtn");
+        GameRun.Until(() => Singleton<UIManager>.Instance.IsPanelOpend(PanelType.AlertMessage), "the tip");
+        Assert.Equal("No bingo left: a higher VIP level gives more", Notice());
+        Assert.Single(Boot.Server.Received.FindAll(m => m is ReqRechargeSoulBingoMessage));
         Click("ReChargeSoulPanel(Clone)/commodityGrid/101");
         // The base reward and, once, the extra of the bingo ratio.
         int expected = 5 + (int)Math.Round(5 * (Game.RechargeMgr.MaxBaseRewardRatio - 1));
@@ -119,6 +141,11 @@ public class RechargeTests : IDisposable
         Assert.StartsWith("201 100 0/1 x1 00:59:5", Text(ROWS + "201"));
         Assert.Equal(new[] { 201 }, Game.RechargeMgr.OnSellVipRecommend.ConvertAll(o => o.CommodityId));
         Assert.NotNull(GameObject.Find(GRID + "VipRechargeCommodity"));
+
+        // A bought offer counts as bought once of once.
+        Click(ROWS + "201");
+        GameRun.Until(() => Text(ROWS + "201").StartsWith("201 100 1/1"), "the offer bought");
+        Assert.Equal(200, _player.Soul);
     }
 
     [Fact]
@@ -186,11 +213,22 @@ public class RechargeTests : IDisposable
         Open<RechargeRankPanel>("RechargeRank", "RechargeRankPanel");
         RechargeRankMgr ranks = Game.RechargeRankMgr;
         GameRun.Until(() => ranks.GetRankInfoByType(RechargeRankMgr.RankType.Recharge).SumRank != null, "the rank list");
+        // Nobody topped up today: one more enters the rank.
+        Assert.Equal("Top up 1 to enter the rank", Text("RechargeRankPanel(Clone)/myRank"));
         Click("RechargeRankPanel(Clone)/allRankBtn");
-        // Rival topped up 30 and the tester 6: 24 more climbs a place.
-        Assert.Equal("Total rank 2, 24 more to climb", Text("RechargeRankPanel(Clone)/myRank"));
+        // Rival topped up 30 and the tester 6: 25 more climbs a place.
+        Assert.Equal("Total rank 2, 25 more to climb", Text("RechargeRankPanel(Clone)/myRank"));
         Assert.Equal("Rival", Text("RechargeRankPanel(Clone)/rewardList0/playerLabel"));
         Assert.Equal("Tester", Text("RechargeRankPanel(Clone)/rewardList1/playerLabel"));
+
+        // The full list: a row for each ranked player, a medal for the first three.
+        Click("RechargeRankPanel(Clone)/RankContentBtn");
+        const string LIST = "RechargeRankPanel(Clone)/rankListOpenClose/rankContent";
+        GameRun.Until(() => Shown(LIST), "the full list");
+        Assert.Equal(new[] { "1 Rival ico_ranking_No1", "2 Tester ico_ranking_No2" },
+            Array.ConvertAll(GameObject.Find(PANELS + LIST).GetComponentsInChildren<RechargeRankItem>(),
+                r => r.labelRank.text + " " + r.labelPlayerName.text + " " + r.TopIcon.spriteName));
+        Click("RechargeRankPanel(Clone)/rankListOpenClose/closeBtn");
 
         RechargeRankBean consume = ranks.GetRankInfoByType(RechargeRankMgr.RankType.Consume).SumRank;
         Assert.Equal(0, consume.MyRank);
@@ -293,6 +331,33 @@ public class RechargeTests : IDisposable
     }
 
     [Fact]
+    public void ShopBuyShortOfGoldOffersTheExchangeAndSendsNothing()
+    {
+        Start();
+        // Past the free gold draw, five paid ones spend the tester's 5000 gold.
+        Assert.Equal(StartLotteryResult.Free, Game.Lottery.StartLottery(LotteryType.Gold));
+        GameRun.Until(() => Game.Lottery.NextGoldCD > 0f, "the free draw");
+        for (int gold = 4000; gold >= 0; gold -= 1000)
+        {
+            Assert.Equal(StartLotteryResult.Success, Game.Lottery.StartLottery(LotteryType.Gold));
+            GameRun.Until(() => Game.MainPlayer.PlayerInfo.Gold == gold, "a paid draw");
+        }
+        Open<ShopPanel>("Shop", "ShopPanel");
+        GameRun.Until(() => Game.Shop.FindShopInfo(ShopType.PuyuanShop) != null, "the shop");
+        ShopItemInfo slot = Game.Shop.FindShopInfo(ShopType.PuyuanShop).ItemList.Find(
+            i => Game.Shop.FindShopBaseInfo(i.ShopItemId).PriceType == (int)CurrencyType.Gold);
+
+        Click("ShopPanel(Clone)/shopItemGrid/" + slot.Index + "/buyBtn");
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyItemPanel(Clone)"), "the buy panel");
+        Click("BuyItemPanel(Clone)/buyBtn");
+        GameRun.Until(() => Singleton<UIManager>.Instance.IsPanelOpend(PanelType.AlertMessage), "the gold notice");
+        Assert.Equal("Not enough gold. Exchange soul for gold?", Notice());
+        GameRun.Frames(30);
+        Assert.DoesNotContain(Boot.Server.Received, m => m is ReqBuyShopItemMessage);
+        Assert.False(slot.IsSellOut);
+    }
+
+    [Fact]
     public void J68_GoldExchangeUntilNoneAreLeft()
     {
         Start();
@@ -313,6 +378,20 @@ public class RechargeTests : IDisposable
         Assert.Equal(ExchangeStatus.Success, Game.Exchange.ReqExchangeMsg(ExchangeType.ExchangePower));
         GameRun.Until(() => _player.EnergyExchanges == 1, "the energy exchange");
         Assert.Equal(60, _player.Health);
+    }
+
+    [Fact]
+    public void LockedSystemButtonsLeaveNoGapInTheMainScreenGrid()
+    {
+        Start();
+        // Pet, Discovery and Escort are locked at level 12: the others stand in consecutive cells.
+        Assert.Null(GameObject.Find(GRID + "Pet"));
+        UIGrid grid = GameObject.Find(GRID.TrimEnd('/')).GetComponent<UIGrid>();
+        System.Collections.Generic.List<Transform> buttons = grid.GetChildList();
+        for (int i = 0; i < buttons.Count; ++i)
+        {
+            Assert.Equal(grid.cellWidth * i, buttons[i].localPosition.x);
+        }
     }
 
     [Fact]
