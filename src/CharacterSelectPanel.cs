@@ -88,7 +88,7 @@ public class CharacterSelectPanel : MonoBehaviour
     private void UpdateItem(GameObject item)
     {
         bool selected = GameManager.Instance.SelectCharacterMgr.IsCharacterSelected(int.Parse(item.name));
-        item.GetComponentInChildren<UILabel>().text = selected ? item.name + " *" : item.name;
+        item.GetComponentInChildren<UILabel>(true).text = selected ? item.name + " *" : item.name;
     }
 
     private void OnCloseClick()

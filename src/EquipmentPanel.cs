@@ -20,7 +20,21 @@ public class EquipmentPanel : MonoBehaviour
     private void OnOpenPanelStart(object param)
     {
         MainPlayer player = GameManager.Instance.MainPlayer;
-        Equipment equipment = player.GetCharacterById(player.CurCharacter).EquipmentList[0];
+        List<Equipment> equipmentList = player.GetCharacterById(player.CurCharacter).EquipmentList;
+        if (equipmentList.Count == 0)
+        {
+            // A character without equipment shows none.
+            for (int i = 0; i < attributeList.Count; i++)
+            {
+                attributeList[i].gameObject.SetActive(false);
+            }
+            for (int i = 0; i < skillList.Count; i++)
+            {
+                skillList[i].gameObject.SetActive(false);
+            }
+            return;
+        }
+        Equipment equipment = equipmentList[0];
         ConfigManager configs = ConfigManager.Instance;
         EquipmentRankupConfig config = configs.EquipStage.GetConfigById(equipment.StageId);
         CharacterAttributesMin attributes = config.Attributes;

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The step before an explore level: shows the level's kind and starts it (a fight for a normal or
 /// boss level, with the map team's first living members; the event for an event level) or skips
-/// it; an event's result comes back in the tip, whose Next closes this panel for the map.
+/// it; an event's result comes back in the tip, whose Next goes back to the map, as do the close
+/// button and a skip once the map has moved on. A map given up closes it.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
 public class ExplorePreparePanel : MonoBehaviour
@@ -12,10 +13,12 @@ public class ExplorePreparePanel : MonoBehaviour
     public UILabel levelType;
     public UIButton startBtn;
     public UIButton skipBtn;
+    public UIButton closeBtn;
     public ExploreEventTip eventTip;
 
     private OpenClosePanel _openClosePanel;
     private ExploreType _type;
+    private bool _isSkipped;
 
     void Awake()
     {
@@ -23,7 +26,11 @@ public class ExplorePreparePanel : MonoBehaviour
         _openClosePanel.OnOpenStartEvent += OnOpenPanelStart;
         EventDelegate.Add(startBtn.onClick, OnStartClick);
         EventDelegate.Add(skipBtn.onClick, OnSkipClick);
-        GameManager.Instance.ExploreMgr.OnExcutedLevelEvent += OnExcutedLevel;
+        EventDelegate.Add(closeBtn.onClick, OnShowTips);
+        ExploreMgr mgr = GameManager.Instance.ExploreMgr;
+        mgr.OnExcutedLevelEvent += OnExcutedLevel;
+        mgr.OnSkipUpResultEvent += OnSkipUpResult;
+        mgr.OnExploreInfoChangedEvent += OnExploreInfoChanged;
     }
 
     void OnDestroy()
@@ -33,6 +40,8 @@ public class ExplorePreparePanel : MonoBehaviour
         if (gameMgr != null)
         {
             gameMgr.ExploreMgr.OnExcutedLevelEvent -= OnExcutedLevel;
+            gameMgr.ExploreMgr.OnSkipUpResultEvent -= OnSkipUpResult;
+            gameMgr.ExploreMgr.OnExploreInfoChangedEvent -= OnExploreInfoChanged;
         }
     }
 
@@ -41,6 +50,7 @@ public class ExplorePreparePanel : MonoBehaviour
         _type = (ExploreType)param;
         levelType.text = _type.ToString();
         eventTip.gameObject.SetActive(false);
+        _isSkipped = false;
     }
 
     private bool IsEvent
@@ -92,8 +102,42 @@ public class ExplorePreparePanel : MonoBehaviour
         eventTip.SetEventTip(mgr.EventExcutedList[0]);
     }
 
+    /// <summary>
+    /// The skip's reply comes before the map's new level: a skipped level goes back to the map once
+    /// that has come.
+    /// </summary>
+    private void OnSkipUpResult(ExploreMgr.ExploreSkipResult result)
+    {
+        if (!_openClosePanel.IsOpened)
+        {
+            return;
+        }
+        _isSkipped = result == ExploreMgr.ExploreSkipResult.Success;
+        if (!_isSkipped)
+        {
+            AlertMgr.Instance.OpenSimpleTips(result.ToString());
+        }
+    }
+
+    private void OnExploreInfoChanged()
+    {
+        if (!_openClosePanel.IsOpened)
+        {
+            return;
+        }
+        if (GameManager.Instance.ExploreMgr.CurLevelId == 0)
+        {
+            _openClosePanel.Close();
+        }
+        else if (_isSkipped)
+        {
+            OnShowTips();
+        }
+    }
+
     public void OnShowTips()
     {
         _openClosePanel.Close();
+        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, MapEntranceType.Formal);
     }
 }

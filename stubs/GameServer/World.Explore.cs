@@ -424,7 +424,7 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>Buys a challenge at the next price, paid in soul.</summary>
+        /// <summary>Buys a challenge at the next price, paid in soul; the new counts come before the reply, which the client reads them on.</summary>
         private void ReqBuyExploreTimes(Session session, ReqBuyExploreTimesMessage req)
         {
             Player player = session.Player;
@@ -436,14 +436,11 @@ namespace GameServer
                 ++player.ExploreBoughtTimes;
                 ++player.ExploreChallengeTimes;
                 SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
+                SendExploreBase(session);
             }
             ResBuyExploreTimesMessage res = new ResBuyExploreTimesMessage();
             res.Result = ok ? 0 : 1;
             session.Send(res);
-            if (ok)
-            {
-                SendExploreBase(session);
-            }
         }
 
         /// <summary>The fight may start at the current level with members of the team.</summary>
