@@ -19,12 +19,16 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.EquipmentPanel, "EquipmentPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.GirlPanel, "GirlPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SoulResonanceSelectPanel, "SoulResonanceSelectPanel", UIGroupType.Main));
-        // The explore maps' items stand on the map's levels, as the prefabs hold them.
-        Resources.PrefabBuilders["ExplorePanel"] = go => SetMapLevels(go.GetComponent<ExplorePanel>().mapMinPanel.mapList);
+        // The explore maps' items stand on the map's levels and their lines join them, as the prefabs hold them.
+        Resources.PrefabBuilders["ExplorePanel"] = go =>
+        {
+            ExploreMapMinPanel map = go.GetComponent<ExplorePanel>().mapMinPanel;
+            SetMapLevels(map.mapList, map.mapLineList);
+        };
         Resources.PrefabBuilders["ExploreMapPanel"] = go =>
         {
             ExploreMapPanel panel = go.GetComponent<ExploreMapPanel>();
-            SetMapLevels(panel.mapList);
+            SetMapLevels(panel.mapList, panel.mapLineList);
             panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
             panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
         };
@@ -43,6 +47,16 @@ public static partial class Boot
             row.transform.SetParent(list.rankContent.transform, false);
             Resources.Carry(row, typeof(PetSkillItem));
         };
+        // The tips' link row is a hidden template, copied for each link.
+        Resources.PrefabBuilders["ItemTipsPanel"] = go => go.GetComponent<ItemTipsPanel>().linkTemplate.gameObject.SetActive(false);
+        // A click on a discovery head drops its hero (DiscoverySelectCharacterHead.OnClickCharacterHead).
+        Resources.PrefabBuilders["DiscoveryPanel"] = go =>
+        {
+            foreach (DiscoverySelectCharacterHead head in go.GetComponent<DiscoveryPanel>().selectCharacter.headList)
+            {
+                Button(head.gameObject, head.OnClickCharacterHead);
+            }
+        };
         Resources.PrefabBuilders["EscortPanel"] = go => SetEscortBags(go.GetComponent<EscortPanel>().showTweenPanel);
         // The event tip lies on the prepare panel it returns to.
         Resources.PrefabBuilders["ExplorePreparePanel"] = go =>
@@ -50,6 +64,28 @@ public static partial class Boot
             ExplorePreparePanel panel = go.GetComponent<ExplorePreparePanel>();
             panel.eventTip.preparePanel = Own(panel.eventTip.preparePanel, panel);
         };
+    }
+
+    /// <summary>
+    /// The item icons in the panels open their tips when clicked (ItemIconInfo.OnShowTips), as the
+    /// item icon's prefab wires its button: each panel's builder ends with ItemIcons, once.
+    /// </summary>
+    private static void ItemIconButtons(List<UIManager.PanelPrefabConfig> list)
+    {
+        foreach (UIManager.PanelPrefabConfig config in list)
+        {
+            System.Action<GameObject> build;
+            Resources.PrefabBuilders.TryGetValue(config.name, out build);
+            Resources.PrefabBuilders[config.name] = build - ItemIcons + ItemIcons;
+        }
+    }
+
+    private static void ItemIcons(GameObject go)
+    {
+        foreach (ItemIconInfo icon in go.GetComponentsInChildren<ItemIconInfo>(true))
+        {
+            Button(icon.imgIcon.gameObject, icon.OnShowTips);
+        }
     }
 
     /// <summary>The escort bags' sprites, a bag for each cargo and star.</summary>
@@ -157,11 +193,17 @@ public static partial class Boot
         return panel;
     }
 
-    private static void SetMapLevels(List<ExploreMapItem> mapList)
+    /// <summary>The map's levels in the table's order, each line from a level to the next.</summary>
+    private static void SetMapLevels(List<ExploreMapItem> mapList, List<ExploreMapLine> lines)
     {
         for (int i = 0; i < mapList.Count; ++i)
         {
             mapList[i].levelId = i + 1;
+        }
+        for (int i = 0; i < lines.Count; ++i)
+        {
+            lines[i].startLevelId = i + 1;
+            lines[i].endLevelId = i + 2;
         }
     }
 }

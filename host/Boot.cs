@@ -190,6 +190,7 @@ public static partial class Boot
         AddRechargePanels(list);
         AddExplorePanels(list);
         AddUpdatePanels(list);
+        ItemIconButtons(list);
         return list;
     }
 

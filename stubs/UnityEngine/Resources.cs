@@ -156,6 +156,19 @@ namespace UnityEngine
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 JsonObjectContract contract = base.CreateObjectContract(objectType);
+                // A list or array field that the JSON leaves out is empty, not null, as Unity's serializer has it.
+                List<FieldInfo> lists = Clone.SerializedFields(objectType).FindAll(f => f.FieldType.IsArray
+                    || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>));
+                contract.OnDeserializedCallbacks.Add((o, c) =>
+                {
+                    foreach (FieldInfo f in lists)
+                    {
+                        if (f.GetValue(o) == null)
+                        {
+                            f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                        }
+                    }
+                });
                 if (typeof(ISerializationCallbackReceiver).IsAssignableFrom(objectType) && !typeof(ScriptableObject).IsAssignableFrom(objectType))
                 {
                     contract.OnDeserializedCallbacks.Add((o, c) => ((ISerializationCallbackReceiver)o).OnAfterDeserialize());
