@@ -24,8 +24,20 @@ public class DiscoveryPanel : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// With the team out the picker is not reset; it shows the team as it was sent: its heads, power
+    /// and chance through the picker's selection, and the discovery's time.
+    /// </summary>
     private void OnOpenFinished()
     {
-        selectCharacter.InitDiscoveryCharacterStatus();
+        DiscoveryMgr discoveryMgr = GameManager.Instance.DiscoveryMgr;
+        if (discoveryMgr.CurDiscoveryStatus == DiscoveryStatus.None)
+        {
+            selectCharacter.InitDiscoveryCharacterStatus();
+            return;
+        }
+        selectCharacter.consumeTimes.text = string.Format(LanUtil.GetLanStr(3607), discoveryMgr.DiscoveryConsumeTime / 60f);
+        GameManager.Instance.SelectCharacterMgr.Init(SelectCharacterShowType.ShowUnlockUsedLimit,
+            discoveryMgr.CurDiscoveryInfo.GetDiscoveryCharacters(), null, false, false, 3, 3);
     }
 }

@@ -437,6 +437,9 @@ namespace GameServer
                 character.IsUnlock = true;
                 character.StageLevel = seedCharacter.stageLevel;
                 character.GrowthLevel = seedCharacter.growthLevel;
+                int hogyokuPower;
+                player.HogyokuPower.TryGetValue(seedCharacter.charId, out hogyokuPower);
+                character.HogyoKuPowerId = hogyokuPower;
                 character.EquipInfos = seedCharacter.equips;
                 character.SkillInfos = CharacterSkills(seedCharacter.charId);
                 character.SoulAbilityInfos = CharacterSoulAbilities(seedCharacter.charId);
