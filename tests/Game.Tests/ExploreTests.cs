@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The explore area's jobs from the main screen: explore lobby and map (J71, J72), pets (J74),
-// training (J76), reactor (J46), escort (J78) and its carts, rob and the hot spring (J45).
+// The explore area's jobs from the main screen: explore lobby and map (J71, J72), pets (J74) and
+// item tips (J79), training (J76), reactor (J46), escort (J78) and its carts, rob and the hot spring (J45).
 public class ExploreTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -19,15 +19,20 @@ public class ExploreTests : IDisposable
     {
         GameRun.Boot();
         Boot.Server.World.FindAccount("tester").FindPlayer(37).ExploreLessTime = exploreLessTime;
-        GameRun.LoginAs("tester", "123456");
-        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null
-            && UIManager.Instance.GetUIGroup(UIGroupType.Main) != null, "the main screen");
+        LogIn("tester");
         GameServer.Player player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
         if (level != player.Level)
         {
             Boot.Server.World.SetLevel(player, level);
         }
         return player;
+    }
+
+    private static void LogIn(string account)
+    {
+        GameRun.LoginAs(account, "123456");
+        GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN) != null
+            && UIManager.Instance.GetUIGroup(UIGroupType.Main) != null, "the main screen");
     }
 
     private static void Open(string system, string panel)
@@ -42,6 +47,10 @@ public class ExploreTests : IDisposable
     {
         GameServer.Player player = Start(20);
         Open("Pet", "PetPanel");
+        // J79: a food's icon opens its tip (the food's table row has no drop links).
+        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/feedItemList0/imgIcon"));
+        GameRun.Until(() => UIManager.Instance.CurOpenedPanelList.Exists(p => p.PanelType == PanelType.ItemTipPanel), "the food's tip");
+        Assert.Equal("12", GameObject.Find(MAIN + "ItemTipsPanel(Clone)/labItemNum").GetComponent<UILabel>().text);
         Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/freeFeedButtonOnce"));
         GameRun.Until(() => player.Items[5201] == 11 && player.Pet.PetExp == 10, "one free feed");
         Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/freeFeedButtonAll"));
@@ -112,9 +121,17 @@ public class ExploreTests : IDisposable
     {
         GameServer.Player player = Start(12);
         ExploreMgr mgr = OpenExplore();
+        // Once closed, the picker opens again on the picked team.
+        GameRun.Until(() => GameObject.Find(MAIN + "CharacterSelectPanel(Clone)") == null, "the picker closed");
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/changeCharaBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "CharacterSelectPanel(Clone)"), "the picker again");
+        Assert.Equal("1002 *", GameObject.Find(MAIN + "CharacterSelectPanel(Clone)/characterGrid/1002/label").GetComponent<UILabel>().text);
+        Pick();
         Assert.Equal(ExploreMgr.ExploreExchangeResult.Success, mgr.ReqBuyChallengeTimes());
         GameRun.Until(() => mgr.ChallengeTimes == 3 && player.Soul == 250, "the bought challenge");
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the bought notice");
+        Assert.Equal(string.Format(LanUtil.GetLanStr(101674), 1),
+            GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text);
         GameRun.Until(() => !UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the bought notice to go");
 
         Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/gameStartBtn"));
@@ -150,20 +167,27 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => GameRun.IsOpened(WIN + "buttonAreaPanel"), "the explore result", 6000);
         Assert.True(mgr.IsBattleSuccess);
         Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
+        GameRun.Until(() => mgr.CurLevelId == 2, "the next level");
         Assert.Null(GameRun.Run("click " + WIN + "buttonAreaPanel/btnConfirm"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 2, "the map again");
+        // The map draws the step from level 1 and its marker moves on to level 2.
+        ExploreMapPanel map = GameObject.Find(MAIN + "ExploreMapPanel(Clone)").GetComponent<ExploreMapPanel>();
+        GameRun.Until(() => map.curSelectLevel.transform.parent == map.mapList[1].transform, "the map moved on");
+        Assert.Equal(1f, map.mapLineList[0].line.fillAmount);
 
-        // Level 2 is an event: its result shows in the tip, whose Next closes the prepare panel.
-        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
+        // Level 2 is an event, reached from the lobby's Continue: its result shows in the tip, whose
+        // Next goes back to the map.
+        Assert.Null(GameRun.Run("click " + GRID + "Explore"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePanel(Clone)"), "the lobby");
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/continueBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map from the lobby");
         Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the event's prepare panel");
         Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
         GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null && player.ExploreLevelId == 3, "the event tip");
         Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
-        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the tip's next");
+        GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)") && GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the tip's next");
 
-        UIManager.Instance.OpenPanel(PanelType.ExploreMapPanel, false, (int)MapEntranceType.Formal);
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map to give up");
         Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
         AnswerYes();
         GameRun.Until(() => player.ExploreLevelId == 0 && mgr.CurLevelId == 0 && GameRun.IsOpened(MAIN + "ExplorePanel(Clone)")
@@ -176,6 +200,53 @@ public class ExploreTests : IDisposable
         player.ExploreLessTime = 2;
         Assert.Equal(ExploreMgr.ExploreExchangeResult.Success, mgr.ReqBuyChallengeTimes());
         GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.LessTime == 0, "the season's end");
+    }
+
+    /// <summary>A run left at the event level: the prepare panel closes back to the map, skips the
+    /// level (the map goes on to the boss), can't skip the boss and closes when the map is given up.</summary>
+    [Fact]
+    public void ExplorePrepareClosesSkipsAndGoesWithTheMapGivenUp()
+    {
+        GameRun.Boot();
+        GameServer.Player player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
+        player.ExploreTeam = new List<int> { 1001, 1002, 1003 };
+        player.ExploredLevels.Add(1);
+        player.ExploreLevelId = 2;
+        player.ExploreSkipTimes = 1;
+        LogIn("tester");
+        const string MAP = MAIN + "ExploreMapPanel(Clone)";
+        const string PREPARE = MAIN + "ExplorePreparePanel(Clone)";
+        Action continueMap = () =>
+        {
+            Open("Explore", "ExplorePanel");
+            Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/continueBtn"));
+            GameRun.Until(() => GameRun.IsOpened(MAP), "the map");
+        };
+        Action challenge = () =>
+        {
+            Assert.Null(GameRun.Run("click " + MAP + "/challengeBtn"));
+            GameRun.Until(() => GameRun.IsOpened(PREPARE), "the prepare panel");
+        };
+        GameRun.Until(() => GameManager.Instance.ExploreMgr.LessTime > 0, "the explore countdown");
+        continueMap();
+        challenge();
+        Assert.Null(GameRun.Run("click " + PREPARE + "/closeBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(PREPARE) && GameRun.IsOpened(MAP), "the map back");
+
+        challenge();
+        Assert.Null(GameRun.Run("click " + PREPARE + "/skipBtn"));
+        GameRun.Until(() => !GameRun.IsOpened(PREPARE) && GameRun.IsOpened(MAP) && GameManager.Instance.ExploreMgr.CurLevelId == 3, "the level skipped");
+        Assert.Equal(0, player.ExploreSkipTimes);
+        Assert.NotNull(GameObject.Find(MAP + "/mapList2/curSelectLevel"));
+
+        // The boss can't be skipped; with the prepare panel open, the map is given up from the lobby.
+        challenge();
+        Assert.Null(GameRun.Run("click " + PREPARE + "/skipBtn"));
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the boss not skipped");
+        continueMap();
+        Assert.Null(GameRun.Run("click " + MAP + "/giveUpBtn"));
+        AnswerYes();
+        GameRun.Until(() => player.ExploreLevelId == 0 && !GameRun.IsOpened(PREPARE), "the prepare panel gone with the map");
     }
 
     [Fact]
@@ -331,6 +402,17 @@ public class ExploreTests : IDisposable
         Assert.Null(GameObject.Find(PANEL + "attributeList2"));
         Assert.Null(GameObject.Find(PANEL + "skillList0/labUnlockLevel"));
         Assert.Equal("Unlocks at breach 3", label("skillList1/labUnlockLevel"));
+    }
+
+    [Fact]
+    public void EquipmentShowsNoneForACharacterWithoutAny()
+    {
+        GameRun.Boot();
+        LogIn("rival");
+        Open("Equip", "EquipmentPanel");
+        GameRun.Frames(5);
+        Assert.Null(GameObject.Find(MAIN + "EquipmentPanel(Clone)/attributeList0"));
+        Assert.Null(GameObject.Find(MAIN + "EquipmentPanel(Clone)/skillList0"));
     }
 
     [Fact]
