@@ -21,6 +21,8 @@ public class ExploreTests : IDisposable
         Boot.Server.World.FindAccount("tester").FindPlayer(37).ExploreLessTime = exploreLessTime;
         LogIn("tester");
         GameServer.Player player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
+        // The level rises once the in-game resource update is done, as these jobs don't test it.
+        GameRun.Until(() => AppConst.allResourceUpdateSuccessed, "the in-game update");
         if (level != player.Level)
         {
             Boot.Server.World.SetLevel(player, level);
