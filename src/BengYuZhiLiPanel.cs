@@ -52,7 +52,24 @@ public class BengYuZhiLiPanel : MonoBehaviour
         UpGradeResult result = GameManager.Instance.BengYuZhiLiMgr.OnLevelUpCommand(GameManager.Instance.MainPlayer.CurCharacter);
         if (result != UpGradeResult.Success)
         {
-            AlertMgr.Instance.OpenSimpleTips(result.ToString());
+            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(TipId(result)));
+        }
+    }
+
+    private static int TipId(UpGradeResult result)
+    {
+        switch (result)
+        {
+            case UpGradeResult.NotOpen:
+                return 101771;
+            case UpGradeResult.MaxLevel:
+                return 101772;
+            case UpGradeResult.CharacterLocked:
+                return 101773;
+            case UpGradeResult.NotMaterial:
+                return 101774;
+            default:
+                return 101775;
         }
     }
 }

@@ -20,7 +20,7 @@ public class DiscoveryPanel : MonoBehaviour
     {
         if (!GameManager.Instance.DiscoveryMgr.ReqStartDiscovery())
         {
-            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(2111));
+            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(101762));
         }
     }
 

@@ -79,7 +79,7 @@ public class ExplorePreparePanel : MonoBehaviour
         ExploreMgr.ExploreEnterFightResult result = mgr.EnterMap();
         if (result != ExploreMgr.ExploreEnterFightResult.Success)
         {
-            AlertMgr.Instance.OpenSimpleTips(result.ToString());
+            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(FightTipId(result)));
         }
     }
 
@@ -88,7 +88,39 @@ public class ExplorePreparePanel : MonoBehaviour
         ExploreMgr.ExploreSkipResult result = GameManager.Instance.ExploreMgr.ReqSkipUp();
         if (result != ExploreMgr.ExploreSkipResult.Success)
         {
-            AlertMgr.Instance.OpenSimpleTips(result.ToString());
+            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(SkipTipId(result)));
+        }
+    }
+
+    private static int FightTipId(ExploreMgr.ExploreEnterFightResult result)
+    {
+        switch (result)
+        {
+            case ExploreMgr.ExploreEnterFightResult.SystemLocked:
+                return 101764;
+            case ExploreMgr.ExploreEnterFightResult.NotEnoughChar:
+                return 101668;
+            case ExploreMgr.ExploreEnterFightResult.HealthNotEnough:
+                return 101765;
+            case ExploreMgr.ExploreEnterFightResult.InFight:
+                return 101766;
+            default:
+                return 101767;
+        }
+    }
+
+    private static int SkipTipId(ExploreMgr.ExploreSkipResult result)
+    {
+        switch (result)
+        {
+            case ExploreMgr.ExploreSkipResult.TimeOut:
+                return 101768;
+            case ExploreMgr.ExploreSkipResult.CanNotSkip:
+                return 101769;
+            case ExploreMgr.ExploreSkipResult.HealthNotEnough:
+                return 101765;
+            default:
+                return 101770;
         }
     }
 
@@ -115,7 +147,7 @@ public class ExplorePreparePanel : MonoBehaviour
         _isSkipped = result == ExploreMgr.ExploreSkipResult.Success;
         if (!_isSkipped)
         {
-            AlertMgr.Instance.OpenSimpleTips(result.ToString());
+            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(SkipTipId(result)));
         }
     }
 

@@ -80,7 +80,7 @@ public class GirlPanel : MonoBehaviour
         GirlMgr mgr = GameManager.Instance.GirlMgr;
         if (!mgr.CanFastDatingGirl)
         {
-            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(2111));
+            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(101763));
             return;
         }
         mgr.ReqFastDate();

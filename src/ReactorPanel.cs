@@ -57,7 +57,7 @@ public class ReactorPanel : MonoBehaviour
     {
         if (!GameManager.Instance.ReactorMgr.ReqReactor(ReactorType.Compose, composeItemId, 1))
         {
-            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(2111));
+            AlertMgr.Instance.OpenSimpleTips(LanUtil.GetLanStr(101761));
         }
     }
 
