@@ -29,6 +29,10 @@ public static partial class Boot
         {
             Server = new GameServer.Server();
             Server.UpdateFolder = updateFolder ?? Server.UpdateFolder;
+            // In this process the stand-in keeps the game's time, which runs a fixed step a frame.
+            DateTime wallStart = DateTime.UtcNow;
+            float gameStart = Time.realtimeSinceStartup;
+            Server.World.Clock = () => wallStart.AddSeconds(Time.realtimeSinceStartup - gameStart);
             Server.Start();
             serverUrl = Server.BaseUrl;
         }

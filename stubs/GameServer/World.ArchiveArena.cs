@@ -105,15 +105,15 @@ namespace GameServer
         }
 
         /// <summary>The seconds left until the instance closes, counted from its first sending.</summary>
-        private static void SetGangCloseLeftTime(Player player, ActivityInfo info)
+        private void SetGangCloseLeftTime(Player player, ActivityInfo info)
         {
             DateTime end;
             if (!player.GangCloseEnd.TryGetValue(info.Id, out end))
             {
-                end = DateTime.UtcNow.AddSeconds(info.ActivityCloseLeftTime);
+                end = Now.AddSeconds(info.ActivityCloseLeftTime);
                 player.GangCloseEnd[info.Id] = end;
             }
-            info.ActivityCloseLeftTime = (float)Math.Max(0, (end - DateTime.UtcNow).TotalSeconds);
+            info.ActivityCloseLeftTime = (float)Math.Max(0, (end - Now).TotalSeconds);
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace GameServer
             {
                 return;
             }
-            float cd = (float)Math.Max(0, (player.GangCdEnd - DateTime.UtcNow).TotalSeconds);
+            float cd = (float)Math.Max(0, (player.GangCdEnd - Now).TotalSeconds);
             StartGangActivityResult result = StartGangActivityResult.Success;
             if (info.Info.Hp <= 0)
             {
@@ -145,7 +145,7 @@ namespace GameServer
             else
             {
                 info.SelfInfo.Times++;
-                player.GangCdEnd = DateTime.UtcNow.AddSeconds(_seed.gang.activityCd);
+                player.GangCdEnd = Now.AddSeconds(_seed.gang.activityCd);
                 cd = _seed.gang.activityCd;
             }
             info.ActivityCD = cd;
@@ -290,9 +290,9 @@ namespace GameServer
         private void ReqClearArenaCd(Session session, ReqClearArenaCdMessage req)
         {
             Player player = session.Player;
-            if (player.ArenaCdEnd > DateTime.UtcNow && player.Soul >= _seed.arena.fightNowCost)
+            if (player.ArenaCdEnd > Now && player.Soul >= _seed.arena.fightNowCost)
             {
-                player.ArenaCdEnd = DateTime.UtcNow;
+                player.ArenaCdEnd = Now;
                 SpendSoul(player, _seed.arena.fightNowCost);
             }
             SendArenaInfo(session);
@@ -332,7 +332,7 @@ namespace GameServer
             {
                 ArenaInfo arena = GetArena(player);
                 arena.LeftCount = Math.Max(0, arena.LeftCount - 1);
-                player.ArenaCdEnd = DateTime.UtcNow.AddSeconds(_seed.arena.cdTime);
+                player.ArenaCdEnd = Now.AddSeconds(_seed.arena.cdTime);
                 ArenaOpponentInfo opponent = player.Seed.arenaPlayers.Find(delegate(ArenaOpponentInfo o) { return o.PlayerId == opponentId; });
                 if (win && opponent != null && opponent.Rank < arena.Rank)
                 {
@@ -359,9 +359,9 @@ namespace GameServer
             Player player = session.Player;
             ResArenaInfoMessage res = new ResArenaInfoMessage();
             res.SelfInfo = GetArena(player);
-            res.FightCD = (float)Math.Max(0, (player.ArenaCdEnd - DateTime.UtcNow).TotalSeconds);
+            res.FightCD = (float)Math.Max(0, (player.ArenaCdEnd - Now).TotalSeconds);
             // The ranking is settled each day at midnight (UTC).
-            res.SettleLeftTime = (float)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+            res.SettleLeftTime = (float)(Now.Date.AddDays(1) - Now).TotalSeconds;
             res.TotalWinTimes = player.ArenaWinTimes;
             res.BuyTimes = player.ArenaBuyTimes;
             res.FightCharacterList = new List<int>();

@@ -606,16 +606,16 @@ namespace GameServer
             player.Gold -= GIRL_DATING_GOLD;
             --girl.DatingTimes;
             ++girl.DatingLevel;
-            player.GirlCdEnd[girl.GirlId] = System.DateTime.UtcNow.AddSeconds(GIRL_DATING_CD);
+            player.GirlCdEnd[girl.GirlId] = Now.AddSeconds(GIRL_DATING_CD);
             UpdateGirlCd(player, girl);
             return true;
         }
 
         /// <summary>The cooldown's seconds left, as the girl's info tells them.</summary>
-        private static void UpdateGirlCd(Player player, GirlInfo girl)
+        private void UpdateGirlCd(Player player, GirlInfo girl)
         {
             System.DateTime end;
-            girl.DatingCD = player.GirlCdEnd.TryGetValue(girl.GirlId, out end) ? System.Math.Max(0, (int)System.Math.Ceiling((end - System.DateTime.UtcNow).TotalSeconds)) : 0;
+            girl.DatingCD = player.GirlCdEnd.TryGetValue(girl.GirlId, out end) ? System.Math.Max(0, (int)System.Math.Ceiling((end - Now).TotalSeconds)) : 0;
         }
 
         private void ReqGirlDate(Session session, ReqGirlDateMessage req)

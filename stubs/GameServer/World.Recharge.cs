@@ -130,9 +130,9 @@ namespace GameServer
         }
 
         /// <summary>A new day clears the daily counts, and a new month the sign-in.</summary>
-        private static void NewDay(Player player)
+        private void NewDay(Player player)
         {
-            DateTime today = DateTime.UtcNow.Date;
+            DateTime today = Now.Date;
             if (player.Day == today)
             {
                 return;
@@ -162,7 +162,7 @@ namespace GameServer
             // Soul prices are in hundredths, as the client shows them.
             int soul = info == null ? 0 : info.CommodityPrice.PriceCount / 100;
             DateTime offerEnd;
-            if (player.OfferEnds.TryGetValue(req.CommodityId, out offerEnd) && offerEnd <= DateTime.UtcNow)
+            if (player.OfferEnds.TryGetValue(req.CommodityId, out offerEnd) && offerEnd <= Now)
             {
                 info = null;
             }
@@ -242,7 +242,7 @@ namespace GameServer
         private void SendCommodityExtraInfo(Session session, Player player)
         {
             ResCommodityExtraInfoMessage res = new ResCommodityExtraInfoMessage();
-            DateTime now = DateTime.UtcNow;
+            DateTime now = Now;
             foreach (RechargeExtraInfo offer in _seed.vipOffers)
             {
                 DateTime end;
@@ -329,7 +329,7 @@ namespace GameServer
             LotteryType type = (LotteryType)req.Type;
             bool ten = type == LotteryType.TenGold || type == LotteryType.TenSoul;
             int pool = type == LotteryType.Gold || type == LotteryType.TenGold ? 0 : type == LotteryType.Special ? 2 : 1;
-            DateTime now = DateTime.UtcNow;
+            DateTime now = Now;
             List<int> changed = new List<int>();
             if (pool == 0)
             {
@@ -433,7 +433,7 @@ namespace GameServer
 
         private void SendLotteryInfo(Session session, Player player)
         {
-            DateTime now = DateTime.UtcNow;
+            DateTime now = Now;
             ResLotteryInfoMessage info = new ResLotteryInfoMessage();
             info.LotteryInfo.ACdTime = (float)Math.Max(0, (player.GoldFreeAt - now).TotalSeconds);
             info.LotteryInfo.BCdTime = (float)Math.Max(0, (player.SoulFreeAt - now).TotalSeconds);
@@ -466,7 +466,7 @@ namespace GameServer
                 date.Type = string.IsNullOrEmpty(_seed.rechargeRank.startTime) ? 0 : 1;
                 date.StartTime = _seed.rechargeRank.startTime;
                 date.EndTime = _seed.rechargeRank.endTime;
-                date.TodayLeftTime = (float)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+                date.TodayLeftTime = (float)(Now.Date.AddDays(1) - Now).TotalSeconds;
                 date.DayReward.AddRange(_seed.rechargeRank.rewards);
                 date.SumReward.AddRange(_seed.rechargeRank.rewards);
             }
@@ -753,7 +753,7 @@ namespace GameServer
         private void SendSignInfo(Session session, Player player, bool isSign)
         {
             ResSignInfoMessage res = new ResSignInfoMessage();
-            res.Month = DateTime.UtcNow.Month;
+            res.Month = Now.Month;
             res.SignedDays = player.SignedDays;
             res.IsSignedToday = player.SignedToday;
             res.IsSign = isSign ? 1 : 0;

@@ -69,7 +69,7 @@ namespace GameServer
 
             ResSpecialTitleListMessage sale = new ResSpecialTitleListMessage();
             sale.SpecialTitleList = new List<SpecialTitleInfo>();
-            sale.LeftTime = (float)Math.Max(0, (player.TitleSaleEnd - DateTime.UtcNow).TotalSeconds);
+            sale.LeftTime = (float)Math.Max(0, (player.TitleSaleEnd - Now).TotalSeconds);
             if (sale.LeftTime > 0)
             {
                 foreach (SeedTitleSale seed in player.Seed.titleSale)
@@ -110,7 +110,7 @@ namespace GameServer
                         player.RecentTitles.Add(info.TitleId);
                     }
                 }
-                player.TitleSaleEnd = DateTime.UtcNow.AddSeconds(player.Seed.titleSaleSeconds);
+                player.TitleSaleEnd = Now.AddSeconds(player.Seed.titleSaleSeconds);
             }
             return player.Titles;
         }
@@ -177,7 +177,7 @@ namespace GameServer
             TitleInfo title = FindTitle(player, req.TitleId);
             ResBuyTitleMessage res = new ResBuyTitleMessage();
             res.TitleId = req.TitleId;
-            if (sale == null || sale.priceType != SOUL_PRICE || title == null || DateTime.UtcNow >= player.TitleSaleEnd)
+            if (sale == null || sale.priceType != SOUL_PRICE || title == null || Now >= player.TitleSaleEnd)
             {
                 res.Result = 1;
             }

@@ -61,6 +61,14 @@ namespace GameServer
         private long _nextAccountId = 100001;
         private long _nextPlayerId = 200001;
 
+        /// <summary>The stand-in's clock: the wall clock, or the game's when the host runs it in-process.</summary>
+        public Func<DateTime> Clock = () => DateTime.UtcNow;
+
+        private DateTime Now
+        {
+            get { return Clock(); }
+        }
+
         public World(Seed seed)
         {
             _seed = seed;

@@ -69,6 +69,11 @@ namespace UnityEngine
             Engine.QuitRequested = true;
         }
 
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>Each log message as it is written, as in Unity (the tests watch it for exceptions).</summary>
+        public static event LogCallback logMessageReceived;
+
         internal static void Write(LogType type, object message)
         {
             string text = message == null ? "Null" : message.ToString();
@@ -79,6 +84,12 @@ namespace UnityEngine
             else
             {
                 Console.WriteLine("[" + type + "] " + text);
+            }
+            LogCallback handler = logMessageReceived;
+            if (handler != null)
+            {
+                Exception e = message as Exception;
+                handler(e != null ? e.GetType().Name + ": " + e.Message : text, e != null ? e.StackTrace : string.Empty, type);
             }
         }
     }

@@ -16,10 +16,16 @@ public class ArchiveArenaTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
-        if (_server != null)
+        try
         {
-            _server.Stop();
+            GameRun.Stop();
+        }
+        finally
+        {
+            if (_server != null)
+            {
+                _server.Stop();
+            }
         }
     }
 

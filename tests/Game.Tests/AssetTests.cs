@@ -11,7 +11,7 @@ public class AssetTests : IDisposable
         Global.isChecked = false;
         Sdk.SDKManager.AdaptDevice = string.Empty;
         Sdk.SDKManager.ChannelLabel = "pf_android_daldemex_ssjxbt";
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     [Fact]

@@ -10,7 +10,7 @@ public class BattleTests : System.IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     private static BattleMgr Battle

@@ -7,7 +7,7 @@ public class BootTests : IDisposable
 {
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     [Fact]

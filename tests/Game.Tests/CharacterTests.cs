@@ -14,7 +14,7 @@ public class CharacterTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     [Fact]

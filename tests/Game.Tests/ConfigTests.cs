@@ -15,7 +15,7 @@ public class ConfigTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     [Fact]

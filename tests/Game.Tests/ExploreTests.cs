@@ -12,7 +12,7 @@ public class ExploreTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     private static GameServer.Player Start(int level, int exploreLessTime = GameServer.Player.EXPLORE_SEASON_TIME)

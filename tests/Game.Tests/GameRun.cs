@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,37 @@ public static class GameRun
     public static void Boot(string dataRoot = null)
     {
         global::Boot.Start(null, dataRoot);
+    }
+
+    /// <summary>The exceptions the game has logged (the engine stand-in logs what a handler throws).</summary>
+    private static readonly List<string> _loggedExceptions = new List<string>();
+
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void WatchLog()
+    {
+        Application.logMessageReceived += (condition, stackTrace, type) =>
+        {
+            if (type == LogType.Exception)
+            {
+                lock (_loggedExceptions)
+                {
+                    _loggedExceptions.Add(condition + "\n" + stackTrace);
+                }
+            }
+        };
+    }
+
+    /// <summary>Ends the test's boot; the test fails if the game logged an exception on the way.</summary>
+    public static void Stop()
+    {
+        global::Boot.Stop();
+        string[] logged;
+        lock (_loggedExceptions)
+        {
+            logged = _loggedExceptions.ToArray();
+            _loggedExceptions.Clear();
+        }
+        Assert.True(logged.Length == 0, "the game logged an exception:\n" + string.Join("\n", logged));
     }
 
     /// <summary>Runs frames until the condition holds; the server answers in real time, so each

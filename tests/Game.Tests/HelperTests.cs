@@ -12,7 +12,7 @@ public class HelperTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     [Fact]

@@ -11,7 +11,7 @@ public class LoginTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     private static string AlertText()

@@ -12,7 +12,7 @@ public class MainSceneTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     private static void LogInToMainScene(string account = "tester")

@@ -14,7 +14,7 @@ public class RechargeTests : IDisposable
     public void Dispose()
     {
         Sdk.SDKManager.UserName = "player";
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     private static GameManager Game
@@ -204,6 +204,11 @@ public class RechargeTests : IDisposable
         GameRun.Until(() => lottery.CanStartLottery(LotteryType.Special) == StartLotteryResult.TodayTimesLimit, "the daily limit");
         Assert.Equal(10, Game.ItemMgr.GetItemCount(2003));
         Assert.Equal(1, Game.ItemMgr.GetItemCount((int)TicketType.Special));
+
+        // Past the free draw's cooldown, on the game's clock that the stand-in keeps, it is free again.
+        Engine.RunFrames((int)(lottery.NextGoldCD / Engine.FrameTime) + 20);
+        Click("LotteryPanel(Clone)/btnGold");
+        GameRun.Until(() => lottery.FreeCount == 3, "the next free draw");
     }
 
     [Fact]

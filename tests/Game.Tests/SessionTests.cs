@@ -14,7 +14,7 @@ public class SessionTests : IDisposable
     public void Dispose()
     {
         Sdk.SDKManager.UserName = "player";
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     private static void LogInToGameStart()

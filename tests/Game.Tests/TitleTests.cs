@@ -23,10 +23,19 @@ public class TitleTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     /// <summary>The shown row of the list under the page that holds the title.</summary>
+    /// <summary>The sale's time left as the title shop shows it ("Sale ends in 1d 00:00:00", "... 23:59:58").</summary>
+    private static TimeSpan SaleLeft()
+    {
+        string text = Label("_buyPanel/timeLabel");
+        Assert.StartsWith("Sale ends in ", text);
+        string[] parts = text.Substring("Sale ends in ".Length).Split("d ");
+        return TimeSpan.Parse(parts[parts.Length - 1]) + TimeSpan.FromDays(parts.Length > 1 ? int.Parse(parts[0]) : 0);
+    }
+
     private static T Row<T>(string page, Func<T, bool> match) where T : Component
     {
         foreach (T row in GameObject.Find(PANEL + page).GetComponentsInChildren<T>())
@@ -109,10 +118,12 @@ public class TitleTests : IDisposable
         GameRun.Until(() => GameRun.IsOpened(PANEL + "_titlePanel/TitleFestivalPanel"), "the festival page");
         Assert.Null(GameRun.Run("click " + PANEL + "_titlePanel/TitleFestivalPanel/buyTitle"));
         GameRun.Until(() => GameRun.IsOpened(PANEL + "_buyPanel"), "the title shop");
+        // The day's sale started at login, on the game's clock, which the stand-in keeps too.
         GameRun.Frames(2);
-        Assert.Equal("Sale ends in 1d 00:00:00", Label("_buyPanel/timeLabel"));
+        TimeSpan left = SaleLeft();
+        Assert.InRange(left, TimeSpan.FromHours(23), TimeSpan.FromDays(1));
         GameRun.Frames(40);
-        Assert.Equal("Sale ends in 23:59:58", Label("_buyPanel/timeLabel"));
+        Assert.Equal(left - TimeSpan.FromSeconds(2), SaleLeft());
         CanBuyTitleItem lantern = Row<CanBuyTitleItem>("_buyPanel", r => r.Id == 4);
         CanBuyTitleItem blossom = Row<CanBuyTitleItem>("_buyPanel", r => r.Id == 5);
         Assert.Equal("100", lantern._priceIcon.priceLabel.text);

@@ -12,7 +12,7 @@ public class UiTests : IDisposable
 
     public void Dispose()
     {
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     private static void LogInToMainLevel()

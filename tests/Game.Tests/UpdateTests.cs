@@ -15,7 +15,7 @@ public class UpdateTests : IDisposable
     public void Dispose()
     {
         Sdk.SDKManager.UserName = "player";
-        Boot.Stop();
+        GameRun.Stop();
     }
 
     /// <summary>An update server folder whose version has the given resources: path and text each.</summary>
