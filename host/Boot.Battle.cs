@@ -32,7 +32,8 @@ public static partial class Boot
         GameObject hudRoot = new GameObject("HUDRoot");
         hudRoot.transform.SetParent(uiRoot.transform, false);
         hudRoot.AddComponent<HUDRoot>();
-        // The title badges over the fighters.
+        // The title badges over the fighters, and the pictures they show.
+        CreateTitleIcons(Tag.BATTLE_RESOURCE_CONFIG);
         GameObject dynamicRoot = new GameObject("GlobalDynamicRoot");
         dynamicRoot.SetActive(false);
         dynamicRoot.transform.SetParent(uiRoot.transform, false);

@@ -38,8 +38,15 @@ public static partial class Boot
         preview.petSpawnPoint = Child(stage.transform, "petSpawnPoint").transform;
         preview.characterSpawnPoint = Child(stage.transform, "characterSpawnPoint").transform;
         stage.SetActive(true);
+        CreateTitleIcons(Tag.MAIN_RESOURCE_CONFIG);
+    }
 
-        GameObject icons = new GameObject(Tag.MAIN_RESOURCE_CONFIG);
+    /// <summary>
+    /// A scene's icon resources of the title pictures, which the title badges read.
+    /// </summary>
+    private static void CreateTitleIcons(string name)
+    {
+        GameObject icons = new GameObject(name);
         icons.SetActive(false);
         ResourceConfig titleIcons = icons.AddComponent<ResourceConfig>();
         typeof(ResourceConfig).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(titleIcons, ResourceConfig.ResourceType.Title);

@@ -57,6 +57,7 @@ public class ArenaMgr : GameSystem
     private int _addTimesDiscount = FULL_PRICE;
     private TimerEvent _timer;
     private long _opponentId;
+    private bool _isFightRequested;
 
     public override void Init()
     {
@@ -76,6 +77,8 @@ public class ArenaMgr : GameSystem
 
     public override void OnLogin(bool isInit)
     {
+        // A request lost with the connection waits no more.
+        _isFightRequested = false;
         if (isInit == false)
             return;
         _selfArenaInfo = null;
@@ -439,6 +442,12 @@ public class ArenaMgr : GameSystem
     /// </summary>
     public void ReqArenaFight()
     {
+        // Once: a second request while the first waits would spoil the fight it starts.
+        if (_isFightRequested)
+        {
+            return;
+        }
+        _isFightRequested = true;
         ReqArenaFightMessage req = new ReqArenaFightMessage();
         req.OpponentId = _opponentId;
         Singleton<UnityNetWork>.Instance.SendMessage(req);
@@ -447,6 +456,7 @@ public class ArenaMgr : GameSystem
     private void ResArenaFight(Message msg)
     {
         ResArenaFightMessage message = msg as ResArenaFightMessage;
+        _isFightRequested = false;
         BattleMgr battleMgr = Singleton<GameManager>.Instance.Battle;
         if (message.ReturnInfo != 0 || message.OpponentId != _opponentId)
         {

@@ -22,7 +22,9 @@ public class DamageStatisticsItem : MonoBehaviour
         CharacterConfig config = Singleton<ConfigManager>.Instance.Character.GetConfigById(info.charId);
         labelName.text = LanUtil.GetLanStr(config.Name);
         SetDamage(info.damage, groupDamage);
-        labelLiveTime.text = Mathf.RoundToInt(info.liveTime) + "s";
+        // A survivor lived the whole fight.
+        float liveTime = info.isLive ? Singleton<BattleStatisticsManager>.Instance.ElaspedTime : info.liveTime;
+        labelLiveTime.text = Mathf.RoundToInt(liveTime) + "s";
         labelInjury.text = LanUtil.GetLanStr(info.injuryDescription);
     }
 

@@ -53,6 +53,8 @@ public class DestinyMgr : GameSystem
         CharacterInfos enemy = new CharacterInfos();
         enemy.CharId = config.EnemyId;
         enemy.StageLevel = config.EnemyStage;
+        // The growth a character starts with.
+        enemy.GrowthLevel = Singleton<ConfigManager>.Instance.Character.GetConfigById(config.EnemyId).GrowthLevel;
         SkillInfo skill = new SkillInfo();
         skill.SkillId = config.EnemySkill;
         enemy.SkillInfos.Add(skill);

@@ -66,6 +66,8 @@ public class ExplorePreparePanel : MonoBehaviour
             }
         }
         mgr.FightingCharacterList = fighters;
+        // The line-up that fights, which the result screen shows.
+        GameManager.Instance.BattlePrepareMgr.ResetPrepareBattle(BattleSystemType.Explore, fighters, mgr.OpponetFightGroup);
         ExploreMgr.ExploreEnterFightResult result = mgr.EnterMap();
         if (result != ExploreMgr.ExploreEnterFightResult.Success)
         {

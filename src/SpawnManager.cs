@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Spawns a level's fighters when it loads, and holds the level's start until they stand: the
-/// player's line-up from the battle's characters, the enemy's from the battle's enemies or else
-/// the level's own (set per level in the scene). Each fighter gets its character's attributes and
-/// skills, an HP bar and the behaviour FSM that makes it fight.
+/// Spawns a level's fighters: holds the level's start until it has the line-ups, and spawns them as
+/// the level starts: the player's line-up from the battle's characters, the enemy's from the
+/// battle's enemies or else the level's own (set per level in the scene). Each fighter gets its
+/// character's attributes and skills, an HP bar and the behaviour FSM that makes it fight.
 /// </summary>
 public class SpawnManager : Singleton<SpawnManager>
 {
@@ -28,6 +28,8 @@ public class SpawnManager : Singleton<SpawnManager>
     /// </summary>
     public AttackBlock attackBlock = new AttackBlock();
 
+    private List<CharacterInfos> _enemies;
+
     public int TotalEnermyCount
     {
         get { return totalEnermyCount; }
@@ -41,26 +43,19 @@ public class SpawnManager : Singleton<SpawnManager>
     protected override void Awake()
     {
         base.Awake();
-        Singleton<LevelManager>.Instance.LevelStartPause();
+        LevelManager levelMgr = Singleton<LevelManager>.Instance;
+        levelMgr.LevelStartPause();
+        // After the battle's statistics have started counting (their manager hears of the start first).
+        levelMgr.LevelPreStartEvent += SpawnFighters;
     }
 
     void Start()
     {
         BattleMgr battleMgr = Singleton<GameManager>.Instance.Battle;
-        MainPlayer mainPlayer = Singleton<GameManager>.Instance.MainPlayer;
-        List<int> characterList = battleMgr.CharacterList;
-        for (int i = 0; i < characterList.Count; ++i)
-        {
-            Character character = mainPlayer.GetCharacterById(characterList[i]);
-            if (character != null)
-            {
-                Spawn(Camp.Player, character.Info, character.FinalAttributes, character.SkillList, playerPosition - new Vector3(spacing * i, 0, 0));
-            }
-        }
-
         if (battleMgr.CurBattleSystemType == BattleSystemType.Explore && battleMgr.EnemyList.Count == 0)
         {
-            // The explore map's bosses of the level, as the server sent them.
+            // The explore map's bosses of the level, as the server sent them, with their
+            // character's skills at their stage.
             List<CharcaterLeftHpBean> bossList = Singleton<GameManager>.Instance.ExploreMgr.BossList;
             for (int i = 0; i < bossList.Count; ++i)
             {
@@ -68,6 +63,13 @@ public class SpawnManager : Singleton<SpawnManager>
                 boss.CharId = bossList[i].CharacterId;
                 boss.StageLevel = bossList[i].Stage;
                 boss.GrowthLevel = bossList[i].GrowthLevel;
+                int[] skillIds = Singleton<ConfigManager>.Instance.CharacterStage.GetConfigById(CharacterRankupConfig.GetConfigId(boss.CharId, boss.StageLevel)).SkillList;
+                for (int j = 0; j < skillIds.Length; ++j)
+                {
+                    SkillInfo skill = new SkillInfo();
+                    skill.SkillId = skillIds[j];
+                    boss.SkillInfos.Add(skill);
+                }
                 battleMgr.EnemyList.Add(boss);
             }
         }
@@ -82,32 +84,39 @@ public class SpawnManager : Singleton<SpawnManager>
                 fighter.Set(enemyList[i].CharId, enemyList[i].StageLevel, enemyList[i].GrowthLevel, 0, 0, 0);
                 enemyGroup.FighterList.Add(fighter);
             }
-            Singleton<GameManager>.Instance.BattlePrepareMgr.ResetPrepareBattle(battleMgr.CurBattleSystemType, characterList, enemyGroup);
+            Singleton<GameManager>.Instance.BattlePrepareMgr.ResetPrepareBattle(battleMgr.CurBattleSystemType, battleMgr.CharacterList, enemyGroup);
         }
+        _enemies = enemies;
         totalEnermyCount = enemies.Count;
         totalBossCount = enemies.Count;
-        for (int i = 0; i < enemies.Count; ++i)
+        Singleton<LevelManager>.Instance.LevelStartResume();
+    }
+
+    private void SpawnFighters()
+    {
+        Singleton<LevelManager>.Instance.LevelPreStartEvent -= SpawnFighters;
+        BattleMgr battleMgr = Singleton<GameManager>.Instance.Battle;
+        MainPlayer mainPlayer = Singleton<GameManager>.Instance.MainPlayer;
+        List<int> characterList = battleMgr.CharacterList;
+        for (int i = 0; i < characterList.Count; ++i)
         {
-            CharacterInfos info = enemies[i];
-            CharacterConfig config = Singleton<ConfigManager>.Instance.Character.GetConfigById(info.CharId);
-            CharacterAttributesMin attributes = new CharacterAttributesMin();
-            attributes.hp = config.Hp;
-            attributes.atk = config.Atk;
-            attributes.def = config.Def;
-            attributes.crit = config.Crit;
-            attributes.sta = config.Sta;
-            List<Skill> skills = new List<Skill>();
-            for (int j = 0; j < info.SkillInfos.Count; ++j)
+            Character character = mainPlayer.GetCharacterById(characterList[i]);
+            if (character != null)
             {
-                skills.Add(new Skill(info.SkillInfos[j].SkillId, info.SkillInfos[j].Enhance * 0.0001f));
+                Spawn(Camp.Player, character.Info, character.FinalAttributes, character.SkillList, playerPosition - new Vector3(spacing * i, 0, 0));
             }
-            Spawn(Camp.Enemy, info, attributes, skills, enemyPosition + new Vector3(spacing * i, 0, 0));
+        }
+        for (int i = 0; i < _enemies.Count; ++i)
+        {
+            // An enemy's attributes and skills come from its character as the player's do.
+            Character enemy = new Character(_enemies[i], true);
+            Spawn(Camp.Enemy, enemy.Info, enemy.FinalAttributes, enemy.SkillList, enemyPosition + new Vector3(spacing * i, 0, 0));
+            enemy.Destroy();
         }
         if (battleMgr.PlayerPetSkillList.Count > 0)
         {
             Singleton<LevelManager>.Instance.LevelStartEvent += SpawnPet;
         }
-        Singleton<LevelManager>.Instance.LevelStartResume();
     }
 
     protected override void OnDestroy()
@@ -115,6 +124,7 @@ public class SpawnManager : Singleton<SpawnManager>
         LevelManager levelMgr = Singleton<LevelManager>.Instance;
         if (levelMgr != null)
         {
+            levelMgr.LevelPreStartEvent -= SpawnFighters;
             levelMgr.LevelStartEvent -= SpawnPet;
         }
         base.OnDestroy();
@@ -177,7 +187,8 @@ public class SpawnManager : Singleton<SpawnManager>
         attack.attackBlock = attackBlock;
         attack.Atk = attributes.atk;
         attack.Def = attributes.def;
-        attack.Crit = attributes.crit;
+        // The attributes' crit is a fraction, the attack's a percentage.
+        attack.Crit = attributes.crit * 100;
         for (int i = 0; i < skills.Count; ++i)
         {
             attack.AddSkill(skills[i]);

@@ -811,6 +811,7 @@ namespace GameServer
                     info.CharId = charId;
                     info.IsUnlock = true;
                     info.StageLevel = 1;
+                    info.GrowthLevel = 1;
                     info.SkillInfos = CharacterSkills(charId);
                     res.Opponents.Add(info);
                 }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -179,6 +180,9 @@ public class BattleTests : System.IDisposable
             && arena.oppents.Exists(o => o.opponentName.text == "Chiyo"), "the opponents");
         ArenaOpponentInfo chiyo = Boot.Server.World.FindAccount("tester").FindPlayer(37).Seed.arenaPlayers.Find(o => o.PlayerName == "Chiyo");
         int chiyoRank = chiyo.Rank;
+        // A picture title is worn.
+        Assert.Equal(WearResult.Success, Singleton<GameManager>.Instance.TitleMgr.ReqChangeTitleState(3));
+        GameRun.Until(() => Singleton<GameManager>.Instance.TitleMgr.CurWearedTitleId == 3, "the worn picture title");
         // The opponent's head button selects it.
         arena.oppents.Find(o => o.opponentName.text == "Chiyo").SelectOpponent();
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.MulitipleBattlePanel), "the prepare panel");
@@ -188,12 +192,15 @@ public class BattleTests : System.IDisposable
         // J84: each fighter's portrait from the characters' art.
         Assert.Contains("portrait  sprite: Portrait1002", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
 
+        // Start pressed twice asks for the fight once.
+        Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
         Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
         GameRun.Until(() => Battle.IsBattleRunning, "the arena fight");
         Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
         Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
-        // J14: the worn title's badge over each of the player's fighters.
-        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(GameRun.Run("dump " + BATTLE_UI + "GlobalDynamicRoot"), "playerLabTitle  label: \"Novice\"").Count);
+        // J14: the worn title's badge over each of the player's fighters, a picture title's from
+        // the battle scene's title pictures.
+        Assert.Equal(3, Regex.Matches(GameRun.Run("dump " + BATTLE_UI + "GlobalDynamicRoot"), "playerSprTitle  sprite: title_3").Count);
         Assert.Same(LevelManager.Instance.GetActorList(Camp.Player)[0].transform, GameObject.Find(BATTLE_UI + "GlobalDynamicRoot").GetComponentInChildren<PlayerTitlePanel>().followTarget.Target);
         Assert.Equal(chiyo.OppoCharacterInfos.Count, LevelManager.Instance.GetActorList(Camp.Enemy).Count);
         // The arena's time limit counts down on the battle screen.
@@ -315,15 +322,24 @@ public class BattleTests : System.IDisposable
         Assert.Single(LevelManager.Instance.GetActorList(Camp.Player));
         ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
         Assert.Equal(1002, enemy.Id);
+        // The enemy's attributes grow with level, stage and growth as the player's do; both sides'
+        // crit (500 and 1000 ten-thousandths) in the percent the attack reads.
+        Assert.Equal(1000 * Character.GetGrowthRatio(1, 1, 1), enemy.MaxHealth, 3);
+        Assert.Equal(10, enemy.Attack.Crit, 3);
+        Assert.Equal(5, LevelManager.Instance.GetActorList(Camp.Player)[0].Attack.Crit, 3);
+        float start = Time.time;
 
-        // Both fighters cast their skills, one cast per cooldown, and their bars follow.
-        GameRun.Until(() => enemy.Health < enemy.MaxHealth, "a hit");
+        // Both fighters cast their skills, one cast per cooldown, and their bars follow; a hit that
+        // is no crit counts in the combo.
+        GameRun.Until(() => BattleStatisticsManager.Instance.MaxComboHitCount > 0, "a hit");
+        // A bar reads its actor from the frame after it is made.
+        GameRun.Frames(2);
         SkillInstance skill = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack.SkillList[0];
         Assert.Equal(SkillState.Cooling, skill.SkillState);
         Assert.Matches("hpBar  value: 0\\.\\d+", GameRun.Run("dump " + BATTLE_UI + "HUDRoot"));
-        Assert.True(BattleStatisticsManager.Instance.MaxComboHitCount > 0);
 
         GameRun.Until(() => !Battle.IsBattleRunning, "the end of the fight");
+        float fight = Time.time - start;
         Assert.False(enemy.IsAlive);
         Assert.True(Battle.IsBattleSuccess);
         GameRun.Until(() => Singleton<GameManager>.Instance.Mission.IsCompleteFirstLevel(), "the first level recorded");
@@ -334,6 +350,10 @@ public class BattleTests : System.IDisposable
         Assert.Matches("playerList0\n    labelName  label: \"Swordsman\"\n    labelDamage  label: \"\\d+ \\(100%\\)\"", panel);
         Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2557) + "\"", panel);
         Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2558) + "\"", panel);
+        // Time alive counts from the fight's start: the loser's until it fell, the winner's the whole fight.
+        MatchCollection times = Regex.Matches(panel, "labelLiveTime  label: \"(-?\\d+)s\"");
+        Assert.Equal(2, times.Count);
+        Assert.All(times, m => Assert.InRange(int.Parse(m.Groups[1].Value), fight - 3, fight + 2));
 
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");

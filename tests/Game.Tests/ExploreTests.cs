@@ -144,11 +144,15 @@ public class ExploreTests : IDisposable
         Assert.Null(GameRun.Run("click UI Root (Battle)/FightPauseController/btnPause"));
         AnswerYes();
         Assert.False(LevelManager.Instance.IsScenePaused);
+        // The bosses fight with their characters' skills.
+        Assert.All(LevelManager.Instance.GetActorList(Camp.Enemy), boss => Assert.NotEmpty(boss.Attack.SkillList));
         // The fight against the level's three bosses: its hp syncs tell the server the bosses are
         // down, and the explore result screen leads back to the map.
         const string WIN = "UI Root (Battle)/ExploreWinController/";
         GameRun.Until(() => GameRun.IsOpened(WIN + "buttonAreaPanel"), "the explore result", 6000);
         Assert.True(mgr.IsBattleSuccess);
+        // The winners are the team that fought.
+        Assert.Contains("avatarLabel  label: \"Swordsman\nArcher\nMonk\"", GameRun.Run("dump " + WIN + "winPanel"));
         Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
         Assert.Null(GameRun.Run("click " + WIN + "buttonAreaPanel/btnConfirm"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 2, "the map again");
