@@ -3,11 +3,13 @@ using System.Collections.Generic;
 /// <summary>
 /// Destiny fights. Its settings are the single row of the destiny fight settings table. A fight
 /// is the player's fighting character against the fight's enemy in the fight's level; a win gives
-/// the fight's rewards.
+/// the fight's rewards. The system opens at the settings' level; the server names the player's
+/// next fight.
 /// </summary>
 public class DestinyMgr : GameSystem
 {
     private int _fightId;
+    private int _nextFightId;
     private bool _isBattleSuccess;
     private List<ItemInfo> _rewardItems = new List<ItemInfo>();
 
@@ -26,6 +28,11 @@ public class DestinyMgr : GameSystem
         get { return _rewardItems; }
     }
 
+    public int NextFightId
+    {
+        get { return _nextFightId; }
+    }
+
     public static DestinyFightSetting GetDestinyFightSetting()
     {
         return Singleton<ConfigManager>.Instance.DestinyFightSettings.GetConfigById(1);
@@ -34,6 +41,33 @@ public class DestinyMgr : GameSystem
     public override void Init()
     {
         Singleton<GameManager>.Instance.Battle.OnBattleFinishedEvent += OnBattleFinished;
+        Singleton<UnityNetWork>.Instance.Protocol.OnResDestinyInfoMessage += ResDestinyInfo;
+        Singleton<GameManager>.Instance.MainPlayer.OnPlayerAttributeChangedEvent += OnPlayerAttributeChanged;
+    }
+
+    public override void OnStart(bool isInit)
+    {
+        UpdateSystemUnlockState();
+    }
+
+    private void OnPlayerAttributeChanged(PlayerAttributeType type, int changeValue)
+    {
+        if (type == PlayerAttributeType.Level)
+        {
+            UpdateSystemUnlockState();
+        }
+    }
+
+    private void UpdateSystemUnlockState()
+    {
+        GameManager gameMgr = Singleton<GameManager>.Instance;
+        bool isUnlock = gameMgr.MainPlayer.PlayerInfo.PlayerLevel >= GetDestinyFightSetting().NeedPlayerLevel;
+        gameMgr.SystemUnLockMgr.UpdateSystemUnlockState(SystemType.Destiny, isUnlock);
+    }
+
+    private void ResDestinyInfo(Message msg)
+    {
+        _nextFightId = (msg as ResDestinyInfoMessage).FightId;
     }
 
     /// <summary>
@@ -87,6 +121,10 @@ public class DestinyMgr : GameSystem
             item.ItemCount = config.Reward[i].itemCount;
             _rewardItems.Add(item);
         }
+        ReqDestinyFightResultMessage req = new ReqDestinyFightResultMessage();
+        req.FightId = _fightId;
+        req.IsWin = isSuccess;
+        Singleton<UnityNetWork>.Instance.SendMessage(req);
         if (DestinyFinishedEvent != null)
         {
             DestinyFinishedEvent(isSuccess);

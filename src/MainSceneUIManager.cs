@@ -94,6 +94,13 @@ public class MainSceneUIManager : SceneSingleton<MainSceneUIManager>
     public void OpenTargetSystem(TargetSystem target)
     {
         SystemType systemType = (SystemType)target.systemType;
+        // Destiny has no screen: its entry starts the player's next destiny fight.
+        if (systemType == SystemType.Destiny)
+        {
+            DestinyMgr destinyMgr = Singleton<GameManager>.Instance.DestinyMgr;
+            destinyMgr.StartFight(destinyMgr.NextFightId);
+            return;
+        }
         PanelType panelType;
         if (!Enum.TryParse(systemType + "Panel", out panelType))
         {

@@ -165,7 +165,9 @@ public static class MessageIdTable
         { "ReqArenaFightMessage", 3201 },
         { "ReqArenaFightResultMessage", 3202 },
         { "ReqLevelResultMessage", 3203 },
+        { "ReqDestinyFightResultMessage", 3204 },
         { "ResArenaFightMessage", 3211 },
+        { "ResDestinyInfoMessage", 3212 },
         // archive, arena defence log, events, gang instance, achievements
         { "ReqArenaDefendLogMessage", 2601 },
         { "ResArenaDefendLogMessage", 2602 },

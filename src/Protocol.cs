@@ -40,6 +40,7 @@ public class Protocol
     public event Callback<Message> OnResCommodityOnSellMessage;
     public event Callback<Message> OnResContinuousLoginMessage;
     public event Callback<Message> OnResCreatePlayerResultMessage;
+    public event Callback<Message> OnResDestinyInfoMessage;
     public event Callback<Message> OnResDiscoveryInfoMessage;
     public event Callback<Message> OnResEndExploreFightMessage;
     public event Callback<Message> OnResEscortInfoMessage;

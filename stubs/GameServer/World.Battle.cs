@@ -1,7 +1,7 @@
 // Stand-in game server: the battle area. A new player gets the starting characters; each
 // character's skills and soul abilities come from the seed. The arena fight: the start (the
 // opponent's fighters) and the result, on the player's arena state (World.ArchiveArena.cs). A won
-// story level is recorded as finished.
+// story level is recorded as finished. A won destiny fight gives its reward.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -14,13 +14,53 @@ namespace GameServer
         public Dictionary<int, List<int>> characterSoulAbilities = new Dictionary<int, List<int>>();
     }
 
+    public partial class Player
+    {
+        /// <summary>The player's next destiny fight.</summary>
+        public int DestinyFightId = 1;
+    }
+
     public partial class World
     {
+        // The destiny fights as the design table holds them: each fight's reward item and count.
+        private static readonly Dictionary<int, int[]> DESTINY_REWARDS = new Dictionary<int, int[]> { { 1, new[] { 2001, 5 } }, { 2, new[] { 2003, 5 } } };
+
         partial void AddBattleHandlers()
         {
             On<ReqArenaFightMessage>(ReqArenaFight);
             On<ReqArenaFightResultMessage>(ReqArenaFightResult);
             On<ReqLevelResultMessage>(ReqLevelResult);
+            On<ReqDestinyFightResultMessage>(ReqDestinyFightResult);
+        }
+
+        partial void SendBattlePushes(Session session)
+        {
+            SendDestiny(session);
+        }
+
+        private static void SendDestiny(Session session)
+        {
+            ResDestinyInfoMessage res = new ResDestinyInfoMessage();
+            res.FightId = session.Player.DestinyFightId;
+            session.Send(res);
+        }
+
+        /// <summary>A won fight gives its reward; the player's next fight is the one after it
+        /// (the last fight stays the next once won).</summary>
+        private void ReqDestinyFightResult(Session session, ReqDestinyFightResultMessage req)
+        {
+            Player player = session.Player;
+            int[] reward;
+            if (req.IsWin && req.FightId == player.DestinyFightId && DESTINY_REWARDS.TryGetValue(req.FightId, out reward))
+            {
+                AddItem(player, reward[0], reward[1]);
+                SendItems(session, new List<int> { reward[0] });
+                if (DESTINY_REWARDS.ContainsKey(req.FightId + 1))
+                {
+                    player.DestinyFightId = req.FightId + 1;
+                }
+            }
+            SendDestiny(session);
         }
 
         /// <summary>The level counts as finished; the record goes back.</summary>

@@ -244,9 +244,6 @@ public class ArchiveArenaTests : IDisposable
 
         Assert.Null(GameRun.Run("click " + menu + "menuList1/btn"));
         Answer("Discovery opens at level 20.");
-        // Destiny's level is met but no manager has opened it.
-        Assert.Null(GameRun.Run("click " + menu + "menuList2/btn"));
-        Answer("Destiny opens at level 12.");
         Assert.Null(GameRun.Run("click " + menu + "menuList0/btn"));
         GameRun.Until(() => GameRun.IsOpened(PANELS + "/ArenaPanel(Clone)"), "the arena from the menu");
     }

@@ -8,6 +8,7 @@ public class BattleTests : System.IDisposable
 {
     private const string BATTLE_UI = "UI Root (Battle)/";
     private const string QUIT = "UI Root/UI Root Battle(Clone)/FightQuitPanel(Clone)";
+    private const string MENU = "UI Root/UI Root Main(Clone)/EventMenuPanel(Clone)";
 
     public void Dispose()
     {
@@ -248,11 +249,22 @@ public class BattleTests : System.IDisposable
         return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
     }
 
+    /// <summary>Destiny, open at level 12: the event menu's row starts the player's next fight.</summary>
+    private static void StartNextDestinyFight()
+    {
+        Assert.Null(GameRun.Run("click " + Boot.MAIN_SCREEN + "/SystemGrid/Camp"));
+        GameRun.Until(() => GameRun.IsOpened(MENU), "the event menu");
+        Assert.Null(GameRun.Run("click " + MENU + "/menuList2/btn"));
+        GameRun.Until(() => Battle.IsBattleRunning, "the destiny fight");
+    }
+
     [Fact]
-    public void DestinyWinShowsTheWinnersThenTheRewardsThenTheButtons()
+    public void DestinyRowFightsTheNextFightWhoseWinShowsAndPaysItsRewards()
     {
         LogInToMain();
-        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.StartFight(1));
+        GameServer.Player player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
+        int pieces = Singleton<GameManager>.Instance.ItemMgr.GetItemCount(2001);
+        StartNextDestinyFight();
         GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DestinyWinController/buttonAreaPanel"), "the destiny result", 6000);
         Assert.True(Singleton<GameManager>.Instance.DestinyMgr.IsBattleSuccess);
         string result = GameRun.Run("dump " + BATTLE_UI + "DestinyWinController");
@@ -261,8 +273,16 @@ public class BattleTests : System.IDisposable
         Assert.DoesNotContain("btnRetry", result);
         Assert.False(GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"));
 
+        // The win's rewards reach the player's items on the server, and the next fight is the second.
+        GameRun.Until(() => Singleton<GameManager>.Instance.ItemMgr.GetItemCount(2001) == pieces + 5
+            && Singleton<GameManager>.Instance.DestinyMgr.NextFightId == 2, "the rewards");
+        Assert.Equal(pieces + 5, player.Items[2001]);
+
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "DestinyWinController/buttonAreaPanel/btnConfirm"));
-        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle && UIManager.Instance.IsUIGroupLoaded, "the main level");
+        GameRun.Frames(2);
+        StartNextDestinyFight();
+        Assert.Equal(1003, LevelManager.Instance.GetActorList(Camp.Enemy)[0].Id);
     }
 
     [Fact]
