@@ -340,7 +340,8 @@ public class ActorBasicState : ActorState
         }
         ChangeHealth(-damage, isCrit, false, HpChangeMiscType.Default);
         Attack.OnHurt(attacker);
-        attacker.OnHit(Attack, HitType.Normal);
+        // A critical hit is reported as a success, which the crit skills wait for.
+        attacker.OnHit(Attack, isCrit ? HitType.Success : HitType.Normal);
     }
 
     public bool IsInState(ActorBaseState state)

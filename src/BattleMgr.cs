@@ -171,7 +171,10 @@ public class BattleMgr : GameSystem
         _isBattleSuccess = false;
         _sceneName = config.SceneName;
 
-        // The level's scene skills take effect on each side when its scene loads.
+        // The level's scene skills take effect on each side when its scene loads; their templates
+        // and their buffs' may still be loading in the background.
+        Singleton<SceneSkillManager>.Instance.LoadTemplate();
+        Singleton<SceneBuffManager>.Instance.LoadTemplate();
         Singleton<SceneSkillUtil>.Instance.Init(ToFightSkills(config.PlayerSceneSkills), ToFightSkills(config.EnemySceneSkills));
         LevelManager levelMgr = Singleton<LevelManager>.Instance;
         levelMgr.LevelStartEvent += OnLevelStart;

@@ -21,6 +21,25 @@ public abstract class IntervalBuff<T> : Buff
         UpdateInterval = interval;
     }
 
+    // The config's values, read from BuffConfig.
+    public T[] Value
+    {
+        get { return _values; }
+        set { _values = value; }
+    }
+
+    public ValueChangeType ChangeType
+    {
+        get { return _changeType; }
+        set { _changeType = value; }
+    }
+
+    public float Interval
+    {
+        get { return _interval; }
+        set { _interval = value; }
+    }
+
     public void Init(int id, float[] duration, int descId, int fxId, int flag, T[] values, ValueChangeType changeType, float interval)
     {
         Init(id, duration, descId, fxId, flag);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -68,16 +70,12 @@ public class BattleTests : System.IDisposable
         Assert.Equal(0.4f, trial.hpBarController.hpBar.value, 3);
     }
 
-    // J39 the level's scene skills and buffs: level 102 gives the player's side a skill whose
-    // scene buff takes a tenth of each enemy's health a second, for 3 seconds.
+    // J39 the level's scene skills and buffs: the first level gives the player's side a skill
+    // whose scene buff takes a tenth of each enemy's health a second, for 3 seconds.
     [Fact]
     public void LevelSceneSkillPutsItsBuffOnTheEnemiesForItsTime()
     {
-        LogInToMain();
-        MissionMgr mission = Singleton<GameManager>.Instance.Mission;
-        mission.PrepareLevel(102, LevelDifficulty.Normal);
-        Assert.Equal(StartLevelResult.Success, mission.StartLevel());
-        GameRun.Until(() => Battle.IsBattleRunning, "the level's fight");
+        StartFirstLevel("scenic");
         LevelManager.Instance.ActorPause(true);
         Assert.True(SceneSkillUtil.Instance.IsExistPassiveSkill(60001));
         ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
@@ -214,7 +212,20 @@ public class BattleTests : System.IDisposable
         Assert.False(LevelManager.Instance.IsScenePaused);
         Assert.Null(GameRun.Run("click " + QUIT + "/btnContinue"));
         Assert.False(GameRun.IsOpened(QUIT));
-        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"), "the damage panel", 6000);
+        // The Monk's second skill brings every buff to the fight: its passive skills put them on
+        // its side and on the enemies, its crit skill (on a crit, forced here) a dying countdown
+        // on the one it hit.
+        LevelManager.Instance.GetActorList(Camp.Player).Find(a => a.Id == 1003).Attack.Crit = 100;
+        HashSet<System.Type> applied = new HashSet<System.Type>();
+        GameRun.Until(() =>
+        {
+            foreach (ActorBasicState actor in LevelManager.Instance.GetActorList(Camp.Player).Concat(LevelManager.Instance.GetActorList(Camp.Enemy)))
+            {
+                actor.Attack.BuffList.ForEach(buff => applied.Add(buff.GetType()));
+            }
+            return GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel");
+        }, "the damage panel", 6000);
+        Assert.Empty(typeof(Buff).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Buff)) && !t.IsAbstract).Except(applied));
         Assert.True(Battle.IsBattleSuccess);
         GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == chiyoRank, "the new rank");
         Assert.Equal(4, Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.LeftCount);

@@ -144,8 +144,12 @@ public class ExploreTests : IDisposable
         Assert.Null(GameRun.Run("click UI Root (Battle)/FightPauseController/btnPause"));
         AnswerYes();
         Assert.False(LevelManager.Instance.IsScenePaused);
-        // The bosses fight with their characters' skills.
+        // The bosses fight with their characters' skills. The explore level's scene skill gives the
+        // enemies a random kill and the fight 30 s more, with a notice.
         Assert.All(LevelManager.Instance.GetActorList(Camp.Enemy), boss => Assert.NotEmpty(boss.Attack.SkillList));
+        GameRun.Until(() => SceneBuffUtil.Instance.FindBuff(70004, Camp.Player) != null, "the scene buffs");
+        Assert.NotNull(SceneBuffUtil.Instance.FindBuff(70002, Camp.Player));
+        Assert.Equal(120, BattleStatisticsManager.Instance.TimeLimit);
         // The fight against the level's three bosses: its hp syncs tell the server the bosses are
         // down, and the explore result screen leads back to the map.
         const string WIN = "UI Root (Battle)/ExploreWinController/";
