@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +10,7 @@ public class BattleTests : System.IDisposable
 {
     private const string BATTLE_UI = "UI Root (Battle)/";
     private const string QUIT = "UI Root/UI Root Battle(Clone)/FightQuitPanel(Clone)";
+    private const string MENU = "UI Root/UI Root Main(Clone)/EventMenuPanel(Clone)";
 
     public void Dispose()
     {
@@ -66,16 +70,12 @@ public class BattleTests : System.IDisposable
         Assert.Equal(0.4f, trial.hpBarController.hpBar.value, 3);
     }
 
-    // J39 the level's scene skills and buffs: level 102 gives the player's side a skill whose
-    // scene buff takes a tenth of each enemy's health a second, for 3 seconds.
+    // J39 the level's scene skills and buffs: the first level gives the player's side a skill
+    // whose scene buff takes a tenth of each enemy's health a second, for 3 seconds.
     [Fact]
     public void LevelSceneSkillPutsItsBuffOnTheEnemiesForItsTime()
     {
-        LogInToMain();
-        MissionMgr mission = Singleton<GameManager>.Instance.Mission;
-        mission.PrepareLevel(102, LevelDifficulty.Normal);
-        Assert.Equal(StartLevelResult.Success, mission.StartLevel());
-        GameRun.Until(() => Battle.IsBattleRunning, "the level's fight");
+        StartFirstLevel("scenic");
         LevelManager.Instance.ActorPause(true);
         Assert.True(SceneSkillUtil.Instance.IsExistPassiveSkill(60001));
         ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
@@ -179,6 +179,9 @@ public class BattleTests : System.IDisposable
             && arena.oppents.Exists(o => o.opponentName.text == "Chiyo"), "the opponents");
         ArenaOpponentInfo chiyo = Boot.Server.World.FindAccount("tester").FindPlayer(37).Seed.arenaPlayers.Find(o => o.PlayerName == "Chiyo");
         int chiyoRank = chiyo.Rank;
+        // A picture title is worn.
+        Assert.Equal(WearResult.Success, Singleton<GameManager>.Instance.TitleMgr.ReqChangeTitleState(3));
+        GameRun.Until(() => Singleton<GameManager>.Instance.TitleMgr.CurWearedTitleId == 3, "the worn picture title");
         // The opponent's head button selects it.
         arena.oppents.Find(o => o.opponentName.text == "Chiyo").SelectOpponent();
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.MulitipleBattlePanel), "the prepare panel");
@@ -188,12 +191,15 @@ public class BattleTests : System.IDisposable
         // J84: each fighter's portrait from the characters' art.
         Assert.Contains("portrait  sprite: Portrait1002", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
 
+        // Start pressed twice asks for the fight once.
+        Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
         Assert.Null(GameRun.Run("click " + Path(prepare.btnStart.transform)));
         GameRun.Until(() => Battle.IsBattleRunning, "the arena fight");
         Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
         Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
-        // J14: the worn title's badge over each of the player's fighters.
-        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(GameRun.Run("dump " + BATTLE_UI + "GlobalDynamicRoot"), "playerLabTitle  label: \"Novice\"").Count);
+        // J14: the worn title's badge over each of the player's fighters, a picture title's from
+        // the battle scene's title pictures.
+        Assert.Equal(3, Regex.Matches(GameRun.Run("dump " + BATTLE_UI + "GlobalDynamicRoot"), "playerSprTitle  sprite: title_3").Count);
         Assert.Same(LevelManager.Instance.GetActorList(Camp.Player)[0].transform, GameObject.Find(BATTLE_UI + "GlobalDynamicRoot").GetComponentInChildren<PlayerTitlePanel>().followTarget.Target);
         Assert.Equal(chiyo.OppoCharacterInfos.Count, LevelManager.Instance.GetActorList(Camp.Enemy).Count);
         // The arena's time limit counts down on the battle screen.
@@ -206,7 +212,20 @@ public class BattleTests : System.IDisposable
         Assert.False(LevelManager.Instance.IsScenePaused);
         Assert.Null(GameRun.Run("click " + QUIT + "/btnContinue"));
         Assert.False(GameRun.IsOpened(QUIT));
-        GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"), "the damage panel", 6000);
+        // The Monk's second skill brings every buff to the fight: its passive skills put them on
+        // its side and on the enemies, its crit skill (on a crit, forced here) a dying countdown
+        // on the one it hit.
+        LevelManager.Instance.GetActorList(Camp.Player).Find(a => a.Id == 1003).Attack.Crit = 100;
+        HashSet<System.Type> applied = new HashSet<System.Type>();
+        GameRun.Until(() =>
+        {
+            foreach (ActorBasicState actor in LevelManager.Instance.GetActorList(Camp.Player).Concat(LevelManager.Instance.GetActorList(Camp.Enemy)))
+            {
+                actor.Attack.BuffList.ForEach(buff => applied.Add(buff.GetType()));
+            }
+            return GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel");
+        }, "the damage panel", 6000);
+        Assert.Empty(typeof(Buff).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Buff)) && !t.IsAbstract).Except(applied));
         Assert.True(Battle.IsBattleSuccess);
         GameRun.Until(() => Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.Rank == chiyoRank, "the new rank");
         Assert.Equal(4, Singleton<GameManager>.Instance.ArenaMgr.SelfArenaInfo.LeftCount);
@@ -241,11 +260,22 @@ public class BattleTests : System.IDisposable
         return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
     }
 
+    /// <summary>Destiny, open at level 12: the event menu's row starts the player's next fight.</summary>
+    private static void StartNextDestinyFight()
+    {
+        Assert.Null(GameRun.Run("click " + Boot.MAIN_SCREEN + "/SystemGrid/Camp"));
+        GameRun.Until(() => GameRun.IsOpened(MENU), "the event menu");
+        Assert.Null(GameRun.Run("click " + MENU + "/menuList2/btn"));
+        GameRun.Until(() => Battle.IsBattleRunning, "the destiny fight");
+    }
+
     [Fact]
-    public void DestinyWinShowsTheWinnersThenTheRewardsThenTheButtons()
+    public void DestinyRowFightsTheNextFightWhoseWinShowsAndPaysItsRewards()
     {
         LogInToMain();
-        Assert.True(Singleton<GameManager>.Instance.DestinyMgr.StartFight(1));
+        GameServer.Player player = Boot.Server.World.FindAccount("tester").FindPlayer(37);
+        int pieces = Singleton<GameManager>.Instance.ItemMgr.GetItemCount(2001);
+        StartNextDestinyFight();
         GameRun.Until(() => GameRun.IsOpened(BATTLE_UI + "DestinyWinController/buttonAreaPanel"), "the destiny result", 6000);
         Assert.True(Singleton<GameManager>.Instance.DestinyMgr.IsBattleSuccess);
         string result = GameRun.Run("dump " + BATTLE_UI + "DestinyWinController");
@@ -254,8 +284,16 @@ public class BattleTests : System.IDisposable
         Assert.DoesNotContain("btnRetry", result);
         Assert.False(GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"));
 
+        // The win's rewards reach the player's items on the server, and the next fight is the second.
+        GameRun.Until(() => Singleton<GameManager>.Instance.ItemMgr.GetItemCount(2001) == pieces + 5
+            && Singleton<GameManager>.Instance.DestinyMgr.NextFightId == 2, "the rewards");
+        Assert.Equal(pieces + 5, player.Items[2001]);
+
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "DestinyWinController/buttonAreaPanel/btnConfirm"));
-        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
+        GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle && UIManager.Instance.IsUIGroupLoaded, "the main level");
+        GameRun.Frames(2);
+        StartNextDestinyFight();
+        Assert.Equal(1003, LevelManager.Instance.GetActorList(Camp.Enemy)[0].Id);
     }
 
     [Fact]
@@ -315,15 +353,24 @@ public class BattleTests : System.IDisposable
         Assert.Single(LevelManager.Instance.GetActorList(Camp.Player));
         ActorBasicState enemy = LevelManager.Instance.GetActorList(Camp.Enemy)[0];
         Assert.Equal(1002, enemy.Id);
+        // The enemy's attributes grow with level, stage and growth as the player's do; both sides'
+        // crit (500 and 1000 ten-thousandths) in the percent the attack reads.
+        Assert.Equal(1000 * Character.GetGrowthRatio(1, 1, 1), enemy.MaxHealth, 3);
+        Assert.Equal(10, enemy.Attack.Crit, 3);
+        Assert.Equal(5, LevelManager.Instance.GetActorList(Camp.Player)[0].Attack.Crit, 3);
+        float start = Time.time;
 
-        // Both fighters cast their skills, one cast per cooldown, and their bars follow.
-        GameRun.Until(() => enemy.Health < enemy.MaxHealth, "a hit");
+        // Both fighters cast their skills, one cast per cooldown, and their bars follow; a hit that
+        // is no crit counts in the combo.
+        GameRun.Until(() => BattleStatisticsManager.Instance.MaxComboHitCount > 0, "a hit");
+        // A bar reads its actor from the frame after it is made.
+        GameRun.Frames(2);
         SkillInstance skill = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack.SkillList[0];
         Assert.Equal(SkillState.Cooling, skill.SkillState);
         Assert.Matches("hpBar  value: 0\\.\\d+", GameRun.Run("dump " + BATTLE_UI + "HUDRoot"));
-        Assert.True(BattleStatisticsManager.Instance.MaxComboHitCount > 0);
 
         GameRun.Until(() => !Battle.IsBattleRunning, "the end of the fight");
+        float fight = Time.time - start;
         Assert.False(enemy.IsAlive);
         Assert.True(Battle.IsBattleSuccess);
         GameRun.Until(() => Singleton<GameManager>.Instance.Mission.IsCompleteFirstLevel(), "the first level recorded");
@@ -334,6 +381,10 @@ public class BattleTests : System.IDisposable
         Assert.Matches("playerList0\n    labelName  label: \"Swordsman\"\n    labelDamage  label: \"\\d+ \\(100%\\)\"", panel);
         Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2557) + "\"", panel);
         Assert.Contains("labelInjury  label: \"" + LanUtil.GetLanStr(2558) + "\"", panel);
+        // Time alive counts from the fight's start: the loser's until it fell, the winner's the whole fight.
+        MatchCollection times = Regex.Matches(panel, "labelLiveTime  label: \"(-?\\d+)s\"");
+        Assert.Equal(2, times.Count);
+        Assert.All(times, m => Assert.InRange(int.Parse(m.Groups[1].Value), fight - 3, fight + 2));
 
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");
