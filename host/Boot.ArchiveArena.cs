@@ -40,11 +40,14 @@ public static partial class Boot
         };
         list.Add(PanelConfig(PanelType.ActivityCDKeyPanel, "ActivityCDKeyPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ActivityOverPanel, "ActivityOverPanel", UIGroupType.Main));
-        // The cooldown's time shows in the block that the panel hides without a cooldown.
+        // The cooldown's time shows in the block that the panel hides without a cooldown; the
+        // clear-cooldown button carries its label, whose text the panel keeps while nothing is to buy.
         Resources.PrefabBuilders["ArenaPanel"] = delegate(GameObject go)
         {
             ArenaPanel panel = go.GetComponent<ArenaPanel>();
             panel.cdLabel.transform.SetParent(panel.cdShow.transform, false);
+            panel.submitButtonName.transform.SetParent(panel.cleanCdButton.transform, false);
+            panel.submitButtonName.text = LanUtil.GetLanStr(2501);
         };
         PrefabButtons("ArenaPanel", delegate(GameObject go)
         {

@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class DamageStatisticsItem : MonoBehaviour
 {
+    /// <summary>The aura standings' texts, in SoulPressState's order.</summary>
+    private const int SOUL_PRESS_STATE_TEXT = 101776;
+
     public UILabel labelName;
     public UILabel labelDamage;
     public UILabel labelLiveTime;
@@ -28,10 +31,16 @@ public class DamageStatisticsItem : MonoBehaviour
         labelInjury.text = LanUtil.GetLanStr(info.injuryDescription);
     }
 
+    /// <summary>
+    /// The aura's row: how it stands against the other side's, and its damage; an aura has no time
+    /// alive or injury.
+    /// </summary>
     public void SetCharacterInfo(DamageStatisticsPanel.SoulPressDamageInfo info, float groupDamage)
     {
-        labelName.text = info.state.ToString();
+        labelName.text = LanUtil.GetLanStr(SOUL_PRESS_STATE_TEXT + (int)info.state);
         SetDamage(info.damage, groupDamage);
+        labelLiveTime.gameObject.SetActive(false);
+        labelInjury.gameObject.SetActive(false);
     }
 
     private void SetDamage(float damage, float groupDamage)

@@ -84,6 +84,11 @@ public class SpawnManager : Singleton<SpawnManager>
                 fighter.Set(enemyList[i].CharId, enemyList[i].StageLevel, enemyList[i].GrowthLevel, 0, 0, 0);
                 enemyGroup.FighterList.Add(fighter);
             }
+            // The line-up goes by its first fighter's name, as the level names no owner.
+            if (enemyList.Count > 0)
+            {
+                enemyGroup.SetFigherInfo(0, LanUtil.GetLanStr(Singleton<ConfigManager>.Instance.Character.GetConfigById(enemyList[0].CharId).Name));
+            }
             Singleton<GameManager>.Instance.BattlePrepareMgr.ResetPrepareBattle(battleMgr.CurBattleSystemType, battleMgr.CharacterList, enemyGroup);
         }
         _enemies = enemies;

@@ -37,6 +37,8 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
+    /// <summary>Serialized, as NGUI's is: a prefab's label keeps its text in each copy.</summary>
+    [SerializeField]
     private string _text = string.Empty;
 
     public int fontSize { get; set; } = 16;

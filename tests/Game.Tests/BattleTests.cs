@@ -385,6 +385,9 @@ public class BattleTests : System.IDisposable
         MatchCollection times = Regex.Matches(panel, "labelLiveTime  label: \"(-?\\d+)s\"");
         Assert.Equal(2, times.Count);
         Assert.All(times, m => Assert.InRange(int.Parse(m.Groups[1].Value), fight - 3, fight + 2));
+        // The level's own enemies go by their first fighter's name; the auras show their standing.
+        Assert.Contains("labelEnemyName  label: \"Team Archer\"", panel);
+        Assert.Contains("playerSoulPressDamage\n    labelName  label: \"Aura even\"\n    labelDamage", panel);
 
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "ButtonAreaPanel/btnConfirm"));
         GameRun.Until(() => LevelManager.Instance.IsMainLevel && !Battle.IsInBattle, "the main level");

@@ -327,6 +327,7 @@ public class RechargeTests : IDisposable
         Assert.Equal(10, _player.Soul);
 
         Boot.Server.World.SetSoul(_player, 300);
+        GameRun.Until(() => Game.MainPlayer.PlayerInfo.Soul == 300, "the soul back");
         ShopItemInfo slot = info.ItemList[0];
         Click("ShopPanel(Clone)/shopItemGrid/0/buyBtn");
         GameRun.Until(() => GameRun.IsOpened(PANELS + "BuyItemPanel(Clone)"), "the buy panel");
