@@ -137,8 +137,10 @@ public static partial class Boot
             SpaScene.SpringCharacter place = new SpaScene.SpringCharacter();
             place.springRole = Instance<PortraitController>("PortraitController", go.transform);
             place.springRole.name = "springRole" + i;
+            Nameless(place.springRole);
             place.springRoleFace = Instance<PortraitController>("PortraitController", go.transform);
             place.springRoleFace.name = "springRoleFace" + i;
+            Nameless(place.springRoleFace);
             spa.roleList.Add(place);
         }
         ResourceConfig faces = go.AddComponent<ResourceConfig>();
@@ -153,6 +155,13 @@ public static partial class Boot
             faces.configList.Add(resource);
         }
         go.SetActive(true);
+    }
+
+    /// <summary>A portrait that its prefab shows without a name holds no name label.</summary>
+    private static void Nameless(PortraitController portrait)
+    {
+        UnityEngine.Object.DestroyImmediate(portrait.labName.gameObject);
+        portrait.labName = null;
     }
 
     /// <summary>

@@ -12,6 +12,10 @@ public static partial class Boot
             shop.shopType = ShopType.PuyuanShop;
             // The slot template is the grid's first slot.
             shop.templateShopItem.transform.SetParent(shop.shopItemGrid.transform, false);
+            // The paid refresh's cost and the discount's text sit in the parts the panel shows and hides.
+            shop.forceRefreshSpr.transform.SetParent(shop.notFreeRefreshObj.transform, false);
+            shop.forceRefreshInfoLabel.transform.SetParent(shop.notFreeRefreshObj.transform, false);
+            shop.discountText.transform.SetParent(shop.discountSpr.transform, false);
             EventDelegate.Add(Button(go, "refreshBtn").onClick, shop.ForceRefreshShop);
         };
         // The buttons and bars the prefabs wire in the inspector.
@@ -55,6 +59,7 @@ public static partial class Boot
             lottery.specialEffect.effect = "LotterySpecialEffect";
             lottery.labGoldTenDiscount.transform.SetParent(lottery.goldTenDiscountObj.transform, false);
             lottery.labSoulTenDiscount.transform.SetParent(lottery.soulTenDiscountObj.transform, false);
+            Nameless(lottery.goldSpecCharacterPortrait);
         };
         // A day's title button carries the title it previews.
         UnityEngine.Resources.PrefabBuilders["NewChrageDayPanel"] = go =>

@@ -17,6 +17,9 @@ public class FightStatisticsPanel : MonoBehaviour
         statistics.ComboHitChangedEvent += OnComboHitChanged;
         statistics.KillCountChangedEvent += OnKillCountChanged;
         OnCountDown(statistics.CountDownTime);
+        // The fight starts with no combo and no kill.
+        OnComboHitChanged(0);
+        OnKillCountChanged(statistics.KillCount);
     }
 
     private void OnDestroy()
