@@ -110,6 +110,8 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.VipGiftPanel, "VipGiftPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SignPanel, "SignPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.RewardPanel, "RewardPanel", UIGroupType.Main));
+        // The panel's own title, which a claim that names none shows.
+        UnityEngine.Resources.PrefabBuilders["RewardPanel"] = go => go.GetComponent<RewardPanel>().labTitle.text = "Rewards";
         // The mask that holds input while a lottery or reward effect plays, or the login screen
         // waits to log in through the channel SDK.
         list.Add(PanelConfig(PanelType.InputMaskPanel, "InputMaskPanel", UIGroupType.GlobalShared));
