@@ -8,7 +8,7 @@ using GameUpdate;
 /// list to ResourceUpdateManager, reacts to its state changes, and tracks whether the update reward
 /// can be claimed.
 /// </summary>
-public class AllResourceUpdateManager : GameSystem
+public class AllResourceUpdateManager : GameSystem, IAllResourceUpdate
 {
     private bool _isForceUpdate;                     // 是否强制更新
     private bool _hasReward;

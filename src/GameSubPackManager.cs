@@ -10,7 +10,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// <summary>
 /// 游戏分包管理
 /// </summary>
-public class GameSubPackManager : Singleton<GameSubPackManager>
+public class GameSubPackManager : Singleton<GameSubPackManager>, IAllResourceUpdate
 {
     /// <summary>
     /// 本地资源类型内部结构

@@ -19,12 +19,18 @@ public class ResourceUpdatePanel : MonoBehaviour
 
     private OpenClosePanel _openClosePanel;
 
-    private static List<ItemInfo> RewardList
+    /// <summary>The update that runs the panel: the sub-package build's, else the game system's.</summary>
+    private static IAllResourceUpdate Updater
     {
         get
         {
             GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
-            return subPackMgr != null ? subPackMgr.RewardList : Singleton<GameManager>.Instance.AllResourceUpdateMgr.RewardList;
+            if (subPackMgr != null)
+            {
+                return subPackMgr;
+            }
+            GameManager gameMgr = Singleton<GameManager>.Instance;
+            return gameMgr != null ? gameMgr.AllResourceUpdateMgr : null;
         }
     }
 
@@ -35,18 +41,9 @@ public class ResourceUpdatePanel : MonoBehaviour
         EventDelegate.Add(updateBtn.onClick, OnUpdate);
         EventDelegate.Add(rewardBtn.onClick, OnReward);
 
-        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
-        if (subPackMgr != null)
-        {
-            subPackMgr.OnRewardStateEvent += Refresh;
-            subPackMgr.OnReceiveRewardEvent += OnReceiveReward;
-        }
-        else
-        {
-            AllResourceUpdateManager updateMgr = Singleton<GameManager>.Instance.AllResourceUpdateMgr;
-            updateMgr.OnRewardStateEvent += Refresh;
-            updateMgr.OnReceiveRewardEvent += OnReceiveReward;
-        }
+        IAllResourceUpdate updater = Updater;
+        updater.OnRewardStateEvent += Refresh;
+        updater.OnReceiveRewardEvent += OnReceiveReward;
         ResourceUpdateManager resourceUpdateMgr = Singleton<ResourceUpdateManager>.Instance;
         resourceUpdateMgr.OnResourUpdateStateChangedEvent += OnResourUpdateStateChanged;
         resourceUpdateMgr.OnResourceUpdateProgressEvent += OnResourceUpdateProgress;
@@ -54,17 +51,11 @@ public class ResourceUpdatePanel : MonoBehaviour
 
     private void OnDestroy()
     {
-        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
-        GameManager gameMgr = Singleton<GameManager>.Instance;
-        if (subPackMgr != null)
+        IAllResourceUpdate updater = Updater;
+        if (updater != null)
         {
-            subPackMgr.OnRewardStateEvent -= Refresh;
-            subPackMgr.OnReceiveRewardEvent -= OnReceiveReward;
-        }
-        else if (gameMgr != null && gameMgr.AllResourceUpdateMgr != null)
-        {
-            gameMgr.AllResourceUpdateMgr.OnRewardStateEvent -= Refresh;
-            gameMgr.AllResourceUpdateMgr.OnReceiveRewardEvent -= OnReceiveReward;
+            updater.OnRewardStateEvent -= Refresh;
+            updater.OnReceiveRewardEvent -= OnReceiveReward;
         }
         ResourceUpdateManager resourceUpdateMgr = Singleton<ResourceUpdateManager>.Instance;
         if (resourceUpdateMgr != null)
@@ -95,17 +86,15 @@ public class ResourceUpdatePanel : MonoBehaviour
         progressLab.text = string.Format("{0}/{1}", resourceUpdateMgr.UpdateSuccessCount, resourceUpdateMgr.NeedUpdateCount);
         progressSlider.value = resourceUpdateMgr.NeedUpdateCount == 0 ? 1f : (float)resourceUpdateMgr.UpdateSuccessCount / resourceUpdateMgr.NeedUpdateCount;
 
-        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
-        AllResourceUpdateManager updateMgr = Singleton<GameManager>.Instance.AllResourceUpdateMgr;
-        List<ItemInfo> rewardList = RewardList;
+        IAllResourceUpdate updater = Updater;
+        List<ItemInfo> rewardList = updater.RewardList;
         StringBuilder sb = new StringBuilder();
         for (int i = 0; i < rewardList.Count; ++i)
         {
             sb.AppendFormat("{0}x{1} ", rewardList[i].ItemId, rewardList[i].ItemCount);
         }
         rewardLab.text = sb.ToString().Trim();
-        rewardBtn.gameObject.SetActive(subPackMgr != null ? subPackMgr.HasReward && subPackMgr.AllResourceUpdateSuccessed
-            : updateMgr.HasReward && updateMgr.AllResourceUpdateSuccessed);
+        rewardBtn.gameObject.SetActive(updater.HasReward && updater.AllResourceUpdateSuccessed);
     }
 
     /// <summary>
@@ -117,7 +106,7 @@ public class ResourceUpdatePanel : MonoBehaviour
         UIManager uiMgr = Singleton<UIManager>.Instance;
         if (uiMgr.OpenPanel(PanelType.RewardPanel))
         {
-            uiMgr.GetPanel(PanelType.RewardPanel).GetComponent<RewardPanel>().UpdateReward(RewardList);
+            uiMgr.GetPanel(PanelType.RewardPanel).GetComponent<RewardPanel>().UpdateReward(Updater.RewardList);
         }
     }
 
@@ -127,37 +116,18 @@ public class ResourceUpdatePanel : MonoBehaviour
     private void OnUpdate()
     {
         ResourceUpdateManager resourceUpdateMgr = Singleton<ResourceUpdateManager>.Instance;
-        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
-        AllResourceUpdateManager updateMgr = Singleton<GameManager>.Instance.AllResourceUpdateMgr;
-        bool upToDate = resourceUpdateMgr.UpdateState == ResourceUpdateState.Finished && resourceUpdateMgr.UpdateResult == ResourceUpdateResult.Success;
-        if (subPackMgr != null && upToDate)
+        if (resourceUpdateMgr.UpdateState == ResourceUpdateState.Finished && resourceUpdateMgr.UpdateResult == ResourceUpdateResult.Success)
         {
-            subPackMgr.ForceUpdate();
-        }
-        else if (subPackMgr != null)
-        {
-            subPackMgr.ContinueForceUpdate();
-        }
-        else if (upToDate)
-        {
-            updateMgr.ForceUpdate();
+            Updater.ForceUpdate();
         }
         else
         {
-            updateMgr.ContinueForceUpdate();
+            Updater.ContinueForceUpdate();
         }
     }
 
     private void OnReward()
     {
-        GameSubPackManager subPackMgr = Singleton<GameSubPackManager>.Instance;
-        if (subPackMgr != null)
-        {
-            subPackMgr.ReqReward();
-        }
-        else
-        {
-            Singleton<GameManager>.Instance.AllResourceUpdateMgr.ReqReward();
-        }
+        Updater.ReqReward();
     }
 }
