@@ -45,8 +45,8 @@ public static partial class Boot
         Resources.PrefabBuilders["ArenaPanel"] = delegate(GameObject go)
         {
             ArenaPanel panel = go.GetComponent<ArenaPanel>();
-            panel.cdLabel.transform.SetParent(panel.cdShow.transform, false);
-            panel.submitButtonName.transform.SetParent(panel.cleanCdButton.transform, false);
+            Nest(panel.cdShow, panel.cdLabel);
+            Nest(panel.cleanCdButton.gameObject, panel.submitButtonName);
             panel.submitButtonName.text = LanUtil.GetLanStr(2501);
         };
         PrefabButtons("ArenaPanel", delegate(GameObject go)

@@ -13,9 +13,8 @@ public static partial class Boot
             // The slot template is the grid's first slot.
             shop.templateShopItem.transform.SetParent(shop.shopItemGrid.transform, false);
             // The paid refresh's cost and the discount's text sit in the parts the panel shows and hides.
-            shop.forceRefreshSpr.transform.SetParent(shop.notFreeRefreshObj.transform, false);
-            shop.forceRefreshInfoLabel.transform.SetParent(shop.notFreeRefreshObj.transform, false);
-            shop.discountText.transform.SetParent(shop.discountSpr.transform, false);
+            Nest(shop.notFreeRefreshObj, shop.forceRefreshSpr, shop.forceRefreshInfoLabel);
+            Nest(shop.discountSpr.gameObject, shop.discountText);
             EventDelegate.Add(Button(go, "refreshBtn").onClick, shop.ForceRefreshShop);
         };
         // The buttons and bars the prefabs wire in the inspector.
@@ -57,8 +56,8 @@ public static partial class Boot
             lottery.soulEffect.effect = "LotterySoulEffect";
             lottery.soulTenEffect.effect = "LotterySoulTenEffect";
             lottery.specialEffect.effect = "LotterySpecialEffect";
-            lottery.labGoldTenDiscount.transform.SetParent(lottery.goldTenDiscountObj.transform, false);
-            lottery.labSoulTenDiscount.transform.SetParent(lottery.soulTenDiscountObj.transform, false);
+            Nest(lottery.goldTenDiscountObj, lottery.labGoldTenDiscount);
+            Nest(lottery.soulTenDiscountObj, lottery.labSoulTenDiscount);
             Nameless(lottery.goldSpecCharacterPortrait);
         };
         // A day's title button carries the title it previews.
@@ -89,8 +88,7 @@ public static partial class Boot
         UnityEngine.Resources.PrefabBuilders["SignPanel"] = go =>
         {
             SignDayItem day = go.GetComponent<SignPanel>().dayTemplate;
-            day.labVipLv.transform.SetParent(day.vipTagObj.transform, false);
-            day.labVipRewardMultiply.transform.SetParent(day.vipTagObj.transform, false);
+            Nest(day.vipTagObj, day.labVipLv, day.labVipRewardMultiply);
         };
         UnityEngine.Resources.PrefabBuilders["VipGiftPanel"] = go =>
         {

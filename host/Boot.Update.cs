@@ -81,12 +81,4 @@ public static partial class Boot
         panel.gameUpdateStateDes = new List<string> { "Preparing", "Checking the version", "Unpacking", "Checking the space", "Updating the app" };
         panel.resourceUpdateStateDes = new List<string> { "Preparing", "Checking the resources", "Downloading resources", "Up to date" };
     }
-
-    private static void Nest(GameObject group, params Component[] widgets)
-    {
-        foreach (Component widget in widgets)
-        {
-            widget.transform.SetParent(group.transform, false);
-        }
-    }
 }

@@ -260,6 +260,15 @@ public static partial class Boot
         return go.GetComponent<T>();
     }
 
+    /// <summary>Puts a prefab's widgets inside the part that its panel shows and hides.</summary>
+    private static void Nest(GameObject group, params Component[] widgets)
+    {
+        foreach (Component widget in widgets)
+        {
+            widget.transform.SetParent(group.transform, false);
+        }
+    }
+
     /// <summary>Points a reference at the real object in place of the prefab's blank one.</summary>
     private static void Wire<T>(ref T field, T value) where T : Component
     {
