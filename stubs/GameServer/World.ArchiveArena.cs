@@ -394,22 +394,11 @@ namespace GameServer
 
         #endregion
 
-        /// <summary>Pays a reward's items (item 4 as soul, the rest as GiveItems does) and tells the player.</summary>
+        /// <summary>Pays a reward's items and tells the player, if online.</summary>
         private void PayReward(Player player, List<ItemInfo> items)
         {
             List<int> changed = new List<int>();
-            foreach (ItemInfo item in items)
-            {
-                if (item.ItemId == SOUL_ITEM)
-                {
-                    player.Soul += item.ItemCount;
-                    SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
-                }
-                else
-                {
-                    GiveItems(player, new List<ItemInfo> { item }, changed);
-                }
-            }
+            GiveItems(player, items, changed);
             Session session = FindSession(player);
             if (session != null && changed.Count > 0)
             {

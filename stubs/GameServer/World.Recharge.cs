@@ -886,6 +886,8 @@ namespace GameServer
             player.Items[itemId] = ItemCount(player, itemId) + count;
         }
 
+        /// <summary>Gold and soul (its currency id, or item 4 as rewards and exchanges name it) go to the
+        /// player's purse, the other items to the bag (their ids to changed).</summary>
         private void GiveItems(Player player, List<ItemInfo> items, List<int> changed)
         {
             foreach (ItemInfo item in items)
@@ -895,7 +897,7 @@ namespace GameServer
                     player.Gold += item.ItemCount;
                     SendAttribute(player, PlayerAttributeType.Gold, player.Gold);
                 }
-                else if (item.ItemId == (int)CurrencyType.Soul)
+                else if (item.ItemId == (int)CurrencyType.Soul || item.ItemId == SOUL_ITEM)
                 {
                     player.Soul += item.ItemCount;
                     SendAttribute(player, PlayerAttributeType.Soul, player.Soul);
