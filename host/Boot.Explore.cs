@@ -31,6 +31,10 @@ public static partial class Boot
             SetMapLevels(panel.mapList, panel.mapLineList);
             panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
             panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
+            // The map's tips lie hidden until the map shows one.
+            panel.mapItemTip.gameObject.SetActive(false);
+            panel.forkTip.gameObject.SetActive(false);
+            panel.autoTip.gameObject.SetActive(false);
         };
         // The pet panel shows its two foods; its skill list is a panel of its own, one row a skill.
         Resources.PrefabBuilders["PetPanel"] = go =>

@@ -10,6 +10,9 @@ using UnityEngine;
 [RequireComponent(typeof(OpenClosePanel))]
 public class ExplorePreparePanel : MonoBehaviour
 {
+    /// <summary>The level kinds' texts, in ExploreType's order.</summary>
+    private const int LEVEL_TYPE_TEXT = 101680;
+
     public UILabel levelType;
     public UIButton startBtn;
     public UIButton skipBtn;
@@ -48,7 +51,7 @@ public class ExplorePreparePanel : MonoBehaviour
     private void OnOpenPanelStart(object param)
     {
         _type = (ExploreType)param;
-        levelType.text = _type.ToString();
+        levelType.text = LanUtil.GetLanStr(LEVEL_TYPE_TEXT + (int)_type);
         eventTip.gameObject.SetActive(false);
         _isSkipped = false;
     }

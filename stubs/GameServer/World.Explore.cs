@@ -88,7 +88,7 @@ namespace GameServer
         private static readonly Dictionary<int, int> EXPLORE_NEXT_LEVEL = new Dictionary<int, int> { { 1, 2 }, { 2, 3 }, { 3, 0 } };
         private static readonly Dictionary<int, int> EXPLORE_LEVEL_EVENT = new Dictionary<int, int> { { 2, 1 } };
         // The bosses of each fight level (the level's MonsterID): character ids at stage 1.
-        private static readonly Dictionary<int, int[]> EXPLORE_LEVEL_BOSSES = new Dictionary<int, int[]> { { 1, new[] { 1001, 1002, 1003 } } };
+        private static readonly Dictionary<int, int[]> EXPLORE_LEVEL_BOSSES = new Dictionary<int, int[]> { { 1, new[] { 1001, 1002, 1003 } }, { 3, new[] { 1001, 1002, 1003 } } };
         private const int EXPLORE_SKIP_TIMES = 1;
         // The training table: the items each step takes, by the character's training id.
         // The reactor's recipes: the item made -> its material and how many one takes (as the

@@ -144,7 +144,7 @@ public class ExploreTests : IDisposable
     }
 
     [Fact]
-    public void ExploreMapFightLeadsBackToTheMapThenTheEventThenGivesUp()
+    public void ExploreMapFightLeadsBackToTheMapThenTheEventThenTheBossThenGivesUp()
     {
         GameServer.Player player = Start(12);
         ExploreMgr mgr = OpenExplore();
@@ -154,10 +154,22 @@ public class ExploreTests : IDisposable
         AnswerYes();
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 1, "the map");
 
+        // The map's challenge opens the prepare panel, whose start starts the level.
+        Action start = () =>
+        {
+            Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
+            GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the prepare panel");
+            Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        };
+        Action continueMap = () =>
+        {
+            Assert.Null(GameRun.Run("click " + GRID + "Explore"));
+            GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePanel(Clone)"), "the lobby");
+            Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/continueBtn"));
+            GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map from the lobby");
+        };
         // Level 1 is a fight: the prepare panel asks for it and the server lets it start.
-        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the prepare panel");
-        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        start();
         GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the explore fight");
         // J43: an explore fight neither pauses nor quits; its pause button only says so.
         Assert.Null(GameRun.Run("click UI Root (Battle)/FightPauseController/btnPause"));
@@ -187,16 +199,17 @@ public class ExploreTests : IDisposable
 
         // Level 2 is an event, reached from the lobby's Continue: its result shows in the tip, whose
         // Next goes back to the map.
-        Assert.Null(GameRun.Run("click " + GRID + "Explore"));
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePanel(Clone)"), "the lobby");
-        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/continueBtn"));
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map from the lobby");
-        Assert.Null(GameRun.Run("click " + MAP + "challengeBtn"));
-        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)"), "the event's prepare panel");
-        Assert.Null(GameRun.Run("click " + PREPARE + "startBtn"));
+        continueMap();
+        start();
         GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null && player.ExploreLevelId == 3, "the event tip");
         Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
         GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)") && GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the tip's next");
+        // Level 3 is the boss level: its bosses fight, and the win reaches the explore result screen.
+        start();
+        GameRun.Until(() => GameRun.IsOpened(WIN + "buttonAreaPanel") && player.ExploredLevels.Contains(3), "the boss level's result", 6000);
+        Assert.Null(GameRun.Run("click " + WIN + "buttonAreaPanel/btnConfirm"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map after the boss");
+        continueMap();
 
         Assert.Null(GameRun.Run("click " + MAP + "giveUpBtn"));
         AnswerYes();
