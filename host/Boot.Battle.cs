@@ -17,6 +17,8 @@ public static partial class Boot
     static partial void AddBattlePanels(List<UIManager.PanelPrefabConfig> list)
     {
         list.Add(PanelConfig(PanelType.MulitipleBattlePanel, "MulitipleBattlePanel", UIGroupType.Main));
+        // The destiny result's reward panel holds its own title, which the result shows.
+        Resources.PrefabBuilders["DestinyWinController"] = go => go.GetComponent<DestinyWinController>().rewardItemPanel.titleLabel.text = "Rewards";
     }
 
     static partial void OnBattleSceneLoaded(string sceneName)

@@ -41,11 +41,15 @@ public static partial class Boot
                 Object.DestroyImmediate(panel.feedItemList[2].gameObject);
                 panel.feedItemList.RemoveAt(2);
             }
+            // A box shows its skill's icon inside the part it hides while it holds no skill.
+            panel.skillboxList.ForEach(box => Nest(box.SkillIcon, box.skillIcon));
             GameObject skillList = panel._skillListPanel.gameObject;
             PetSkillListPanel list = (PetSkillListPanel)Resources.Carry(skillList, typeof(PetSkillListPanel));
             GameObject row = new GameObject("row");
             row.transform.SetParent(list.rankContent.transform, false);
-            Resources.Carry(row, typeof(PetSkillItem));
+            PetSkillItem item = (PetSkillItem)Resources.Carry(row, typeof(PetSkillItem));
+            Nest(item.nextLabelBox, item.nextLabel);
+            Nest(item.clickButton.gameObject, item.buttonLabel);
         };
         // The tips' link row is a hidden template, copied for each link.
         Resources.PrefabBuilders["ItemTipsPanel"] = go => go.GetComponent<ItemTipsPanel>().linkTemplate.gameObject.SetActive(false);
@@ -57,6 +61,8 @@ public static partial class Boot
                 Button(head.gameObject, head.OnClickCharacterHead);
             }
         };
+        // A breach skill's name shows with its lock, which the row hides once the skill is unlocked.
+        Resources.PrefabBuilders["EquipmentPanel"] = go => go.GetComponent<EquipmentPanel>().skillList.ForEach(skill => Nest(skill.labUnlockLevel.gameObject, skill.labSkillName));
         Resources.PrefabBuilders["EscortPanel"] = go => SetEscortBags(go.GetComponent<EscortPanel>().showTweenPanel);
         // The event tip lies on the prepare panel it returns to.
         Resources.PrefabBuilders["ExplorePreparePanel"] = go =>
@@ -118,6 +124,8 @@ public static partial class Boot
         systems.Add(MainScreenSystem(SystemType.Equip, PanelType.EquipmentPanel));
         CreateEscortScene();
         CreateSpaScene();
+        // The icons of the pets' skills and of the equipment's breach skills.
+        CreateIcons("SkillIcons", ResourceConfig.ResourceType.PassiveSkill, "skill_", 1, 2, 3, 301, 302);
     }
 
     /// <summary>

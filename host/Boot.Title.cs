@@ -46,17 +46,23 @@ public static partial class Boot
     /// </summary>
     private static void CreateTitleIcons(string name)
     {
+        CreateIcons(name, ResourceConfig.ResourceType.Title, "title_", 1, 2, 3, 4, 5);
+    }
+
+    /// <summary>A scene's icon resources of one type: the sprite of each id is the prefix and the id.</summary>
+    private static void CreateIcons(string name, ResourceConfig.ResourceType type, string prefix, params int[] ids)
+    {
         GameObject icons = new GameObject(name);
         icons.SetActive(false);
-        ResourceConfig titleIcons = icons.AddComponent<ResourceConfig>();
-        typeof(ResourceConfig).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(titleIcons, ResourceConfig.ResourceType.Title);
-        titleIcons.configList = new List<ResourceConfig.Resource>();
-        foreach (int showId in new int[] { 1, 2, 3, 4, 5 })
+        ResourceConfig config = icons.AddComponent<ResourceConfig>();
+        typeof(ResourceConfig).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(config, type);
+        config.configList = new List<ResourceConfig.Resource>();
+        foreach (int id in ids)
         {
             ResourceConfig.Resource icon = new ResourceConfig.Resource();
-            icon.id = showId;
-            icon.iconSprite = "title_" + showId;
-            titleIcons.configList.Add(icon);
+            icon.id = id;
+            icon.iconSprite = prefix + id;
+            config.configList.Add(icon);
         }
         icons.SetActive(true);
     }

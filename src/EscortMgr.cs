@@ -328,6 +328,7 @@ public class EscortMgr : GameSystem
         ResEscortRobMessage rs = message as ResEscortRobMessage;
         if (rs.Result != 0)
         {
+            Singleton<AlertMgr>.Instance.OpenSimpleTips(LanUtil.GetLanStr(101522));
             return;
         }
         _robReward.Clear();

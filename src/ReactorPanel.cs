@@ -63,6 +63,6 @@ public class ReactorPanel : MonoBehaviour
 
     private void OnReactorReward(ReactorType type, ItemInfo info)
     {
-        labReward.text = string.Format("{0} x{1}", info.ItemId, info.ItemCount);
+        labReward.text = string.Format("{0} x{1}", LanUtil.GetLanStr(ConfigManager.Instance.Item.GetConfigById(info.ItemId).ItemName), info.ItemCount);
     }
 }

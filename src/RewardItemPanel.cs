@@ -23,8 +23,11 @@ public class RewardItemPanel : MonoBehaviour
         set { closeTrigger.gameObject.SetActive(value); }
     }
 
+    private string _defaultTitle;
+
     private void Awake()
     {
+        _defaultTitle = titleLabel.text;
         EventDelegate.Add(closeTrigger.onClick, OnCloseTrigger);
     }
 
@@ -46,9 +49,12 @@ public class RewardItemPanel : MonoBehaviour
         SetReward(items, title);
     }
 
+    /// <summary>
+    /// A null title keeps the panel's own title text.
+    /// </summary>
     public void SetReward(List<RewardItem> rewards, string title)
     {
-        titleLabel.text = title;
+        titleLabel.text = title != null ? title : _defaultTitle;
         List<string> lines = new List<string>();
         for (int i = 0; i < rewards.Count; ++i)
         {

@@ -280,6 +280,7 @@ public class BattleTests : System.IDisposable
         Assert.True(Singleton<GameManager>.Instance.DestinyMgr.IsBattleSuccess);
         string result = GameRun.Run("dump " + BATTLE_UI + "DestinyWinController");
         Assert.Contains("avatarLabel  label: \"Swordsman\"", result);
+        Assert.Contains("titleLabel  label: \"Rewards\"", result);
         Assert.Contains("rewardLabel  label: \"" + LanUtil.GetLanStr(100101) + " x5\"", result);
         Assert.DoesNotContain("btnRetry", result);
         Assert.False(GameRun.IsOpened(BATTLE_UI + "DamageStatisticsPanel"));

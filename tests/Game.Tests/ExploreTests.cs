@@ -69,14 +69,15 @@ public class ExploreTests : IDisposable
         const string LIST = MAIN + "PetPanel(Clone)/_skillListPanel/";
         GameObject.Find(MAIN + "PetPanel(Clone)").GetComponent<PetPanel>()._skillListPanel.Open(false, 1);
         GameRun.Until(() => GameRun.IsOpened(LIST.TrimEnd('/')), "the skill list");
-        Assert.Equal("Wear", GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text);
+        Assert.Equal("Wear", GameObject.Find(LIST + "rankContent/row/clickButton/buttonLabel").GetComponent<UILabel>().text);
         Assert.Null(GameRun.Run("click " + LIST + "rankContent/row/clickButton"));
         GameRun.Until(() => player.PetEquippedSkills.Contains(1)
-            && GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
+            && GameObject.Find(LIST + "rankContent/row/clickButton/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
         Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
+        Assert.Equal("The fighter the pet follows deals 10% more damage.", GameObject.Find(MAIN + "PetPanel(Clone)/skillboxList0/skillDesLabel").GetComponent<UILabel>().text);
 
         // J74: in a fight the pet follows the first fighter and its worn skill works for it: the
-        // skill's buff (unbeatable) comes on its timer.
+        // skill's buff (more damage) is on.
         GameRun.Until(() => PassiveSkillManager.Instance.AsyncTaskId == 0 && BuffManager.Instance.AsyncTaskId == 0, "the skill templates");
         MissionMgr mission = GameManager.Instance.Mission;
         mission.PrepareLevel(101, LevelDifficulty.Normal);
@@ -85,7 +86,7 @@ public class ExploreTests : IDisposable
         PetInitializer pet = UnityEngine.Object.FindObjectOfType<PetInitializer>();
         Assert.Equal(1, pet.PassiveSkillList[0].Id);
         Assert.True(pet.PassiveSkillList[0].IsEnabled);
-        GameRun.Until(() => LevelManager.Instance.MainPlayer.Attack.FindBuff(1) != null, "the pet skill's buff");
+        GameRun.Until(() => LevelManager.Instance.MainPlayer.Attack.FindBuff(9) != null, "the pet skill's buff");
     }
 
     /// <summary>Picks the characters in the character picker that the panel opened.</summary>
@@ -364,9 +365,10 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => GameObject.Find("SpaScene/springRole1") != null && GameObject.Find("SpaScene/springRole2") == null, "the hot spring");
         Assert.StartsWith("face_", GameObject.Find("SpaScene/springRoleFace0/portrait").GetComponent<UISprite>().spriteName);
 
-        // A cart robbed once is not robbed again.
+        // A cart robbed once is not robbed again, and the player is told why.
         Assert.Equal(EscortMgr.RobCargo.Success, GameManager.Instance.EscortMgr.ReqCragoDetail(300001));
-        GameRun.Frames(40);
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the refusal");
+        Assert.Equal(LanUtil.GetLanStr(101522), GameObject.Find("UI Root/UI Root Shared(Clone)/AlertMessage(Clone)/labItemNotice").GetComponent<UILabel>().text);
         Assert.False(GameManager.Instance.Battle.IsInBattle);
         Assert.Equal(1, player.Escort.RobTimes);
     }
@@ -412,6 +414,7 @@ public class ExploreTests : IDisposable
         Assert.Null(GameObject.Find(PANEL + "attributeList2"));
         Assert.Null(GameObject.Find(PANEL + "skillList0/labUnlockLevel"));
         Assert.Equal("Unlocks at breach 3", label("skillList1/labUnlockLevel"));
+        Assert.Equal("Skill: Sundering Strike", label("skillList1/labUnlockLevel/labSkillName"));
     }
 
     [Fact]
@@ -446,7 +449,7 @@ public class ExploreTests : IDisposable
         const string PANEL = MAIN + "ReactorPanel(Clone)/";
         Assert.Equal("1", GameObject.Find(PANEL + "labMaxCount").GetComponent<UILabel>().text);
         Assert.Null(GameRun.Run("click " + PANEL + "btnCompose"));
-        GameRun.Until(() => GameObject.Find(PANEL + "labReward").GetComponent<UILabel>().text == "5402 x1", "the composed item");
+        GameRun.Until(() => GameObject.Find(PANEL + "labReward").GetComponent<UILabel>().text == "Charged particle x1", "the composed item");
         Assert.Equal(1, player.Items[5402]);
         Assert.Equal(1, player.Items[5401]);
         Assert.Equal("0", GameObject.Find(PANEL + "labMaxCount").GetComponent<UILabel>().text);
