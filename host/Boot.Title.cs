@@ -83,6 +83,10 @@ public static partial class Boot
         Resources.PlaceholderListCount = TitleMgr.MAX_RECENTLY_TITLE_COUNT;
         TitleOverviewPanel overview = Page<TitleOverviewPanel>(panel._titlePanel.gameObject, "TitleOverviewPanel");
         Resources.PlaceholderListCount = 3;
+        // The overview's summary and its title list sit in the two parts that it shows in turn.
+        Nest(overview.OverviewPanel.gameObject, overview._recentList.ToArray());
+        Nest(overview.OverviewPanel.gameObject, overview.titleAttribute, overview.titleAchieveSpr, overview.titleFestivalSpr, overview.achieveLabel, overview.festivalLabel);
+        Nest(overview.titlelistPanel.gameObject, overview.scrollView, overview.wrapTitleList);
         TitleFestivalPanel festival = Page<TitleFestivalPanel>(panel._titlePanel.gameObject, "TitleFestivalPanel");
         Wire(ref festival._openCloseBuyPanel, panel._buyPanel);
         TitleAchievePanel achieve = Page<TitleAchievePanel>(panel._titlePanel.gameObject, "TitleAchievePanel");

@@ -83,7 +83,11 @@ public static partial class Boot
             ui.mainPreloadPanelList = new List<PanelType>();
             ui.mainOtherPanelList = _mainOtherPanels;
         });
-        CreateLockMsgPanel(uiRoot.transform);
+        // The network lock overlay has a persistent UI root of its own: UIManager switches its UI
+        // root off while a level loads, which would stop the overlay's closing on the way.
+        GameObject lockRoot = Persistent("UI Root (Lock)");
+        lockRoot.AddComponent<UIRoot>();
+        CreateLockMsgPanel(lockRoot.transform);
         Create<AlertMgr>();
         Create<ColorConfig>();
         Create<AtlasUnloaderManager>();
@@ -179,6 +183,13 @@ public static partial class Boot
         _mainOtherPanels = new List<PanelType>();
         List<UIManager.PanelPrefabConfig> list = new List<UIManager.PanelPrefabConfig>();
         list.Add(PanelConfig(PanelType.AlertMessage, "AlertMessage", UIGroupType.GlobalShared));
+        // The buttons' labels sit under the buttons, which a simple tip hides.
+        Resources.PrefabBuilders["AlertMessage"] = go =>
+        {
+            AlertItemMessage alert = go.GetComponent<AlertItemMessage>();
+            Nest(alert.btnItemYesChoice.gameObject, alert.labItemYesChoice);
+            Nest(alert.btnItemNoChoice.gameObject, alert.labItemNoChoice);
+        };
         list.Add(PanelConfig(PanelType.OtherPlayerInfoPanel, "OtherPlayerInfo", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ArenaPanel, "ArenaPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.ShopPanel, "ShopPanel", UIGroupType.Main));
@@ -247,6 +258,11 @@ public static partial class Boot
         Wire(ref main.createCharacterPanel, create.GetComponent<OpenClosePanel>());
         Wire(ref login.loginMainPanel, main);
         Wire(ref create.loginPanelManager, main);
+        // Each channel's widgets sit in the group the login panel shows for that channel.
+        Nest(login.normalLoginPanel, login.userName, login.passWord, login.loginButton, login.browseServerButton, login.quickStartBtn, login.currentServer);
+        Nest(login.platformLoginPanel, login.startGameBtnPlatform, login.switchAccountBtnPlatform, login.browseServerBtnPlatform, login.currentServerPlatform);
+        Nest(login.tencentLoginPanel, login.browseServerBtnTencent, login.qqGameBtnTencent, login.wechatGameBtnTencent, login.startGameTencentBtn,
+            login.currentServerTencent, login.currentUserName, login.logoutBtn);
         // The name input's limit, which its prefab sets (the game's data names none; the random
         // names are up to 9 letters).
         create.nameInput.characterLimit = 12;

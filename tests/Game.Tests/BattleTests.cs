@@ -205,6 +205,8 @@ public class BattleTests : System.IDisposable
         // The arena's time limit counts down on the battle screen.
         GameRun.Frames(30);
         Assert.Matches("countDownLabel  label: \"8[89]\"", GameRun.Run("dump " + BATTLE_UI + "FightStatisticsPanel"));
+        // The answer that started the fight took the network lock overlay down across the level change.
+        Assert.Null(GameObject.Find("UI Root (Lock)/LockMsgPanel"));
         // J43: the arena can't pause; its pause button offers to go on or to leave, and going on
         // keeps the fight running.
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "FightPauseController/btnPause"));

@@ -10,7 +10,8 @@ using Xunit;
 /// </summary>
 public static class GameRun
 {
-    public const string LOGIN_PANEL = "UI Root (Login)/LoginPanel/";
+    public const string LOGIN_PANEL = "UI Root (Login)/LoginPanel/normalLoginPanel/";
+    public const string PLATFORM_LOGIN_PANEL = "UI Root (Login)/LoginPanel/platformLoginPanel/";
 
     public static void Boot(string dataRoot = null)
     {

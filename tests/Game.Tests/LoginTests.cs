@@ -31,7 +31,9 @@ public class LoginTests : IDisposable
         Assert.Equal(2, login.ServerList.Count);
         Assert.Null(login.GetSpecficServerGroup(ServerGroupType.SpecialVersion));
         Assert.True(File.Exists(ResourceManager.PersistentDataPath + "Cache/ServerListCache.txt"));
-        Assert.Contains("label: \"37\"", GameRun.Run("dump UI Root (Login)/LoginPanel/currentServer"));
+        Assert.Contains("label: \"37\"", GameRun.Run("dump " + GameRun.LOGIN_PANEL + "currentServer"));
+        // On the Default channel the platform and Tencent widgets are hidden with their groups.
+        Assert.DoesNotMatch("Platform|Tencent|logoutBtn", GameRun.Run("dump UI Root (Login)/LoginPanel"));
     }
 
     [Fact]

@@ -69,7 +69,7 @@ public class RechargeTests : IDisposable
         Sdk.SDKManager.UserName = "voicer";
         Boot.Start(null, data);
         GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess && Time.realtimeSinceStartup > 4f, "the platform login");
-        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
+        Assert.Null(GameRun.Run("click " + GameRun.PLATFORM_LOGIN_PANEL + "startGameBtnPlatform"));
         GameRun.Until(() => GameObject.Find(GRID + "Recharge") != null && GameObject.Find("UI Root/UI Root Main(Clone)") != null, "the main screen");
         GameServer.Player player = Boot.Server.World.FindAccount("voicer@1").FindPlayer(37);
         Boot.Server.World.SetSoul(player, 300);

@@ -41,10 +41,11 @@ public class SessionTests : IDisposable
         // The login screen logs in through the SDK by itself once it is open.
         GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess, "the platform login");
         Assert.Contains("Login", string.Join(",", Sdk.SDKManager.Calls));
+        Assert.DoesNotMatch("userName|loginButton|quickStartBtn|Tencent", GameRun.Run("dump UI Root (Login)/LoginPanel"));
 
         // The screen takes start-game clicks at least restoreCanStartGame seconds apart.
         GameRun.Until(() => Time.realtimeSinceStartup > 4f, "the start button to accept clicks");
-        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
+        Assert.Null(GameRun.Run("click " + GameRun.PLATFORM_LOGIN_PANEL + "startGameBtnPlatform"));
         GameRun.Until(() => GameRun.Login.State == LoginState.LoginSuccessNoPlayer, "the game-server login");
         ReqPlatFormLoginMessage req = (ReqPlatFormLoginMessage)Boot.Server.Received.Find(m => m is ReqPlatFormLoginMessage);
         Assert.Equal("sdkuser", req.UserId);

@@ -80,13 +80,14 @@ public class TitleTests : IDisposable
         // The overview: owned of all, the recent titles (a click wears one again), the bonus.
         Assert.Null(GameRun.Run("click " + PANEL + "overviewToggle"));
         GameRun.Until(() => GameRun.IsOpened(PANEL + "_titlePanel/TitleOverviewPanel"), "the overview");
-        Assert.Equal("3/3", Label("_titlePanel/TitleOverviewPanel/achieveLabel"));
-        Assert.Equal("0/2", Label("_titlePanel/TitleOverviewPanel/festivalLabel"));
-        Assert.Equal("ATK 45", Label("_titlePanel/TitleOverviewPanel/titleAttribute/atkLabel"));
-        Assert.Equal("Veteran", Label("_titlePanel/TitleOverviewPanel/_recentList0/_notitle"));
-        Assert.Equal("Novice", Label("_titlePanel/TitleOverviewPanel/_recentList1/_notitle"));
-        Assert.Equal("Empty", Label("_titlePanel/TitleOverviewPanel/_recentList2/_notitle"));
-        Assert.Null(GameRun.Run("click " + PANEL + "_titlePanel/TitleOverviewPanel/_recentList1/_labButton"));
+        Assert.Equal("3/3", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/achieveLabel"));
+        Assert.Equal("0/2", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/festivalLabel"));
+        Assert.Equal("ATK 45", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/titleAttribute/atkLabel"));
+        Assert.Equal("Veteran", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList0/_notitle"));
+        Assert.Equal("Novice", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList1/_notitle"));
+        Assert.Equal("Empty", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList2/_notitle"));
+        Assert.Null(GameObject.Find(PANEL + "_titlePanel/TitleOverviewPanel/titlelistPanel"));
+        Assert.Null(GameRun.Run("click " + PANEL + "_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList1/_labButton"));
         GameRun.Until(() => _titles.CurWearedTitleId == 1, "the recent title worn");
     }
 

@@ -60,16 +60,21 @@ public class UiTests : IDisposable
         Assert.Null(GameRun.Run("click " + panel + "btnItemYesChoice"));
         GameRun.Until(() => answer.HasValue, "the answer");
         Assert.True(answer.Value);
+
+        // A simple tip shows its text alone: the buttons' labels are hidden with the buttons.
+        alertMgr.OpenSimpleTips("Saved.");
+        GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.AlertMessage), "the tip");
+        Assert.DoesNotMatch("OK|Cancel", GameRun.Run("dump " + panel.TrimEnd('/')));
     }
 
     [Fact]
     public void LockOverlayShowsWhileARequestWaits()
     {
         LogInToMainLevel();
-        Assert.False(GameRun.IsOpened("UI Root/LockMsgPanel"));
+        Assert.False(GameRun.IsOpened("UI Root (Lock)/LockMsgPanel"));
 
         UnityNetWork.Instance.SendMessage(new ReqServerInfoMessage());
-        Assert.True(GameRun.IsOpened("UI Root/LockMsgPanel"));
-        GameRun.Until(() => !GameRun.IsOpened("UI Root/LockMsgPanel"), "the reply to unlock");
+        Assert.True(GameRun.IsOpened("UI Root (Lock)/LockMsgPanel"));
+        GameRun.Until(() => !GameRun.IsOpened("UI Root (Lock)/LockMsgPanel"), "the reply to unlock");
     }
 }

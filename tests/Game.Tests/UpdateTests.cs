@@ -45,7 +45,7 @@ public class UpdateTests : IDisposable
     {
         GameRun.Until(() => GameRun.Login.State == LoginState.PlatformLoginSuccess, "the platform login");
         GameRun.Until(() => Time.realtimeSinceStartup > 4f, "the start button to accept clicks");
-        Assert.Null(GameRun.Run("click " + GameRun.LOGIN_PANEL + "startGameBtnPlatform"));
+        Assert.Null(GameRun.Run("click " + GameRun.PLATFORM_LOGIN_PANEL + "startGameBtnPlatform"));
     }
 
     private static string ListLine(string path, string text)
