@@ -88,6 +88,8 @@ public static partial class Boot
         row.GetComponent<ArchiveItem>().archiveDefaultPanel = defaultPanel;
         defaultPanel.activityImg.gameObject.AddComponent<UITexture>();
         defaultPanel.singleArchivePanelOpenClose = defaultPanel.singleArchivePanel.gameObject.AddComponent<OpenClosePanel>();
+        // The item that activates an entry sits in the part shown for such entries.
+        Nest(defaultPanel.itemObject, defaultPanel.itemIconInfo);
     }
 
     /// <summary>The event menu's rows, each set to its system.</summary>

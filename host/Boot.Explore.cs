@@ -31,8 +31,19 @@ public static partial class Boot
             SetMapLevels(panel.mapList, panel.mapLineList);
             panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
             panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
+            // The buff icons (the template is the grid's first) sit in the buff region, each tip's
+            // close button in its tip; the tips are hidden until the map shows them.
+            Nest(panel.buffGrid.gameObject, panel.buffTemple);
+            Nest(panel.buffRegion, panel.buffGrid);
+            Nest(panel.progressTip, panel.closeProgressBtn);
+            Nest(panel.mapItemTip.gameObject, panel.closeTipBtn);
+            foreach (GameObject tip in new[] { panel.progressTip, panel.mapItemTip.gameObject, panel.autoTip.gameObject, panel.forkTip.gameObject })
+            {
+                tip.SetActive(false);
+            }
         };
         // The pet panel shows its two foods; its skill list is a panel of its own, one row a skill.
+        // The widgets sit in the parts that the panel, its skill boxes and rows show and hide.
         Resources.PrefabBuilders["PetPanel"] = go =>
         {
             PetPanel panel = go.GetComponent<PetPanel>();
@@ -41,11 +52,21 @@ public static partial class Boot
                 Object.DestroyImmediate(panel.feedItemList[2].gameObject);
                 panel.feedItemList.RemoveAt(2);
             }
+            Nest(panel.hintLabel, panel.hintDesLabel);
+            Nest(panel.buttonBox, panel.freeFeedButtonOnce, panel.freeFeedButtonAll, panel.payFeedButtonOnce, panel.payFeedButtonAll);
+            Nest(panel.dayProgressBar, panel.dayAllBar, panel.todayAllNumber1, panel.todayAllNumber2);
+            foreach (SkillBoxItem box in panel.skillboxList)
+            {
+                Nest(box.addSkill, box.addSkillBtn);
+                Nest(box.SkillIcon, box.skillIcon, box.skillIconBtn);
+            }
             GameObject skillList = panel._skillListPanel.gameObject;
             PetSkillListPanel list = (PetSkillListPanel)Resources.Carry(skillList, typeof(PetSkillListPanel));
             GameObject row = new GameObject("row");
             row.transform.SetParent(list.rankContent.transform, false);
-            Resources.Carry(row, typeof(PetSkillItem));
+            PetSkillItem item = (PetSkillItem)Resources.Carry(row, typeof(PetSkillItem));
+            Nest(item.nextLabelBox, item.nextLabel);
+            Nest(item.clickButton.gameObject, item.buttonLabel);
         };
         // The tips' link row is a hidden template, copied for each link.
         Resources.PrefabBuilders["ItemTipsPanel"] = go => go.GetComponent<ItemTipsPanel>().linkTemplate.gameObject.SetActive(false);

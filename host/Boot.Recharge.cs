@@ -59,13 +59,19 @@ public static partial class Boot
             Nest(lottery.goldTenDiscountObj, lottery.labGoldTenDiscount);
             Nest(lottery.soulTenDiscountObj, lottery.labSoulTenDiscount);
             Nameless(lottery.goldSpecCharacterPortrait);
+            Nest(lottery.goldSpecCharacter, lottery.goldSpecCharacterPortrait);
         };
-        // A day's title button carries the title it previews.
+        // A day's title button carries the title it previews; the title's and the knife skin's
+        // widgets sit in the parts the day shows for them.
         UnityEngine.Resources.PrefabBuilders["NewChrageDayPanel"] = go =>
         {
             newContinueChargeDayItem day = go.GetComponent<NewChrageDayPanel>().templateRewardItem;
             day.rewardedEffect.effect = "RewardedEffect";
             day.titleBtn.gameObject.AddComponent<TitleItemInfo>();
+            Nest(day.title, day.titleNameicon, day.titleBtn);
+            Nest(day.knife, day.knifeSprite, day.knifeNameLabel);
+            // The reward icon is the hidden template that each reward copies.
+            day.rewardIcon.gameObject.SetActive(false);
         };
         // The tab strips hold one tab each, the template of the others; the sub panels are the
         // event panels of the kinds its events show, each with its row.
@@ -89,6 +95,13 @@ public static partial class Boot
         {
             SignDayItem day = go.GetComponent<SignPanel>().dayTemplate;
             Nest(day.vipTagObj, day.labVipLv, day.labVipRewardMultiply);
+        };
+        // Each exchange's count sits in its part.
+        UnityEngine.Resources.PrefabBuilders["ExchangePanel"] = go =>
+        {
+            ExchangePanel exchange = go.GetComponent<ExchangePanel>();
+            Nest(exchange.moneyObj, exchange.moneyExchangeCount);
+            Nest(exchange.energyObj, exchange.energyExchangeCount);
         };
         UnityEngine.Resources.PrefabBuilders["VipGiftPanel"] = go =>
         {

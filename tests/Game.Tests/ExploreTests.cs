@@ -53,14 +53,14 @@ public class ExploreTests : IDisposable
         Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/feedItemList0/imgIcon"));
         GameRun.Until(() => UIManager.Instance.CurOpenedPanelList.Exists(p => p.PanelType == PanelType.ItemTipPanel), "the food's tip");
         Assert.Equal("12", GameObject.Find(MAIN + "ItemTipsPanel(Clone)/labItemNum").GetComponent<UILabel>().text);
-        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/freeFeedButtonOnce"));
+        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/buttonBox/freeFeedButtonOnce"));
         GameRun.Until(() => player.Items[5201] == 11 && player.Pet.PetExp == 10, "one free feed");
-        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/freeFeedButtonAll"));
+        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/buttonBox/freeFeedButtonAll"));
         // The daily free cap (100 satiety) stops at nine more foods of ten satiety.
         GameRun.Until(() => player.Items[5201] == 2 && player.Pet.FreeDailySatiety == 100, "all free feeds");
         Assert.Equal(2, player.Pet.PetLevel);
         // Ten paid feeds with three paid foods is refused on the client.
-        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/payFeedButtonAll"));
+        Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/buttonBox/payFeedButtonAll"));
         GameRun.Frames(20);
         Assert.Equal(3, player.Items[5202]);
 
@@ -69,10 +69,10 @@ public class ExploreTests : IDisposable
         const string LIST = MAIN + "PetPanel(Clone)/_skillListPanel/";
         GameObject.Find(MAIN + "PetPanel(Clone)").GetComponent<PetPanel>()._skillListPanel.Open(false, 1);
         GameRun.Until(() => GameRun.IsOpened(LIST.TrimEnd('/')), "the skill list");
-        Assert.Equal("Wear", GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text);
+        Assert.Equal("Wear", GameObject.Find(LIST + "rankContent/row/clickButton/buttonLabel").GetComponent<UILabel>().text);
         Assert.Null(GameRun.Run("click " + LIST + "rankContent/row/clickButton"));
         GameRun.Until(() => player.PetEquippedSkills.Contains(1)
-            && GameObject.Find(LIST + "rankContent/row/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
+            && GameObject.Find(LIST + "rankContent/row/clickButton/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
         Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
 
         // J74: in a fight the pet follows the first fighter and its worn skill works for it: the

@@ -156,9 +156,9 @@ public class TitleTests : IDisposable
         const string DAY = "UI Root/UI Root Main(Clone)/NewChrageDayPanel(Clone)/uiGrid/3/";
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN + "/SystemGrid/NewContinueChargeDay") != null, "the top-up days");
         Assert.Null(GameRun.Run("click " + Boot.MAIN_SCREEN + "/SystemGrid/NewContinueChargeDay"));
-        GameRun.Until(() => GameObject.Find(DAY + "titleNameicon") != null
-            && GameObject.Find(DAY + "titleNameicon").GetComponent<UISprite>().spriteName == "title_4", "the title day");
-        Assert.Null(GameRun.Run("click " + DAY + "titleBtn"));
+        GameRun.Until(() => GameObject.Find(DAY + "title/titleNameicon") != null
+            && GameObject.Find(DAY + "title/titleNameicon").GetComponent<UISprite>().spriteName == "title_4", "the title day");
+        Assert.Null(GameRun.Run("click " + DAY + "title/titleBtn"));
         const string PREVIEW = "UI Root/UI Root Main(Clone)/PreviewTitlePanel(Clone)";
         GameRun.Until(() => GameRun.IsOpened(PREVIEW), "the preview");
         Assert.Equal("Lantern Night", GameObject.Find(PREVIEW + "/labTitle").GetComponent<UILabel>().text);
