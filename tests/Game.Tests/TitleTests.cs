@@ -80,13 +80,14 @@ public class TitleTests : IDisposable
         // The overview: owned of all, the recent titles (a click wears one again), the bonus.
         Assert.Null(GameRun.Run("click " + PANEL + "overviewToggle"));
         GameRun.Until(() => GameRun.IsOpened(PANEL + "_titlePanel/TitleOverviewPanel"), "the overview");
-        Assert.Equal("3/3", Label("_titlePanel/TitleOverviewPanel/achieveLabel"));
-        Assert.Equal("0/2", Label("_titlePanel/TitleOverviewPanel/festivalLabel"));
-        Assert.Equal("ATK 45", Label("_titlePanel/TitleOverviewPanel/titleAttribute/atkLabel"));
-        Assert.Equal("Veteran", Label("_titlePanel/TitleOverviewPanel/_recentList0/_notitle"));
-        Assert.Equal("Novice", Label("_titlePanel/TitleOverviewPanel/_recentList1/_notitle"));
-        Assert.Equal("Empty", Label("_titlePanel/TitleOverviewPanel/_recentList2/_notitle"));
-        Assert.Null(GameRun.Run("click " + PANEL + "_titlePanel/TitleOverviewPanel/_recentList1/_labButton"));
+        Assert.Equal("3/3", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/achieveLabel"));
+        Assert.Equal("0/2", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/festivalLabel"));
+        Assert.Equal("ATK 45", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/titleAttribute/atkLabel"));
+        Assert.Equal("Veteran", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList0/_notitle"));
+        Assert.Equal("Novice", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList1/_notitle"));
+        Assert.Equal("Empty", Label("_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList2/_notitle"));
+        Assert.Null(GameObject.Find(PANEL + "_titlePanel/TitleOverviewPanel/titlelistPanel"));
+        Assert.Null(GameRun.Run("click " + PANEL + "_titlePanel/TitleOverviewPanel/OverviewPanel/_recentList1/_labButton"));
         GameRun.Until(() => _titles.CurWearedTitleId == 1, "the recent title worn");
     }
 
@@ -155,9 +156,9 @@ public class TitleTests : IDisposable
         const string DAY = "UI Root/UI Root Main(Clone)/NewChrageDayPanel(Clone)/uiGrid/3/";
         GameRun.Until(() => GameObject.Find(Boot.MAIN_SCREEN + "/SystemGrid/NewContinueChargeDay") != null, "the top-up days");
         Assert.Null(GameRun.Run("click " + Boot.MAIN_SCREEN + "/SystemGrid/NewContinueChargeDay"));
-        GameRun.Until(() => GameObject.Find(DAY + "titleNameicon") != null
-            && GameObject.Find(DAY + "titleNameicon").GetComponent<UISprite>().spriteName == "title_4", "the title day");
-        Assert.Null(GameRun.Run("click " + DAY + "titleBtn"));
+        GameRun.Until(() => GameObject.Find(DAY + "title/titleNameicon") != null
+            && GameObject.Find(DAY + "title/titleNameicon").GetComponent<UISprite>().spriteName == "title_4", "the title day");
+        Assert.Null(GameRun.Run("click " + DAY + "title/titleBtn"));
         const string PREVIEW = "UI Root/UI Root Main(Clone)/PreviewTitlePanel(Clone)";
         GameRun.Until(() => GameRun.IsOpened(PREVIEW), "the preview");
         Assert.Equal("Lantern Night", GameObject.Find(PREVIEW + "/labTitle").GetComponent<UILabel>().text);
