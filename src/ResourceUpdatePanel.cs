@@ -91,7 +91,9 @@ public class ResourceUpdatePanel : MonoBehaviour
         StringBuilder sb = new StringBuilder();
         for (int i = 0; i < rewardList.Count; ++i)
         {
-            sb.AppendFormat("{0}x{1} ", rewardList[i].ItemId, rewardList[i].ItemCount);
+            ItemConfig config = Singleton<ConfigManager>.Instance.Item.GetConfigById(rewardList[i].ItemId);
+            string name = config == null ? rewardList[i].ItemId.ToString() : LanUtil.GetLanStr(config.ItemName);
+            sb.AppendFormat("{0} x{1} ", name, rewardList[i].ItemCount);
         }
         rewardLab.text = sb.ToString().Trim();
         rewardBtn.gameObject.SetActive(updater.HasReward && updater.AllResourceUpdateSuccessed);

@@ -139,7 +139,7 @@ public class UpdateTests : IDisposable
         GameRun.Until(() => Sdk.RestartUtil.RestartCount == restarts + 1, "the restart");
 
         // The reward is paid once and shown.
-        Assert.Contains("label: \"1x100\"", GameRun.Run("dump " + panel + "rewardLab"));
+        Assert.Contains("label: \"Gold x100\"", GameRun.Run("dump " + panel + "rewardLab"));
         Assert.Null(GameRun.Run("click " + panel + "rewardBtn"));
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.RewardPanel), "the reward shown");
         Assert.Equal(gold + 100, player.Gold);
