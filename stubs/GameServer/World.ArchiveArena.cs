@@ -274,7 +274,7 @@ namespace GameServer
             {
                 ResArenaRewardMessage reward = new ResArenaRewardMessage();
                 reward.RewardList = session.Player.ArenaReward;
-                reward.TotalWinTimes = session.Player.ArenaWinTimes;
+                reward.TotalWinTimes = session.Player.ArenaWinTimes % _seed.arena.awardCondition;
                 session.Send(reward);
                 session.Player.ArenaReward = null;
             }
@@ -362,7 +362,8 @@ namespace GameServer
             res.FightCD = (float)Math.Max(0, (player.ArenaCdEnd - Now).TotalSeconds);
             // The ranking is settled each day at midnight (UTC).
             res.SettleLeftTime = (float)(Now.Date.AddDays(1) - Now).TotalSeconds;
-            res.TotalWinTimes = player.ArenaWinTimes;
+            // The client reads the wins toward the next treasure.
+            res.TotalWinTimes = player.ArenaWinTimes % _seed.arena.awardCondition;
             res.BuyTimes = player.ArenaBuyTimes;
             res.FightCharacterList = new List<int>();
             for (int i = 0; i < player.Characters.Count && i < 3; i++)

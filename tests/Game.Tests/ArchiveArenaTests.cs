@@ -161,7 +161,7 @@ public class ArchiveArenaTests : IDisposable
 
         Assert.Null(GameRun.Run("click " + GRID + "Arena"));
         GameRun.Until(() => UIManager.Instance.IsPanelOpend(PanelType.RewardPanel), "the treasure shown");
-        Assert.Equal("10/10", Label(arena + "treasureRatioLabel"));
+        Assert.Equal("0/10", Label(arena + "treasureRatioLabel"));
         ItemInfo treasure = GameManager.Instance.ArenaMgr.ArenaReward[0];
         Assert.Equal(4, treasure.ItemId);
         Assert.Equal(100, treasure.ItemCount);
