@@ -361,6 +361,10 @@ public class ArchiveArenaTests : IDisposable
         Assert.StartsWith("Closes in ", Label(panel + "closeCDLabel"));
         Assert.True(GameObject.Find(panel + "enterActivityBtn").GetComponent<UIButton>().isEnabled);
 
+        // The cooldown as the answer shows it (the client's one-second tick may follow it before the alert).
+        string cdShown = null;
+        GangActivityMgr activityMgr = GameManager.Instance.GangActivityMgr;
+        activityMgr.OnGangActivityCDTickEvent += id => cdShown = cdShown ?? (activityMgr.CurActivityInfo.ActivityCD > 0 ? Label(panel + "activityCDLabel") : null);
         GameRun.Frames(2);
         Assert.Null(GameRun.Run("click " + panel + "enterActivityBtn"));
         Answer("The fight begins!");
@@ -368,6 +372,6 @@ public class ArchiveArenaTests : IDisposable
         Assert.Equal(2, player.Seed.gangActivities[0].SelfInfo.Times);
         // The cooldown holds the next try back.
         Assert.False(GameObject.Find(panel + "enterActivityBtn").GetComponent<UIButton>().isEnabled);
-        Assert.Equal("00:30:00", Label(panel + "activityCDLabel"));
+        Assert.Equal("00:30:00", cdShown);
     }
 }
