@@ -415,5 +415,9 @@ public class RechargeTests : IDisposable
         Assert.Equal("VIP1", Text("SignPanel(Clone)/dayGrid/2/vipTagObj/labVipLv"));
         Assert.False(Shown("SignPanel(Clone)/dayGrid/1/vipTagObj"));
         Assert.Equal(2, _player.Items[2002]);
+        // A day's click shows its reward's tip.
+        Click("SignPanel(Clone)/dayGrid/3");
+        GameRun.Until(() => GameRun.IsOpened(PANELS + "SimpleItemTipsPanel(Clone)"), "the day's tip");
+        Assert.Equal("Silver ticket", Text("SimpleItemTipsPanel(Clone)/labItemName"));
     }
 }
