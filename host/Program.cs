@@ -2,12 +2,16 @@
 //   frames N           run N frames
 //   click PATH         click the object at PATH (its UIButton/UIEventListener get "OnClick")
 //   input PATH TEXT    type TEXT into the UIInput at PATH (a PATH with spaces goes in "quotes")
+//   wait PATH          run frames until an object is active at PATH (the stand-in's answers come in real time)
+//   wait "PATH" TEXT   run frames until the dump of PATH shows TEXT
 //   dump [PATH]        print the active UI objects with their label texts, sprite and texture names
 //   quit
 // Arguments: [--server URL] [--data DIR] [--update DIR] [--plain] [--log] (--update: the folder the
 // in-process update server serves; --plain: the plain build, LhslGameUpdate in place of the sub-package build's GameSubPackManager; --log turns on the game's own log lines, Global.LOG)
 using System;
+using System.Diagnostics;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 public static class Program
@@ -75,6 +79,11 @@ public static class Program
                 int split = rest.StartsWith("\"") ? rest.IndexOf('"', 1) + 1 : rest.IndexOf(' ');
                 return split <= 0 ? Input(rest.Trim('"'), string.Empty)
                     : Input(rest.Substring(0, split).Trim('"'), rest.Substring(split).Trim());
+            case "wait":
+                string waitRest = Rest(line, 1);
+                int quote = waitRest.StartsWith("\"") ? waitRest.IndexOf('"', 1) + 1 : 0;
+                return quote <= 0 ? Wait(waitRest, null)
+                    : Wait(waitRest.Substring(0, quote).Trim('"'), waitRest.Substring(quote).Trim());
             case "dump":
                 return Dump(parts.Length > 1 ? Rest(line, 1) : null);
             case "quit":
@@ -100,6 +109,39 @@ public static class Program
         }
         go.SendMessage("OnClick");
         return null;
+    }
+
+    /// <summary>
+    /// Runs frames, a millisecond apart, until an object is active at the path, the panel that holds
+    /// it is open and its dump shows the text (if any): at most 3000 frames, and more while 30
+    /// seconds have not passed (a busy machine).
+    /// </summary>
+    public static string Wait(string path, string text)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        for (int i = 0; !Shown(GameObject.Find(path)) || (text != null && !Dump(path).Contains(text)); ++i)
+        {
+            if (Engine.QuitRequested || (i >= 3000 && clock.ElapsedMilliseconds >= 30000))
+            {
+                return text == null ? "no active object at " + path : "no \"" + text + "\" at " + path;
+            }
+            Engine.RunFrame();
+            Thread.Sleep(1);
+        }
+        return null;
+    }
+
+    private static bool Shown(GameObject go)
+    {
+        for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+        {
+            OpenClosePanel panel = t.GetComponent<OpenClosePanel>();
+            if (panel != null)
+            {
+                return panel.IsOpened;
+            }
+        }
+        return go != null;
     }
 
     public static string Input(string path, string text)
