@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// 角色选择: the characters of SelectCharacterMgr's list that the player has, one button a
-/// character named after its id; a click picks or drops it (the manager keeps the limits and tells
+/// character named after its id and labelled with the character's name; a click picks or drops it (the manager keeps the limits and tells
 /// the panel that opened this one). Close confirms the picks.
 /// </summary>
 [RequireComponent(typeof(OpenClosePanel))]
@@ -83,12 +83,13 @@ public class CharacterSelectPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// The item's label: the character's id, marked while picked.
+    /// The item's label: the character's name, marked while picked.
     /// </summary>
     private void UpdateItem(GameObject item)
     {
-        bool selected = GameManager.Instance.SelectCharacterMgr.IsCharacterSelected(int.Parse(item.name));
-        item.GetComponentInChildren<UILabel>(true).text = selected ? item.name + " *" : item.name;
+        int charId = int.Parse(item.name);
+        string name = LanUtil.GetLanStr(Singleton<ConfigManager>.Instance.Character.GetConfigById(charId).Name);
+        item.GetComponentInChildren<UILabel>(true).text = GameManager.Instance.SelectCharacterMgr.IsCharacterSelected(charId) ? name + " *" : name;
     }
 
     private void OnCloseClick()

@@ -58,6 +58,6 @@ public class EscortSelectCharacter : MonoBehaviour
     private void UpdateTeam()
     {
         List<int> team = GameManager.Instance.EscortMgr.Team;
-        labTeam.text = string.Join(",", team.ConvertAll(id => id.ToString()).ToArray());
+        labTeam.text = string.Join(",", team.ConvertAll(id => LanUtil.GetLanStr(Singleton<ConfigManager>.Instance.Character.GetConfigById(id).Name)).ToArray());
     }
 }

@@ -128,7 +128,7 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => GameObject.Find(MAIN + "CharacterSelectPanel(Clone)") == null, "the picker closed");
         Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/changeCharaBtn"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "CharacterSelectPanel(Clone)"), "the picker again");
-        Assert.Equal("1002 *", GameObject.Find(MAIN + "CharacterSelectPanel(Clone)/characterGrid/1002/label").GetComponent<UILabel>().text);
+        Assert.Equal("Archer *", GameObject.Find(MAIN + "CharacterSelectPanel(Clone)/characterGrid/1002/label").GetComponent<UILabel>().text);
         Pick();
         Assert.Equal(ExploreMgr.ExploreExchangeResult.Success, mgr.ReqBuyChallengeTimes());
         GameRun.Until(() => mgr.ChallengeTimes == 3 && player.Soul == 250, "the bought challenge");
