@@ -19,16 +19,19 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.EquipmentPanel, "EquipmentPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.GirlPanel, "GirlPanel", UIGroupType.Main));
         list.Add(PanelConfig(PanelType.SoulResonanceSelectPanel, "SoulResonanceSelectPanel", UIGroupType.Main));
-        // The explore maps' items stand on the map's levels and their lines join them, as the prefabs hold them.
+        // The explore maps' items stand on the map's levels and their lines join them, as the prefabs
+        // hold them, with the notices that the panels show and hide.
         Resources.PrefabBuilders["ExplorePanel"] = go =>
         {
-            ExploreMapMinPanel map = go.GetComponent<ExplorePanel>().mapMinPanel;
-            SetMapLevels(map.mapList, map.mapLineList);
+            ExplorePanel panel = go.GetComponent<ExplorePanel>();
+            SetMapLevels(panel.mapMinPanel.mapList, panel.mapMinPanel.mapLineList);
+            panel.cannotChangeLabel.text = "The team can't be changed while it explores.";
         };
         Resources.PrefabBuilders["ExploreMapPanel"] = go =>
         {
             ExploreMapPanel panel = go.GetComponent<ExploreMapPanel>();
             SetMapLevels(panel.mapList, panel.mapLineList);
+            panel.previewTipLabel.text = "A preview: start an exploration to take on its levels.";
             panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
             panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
             // The buff icons (the template is the grid's first) sit in the buff region, each tip's
