@@ -26,13 +26,20 @@ public static partial class Boot
             ExplorePanel panel = go.GetComponent<ExplorePanel>();
             SetMapLevels(panel.mapMinPanel.mapList, panel.mapMinPanel.mapLineList);
             panel.cannotChangeLabel.text = "The team can't be changed while it explores.";
+            // A fallen character's head is covered by its death mask.
+            foreach (ExploreCharacterHead head in panel.selectCharacterList)
+            {
+                head.deathMask.AddComponent<UISprite>();
+            }
         };
         Resources.PrefabBuilders["ExploreMapPanel"] = go =>
         {
             ExploreMapPanel panel = go.GetComponent<ExploreMapPanel>();
             SetMapLevels(panel.mapList, panel.mapLineList);
-            panel.previewTipLabel.text = "A preview: start an exploration to take on its levels.";
+            panel.previewTipLabel.text = "Levels are taken on in order, once an exploration has started.";
             panel.autoTip.mapPanel = Own(panel.autoTip.mapPanel, panel);
+            ChildAt(panel.autoTip.finishTip, "label").AddComponent<UILabel>().text = "Level cleared: the exploration goes on to the next one.";
+            ChildAt(panel.autoTip.notEnoughCharTip, "label").AddComponent<UILabel>().text = "Too few fighters are left standing to go on.";
             panel.forkTip.mapPanel = Own(panel.forkTip.mapPanel, panel);
             // The buff icons (the template is the grid's first) sit in the buff region, each tip's
             // close button in its tip; the tips are hidden until the map shows them.
@@ -71,8 +78,13 @@ public static partial class Boot
             Nest(item.nextLabelBox, item.nextLabel);
             Nest(item.clickButton.gameObject, item.buttonLabel);
         };
-        // The tips' link row is a hidden template, copied for each link.
-        Resources.PrefabBuilders["ItemTipsPanel"] = go => go.GetComponent<ItemTipsPanel>().linkTemplate.gameObject.SetActive(false);
+        // The tips' link row is a hidden template in the link grid, copied there for each link.
+        Resources.PrefabBuilders["ItemTipsPanel"] = go =>
+        {
+            ItemTipsPanel tips = go.GetComponent<ItemTipsPanel>();
+            Nest(tips.gridLink.gameObject, tips.linkTemplate);
+            tips.linkTemplate.gameObject.SetActive(false);
+        };
         // A click on a discovery head drops its hero (DiscoverySelectCharacterHead.OnClickCharacterHead).
         Resources.PrefabBuilders["DiscoveryPanel"] = go =>
         {

@@ -182,8 +182,14 @@ public class SpawnManager : Singleton<SpawnManager>
             actor.TitleId = titleMgr.CurWearedTitleId;
             actor.TitleLevel = titleMgr.CurWearedTitleLevel;
         }
+        float hpShare = 1;
+        if (camp == Camp.Player && Singleton<GameManager>.Instance.Battle.CurBattleSystemType == BattleSystemType.Explore)
+        {
+            // An explore fighter starts at the share of its health that the map carries from its fights before.
+            hpShare = Singleton<GameManager>.Instance.ExploreMgr.GetCharaHp(info.CharId);
+        }
         actor.MaxHealth = attributes.hp;
-        actor.Health = attributes.hp;
+        actor.Health = attributes.hp * hpShare;
         actor.MaxMana = attributes.mp > 0 ? attributes.mp : maxMana;
         actor.Mana = actor.MaxMana;
         actor.MaxStamina = attributes.sta;

@@ -46,6 +46,10 @@ namespace GameServer
         public bool ExploreFighting;
         public List<int> ExploreTeam = new List<int>();
         public List<int> ExploredLevels = new List<int>();
+        /// <summary>Each team character's hp as the map's last fight synced it, and its full hp: the
+        /// highest hp a sync gave, as the map starts the team at full health.</summary>
+        public Dictionary<int, int> ExploreLeftHp = new Dictionary<int, int>();
+        public Dictionary<int, int> ExploreMaxHp = new Dictionary<int, int>();
         public Dictionary<int, int> HogyokuPower = new Dictionary<int, int>();
         public int DiscoveryStatus;
         public List<int> DiscoveryTeam = new List<int>();
@@ -79,6 +83,9 @@ namespace GameServer
         private const int PET_MAX_LEVEL = 10;
         private const int PET_LEVEL_EXP = 50;
         private static readonly int[] PET_SKILL_LEVELS = { 1, 3, 5 };
+        // A skill rises a level every PET_SKILL_STEP pet levels after it opens, up to the pet setting's skillMaxLevel.
+        private const int PET_SKILL_STEP = 2;
+        private const int PET_SKILL_MAX_LEVEL = 2;
         private static readonly int[] PET_BOX_LEVELS = { 1, 5, 8 };
         // The explore lobby: the first level and the price of each bought challenge.
         private const int EXPLORE_FIRST_LEVEL = 1;
@@ -241,8 +248,8 @@ namespace GameServer
                 PetSkillInfo skill = new PetSkillInfo();
                 skill.SkillId = i + 1;
                 skill.ActivateLevel = PET_SKILL_LEVELS[i];
-                skill.SkillLevel = 1;
-                skill.UpdateLevel = PET_SKILL_LEVELS[i];
+                skill.SkillLevel = PetSkillLevel(player, skill.SkillId);
+                skill.UpdateLevel = PET_SKILL_LEVELS[i] + skill.SkillLevel * PET_SKILL_STEP;
                 skill.State = player.Pet.PetLevel < PET_SKILL_LEVELS[i] ? 0 : player.PetEquippedSkills.Contains(skill.SkillId) ? 2 : 1;
                 skills.SkillInfo.Add(skill);
             }
@@ -255,10 +262,16 @@ namespace GameServer
                 box.IsActive = player.Pet.PetLevel >= PET_BOX_LEVELS[i] ? 1 : 0;
                 box.IsEquipment = i < player.PetEquippedSkills.Count ? 1 : 0;
                 box.SkillId = i < player.PetEquippedSkills.Count ? player.PetEquippedSkills[i] : 0;
-                box.SkillLevel = box.SkillId == 0 ? 0 : 1;
+                box.SkillLevel = box.SkillId == 0 ? 0 : PetSkillLevel(player, box.SkillId);
                 skills.SkillBox.Add(box);
             }
             session.Send(skills);
+        }
+
+        private static int PetSkillLevel(Player player, int skillId)
+        {
+            int opened = player.Pet.PetLevel - PET_SKILL_LEVELS[skillId - 1];
+            return opened < 0 ? 1 : System.Math.Min(1 + opened / PET_SKILL_STEP, PET_SKILL_MAX_LEVEL);
         }
 
         /// <summary>
@@ -361,8 +374,10 @@ namespace GameServer
             {
                 CharcaterLeftHpBean hp = new CharcaterLeftHpBean();
                 hp.CharacterId = charId;
-                hp.LeftHp = 100;
-                hp.MaxHp = 100;
+                int maxHp, leftHp;
+                // A character no fight has synced yet is at full health.
+                hp.MaxHp = player.ExploreMaxHp.TryGetValue(charId, out maxHp) ? maxHp : 100;
+                hp.LeftHp = player.ExploreLeftHp.TryGetValue(charId, out leftHp) ? leftHp : hp.MaxHp;
                 hp.PassiveSkills = new List<FightSkillInfo>();
                 res.FightList.Add(hp);
             }
@@ -402,6 +417,8 @@ namespace GameServer
                 player.ExploreSkipTimes = EXPLORE_SKIP_TIMES;
                 player.ExploreLastLevelFinish = false;
                 player.ExploredLevels.Clear();
+                player.ExploreLeftHp.Clear();
+                player.ExploreMaxHp.Clear();
             }
             ResExploreChangeActorMessage res = new ResExploreChangeActorMessage();
             res.IsSuccess = ok ? 0 : 1;
@@ -476,7 +493,17 @@ namespace GameServer
             Player player = session.Player;
             bool won = req.BossList.TrueForAll(hp => hp.LeftHp <= 0);
             bool lost = req.PlayerList.TrueForAll(hp => hp.LeftHp <= 0);
-            if (!player.ExploreFighting || !won && !lost)
+            if (!player.ExploreFighting)
+            {
+                return;
+            }
+            foreach (SyncHp hp in req.PlayerList)
+            {
+                int maxHp;
+                player.ExploreLeftHp[hp.CharId] = hp.LeftHp;
+                player.ExploreMaxHp[hp.CharId] = player.ExploreMaxHp.TryGetValue(hp.CharId, out maxHp) ? System.Math.Max(maxHp, hp.LeftHp) : hp.LeftHp;
+            }
+            if (!won && !lost)
             {
                 return;
             }

@@ -70,6 +70,8 @@ public class ExploreTests : IDisposable
         GameObject.Find(MAIN + "PetPanel(Clone)").GetComponent<PetPanel>()._skillListPanel.Open(false, 1);
         GameRun.Until(() => GameRun.IsOpened(LIST.TrimEnd('/')), "the skill list");
         Assert.Equal("Wear", GameObject.Find(LIST + "rankContent/row/clickButton/buttonLabel").GetComponent<UILabel>().text);
+        // The skill rises at a pet level not yet reached.
+        Assert.Equal("Next at pet level 3", GameObject.Find(LIST + "rankContent/row/petUpLabel").GetComponent<UILabel>().text);
         Assert.Null(GameRun.Run("click " + LIST + "rankContent/row/clickButton"));
         GameRun.Until(() => player.PetEquippedSkills.Contains(1)
             && GameObject.Find(LIST + "rankContent/row/clickButton/buttonLabel").GetComponent<UILabel>().text == "Take off", "the skill worn");
@@ -169,7 +171,13 @@ public class ExploreTests : IDisposable
             Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/continueBtn"));
             GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map from the lobby");
         };
-        // Level 1 is a fight: the prepare panel asks for it and the server lets it start.
+        // Level 1 is a fight: the prepare panel asks for it and the server lets it start. The team,
+        // all of the tester's three characters, has ten times its health, so that none falls and the
+        // map goes on.
+        foreach (int id in player.ExploreTeam)
+        {
+            GameManager.Instance.MainPlayer.GetCharacterById(id).FinalAttributes.hp *= 10;
+        }
         start();
         GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the explore fight");
         // J43: an explore fight neither pauses nor quits; its pause button only says so.
@@ -191,6 +199,8 @@ public class ExploreTests : IDisposable
         Assert.Contains("avatarLabel  label: \"Swordsman\nArcher\nMonk\"", GameRun.Run("dump " + WIN + "winPanel"));
         Assert.Equal(new List<int> { 1 }, player.ExploredLevels);
         GameRun.Until(() => mgr.CurLevelId == 2, "the next level");
+        // The map carries each character's hp from the fight's last sync, under its full hp.
+        Assert.Contains(mgr.FightList, chara => chara.LeftHp < chara.MaxHp);
         Assert.Null(GameRun.Run("click " + WIN + "buttonAreaPanel/btnConfirm"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)") && mgr.CurLevelId == 2, "the map again");
         // The map draws the step from level 1 and its marker moves on to level 2.
@@ -199,14 +209,21 @@ public class ExploreTests : IDisposable
         Assert.Equal(1f, map.mapLineList[0].line.fillAmount);
 
         // Level 2 is an event, reached from the lobby's Continue: its result shows in the tip, whose
-        // Next goes back to the map.
+        // Next goes back to the map. The stand-in carries the team at half health.
+        foreach (int id in player.ExploreTeam)
+        {
+            player.ExploreLeftHp[id] = player.ExploreMaxHp[id] / 2;
+        }
         continueMap();
         start();
         GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null && player.ExploreLevelId == 3, "the event tip");
         Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
         GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)") && GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the tip's next");
-        // Level 3 is the boss level: its bosses fight, and the win reaches the explore result screen.
+        // Level 3 is the boss level: each fighter starts at the share of health the map carries, its
+        // bosses fight, and the win reaches the explore result screen.
         start();
+        GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the boss fight");
+        Assert.All(LevelManager.Instance.GetActorList(Camp.Player), actor => Assert.InRange(actor.Health / actor.MaxHealth, 0.49f, 0.51f));
         GameRun.Until(() => GameRun.IsOpened(WIN + "buttonAreaPanel") && player.ExploredLevels.Contains(3), "the boss level's result", 6000);
         Assert.Null(GameRun.Run("click " + WIN + "buttonAreaPanel/btnConfirm"));
         GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map after the boss");
@@ -351,12 +368,15 @@ public class ExploreTests : IDisposable
     [Fact]
     public void EscortCartsRunOnTheRoadAndARobIsFoughtForItsReward()
     {
+        // The carts come with the login; the game's clock runs a step a frame.
+        float beforeLogin = Time.realtimeSinceStartup;
         GameServer.Player player = Start(28);
         Open("Escort", "EscortPanel");
         const string CART = "Escor1002(Clone)";
         GameRun.Until(() => GameObject.Find(CART) != null, "the rival's cart");
-        // 120 s of its 600 s trip gone: a fifth of the 20 units from its lane's start.
-        Assert.InRange(GameObject.Find(CART).transform.position.x, -6f, -5.9f);
+        // 120 s of its 600 s trip gone at the login: a fifth of the 20 units from its lane's start,
+        // and on by the time run since.
+        Assert.InRange(GameObject.Find(CART).transform.position.x, -6f, -6f + 20f * (Time.realtimeSinceStartup - beforeLogin) / 600f);
         int pieces = GameManager.Instance.ItemMgr.GetItemCount(2001);
 
         Assert.Null(GameRun.Run("click " + MAIN + "EscortPanel(Clone)/btnEscort"));

@@ -348,8 +348,16 @@ public class RechargeTests : IDisposable
             Assert.Equal(StartLotteryResult.Success, Game.Lottery.StartLottery(LotteryType.Gold));
             GameRun.Until(() => Game.MainPlayer.PlayerInfo.Gold == gold, "a paid draw");
         }
+        // The panel's toggles each ask for the shop, and each answer redraws the grid and closes an
+        // open buy panel: a later request (for a shop the stand-in keeps none of) marks that they have
+        // all reached the server, and the click waits for all their answers.
+        int answers = 0;
+        Game.Shop.OnShopInfoChangedEvent += type => ++answers;
         Open<ShopPanel>("Shop", "ShopPanel");
-        GameRun.Until(() => Game.Shop.FindShopInfo(ShopType.PuyuanShop) != null, "the shop");
+        Game.Shop.ReqShopInfo(ShopType.CharacterShop);
+        Predicate<Message> asked = m => m is ReqShopInfoMessage && ((ReqShopInfoMessage)m).ShopType == (int)ShopType.PuyuanShop;
+        GameRun.Until(() => Boot.Server.Received.Exists(m => m is ReqShopInfoMessage && ((ReqShopInfoMessage)m).ShopType == (int)ShopType.CharacterShop)
+            && answers == Boot.Server.Received.FindAll(asked).Count, "the shop's answers");
         ShopItemInfo slot = Game.Shop.FindShopInfo(ShopType.PuyuanShop).ItemList.Find(
             i => Game.Shop.FindShopBaseInfo(i.ShopItemId).PriceType == (int)CurrencyType.Gold);
 
