@@ -179,7 +179,13 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.ItemTipPanel, "ItemTipsPanel", UIGroupType.Main));
         // A simple tip (a sign-in day's reward): a prefab of its own that holds the item tip's script.
         list.Add(PanelConfig(PanelType.SimpleItemTipsPanel, "SimpleItemTipsPanel", UIGroupType.Main));
-        Resources.PrefabBuilders["SimpleItemTipsPanel"] = go => ((ItemTipsPanel)Resources.Carry(go, typeof(ItemTipsPanel))).linkTemplate.gameObject.SetActive(false);
+        // Its link row is a hidden template in the link grid, which holds the copies beside it.
+        Resources.PrefabBuilders["SimpleItemTipsPanel"] = go =>
+        {
+            ItemTipsPanel tips = (ItemTipsPanel)Resources.Carry(go, typeof(ItemTipsPanel));
+            Nest(tips.gridLink.gameObject, tips.linkTemplate);
+            tips.linkTemplate.gameObject.SetActive(false);
+        };
         // The character screen is not in the first commit: its placeholder only opens and closes
         // (its close button), which CharacterInfotip reads.
         list.Add(PanelConfig(PanelType.CharacterPanel, "CharacterPanel", UIGroupType.Main));

@@ -188,8 +188,7 @@ public class MainSceneTests : IDisposable
     public void ItemTipsDropLinkOpensItsSystem()
     {
         LogInToMainScene();
-        Boot.Server.World.SetLevel(Boot.Server.World.FindAccount("tester").FindPlayer(37), 20);
-        GameRun.Until(() => GameObject.Find(GRID + "Pet") != null, "the pet system");
+        GameRun.Until(() => GameObject.Find(GRID + "Lottery") != null, "the lottery system");
 
         ItemIconInfo.ShowTipsPanel(ItemTipsType.DetailTips, 2001);
         const string PANEL = "UI Root/UI Root Main(Clone)/ItemTipsPanel(Clone)";
@@ -198,7 +197,7 @@ public class MainSceneTests : IDisposable
         GameRun.Frames(2);
 
         Assert.Null(GameRun.Run("click " + PANEL + "/linkTemplate(Clone)/btnLink"));
-        GameRun.Until(() => GameRun.IsOpened("UI Root/UI Root Main(Clone)/PetPanel(Clone)"), "the pet panel");
+        GameRun.Until(() => GameRun.IsOpened("UI Root/UI Root Main(Clone)/LotteryPanel(Clone)"), "the lottery panel");
     }
 
     [Fact]

@@ -415,9 +415,10 @@ public class RechargeTests : IDisposable
         Assert.Equal("VIP1", Text("SignPanel(Clone)/dayGrid/2/vipTagObj/labVipLv"));
         Assert.False(Shown("SignPanel(Clone)/dayGrid/1/vipTagObj"));
         Assert.Equal(2, _player.Items[2002]);
-        // A day's click shows its reward's tip.
-        Click("SignPanel(Clone)/dayGrid/3");
+        // A day's click shows its reward's tip, whose link row in the link grid names the source.
+        Click("SignPanel(Clone)/dayGrid/1");
         GameRun.Until(() => GameRun.IsOpened(PANELS + "SimpleItemTipsPanel(Clone)"), "the day's tip");
-        Assert.Equal("Silver ticket", Text("SimpleItemTipsPanel(Clone)/labItemName"));
+        Assert.Equal("Swordsman", Text("SimpleItemTipsPanel(Clone)/labItemName"));
+        Assert.Equal("Lottery", Text("SimpleItemTipsPanel(Clone)/gridLink/linkTemplate(Clone)/labSystemName"));
     }
 }
