@@ -151,7 +151,8 @@ public class MainSceneTests : IDisposable
         using (TcpClient newcomer = LogInElsewhere("newcomer", "pw", "Newcomer"))
         {
             long rivalId = Boot.Server.World.FindAccount("rival").FindPlayer(37).PlayerId;
-            GameRun.Until(() => GameManager.Instance.MainSceneMgr.GetOtherPlayerInfoById(rivalId).OfflineTime == -1, "Rival online");
+            GameRun.Until(() => GameManager.Instance.MainSceneMgr.GetOtherPlayerInfoById(rivalId) != null
+                && GameManager.Instance.MainSceneMgr.GetOtherPlayerInfoById(rivalId).OfflineTime == -1, "Rival online");
             OpenRivalsProfile();
             Assert.Null(GameRun.Run("click " + PROFILE + "/chatBtn"));
             const string CHAT = "UI Root/UI Root Main(Clone)/ChatPanel(Clone)";
@@ -196,7 +197,7 @@ public class MainSceneTests : IDisposable
         Assert.Contains("labItemName  label: \"Swordsman\"", GameRun.Run("dump " + PANEL));
         GameRun.Frames(2);
 
-        Assert.Null(GameRun.Run("click " + PANEL + "/linkTemplate(Clone)/btnLink"));
+        Assert.Null(GameRun.Run("click " + PANEL + "/gridLink/linkTemplate(Clone)/btnLink"));
         GameRun.Until(() => GameRun.IsOpened("UI Root/UI Root Main(Clone)/LotteryPanel(Clone)"), "the lottery panel");
     }
 
