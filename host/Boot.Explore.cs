@@ -78,13 +78,7 @@ public static partial class Boot
             Nest(item.nextLabelBox, item.nextLabel);
             Nest(item.clickButton.gameObject, item.buttonLabel);
         };
-        // The tips' link row is a hidden template in the link grid, copied there for each link.
-        Resources.PrefabBuilders["ItemTipsPanel"] = go =>
-        {
-            ItemTipsPanel tips = go.GetComponent<ItemTipsPanel>();
-            Nest(tips.gridLink.gameObject, tips.linkTemplate);
-            tips.linkTemplate.gameObject.SetActive(false);
-        };
+        Resources.PrefabBuilders["ItemTipsPanel"] = go => HideLinkTemplate(go.GetComponent<ItemTipsPanel>());
         // A click on a discovery head drops its hero (DiscoverySelectCharacterHead.OnClickCharacterHead).
         Resources.PrefabBuilders["DiscoveryPanel"] = go =>
         {

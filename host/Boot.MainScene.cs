@@ -179,13 +179,7 @@ public static partial class Boot
         list.Add(PanelConfig(PanelType.ItemTipPanel, "ItemTipsPanel", UIGroupType.Main));
         // A simple tip (a sign-in day's reward): a prefab of its own that holds the item tip's script.
         list.Add(PanelConfig(PanelType.SimpleItemTipsPanel, "SimpleItemTipsPanel", UIGroupType.Main));
-        // Its link row is a hidden template in the link grid, which holds the copies beside it.
-        Resources.PrefabBuilders["SimpleItemTipsPanel"] = go =>
-        {
-            ItemTipsPanel tips = (ItemTipsPanel)Resources.Carry(go, typeof(ItemTipsPanel));
-            Nest(tips.gridLink.gameObject, tips.linkTemplate);
-            tips.linkTemplate.gameObject.SetActive(false);
-        };
+        Resources.PrefabBuilders["SimpleItemTipsPanel"] = go => HideLinkTemplate((ItemTipsPanel)Resources.Carry(go, typeof(ItemTipsPanel)));
         // The character screen is not in the first commit: its placeholder only opens and closes
         // (its close button), which CharacterInfotip reads.
         list.Add(PanelConfig(PanelType.CharacterPanel, "CharacterPanel", UIGroupType.Main));
@@ -222,6 +216,13 @@ public static partial class Boot
         item.systemType = systemType;
         item.panelType = panelType;
         return item;
+    }
+
+    /// <summary>An item tip's link row: a hidden template in the link grid, copied there for each link.</summary>
+    private static void HideLinkTemplate(ItemTipsPanel tips)
+    {
+        Nest(tips.gridLink.gameObject, tips.linkTemplate);
+        tips.linkTemplate.gameObject.SetActive(false);
     }
 
     private static GameObject Child(Transform parent, string name)

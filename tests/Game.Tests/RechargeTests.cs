@@ -355,9 +355,9 @@ public class RechargeTests : IDisposable
         Game.Shop.OnShopInfoChangedEvent += type => ++answers;
         Open<ShopPanel>("Shop", "ShopPanel");
         Game.Shop.ReqShopInfo(ShopType.CharacterShop);
-        Predicate<Message> asked = m => m is ReqShopInfoMessage && ((ReqShopInfoMessage)m).ShopType == (int)ShopType.PuyuanShop;
-        GameRun.Until(() => Boot.Server.Received.Exists(m => m is ReqShopInfoMessage && ((ReqShopInfoMessage)m).ShopType == (int)ShopType.CharacterShop)
-            && answers == Boot.Server.Received.FindAll(asked).Count, "the shop's answers");
+        Func<ShopType, Predicate<Message>> asked = type => m => m is ReqShopInfoMessage && ((ReqShopInfoMessage)m).ShopType == (int)type;
+        GameRun.Until(() => Boot.Server.Received.Exists(asked(ShopType.CharacterShop))
+            && answers == Boot.Server.Received.FindAll(asked(ShopType.PuyuanShop)).Count, "the shop's answers");
         ShopItemInfo slot = Game.Shop.FindShopInfo(ShopType.PuyuanShop).ItemList.Find(
             i => Game.Shop.FindShopBaseInfo(i.ShopItemId).PriceType == (int)CurrencyType.Gold);
 
