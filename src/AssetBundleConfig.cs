@@ -54,7 +54,13 @@ public class AssetBundleConfig : ScriptableObject, ISerializationCallbackReceive
         this.iv = CodeStage.AntiCheat.ObscuredTypes.ObscuredString.EncryptDecrypt(this.obscuredIv, string.Empty);
     }
 
-    public void OnBeforeSerialize() {}
+    public void OnBeforeSerialize()
+    {
+        if (assetBundleList == null && _assetBundleInfoDict != null)
+        {
+            assetBundleList = new List<AssetBundleInfo>(_assetBundleInfoDict.Values);
+        }
+    }
 
     /// <summary>
     /// Fresh configs get 16-byte key and iv buffers, matching a 128-bit block cipher key and IV
