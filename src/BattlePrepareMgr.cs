@@ -297,7 +297,8 @@ public class BattlePrepareMgr : GameSystem
             }
             fighter.Set(_selfFighterIds[i], character.Stage, character.GrowthLevel, power,
                 soulAbilityConfig.EffectId, soulAbilityInfo.SoulAbilityLevel);
-            selfFighterList[i] = fighter;
+            if (i < selfFighterList.Count)
+                selfFighterList[i] = fighter;
         }
 
         _selfGroup.SetFigherInfo(player.PlayerInfo.PlayerLevel, player.PlayerInfo.PlayerName, gameMgr.SoulSkeletonMgr.CurStage);
