@@ -124,13 +124,17 @@ public class CampCharViewRewardVoItem : CampBaseItem{
         int count = btnSkillIcons.Length;
         for (int i = 0; i < count; ++i)
         {
-            // An index past the stage's skill list throws, even though UpdateInfo shows a
+            // An index past the stage's skill list has no skill to preview; UpdateInfo shows a
             // placeholder there.
             if (btn == btnSkillIcons[i])
             {
                 var configMgr = ConfigManager.Instance;
                 int configId = CharacterRankupConfig.GetConfigId(_charId, _stage);
                 var conf = configMgr.CharacterStage.GetConfigById(configId);
+                if (i >= conf.SkillList.Length)
+                {
+                    break;
+                }
                 var skillConf = configMgr.Skill.GetConfigById(conf.SkillList[i]);
 
                 CharacterPreviewInfo previewInfo = new CharacterPreviewInfo {
