@@ -38,7 +38,7 @@ public class Character:IDestroy
         StaticBlood = 0x10000,
         Knife = 0x20000,
         BengYu = 0x40000,
-        Title = 0x40000
+        Title = 0x80000
 
     }
 
