@@ -221,7 +221,7 @@ public class CharacterPortraitConfigs : MonoBehaviour
 		}
 		_loadedTextureList.Clear();
 
-		Singleton<ResourceManager>.Instance.UnloadPrefab(this.name);
+		Singleton<ResourceManager>.Instance.UnloadPrefab(prefabName);
 		_asyncLoadingCount = 0;
 	}
 	#endregion
