@@ -200,14 +200,11 @@ public class CharacterResourceConfig:MonoBehaviour {
 
 	private string GetHeadPortrait(int charId, int stage) 
 	{
-		for (int i = 0; i < characterConfigs.Count; ++i)
+		CharacterResource config;
+		// Exact grade match here, with no fallback to lower stages.
+		if (characterConfigDict.TryGetValue(charId + (stage << 16), out config) && config.id == charId && config.grade == stage)
 		{
-			CharacterResource config = characterConfigs[i];
-			// Exact grade match here, with no fallback to lower stages.
-			if (config.id == charId && config.grade == stage)
-			{
-				return config.headPortrait;
-			}
+			return config.headPortrait;
 		}
 		return string.Empty;
 	}
@@ -233,9 +230,8 @@ public class CharacterResourceConfig:MonoBehaviour {
 
 	public bool ContainsId(int itemId)
 	{
-		for(int i=0 ; i < characterConfigs.Count ; ++i)
+		foreach (CharacterResource tempCharData in characterConfigDict.Values)
 		{
-			CharacterResource tempCharData = characterConfigs[i];
 			if(tempCharData.id==itemId)
 			{
 				return true;
