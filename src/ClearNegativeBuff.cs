@@ -98,7 +98,7 @@ public class ClearNegativeBuff : Buff //清除负面效果
     }
 
     /// <summary>
-    /// Phases swap once a timer drops below zero; overshoot is not carried over, so each phase
+    /// Phases swap once a timer reaches zero; overshoot is not carried over, so each phase
     /// lasts at least its set time.
     /// </summary>
     protected override void OnTick(float delta)
@@ -106,7 +106,7 @@ public class ClearNegativeBuff : Buff //清除负面效果
         if (_intervalLeft > 0)
         {
             _intervalLeft -= delta;
-            if (_intervalLeft < 0)
+            if (_intervalLeft <= 0)
             {
                 _durationLeft = _buffValue.duration;
                 EnableNegativeBuff();
@@ -116,7 +116,7 @@ public class ClearNegativeBuff : Buff //清除负面效果
         if (_durationLeft > 0)
         {
             _durationLeft -= delta;
-            if (_durationLeft < 0)
+            if (_durationLeft <= 0)
             {
                 _intervalLeft = _buffValue.interval;
                 DisableNegativeBuff();
