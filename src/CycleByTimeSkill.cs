@@ -69,6 +69,17 @@ public class CycleByTimeSkill : PassiveSkill
     {
         // The 15-second fallback applies only in debug builds; otherwise zero intervals go to the
         // timer unchanged.
+        if (_minInterval == 0 && _maxInterval == 0)
+        {
+            CycleByTimeSkill template = PassiveSkillManager.Instance.GetTemplate(Id) as CycleByTimeSkill;
+            if (template != null && template != this)
+            {
+                _fxId = template.FxId;
+                _minInterval = template.MinInterval;
+                _maxInterval = template.MaxInterval;
+            }
+        }
+
         if(_minInterval==0 && _maxInterval==0 && Global.DEBUG)
         {
             Debug.LogWarning($"CycleByTimeSkill interval can not zero! set defaultvalue 15");
@@ -85,8 +96,7 @@ public class CycleByTimeSkill : PassiveSkill
 
     protected override void OnDisable()
     {
-        // Intervals are cleared here, so re-enabling after a disable falls back to the
-        // zero-interval case.
+        // Intervals are cleared here; re-enabling after a disable takes them from the template again.
         _fxId = 0;
         _minInterval = 0;
         _maxInterval = 0;
