@@ -309,6 +309,12 @@ public class PlayEffect : MonoBehaviour
 
     void PlayIml()
     {
+        if (_despawnTrigger != null)
+        {
+            _despawnTrigger.DisableEvent -= (OnEffectDespawn);
+            _despawnTrigger = null;
+        }
+
         Transform parent = isFollowParent ? _cachedTransform : null;
         if (isUIEffect)
         {
@@ -376,6 +382,12 @@ public class PlayEffect : MonoBehaviour
 
     void PlayUIEffectIml()
     {
+        if (_despawnTrigger != null)
+        {
+            _despawnTrigger.DisableEvent -= (OnEffectDespawn);
+            _despawnTrigger = null;
+        }
+
         var instane = Singleton<EffectManager>.Instance.PlayUIEffect(effect, isKeepScale);
         if (instane != null)
         {
