@@ -43,7 +43,8 @@ public static partial class Boot
         Resources.PrefabComponents["Knife1"] = new System.Type[] { typeof(ActorOrienter) };
         Resources.PrefabBuilders["Knife1"] = go => Resources.Carry(go, typeof(ActorFollow));
         Resources.PrefabComponents["Pig1"] = new System.Type[] { typeof(ActorOrienter), typeof(ActorFollow) };
-        // The palette: white, with the stage colours (from index 36) going green, blue, purple, orange.
+        // The palette: white, with the stage colours (from index 36) going green, blue, purple, orange,
+        // and the explore heads' hp colours (68 to 70) green, yellow, red.
         Color[] colors = new Color[71];
         for (int i = 0; i < colors.Length; ++i)
         {
@@ -53,6 +54,9 @@ public static partial class Boot
         colors[ColorConfig.STAGE_COLOR_START + 2] = Color.blue;
         colors[ColorConfig.STAGE_COLOR_START + 3] = new Color(0.6f, 0.2f, 0.8f);
         colors[ColorConfig.STAGE_COLOR_START + 4] = new Color(1f, 0.5f, 0f);
+        colors[68] = Color.green;
+        colors[69] = new Color(1f, 1f, 0f);
+        colors[70] = Color.red;
         scene.AddComponent<ColorConfig>().colorConfigs = colors;
         scene.AddComponent<MainSceneManager>();
         MainSceneUIManager uiManager = scene.AddComponent<MainSceneUIManager>();

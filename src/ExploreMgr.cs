@@ -1195,8 +1195,8 @@ public class ExploreMgr : GameSystem
     {
         // If no threshold is met, or HpColor is empty, the state stays Red.
         ExploreHpState result = ExploreHpState.Red;
-        // During a fight every character shows Green, whatever value is passed in.
-        if (IsInFight)
+        // Outside a fight every character shows Green, whatever value is passed in.
+        if (!IsInFight)
         {
             return ExploreHpState.Green;
         }

@@ -219,6 +219,15 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => GameObject.Find(PREPARE + "eventTip") != null && player.ExploreLevelId == 3, "the event tip");
         Assert.Null(GameRun.Run("click " + PREPARE + "eventTip/nextBtn"));
         GameRun.Until(() => !GameRun.IsOpened(MAIN + "ExplorePreparePanel(Clone)") && GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the tip's next");
+        // Back in the lobby, its heads colour the team's hp by the explore setting's bounds: half is
+        // yellow.
+        Assert.Null(GameRun.Run("click " + GRID + "Explore"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExplorePanel(Clone)"), "the lobby");
+        List<ExploreCharacterHead> heads = GameObject.Find(MAIN + "ExplorePanel(Clone)").GetComponent<ExplorePanel>().selectCharacterList;
+        GameRun.Until(() => heads.TrueForAll(head => head.hpBar.value == 0.5f), "the lobby at half health");
+        Assert.All(heads, head => Assert.Equal(new Color(1f, 1f, 0f), head.hpColor.color));
+        Assert.Null(GameRun.Run("click " + MAIN + "ExplorePanel(Clone)/continueBtn"));
+        GameRun.Until(() => GameRun.IsOpened(MAIN + "ExploreMapPanel(Clone)"), "the map from the lobby");
         // Level 3 is the boss level: each fighter starts at the share of health the map carries, its
         // bosses fight, and the win reaches the explore result screen.
         start();
