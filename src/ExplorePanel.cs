@@ -243,6 +243,7 @@ public class ExplorePanel : MonoBehaviour
             return;
 
         var gameMgr = Singleton<GameManager>.Instance;
+        Register();
         // Clicking a filled head removes that character through the selection manager. The head
         // itself is cleared later by OnCharacterSelected when the change comes back.
         gameMgr.SelectCharacterMgr.UnselectCharacter(charId);
