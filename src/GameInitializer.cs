@@ -203,6 +203,7 @@ public class GameInitializer : Singleton<GameInitializer> {
 			CreatePlayerPreload();
 			LoginPreload();
 			GameStartPreload();
+			_gameStartPreloaded = true;
 
 			OnGameLoaded();
 			OnGameInit();
@@ -245,7 +246,9 @@ public class GameInitializer : Singleton<GameInitializer> {
     if (isLoadAllOnInit) {
             switch (state) {
                 case LoginState.Connected:
-                    StartCoroutine(IELoadGameStarPrefabs());
+                    if (!_gameStartPreloaded) {
+                        StartCoroutine(IELoadGameStarPrefabs());
+                    }
                     break;
                 case LoginState.LoginSuccessNoPlayer:
                     break;
@@ -328,9 +331,9 @@ public class GameInitializer : Singleton<GameInitializer> {
                 _asyncGameStarLoadIndex =startIndex;
                 _ieCount +=1;
       } else if(_ieCount == 1) {
-           // The second call loads every remaining index but then moves the start index to
-           // endIndex, so a third call loads entries again starting after that index.
-           int endIndex = (count - _asyncGameStarLoadIndex) /3 * 2; 
+           // The second call loads every remaining index and then moves the start index to
+           // the last index, so a third call loads nothing further.
+           int endIndex = count - 1; 
             for (int i = _asyncGameStarLoadIndex+1; i < count; i++) {
                 resourceManager.LoadPrefabAsync<Transform>(GameStartPreloadList[i].name, ResourcePriority.Normal, true, CreateGameStartPreloadInstance);
             }
