@@ -333,13 +333,13 @@ public class GameSubPackManager : Singleton<GameSubPackManager>, IAllResourceUpd
         {
             var input = downloadURL[i];
             var match = r.Match(input);
-            if (string.IsNullOrEmpty(match.ToString()))
+            if (!string.IsNullOrEmpty(match.ToString()))
             {
                 list.Add(input);
             }
         }
 
-        _androidUrl = list.ToArray();
+        _androidUrl = list.Count > 0 ? list.ToArray() : downloadURL;
 
         #region 检查更新
         //游戏加载成功时做检查更新操作
@@ -748,7 +748,11 @@ public class GameSubPackManager : Singleton<GameSubPackManager>, IAllResourceUpd
         GameObject go = prefab as GameObject;
         if (go != null)
         {
-            ResourceManager.CreateInstance<GameObject>(go);
+            go = ResourceManager.CreateInstance<GameObject>(go);
+        }
+        if (go == null)
+        {
+            return;
         }
 
         var trans = go.GetComponent<Transform>();
