@@ -272,6 +272,10 @@ public class GangActivityPreparePanel : MonoBehaviour
             return;
         }
         ActivityInfo curActivityInfo = gangActivityMgr.CurActivityInfo;
+        if (curActivityInfo == null)
+        {
+            return;
+        }
         bool showActivityCD = curActivityInfo.ActivityCD > 0;
         bool hasChallengeTimes = gangActivityMgr.HasChanllengeTimes(curActivityInfo.Id);
         // The CD text shows only while a cooldown runs and tries remain. Otherwise the enter label
