@@ -57,24 +57,24 @@ public class GlobalDynamicRoot : SceneSingleton<GlobalDynamicRoot>
 
     void OnDisable()
     {
-        BattleMgr battleMgr = Singleton<GameManager>.Instance.Battle;
-        if (false == battleMgr.IsInBattle)
-        {
-            return;
-        }
-        SystemGlobalConfig config = SystemGlobalConfigs.GetSystemGlobalConfig(battleMgr.CurBattleSystemType);
-        // Mirrors the OnEnable check so handlers are only removed when OnEnable could have added
-        // them.
-        if (null == config || config.IsTitle != 1)
-        {
-            return;
-        }
         LevelManager levelMgr = Singleton<LevelManager>.Instance;
         if (null != levelMgr)
         {
             levelMgr.PlayerSpawnEvent -= OnPlayerSpawn;
             levelMgr.BossAppearEvent -= OnBossSpawn;
             levelMgr.LevelSceneEvent -= OnLevelSceneEvent;
+        }
+        BattleMgr battleMgr = Singleton<GameManager>.Instance.Battle;
+        if (false == battleMgr.IsInBattle)
+        {
+            return;
+        }
+        SystemGlobalConfig config = SystemGlobalConfigs.GetSystemGlobalConfig(battleMgr.CurBattleSystemType);
+        // Mirrors the OnEnable check so badges are only cleared when OnEnable could have set them
+        // up.
+        if (null == config || config.IsTitle != 1)
+        {
+            return;
         }
 
         for(int i = 0; i < _playerPicTitleList.Count; i++)
@@ -85,6 +85,7 @@ public class GlobalDynamicRoot : SceneSingleton<GlobalDynamicRoot>
         {
             ReleaseTitleGif(_playerAnimTitleList[i]);
         }
+        _playerAnimTitleList.Clear();
         // Picture badges stay pooled in the list; resetting the index lets the next battle reuse
         // them.
         _picTitleIndex = 0;
@@ -215,12 +216,15 @@ public class GlobalDynamicRoot : SceneSingleton<GlobalDynamicRoot>
         // not despawned again.
         if (null == titleGif ||
             null == titleGif.gameObject||
-            false == titleGif.gameObject.activeInHierarchy)
+            false == titleGif.gameObject.activeSelf)
         {
             return;
         }
         UIFollowTarget follow = titleGif.GetComponent<UIFollowTarget>();
-        follow.Target = null;
+        if (null != follow)
+        {
+            follow.Target = null;
+        }
         resourceMgr.DespawnEx(titleGif, 1);
     }
 }
