@@ -75,6 +75,7 @@ public class HpBar : MonoBehaviour
     /// </summary>
     public void SetActor(ActorBasicState actor)
     {        
+        StopAllCoroutines();
         if(_actor != null)
         {
             UnInit();
