@@ -26,6 +26,7 @@ public class ItemIconInfo : MonoBehaviour
 	private int _needCount;
 	private int _validity;
 	private IconSystemId _iconSystemId;
+	private int _iconSourceId;
 	private List<RewardItem> _rewardItemList = new List<RewardItem>();
 
 	public int Validity
@@ -179,6 +180,7 @@ public class ItemIconInfo : MonoBehaviour
 
         _itemCount = itemCount;
         _iconSystemId = typeId;
+        _iconSourceId = itemId;
         _needCount = needCount;
         _validity = validity;
 
@@ -346,6 +348,7 @@ public class ItemIconInfo : MonoBehaviour
         _itemCount = itemCount;
         _needCount = needCount;
         _itemId = nomalItemId;
+        _iconSourceId = nomalItemId;
         _validity = validity;
 
 		ItemConfig item = ConfigManager.Instance.Item.GetConfigById(_itemId);
@@ -356,8 +359,8 @@ public class ItemIconInfo : MonoBehaviour
 
         ResourceConfig iconConfig = null;
         ResourceConfig.Resource icon = ResourceConfig.GetResource(ResourceConfig.ResourceType.Item, _itemId, out iconConfig);
-        // This checks iconConfig rather than icon, unlike SetItem.
-        if (iconConfig != null)
+        // This checks icon, as SetItem does.
+        if (icon != null)
         {
             imgIcon.atlas = iconConfig.IconAtlas;
             if (_imgIconBtn != null)
@@ -469,14 +472,14 @@ public class ItemIconInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes the count from the item manager and passes _itemId back with the stored system id.
-    /// For non-Item systems, _itemId has already been mapped, so it gets mapped a second time.
+    /// Refreshes the count from the item manager and passes the id last given back with the stored system id.
+    /// For non-Item systems, that id is the unmapped system-side id, so it is mapped only once.
     /// </summary>
     public void UpdateItem()
     {
         ItemInfo itemInfo = GameManager.Instance.ItemMgr.GetItemInfo(_itemId);
         int count = (itemInfo != null) ? itemInfo.ItemCount : 0;
-        SetItem(_iconSystemId, _itemId, count, _needCount, null, _validity);
+        SetItem(_iconSystemId, _iconSourceId, count, _needCount, null, _validity);
     }
 
     public static void ShowTipsPanel(ItemTipsType tipsType, int itemId, int validity = 0, List<RewardItem> itemList = null)
