@@ -37,6 +37,7 @@ public class LanUtil : ScriptableObject, ISerializationCallbackReceiver
     public void OnAfterDeserialize()
     {
         // Requires the list to be filled. A duplicate id makes Dictionary.Add throw.
+        _globalString.Clear();
         for(int i = 0; i < _globalStringList.Count; ++i)
         {
             StringPair pair = _globalStringList[i];
