@@ -58,6 +58,10 @@ public class LockMsgPanel : MonoBehaviour {
 			if(!_openClose.IsOpened)
 				_openClose.Open();
 		}else{
+			if(_timer != null){
+				_timer.Cancel();
+				_timer = null;
+			}
 			if(_openClose.IsOpened)
 				_openClose.Close();
 		}
