@@ -121,10 +121,10 @@ public class MainSceneActorUtil : SceneSingleton<MainSceneActorUtil>
     private  void SpawnOtherPlayer()
     {
         List<SyncPlayer> opList = Singleton<GameManager>.Instance.MainSceneMgr.OtherPlayerList;
-        // An empty list returns early without despawning, so actors from the previous list stay on
-        // screen.
+        // An empty list despawns the actors from the previous list and returns early.
         if (opList.Count == 0)
         {
+            DespawnOtherPlayer();
             if (Global.DEBUG)
             {
                 Debug.Log("No OtherPlayer Info!");
