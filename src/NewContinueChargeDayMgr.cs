@@ -207,9 +207,10 @@ public class NewContinueChargeDayMgr : GameSystem
         List<CampVoExtend> list = dic.First().Value;
 
         float systemTime = Singleton<TimeManager>.Instance.SystemTime;
-        _openLeftTime = list[0].LeftTime;
+        if (list.Count != 0)
+            _openLeftTime = list[0].LeftTime;
 
-        if (_openLeftTime != -1f)
+        if (list.Count != 0 && _openLeftTime != -1f)
         {
             // Stores an absolute close time so Tick can recompute the remaining seconds from the
             // clock instead of counting down by hand.
