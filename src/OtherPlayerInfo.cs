@@ -39,6 +39,7 @@ public class OtherPlayerInfo : MonoBehaviour {
 
 	private PlayerInfo _playerInfo;
 	private PlayerSyncInfo _playerSyncInfo;
+	private PlayerSyncInfo _gangPlayerSyncInfo;
 	private string _playerName;
 
 	void Awake() {
@@ -115,9 +116,10 @@ public class OtherPlayerInfo : MonoBehaviour {
 		// Gang applicants are built into a reused PlayerSyncInfo; every other system hands back
 		// its own cached instance, which then replaces the reused one.
 		if(sysType == SystemType.Gang) {
-			if(_playerSyncInfo == null) {
-				_playerSyncInfo = new PlayerSyncInfo();
+			if(_gangPlayerSyncInfo == null) {
+				_gangPlayerSyncInfo = new PlayerSyncInfo();
 			}
+			_playerSyncInfo = _gangPlayerSyncInfo;
 
 			ApplyerDetail gangInfo = Singleton<GameManager>.Instance.GangMgr.GangApplyerMgr.GetApplyerDetail(playerId);
 			GangApplyerInfo gangApplyerInfo = gangInfo.detailInfo.ApplyerInfo;
