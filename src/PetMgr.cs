@@ -657,9 +657,9 @@ public class PetMgr : GameSystem
     public void SpawanPreviewPig(int petId, Vector3 pos)
     {
         // Reuses the current preview when the texture is unchanged. An unknown pet gives id -1,
-        // and a -1 id is never treated as the same texture.
+        // and then nothing is spawned.
         int id = GetPigTexId(petId);
-        if (petId == -1 || (id == petTextureId && petTextureId != -1))
+        if (petId == -1 || id == -1 || (id == petTextureId && petTextureId != -1))
         {
             return;
         }
