@@ -131,6 +131,7 @@ public class PetSkillItem : MonoBehaviour
             }
             clickButton.gameObject.SetActive(true);
             haveEqu.SetActive(true);
+            petUpLabel.gameObject.SetActive(true);
             activeLabel.gameObject.SetActive(false);
             buttonLabel.text = LanUtil.GetLanStr(101434);
         }
