@@ -59,8 +59,8 @@ public class PetSkillListPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Rebuilds the row list from scratch. Rows that were already subscribed may get OnUseBtnClick
-    /// added a second time, because nothing is removed first.
+    /// Rebuilds the row list from scratch. OnUseBtnClick is removed from each row before it is
+    /// added, so a row is never subscribed twice.
     /// </summary>
     private void OnInitItemList()
     {
@@ -71,6 +71,7 @@ public class PetSkillListPanel : MonoBehaviour
             Transform item = itemList[i];
             PetSkillItem rankItem = item.GetComponent<PetSkillItem>();
             _rankItemList.Add(rankItem);
+           _rankItemList[i].SelectEvent -= OnUseBtnClick;
            _rankItemList[i].SelectEvent += OnUseBtnClick;
         }
     }
