@@ -281,15 +281,16 @@ public class PrefabRequest
 
         AssetBundleManager abMgr = Singleton<AssetBundleManager>.Instance;
 
+        bool isFromAssetBundle = _isLoadFromAssetBundle;
         if (!_isLoading)
         {
             // The request was never started, so the source is decided now and the load below is
             // synchronous.
-            _isLoadFromAssetBundle = abMgr.HasAssetBundle(this.assetBundleName);
+            isFromAssetBundle = abMgr.HasAssetBundle(this.assetBundleName);
         }
 
         UnityEngine.Object asset = null;
-        if (_isLoadFromAssetBundle)
+        if (isFromAssetBundle)
         {
             AssetBundleCache abCache = abMgr.FindAssetBundleCache(assetBundleName);
             if (abCache == null)
@@ -297,6 +298,7 @@ public class PrefabRequest
                 // The bundle is loaded synchronously here. _isLoadFromAssetBundle is true, so
                 // Clear will release it.
                 AssetBundleCache abCache1 = abMgr.LoadAssetBundle(assetBundleName);
+                _isLoadFromAssetBundle = true;
                 if (abCache1 != null)
                 {
                         asset = abCache1.LoadAssetSync(prefabName, true);
