@@ -122,6 +122,7 @@ public class PreviewTitlePanel : MonoBehaviour
         titlePrew.localScale = new Vector3(320, 320, 320);
         ActorResourceManager mgr = Singleton<ActorResourceManager>.Instance;
         mgr.DespawnEx(titlePrew, 1f);
+        titlePrew = null;
     }
 
     private void SpawanPreviewTitle(int titleId, Vector3 pos)
