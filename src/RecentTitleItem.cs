@@ -32,7 +32,7 @@ public class RecentTitleItem : MonoBehaviour
     private void OnClickChangeStatus()
     {
         // Ignores clicks on the empty slot (id -1) or when nothing is displayed.
-        if (!(_titleicon.enabled) || _notitle.text == null || _id == -1)
+        if ((!(_titleicon.enabled) && _notitle.text == null) || _id == -1)
         {
             return;
         }
