@@ -659,6 +659,7 @@ public class RechargeMgr : GameSystem
             Debug.Log(string.Format("server refresh commodity selling list at time:{0}", Singleton<TimeManager>.Instance.SystemTime));
         }
         this.InitCommodity();
+        this.InitNormalCommodityInfo();
         this.UpdateCommidityOnSellList();
         // The type list is built from the freshly filtered on-sell list, so it must come after
         // UpdateCommidityOnSellList.
@@ -1020,13 +1021,17 @@ public class RechargeMgr : GameSystem
 
     private static int CompareCommodityByOrder(RechargeBaseInfo a, RechargeBaseInfo b)
     {
-        // Ties never return 0, so items with equal Sort have no fixed relative order after
+        // Ties return 0, so items with equal Sort have no fixed relative order after
         // List.Sort.
         if (a.Sort < b.Sort)
         {
             return -1;
         }
-        return 1;
+        if (a.Sort > b.Sort)
+        {
+            return 1;
+        }
+        return 0;
     }
 
     public bool IsPurchasedCommodity(int commodityId)
