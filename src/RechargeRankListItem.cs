@@ -93,6 +93,10 @@ public class RechargeRankListItem : MonoBehaviour
         RechargeRankBean rankbean = Singleton<GameManager>.Instance.RechargeRankMgr.GetRankListByTypeAndShowType(
                     rechargePanel.RankType,
                     rechargePanel.ShowType);
+        if (rankbean == null)
+        {
+            return;
+        }
         List<string> rankbeanNameList = rankbean.GetRankNameList();
         // Setting MaxIndex to the same value would not redraw, so an equal count forces an update
         // instead. An empty list gives MaxIndex -1.
