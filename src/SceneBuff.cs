@@ -136,7 +136,7 @@ public abstract class SceneBuff : IDeepCloneable<SceneBuff>
     /// </summary>
     [JsonIgnore]
     public float CurDuration
-    { get { return _duration[_level - 1]; } }
+    { get { return GetDuration(_level); } }
 
     /// <summary>
     /// 剩余持续时间
