@@ -161,6 +161,7 @@ public class SceneBuffUtil : Singleton<SceneBuffUtil>
                 buff.Disable();
                 creator.ReleaseInstance(buff);
                 _buffList.RemoveAt(i);
+                OnBuffChanged(buff, BuffUpdateType.Remove);
                 if(Global.LOG)
                 {
                     Debug.Log(string.Format("remove buff:{0} flag:{1}", buff.Id, buff.Flag));
