@@ -19,7 +19,7 @@ public class SetActiveCamera : MonoBehaviour
     private void OnDisable()
     {
         // The manager may be destroyed first during teardown, so only clear it while it exists.
-        if (Singleton<GameSceneManager>.Instance != null)
+        if (Singleton<GameSceneManager>.Instance != null && Singleton<GameSceneManager>.Instance.ActiveCamera == _camera)
         {
             Singleton<GameSceneManager>.Instance.ActiveCamera = null;
         }
