@@ -26,7 +26,9 @@ public class SystemGridPanel : MonoBehaviour {
 			Debug.LogWarning("OpenClosePanel not bind properly!");
 		}
 
-		_openClosePanel.OnOpenStartEvent += OnPanelStartOpen;
+		if(_openClosePanel != null) {
+			_openClosePanel.OnOpenStartEvent += OnPanelStartOpen;
+		}
 
 
 		if(systemGrid != null) {
@@ -60,7 +62,7 @@ public class SystemGridPanel : MonoBehaviour {
 	/// While closed, the next open repositions the grid anyway.
 	/// </summary>
 	void OnSystemLockStateChange() {
-		if(!_openClosePanel.IsOpened) {
+		if(_openClosePanel != null && !_openClosePanel.IsOpened) {
 			return;
 		}
 		RepositionGrid();
