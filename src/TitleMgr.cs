@@ -470,13 +470,13 @@ public class TitleMgr : GameSystem
     #endregion
 
     /// <summary>
-    /// Worn (2) comes first, then 3, 1 and 0, and ties are broken by TitleId. If both are worn, a
-    /// is placed first either way.
+    /// Worn (2) comes first, then 3, 1 and 0, and ties are broken by TitleId. If both are worn,
+    /// TitleId decides.
     /// </summary>
     public static int SortTitle(TitleInfo a, TitleInfo b)
     {
-        if (a.State == 2) return -1;
-        if (b.State == 2) return 1;
+        if (a.State == 2 && b.State != 2) return -1;
+        if (b.State == 2 && a.State != 2) return 1;
 
         if (a.State == b.State) return a.TitleId.CompareTo(b.TitleId);
 
@@ -498,9 +498,12 @@ public class TitleMgr : GameSystem
         for (int i = 0; i < titleInfo.Count; i++)
         {
             int id = titleInfo[i].TitleId;
-            // Each title for sale must be in the overview view; GetTitleInfo returns null for a
-            // missing id.
-            CondtionTitleStatus condtionTitleStatus = (CondtionTitleStatus)GetTitleInfo(id).State;
+            // Each title for sale is looked up in the overview view; GetTitleInfo returns null for a
+            // missing id, and such titles are skipped.
+            TitleInfo info = GetTitleInfo(id);
+            if (info == null)
+                continue;
+            CondtionTitleStatus condtionTitleStatus = (CondtionTitleStatus)info.State;
             if ((int)condtionTitleStatus == 0)
             {
                 num++;
