@@ -132,6 +132,7 @@ public class VipGiftPanel : MonoBehaviour
 
         ActorResourceManager actorResMgr = Singleton<ActorResourceManager>.Instance;
         actorResMgr.DespawnEx(titlePrew, 1f);
+        titlePrew = null;
     }
 
     void SpawanPreviewTitle(int titleId, Vector3 pos)
