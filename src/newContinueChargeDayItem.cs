@@ -212,9 +212,9 @@ public class newContinueChargeDayItem : MonoBehaviour
                 _rewardList[j].gameObject.SetActive(false);
             }
 
-            for (int j = 0; j < _rewardList.Count; j++)
+            for (int j = 0; j < rc; j++)
             {
-                _rewardList[i].gameObject.SetActive(true);
+                _rewardList[j].gameObject.SetActive(true);
             }
         }
 
@@ -230,6 +230,7 @@ public class newContinueChargeDayItem : MonoBehaviour
 
         for (; i < rc; i++)
         {
+            _rewardList[i].gameObject.SetActive(true);
             _rewardList[i].UpdateItem(rewardList[i].ItemInfo);
         }
         rewardGrid.Reposition();
