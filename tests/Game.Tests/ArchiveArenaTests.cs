@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
-// J51-J57: archive, arena, events, gift code, event menu, guild instance, achievements.
+// Archive, arena, events, gift code, event menu, guild instance, achievements.
 public class ArchiveArenaTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -77,7 +77,7 @@ public class ArchiveArenaTests : IDisposable
         Assert.Equal("Best rank: 40", Label(arena + "selfBestRank"));
         Assert.Equal("Fights: 5/5", Label(arena + "chanceOfAll"));
         Assert.Equal("Chiyo", Label(arena + "oppents2/opponentName"));
-        // J45: the main level's arena scene stands the opponents' characters at its spots.
+        // The main level's arena scene stands the opponents' characters at its spots.
         Vector3 spot = GameObject.Find("ArenaScene/location10").transform.position;
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<ActorAttachPoint>(), a => a.gameObject.activeInHierarchy && a.transform.position == spot);
 
@@ -213,7 +213,7 @@ public class ArchiveArenaTests : IDisposable
         Assert.Equal("View", Label(entry + "labstatus"));
     }
 
-    // J53: the event sub panels in the big-gift panel's tabs: an announcement, an exchange (its
+    // The event sub panels in the big-gift panel's tabs: an announcement, an exchange (its
     // cost taken, its times counted) and a character reward claimed.
     [Fact]
     public void EventPanelsShowTheAnnouncementMakeAnExchangeAndClaimACharacterReward()

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J11 asset loading, J12 atlas unloading, J13 screen-notch adaptation.
+// Asset loading, atlas unloading, screen-notch adaptation.
 public class AssetTests : IDisposable
 {
     public void Dispose()

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// J35 live statistics, J36 damage panel, J40 skill cast and cooldown, J42 HP bars, J44 results:
+// Live statistics, damage panel, skill cast and cooldown, HP bars, results:
 // a new player's first level fought to its end.
 public class BattleTests : System.IDisposable
 {
@@ -48,7 +48,7 @@ public class BattleTests : System.IDisposable
             && PassiveSkillManager.Instance.AsyncTaskId == 0 && BuffManager.Instance.AsyncTaskId == 0, "the skill templates");
     }
 
-    // J42 HP bars following the actors, and the trial HP bar.
+    // HP bars following the actors, and the trial HP bar.
     [Fact]
     public void HpBarsFollowTheActorsAndTheTrialBarTheTrialHp()
     {
@@ -70,7 +70,7 @@ public class BattleTests : System.IDisposable
         Assert.Equal(0.4f, trial.hpBarController.hpBar.value, 3);
     }
 
-    // J39 the level's scene skills and buffs: the first level gives the player's side a skill
+    // The level's scene skills and buffs: the first level gives the player's side a skill
     // whose scene buff takes a tenth of each enemy's health a second, for 3 seconds.
     [Fact]
     public void LevelSceneSkillPutsItsBuffOnTheEnemiesForItsTime()
@@ -90,7 +90,7 @@ public class BattleTests : System.IDisposable
         Assert.Equal(health, enemy.Health);
     }
 
-    // J41 hit effects and shake.
+    // Hit effects and shake.
     [Fact]
     public void HitPlaysItsEffectAndShakesTheCamera()
     {
@@ -107,7 +107,7 @@ public class BattleTests : System.IDisposable
         Assert.Equal(cameraPosition, GameSceneManager.Instance.ActiveCameraTransfom.position);
     }
 
-    // J37 buffs: applied, working and expiring.
+    // Buffs: applied, working and expiring.
     [Fact]
     public void BuffMakesTheActorUnbeatableUntilItExpires()
     {
@@ -124,7 +124,7 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => player.Actor.Health < health, "a hit after the buff");
     }
 
-    // J38 passive skills: a skill's passive skill fires on its timer and adds its buff.
+    // Passive skills: a skill's passive skill fires on its timer and adds its buff.
     [Fact]
     public void PassiveSkillAddsItsBuffOnItsTimer()
     {
@@ -139,7 +139,7 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => fighter.FindBuff(1) != null, "the next cycle");
     }
 
-    // J43 pause, reload, invalid battle.
+    // Pause, reload, invalid battle.
     [Fact]
     public void FightPausesReloadsAndLeavesWhenInvalid()
     {
@@ -168,7 +168,7 @@ public class BattleTests : System.IDisposable
         Assert.False(Battle.IsBattleSuccess);
     }
 
-    // J33 line-ups on the prepare panel, and the arena challenge fought to its end.
+    // Line-ups on the prepare panel, and the arena challenge fought to its end.
     [Fact]
     public void ArenaChallengeShowsTheLineUpsFightsAndMovesTheRanks()
     {
@@ -188,7 +188,7 @@ public class BattleTests : System.IDisposable
         MulitipleBattlePanel prepare = Object.FindObjectOfType<MulitipleBattlePanel>();
         Assert.Contains("Chiyo", GameRun.Run("dump " + Path(prepare.enemyGroupShow.transform)));
         Assert.Contains("Tester", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
-        // J84: each fighter's portrait from the characters' art.
+        // Each fighter's portrait from the characters' art.
         Assert.Contains("portrait  sprite: Portrait1002", GameRun.Run("dump " + Path(prepare.selfGroupShow.transform)));
 
         // Start pressed twice asks for the fight once.
@@ -197,7 +197,7 @@ public class BattleTests : System.IDisposable
         GameRun.Until(() => Battle.IsBattleRunning, "the arena fight");
         Assert.Equal(BattleSystemType.Arena, Battle.CurBattleSystemType);
         Assert.Equal(3, LevelManager.Instance.GetActorList(Camp.Player).Count);
-        // J14: the worn title's badge over each of the player's fighters, a picture title's from
+        // The worn title's badge over each of the player's fighters, a picture title's from
         // the battle scene's title pictures.
         Assert.Equal(3, Regex.Matches(GameRun.Run("dump " + BATTLE_UI + "GlobalDynamicRoot"), "playerSprTitle  sprite: title_3").Count);
         Assert.Same(LevelManager.Instance.GetActorList(Camp.Player)[0].transform, GameObject.Find(BATTLE_UI + "GlobalDynamicRoot").GetComponentInChildren<PlayerTitlePanel>().followTarget.Target);
@@ -207,7 +207,7 @@ public class BattleTests : System.IDisposable
         Assert.Matches("countDownLabel  label: \"8[89]\"", GameRun.Run("dump " + BATTLE_UI + "FightStatisticsPanel"));
         // The answer that started the fight took the network lock overlay down across the level change.
         Assert.Null(GameObject.Find("UI Root (Lock)/LockMsgPanel"));
-        // J43: the arena can't pause; its pause button offers to go on or to leave, and going on
+        // The arena can't pause; its pause button offers to go on or to leave, and going on
         // keeps the fight running.
         Assert.Null(GameRun.Run("click " + BATTLE_UI + "FightPauseController/btnPause"));
         GameRun.Until(() => GameRun.IsOpened(QUIT), "the quit panel");

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J1: from the start to the login screen, then login and the main level.
+// From the start to the login screen, then login and the main level.
 public class BootTests : IDisposable
 {
     public void Dispose()

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Xunit;
 
-// J27 the character picker, J32 fight power and its change event.
+// The character picker, fight power and its change event.
 public class CharacterTests : IDisposable
 {
     public CharacterTests()

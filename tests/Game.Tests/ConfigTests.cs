@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J28 design tables, J29 localised text, J30 character art lookup.
+// Design tables, localised text, character art lookup.
 public class ConfigTests : IDisposable
 {
     public ConfigTests()

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The explore area's jobs from the main screen: explore lobby and map (J71, J72), pets (J74) and
-// item tips (J79), training (J76), reactor (J46), escort (J78) and its carts, rob and the hot spring (J45).
+// The explore area's jobs from the main screen: explore lobby and map, pets and item tips, training,
+// reactor, escort and its carts, rob and the hot spring.
 public class ExploreTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";
@@ -49,7 +49,7 @@ public class ExploreTests : IDisposable
     {
         GameServer.Player player = Start(20);
         Open("Pet", "PetPanel");
-        // J79: a food's icon opens its tip (the food's table row has no drop links).
+        // A food's icon opens its tip (the food's table row has no drop links).
         Assert.Null(GameRun.Run("click " + MAIN + "PetPanel(Clone)/feedItemList0/imgIcon"));
         GameRun.Until(() => UIManager.Instance.CurOpenedPanelList.Exists(p => p.PanelType == PanelType.ItemTipPanel), "the food's tip");
         Assert.Equal("12", GameObject.Find(MAIN + "ItemTipsPanel(Clone)/labItemNum").GetComponent<UILabel>().text);
@@ -78,7 +78,7 @@ public class ExploreTests : IDisposable
         Assert.Equal(1, GameManager.Instance.PetMgr.SkiiBoxInfoList[0].SkillId);
         Assert.Equal("The fighter the pet follows deals 10% more damage.", GameObject.Find(MAIN + "PetPanel(Clone)/skillboxList0/skillDesLabel").GetComponent<UILabel>().text);
 
-        // J74: in a fight the pet follows the first fighter and its worn skill works for it: the
+        // In a fight the pet follows the first fighter and its worn skill works for it: the
         // skill's buff (more damage) is on.
         GameRun.Until(() => PassiveSkillManager.Instance.AsyncTaskId == 0 && BuffManager.Instance.AsyncTaskId == 0, "the skill templates");
         MissionMgr mission = GameManager.Instance.Mission;
@@ -180,7 +180,7 @@ public class ExploreTests : IDisposable
         }
         start();
         GameRun.Until(() => GameManager.Instance.Battle.IsBattleRunning, "the explore fight");
-        // J43: an explore fight neither pauses nor quits; its pause button only says so.
+        // An explore fight neither pauses nor quits; its pause button only says so.
         Assert.Null(GameRun.Run("click UI Root (Battle)/FightPauseController/btnPause"));
         AnswerYes();
         Assert.False(LevelManager.Instance.IsScenePaused);
@@ -344,7 +344,7 @@ public class ExploreTests : IDisposable
         GameRun.Until(() => GameRun.IsOpened(SHOW.TrimEnd('/')), "the star and cargo panel");
         Assert.Equal("1-star " + LanUtil.GetLanStr(100101), GameObject.Find(SHOW + "cargoName").GetComponent<UILabel>().text);
 
-        // All stars for soul, then the second cargo, a team and soul resonances (J77), and go.
+        // All stars for soul, then the second cargo, a team and soul resonances, and go.
         Assert.Null(GameRun.Run("click " + SHOW + "allStartBtn"));
         AnswerYes();
         GameRun.Until(() => mgr.EscortMainDetailInfo.StarNum == 3 && player.Soul == 200, "the stars");
@@ -372,7 +372,7 @@ public class ExploreTests : IDisposable
         Assert.Equal(2, mgr.CargoDetailInfo.Count);
     }
 
-    /// <summary>J45: the carts on the main level's road while the escort panel is open; a click on
+    /// <summary>The carts on the main level's road while the escort panel is open; a click on
     /// the rival's cart robs it through a fight, its result screen and the way back; the hot spring.</summary>
     [Fact]
     public void EscortCartsRunOnTheRoadAndARobIsFoughtForItsReward()

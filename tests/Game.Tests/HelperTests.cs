@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// J17: the formatters the screens call, as they call them.
+// The formatters the screens call, as they call them.
 public class HelperTests : IDisposable
 {
     public HelperTests()

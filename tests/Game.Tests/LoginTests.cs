@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J18-J26, J31: the login screen against the game-server stand-in.
+// The login screen against the game-server stand-in.
 public class LoginTests : IDisposable
 {
     private const string CREATE_PANEL = "UI Root (Login)/CreateCharacterPanel/";

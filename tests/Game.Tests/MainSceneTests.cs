@@ -3,8 +3,8 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// J34, J70, J81, J82, J83 and the way into every system: the main screen after login; other
-// players' profiles (friends, blacklist) and whispers.
+// The menu scene's characters, the system grid, red dots, the main scene and the way into every
+// system: the main screen after login; other players' profiles (friends, blacklist) and whispers.
 public class MainSceneTests : IDisposable
 {
     private const string GRID = Boot.MAIN_SCREEN + "/SystemGrid/";

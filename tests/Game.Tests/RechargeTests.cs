@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J58-J69: the top-up store, bingo, VIP offers, tickets, lottery, ranks, events, VIP gifts, shop,
+// The top-up store, bingo, VIP offers, tickets, lottery, ranks, events, VIP gifts, shop,
 // exchange and sign-in, each reached from the main screen and answered by the game-server stand-in.
 public class RechargeTests : IDisposable
 {

@@ -7,8 +7,8 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J20 channel-SDK account login, J23 net drop and reconnect (rapid, and full to a restarted
-// server), J24 server kick and logout, J26 debug login, J31 GM reconnect.
+// Channel-SDK account login, net drop and reconnect (rapid, and full to a restarted
+// server), server kick and logout, debug login, GM reconnect.
 public class SessionTests : IDisposable
 {
     public void Dispose()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J47 the title screen, J48 the title preview, J49 the festival title shop, J50 the overhead title.
+// The title screen, the title preview, the festival title shop, the overhead title.
 public class TitleTests : IDisposable
 {
     private const string PANEL = "UI Root/UI Root Main(Clone)/TitlePanel(Clone)/";
@@ -149,7 +149,7 @@ public class TitleTests : IDisposable
         Assert.Equal(0, _titles.GetTitleInfo(5).State);
     }
 
-    // J65's day rows: a day whose reward is a title (day 4, Lantern Night) previews it.
+    // The consecutive-day top-up's day rows: a day whose reward is a title (day 4, Lantern Night) previews it.
     [Fact]
     public void ConsecutiveDayTitleButtonPreviewsTheDaysTitle()
     {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J8 panels, J9 alerts, J10 the network lock overlay.
+// Panels, alerts, the network lock overlay.
 public class UiTests : IDisposable
 {
     public UiTests()

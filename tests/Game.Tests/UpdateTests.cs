@@ -6,8 +6,8 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// J2 hot update at launch, J3 sub-packages, J4 background resource update and reward, J6 startup
-// telemetry, J7 anti-cheat, J15 voice input, J16 quit and restart.
+// Hot update at launch, sub-packages, background resource update and reward, startup
+// telemetry, anti-cheat, voice input, quit and restart.
 public class UpdateTests : IDisposable
 {
     private const string PANEL = "UI Root Updating(Clone)/GameUpdatePanel/";
