@@ -309,11 +309,7 @@ public class PlayEffect : MonoBehaviour
 
     void PlayIml()
     {
-        if (_despawnTrigger != null)
-        {
-            _despawnTrigger.DisableEvent -= (OnEffectDespawn);
-            _despawnTrigger = null;
-        }
+        ReleaseDespawnTrigger();
 
         Transform parent = isFollowParent ? _cachedTransform : null;
         if (isUIEffect)
@@ -382,11 +378,7 @@ public class PlayEffect : MonoBehaviour
 
     void PlayUIEffectIml()
     {
-        if (_despawnTrigger != null)
-        {
-            _despawnTrigger.DisableEvent -= (OnEffectDespawn);
-            _despawnTrigger = null;
-        }
+        ReleaseDespawnTrigger();
 
         var instane = Singleton<EffectManager>.Instance.PlayUIEffect(effect, isKeepScale);
         if (instane != null)
@@ -422,14 +414,22 @@ public class PlayEffect : MonoBehaviour
         _effectInstance = null;
     }
 
-    void OnEffectDespawn()
+    /// <summary>
+    /// Stops listening to the instance last played, so only the current instance's despawn counts.
+    /// </summary>
+    void ReleaseDespawnTrigger()
     {
-        EventDelegate.Execute(onDespawn);
         if (_despawnTrigger != null)
         {
             _despawnTrigger.DisableEvent -= (OnEffectDespawn);
             _despawnTrigger = null;
         }
+    }
+
+    void OnEffectDespawn()
+    {
+        EventDelegate.Execute(onDespawn);
+        ReleaseDespawnTrigger();
 
         if (_onDespawnCallBack != null)
         {
