@@ -211,11 +211,6 @@ public class newContinueChargeDayItem : MonoBehaviour
             {
                 _rewardList[j].gameObject.SetActive(false);
             }
-
-            for (int j = 0; j < rc; j++)
-            {
-                _rewardList[j].gameObject.SetActive(true);
-            }
         }
 
         if (_rewardList.Count < rc)
