@@ -70,11 +70,12 @@ public class ActorSpecialConfig : MonoBehaviour, ISerializationCallbackReceiver
 
     /// <summary>
     /// Registers on deserialization, which can run off the main thread and before OnEnable;
-    /// OnEnable's Contains check keeps this from adding a second entry.
+    /// the Contains checks here and in OnEnable keep each config to one entry.
     /// </summary>
     public void OnAfterDeserialize()
     {
-        ActorSpecialConfig._configList.Add(this);
+        if (!_configList.Contains(this))
+            ActorSpecialConfig._configList.Add(this);
     }
 
     public void OnBeforeSerialize()

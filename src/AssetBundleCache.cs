@@ -70,8 +70,8 @@ public class AssetBundleCache
 	}
 
 	/// <summary>
-	/// Recorded even when the request cannot start yet; LoadOver replays the list, but only on the
-	/// isSync path.
+	/// Recorded even when the request cannot start yet; LoadOver replays the list once the bundle
+	/// has loaded, by either loader.
 	/// </summary>
 	public void AddPreloadAssetAsync(string prefabName)
 	{
@@ -343,7 +343,7 @@ public class AssetBundleCache
         _assetBundle = AssetBundle.LoadFromFile(fullPath);
         if (_assetBundle != null)
         {
-            LoadOver(false);
+            LoadOver(true);
         }
         else
         {

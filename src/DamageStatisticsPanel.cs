@@ -248,6 +248,12 @@ public class DamageStatisticsPanel : MonoBehaviour
         // statistics resets it to 0.
         int soulPressStage =0;
         List<FighterMin> list = fighterGroup.FighterList;
+        // Slots are emptied first, so a slot that no fighter fills in this battle keeps nothing of
+        // an earlier one.
+        for (int i = 0; i < damageInfoList.Count; ++i)
+        {
+            damageInfoList[i] = new DamageInfo();
+        }
         for (int i = 0, count = list.Count; i < count; ++i)
         {
             FighterMin min = list[i];
@@ -296,8 +302,7 @@ public class DamageStatisticsPanel : MonoBehaviour
             _enemySoulPressDamageInfo.soulPressStage = soulPressStage;
         }
 
-        // Sorts slots by damage, highest first. Slots for missing fighters keep older values and
-        // are sorted with the rest.
+        // Sorts slots by damage, highest first. Empty slots are sorted with the rest.
         damageInfoList.Sort(SortDamage);
     }
 

@@ -124,9 +124,9 @@ public class HurtAndCyclicalBuff : Buff
 	{
 		return new HurtAndCyclicalBuff.Values
 		{
-			immediatePct = ObscuredFloat.Decrypt((int)value.immediatePct),
-			maxSusValue = ObscuredFloat.Decrypt((int)value.maxSusValue),
-			sustainedPct = ObscuredFloat.Decrypt((int)value.sustainedPct)
+			immediatePct = ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.immediatePct)),
+			maxSusValue = ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.maxSusValue)),
+			sustainedPct = ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.sustainedPct))
 		};
 	}
 
@@ -237,9 +237,9 @@ public class HurtAndCyclicalBuff : Buff
 		for (int i = 0; i < num; i++)
 		{
 			HurtAndCyclicalBuff.Values values2 = values[i];
-			values2.immediatePct = ObscuredFloat.Encrypt(values2.immediatePct);
-			values2.sustainedPct = ObscuredFloat.Encrypt(values2.sustainedPct);
-			values2.maxSusValue = ObscuredFloat.Encrypt(values2.maxSusValue);
+			values2.immediatePct = System.BitConverter.Int32BitsToSingle(ObscuredFloat.Encrypt(values2.immediatePct));
+			values2.sustainedPct = System.BitConverter.Int32BitsToSingle(ObscuredFloat.Encrypt(values2.sustainedPct));
+			values2.maxSusValue = System.BitConverter.Int32BitsToSingle(ObscuredFloat.Encrypt(values2.maxSusValue));
 			values[i] = values2;
 		}
 	}

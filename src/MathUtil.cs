@@ -23,7 +23,7 @@ public static class MathUtil
     public static float ParseFloat(string value)
     {
         float result = 0;
-        if (float.TryParse(value, out result) == false && Global.DEBUG)
+        if (float.TryParse(value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result) == false && Global.DEBUG)
         {
             Debug.LogWarningFormat("Failed Parse:{0} to float", value);
         }

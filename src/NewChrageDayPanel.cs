@@ -154,14 +154,13 @@ public class NewChrageDayPanel : MonoBehaviour
                 newContinueChargeDayItem reward = GetNewContinueChargeDayItem(i);
                 _rewardList.Add(reward);
             }
+        }
 
-            // Rows hidden by an earlier, shorter list are shown again here. This only happens on
-            // the growth path, so a list that merely stays the same size keeps its previous
-            // visibility.
-            for (int i = 0; i < list.Count; i++)
-            {
-                _rewardList[i].gameObject.SetActive(true);
-            }
+        // Rows hidden by an earlier, shorter list are shown again here, whether or not the list
+        // grew past the pool.
+        for (int i = 0; i < list.Count; i++)
+        {
+            _rewardList[i].gameObject.SetActive(true);
         }
 
         if (_rewardList.Count > list.Count)

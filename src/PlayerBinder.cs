@@ -112,9 +112,10 @@ public class PlayerBinder : MonoBehaviour {
 	}
 
 	private void BindPlayerHud(Camp type, BinderType binderType, long playerId, CharacterSyncInfo character, int depth) {
-		_binderType = binderType;
-		// A plate already held is reused even if binderType changed since it was taken.
+		// A plate already held is reused even if binderType changed since it was taken, and keeps the
+		// type of the root it came from, so that it goes back there.
 		if(_tittle == null) {
+			_binderType = binderType;
 			if(_binderType == BinderType.MainScene) {
 				MainSceneHUDRoot root = SceneSingleton<MainSceneHUDRoot>.Instance;
 				if(root != null) {

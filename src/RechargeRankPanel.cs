@@ -191,8 +191,7 @@ public class RechargeRankPanel : MonoBehaviour
             this.allRankBtn.gameObject.SetActive(true);
         }
 
-        // Reward rows are filled by index, so the chosen reward list needs at least
-        // rewardList.Count entries.
+        // Reward rows are filled by index; rows past the chosen reward list are hidden.
         SetRewardValue(_showType == RechargeRankMgr.ShowType.OneDay ? info.DayReward : info.SumReward);
     }
 
@@ -246,7 +245,9 @@ public class RechargeRankPanel : MonoBehaviour
     {
         for (int i = 0; i < rewardList.Count; i++)
         {
-            rewardList[i].InitValue(rewards[i]);
+            rewardList[i].gameObject.SetActive(i < rewards.Count);
+            if (i < rewards.Count)
+                rewardList[i].InitValue(rewards[i]);
         }
     }
     #region btn call back
@@ -384,8 +385,8 @@ public class RechargeRankPanel : MonoBehaviour
             return;
         }
         List<string> beanRankList = bean.GetRankNameList();
-        // With no names, every prize row is cleared. Otherwise only rows with a matching name are
-        // set, so rows past the name count keep their earlier player.
+        // With no names, every prize row is cleared. Otherwise rows with a matching name are set
+        // and rows past the name count are cleared.
         if (beanRankList.Count == 0)
         {
             for (int i = 0; i < this.rewardList.Count; i++)
@@ -398,6 +399,10 @@ public class RechargeRankPanel : MonoBehaviour
             if (i < beanRankList.Count)
             {
                 rewardList[i].SetRewardPlayer(beanRankList[i]);
+            }
+            else
+            {
+                rewardList[i].SetRewardPlayer(string.Empty);
             }
         }
         SetSelfRank(bean);

@@ -336,7 +336,7 @@ public class SDKConnector : MonoBehaviour, SDKConnectorInterface
         _customDict.Add("gangid", gangId.ToString());
         _customDict.Add("gangname", gangName.ToString());
         _customDict.Add("ganglevel", gangLevel.ToString());
-        _customDict.Add("gangleaderid", gangLeaderName.ToString());
+        _customDict.Add("gangleaderid", gangLeaderName ?? string.Empty);
         _customDict.Add("power", power.ToString());
         ServerInfo server = LoginManager.Instance.CurServer;
         ServerInfo serverInfo = LoginManager.Instance.GetServerInfo(serverId, server.name);

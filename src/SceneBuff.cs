@@ -413,16 +413,16 @@ public abstract class SceneBuff : IDeepCloneable<SceneBuff>
         var cnt = values.Length;
         for (int i = 0; i < cnt; ++i)
         {
-            values[i] = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Encrypt(values[i]);
+            values[i] = System.BitConverter.Int32BitsToSingle(CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Encrypt(values[i]));
         }
     }
 
     //解密
     public static float Decrypt(float value)
     {
-        // Expects a value produced by Encrypt above, kept as a float; the cast back to int gives
-        // the encrypted form that Decrypt takes.
-        int intValue = (int)value;
+        // Expects a value produced by Encrypt above, the encrypted int's bits kept in a float; the
+        // bits read back give the encrypted form that Decrypt takes.
+        int intValue = System.BitConverter.SingleToInt32Bits(value);
         return CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Decrypt(intValue);
     }
 
@@ -433,8 +433,8 @@ public abstract class SceneBuff : IDeepCloneable<SceneBuff>
         for (int i = 0; i < cnt; ++i)
         {
             BuffValue value = values[i];
-            value.baseValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Encrypt(value.baseValue);
-            value.increment = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Encrypt(value.increment);
+            value.baseValue = System.BitConverter.Int32BitsToSingle(CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Encrypt(value.baseValue));
+            value.increment = System.BitConverter.Int32BitsToSingle(CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Encrypt(value.increment));
             // BuffValue is copied out by value, so the changed copy has to be written back into
             // the array.
             values[i] = value;
@@ -444,8 +444,8 @@ public abstract class SceneBuff : IDeepCloneable<SceneBuff>
     public static BuffValue Decrypt(BuffValue value)
     {
         BuffValue result = new BuffValue();
-        result.baseValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Decrypt((int)value.baseValue);
-        result.increment = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Decrypt((int)value.increment);
+        result.baseValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.baseValue));
+        result.increment = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.increment));
         // maxOverlayCount is never encrypted, so it is copied through unchanged.
         result.maxOverlayCount = value.maxOverlayCount;
         return result;

@@ -172,12 +172,12 @@ public class SelectCharacterMgr : GameSystem
                 isUsed = false,
                 hp = 1f
             };
-            // Characters hidden by config start as used, and their extra object is shared with
-            // DefaultFilterList. Later edits to Extra are therefore seen through both.
+            // Characters hidden by config start as used, and DefaultFilterList keeps its own copy of
+            // their extra, so that the reset in SetCharactersExtraInfo leaves it as it was.
             if (charConfig.IsHide1)
             {
                 extra.isUsed = true;
-                _defaultFilterList.Add(extra);
+                _defaultFilterList.Add(new CharacterExtra { charId = extra.charId, isUsed = true, hp = extra.hp });
             }
             SelectCharacter selectCharacter = new SelectCharacter(charConfig.Id, charConfig.ResourceId, false, 0, charConfig.GrowthLevel, 0, extra);
             _characterList.Add(selectCharacter);

@@ -115,6 +115,9 @@ public class BattleTests : System.IDisposable
         ActorAttackState player = LevelManager.Instance.GetActorList(Camp.Player)[0].Attack;
         player.AddBuff(1, 1, player);
         Assert.IsType<UnbeatableBuff>(player.FindBuff(1));
+        // The templates keep their values encrypted and give them back exactly.
+        HurtAndCyclicalBuff.Values dot = HurtAndCyclicalBuff.Decrypt(((HurtAndCyclicalBuff)BuffManager.Instance.GetTemplate(25)).Value[0]);
+        Assert.Equal(new[] { 0.02f, 0.01f, 50f }, new[] { dot.immediatePct, dot.sustainedPct, dot.maxSusValue });
         float health = player.Actor.Health;
         GameRun.Frames(8);
         Assert.True(player.Actor.IsInvincible);

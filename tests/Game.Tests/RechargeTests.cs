@@ -240,6 +240,21 @@ public class RechargeTests : IDisposable
         Assert.Equal(new[] { "Rival" }, consume.GetRankNameList());
         Click("RechargeRankPanel(Clone)/leftBox1/LeftButtonBox/RankBox1");
         Assert.Equal("Spend 1 to enter the rank", Text("RechargeRankPanel(Clone)/myRank"));
+
+        // The tester spends today: today's consume rank of one name, after the overall top-up
+        // rank of two, leaves the second row empty.
+        lock (Boot.Server.World)
+        {
+            _player.ConsumeToday = 5;
+        }
+        Singleton<UIManager>.Instance.ClosePanel(PanelType.RechargeRankPanel, true);
+        Open<RechargeRankPanel>("RechargeRank", "RechargeRankPanel");
+        GameRun.Until(() => ranks.GetRankListByTypeAndShowType(RechargeRankMgr.RankType.Consume, RechargeRankMgr.ShowType.OneDay).MyRank == 1, "today's consume rank");
+        Click("RechargeRankPanel(Clone)/leftBox1/LeftButtonBox/RankBox");
+        Click("RechargeRankPanel(Clone)/allRankBtn");
+        Assert.Equal("Tester", Text("RechargeRankPanel(Clone)/rewardList1/playerLabel"));
+        Click("RechargeRankPanel(Clone)/leftBox1/LeftButtonBox/RankBox1");
+        Assert.Equal(new[] { "Tester", "" }, new[] { Text("RechargeRankPanel(Clone)/rewardList0/playerLabel"), Text("RechargeRankPanel(Clone)/rewardList1/playerLabel") });
     }
 
     [Fact]
