@@ -124,9 +124,9 @@ public class HurtAndCyclicalBuff : Buff
 	{
 		return new HurtAndCyclicalBuff.Values
 		{
-			immediatePct = ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.immediatePct)),
-			maxSusValue = ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.maxSusValue)),
-			sustainedPct = ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.sustainedPct))
+			immediatePct = SceneBuff.Decrypt(value.immediatePct),
+			maxSusValue = SceneBuff.Decrypt(value.maxSusValue),
+			sustainedPct = SceneBuff.Decrypt(value.sustainedPct)
 		};
 	}
 

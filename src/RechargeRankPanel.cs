@@ -385,15 +385,8 @@ public class RechargeRankPanel : MonoBehaviour
             return;
         }
         List<string> beanRankList = bean.GetRankNameList();
-        // With no names, every prize row is cleared. Otherwise rows with a matching name are set
-        // and rows past the name count are cleared.
-        if (beanRankList.Count == 0)
-        {
-            for (int i = 0; i < this.rewardList.Count; i++)
-            {
-                rewardList[i].SetRewardPlayer(string.Empty);
-            }
-        }
+        // Rows with a matching name are set and rows past the name count (all of them, with no
+        // names) are cleared.
         for (int i = 0; i < this.rewardList.Count; i++)
         {
             if (i < beanRankList.Count)

@@ -444,8 +444,8 @@ public abstract class SceneBuff : IDeepCloneable<SceneBuff>
     public static BuffValue Decrypt(BuffValue value)
     {
         BuffValue result = new BuffValue();
-        result.baseValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.baseValue));
-        result.increment = CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat.Decrypt(System.BitConverter.SingleToInt32Bits(value.increment));
+        result.baseValue = Decrypt(value.baseValue);
+        result.increment = Decrypt(value.increment);
         // maxOverlayCount is never encrypted, so it is copied through unchanged.
         result.maxOverlayCount = value.maxOverlayCount;
         return result;
